@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class ButtonOptionsOkay : ButtonNGUI {
+
+	public override void OnClick() {
+		base.OnClick();
+		// Saves settings, then applies the debug toggle to the HUD if the HUD is showing.
+		SaveDataManager.SaveSettings();
+		Game.PopupM.RemoveActivePopup(false);
+		
+		if (Game.UI.curPanel == UIManager.Panels.HUD) {
+			Game.UI.hud.SetDebugText(Game.PlayerM.GetSettingsValue(E.MoreOptions.ShowDebugInfo));
+		}
+	}
+}

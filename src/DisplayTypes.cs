@@ -1,0 +1,8 @@
+/// <summary>
+/// None is 0, so an unset field reads as None.
+/// </summary>
+public enum DisplayTypes
+{
+	None,
+	Splitter
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class EnviroAnimSprite : MonoBehaviour {
+
+    [SerializeField]
+    public Sprite[] Sprites;
+
+}
