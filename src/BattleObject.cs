@@ -1,8 +1,5 @@
 using UnityEngine;
 
-public enum EnemyState
-{ Idle, Attacking, Moving, Dead }
-
 /// <summary>
 /// Base for anything spawned into a battle, enemies, items and bosses alike; caches its components
 /// in Awake and tracks movement along curMovePos and the alive/dead state.
@@ -318,7 +315,7 @@ public class BattleObject : MonoBehaviour
 					// same value.
 					if(Game.ActiveGameMode.currency == 1 && definition.IsBoss() && definition.collectItems[choice].itemType == 0)
 					{
-						CollectItemDef CID = new CollectItemDef(E.CollectItemTypes.EpicCoins, definition.collectItems[choice].value);
+						CollectItemDef CID = new CollectItemDef(E.CollectItemTypes.EpicCoins, definition.collectItems[choice].value, definition.collectItems[choice].upgradeChance);
 						CollectItem newItem = Game.GetGeneric<CollectItem>("CollectItem", transform.position, Quaternion.identity);
 						newItem.SetValue(CID);
 					}

@@ -25,7 +25,7 @@ public class BossAnimEvent : MonoBehaviour
 
     public void Attack(int damageIndex)
     {
-        bool wasBlocked = BattleObject.enemy.AttackPlayer(noDamage: false, damage: bossController.boss.GetDamageData(damageIndex));
+        bool wasBlocked = BattleObject.enemy.AttackPlayer(altDamageData: bossController.boss.GetDamageData(damageIndex));
         // Lets the active state react to whether the bite was blocked.
         bossController.boss.activeState.OnBlock(wasBlocked);
     }

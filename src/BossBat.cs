@@ -21,8 +21,8 @@ public class BossBat : Boss
         damages = new DamageDef[4];
         damages[0] = new DamageDef(controller, 8, 0, null, false, 4f, null, string.Empty,null); //Swarm attack
         damages[1] = new DamageDef(controller, 16, 0, null, false, 4f, null, string.Empty, null);
-        damages[2] = new DamageDef(controller, 5, 0, new float[] { 0, 100f }, true, projSpeed: 10f, effectValues: new float[2] { 0, 1f }, altProjPrefab: string.Empty,projDef:null);
-        damages[3] = new DamageDef(controller, 10, 0, new float[] { 0, 0, 1000 }, true, projSpeed: 4f, effectValues: new float[3] { 0, 0, 5f }, altProjPrefab: string.Empty, projDef: null); //Sonic Wave
+        damages[2] = new DamageDef(controller, 5, 0, new float[] { 0, 100f }, true, projSpd: 10f, effectAmounts: new float[2] { 0, 1f }, altPrefab: string.Empty,_projDef:null);
+        damages[3] = new DamageDef(controller, 10, 0, new float[] { 0, 0, 1000 }, true, projSpd: 4f, effectAmounts: new float[3] { 0, 0, 5f }, altPrefab: string.Empty, _projDef: null); //Sonic Wave
         #endregion
 
         // Runs after damages are set but before states exist; states is filled immediately after,
@@ -390,7 +390,7 @@ public class StateBat_Spawn : StateBat
 				for(int i = 0; i < spawnAmount; i++)
 				{
 					// Spawns with ID 40 at the boss's level: 5 in phase 0, 10 later.
-					Game.LevelM.SpawnSpecific(40, boss.controller.spawnedLevel, new Vector3(), deathDelay: 0);
+					Game.LevelM.SpawnSpecific(40, boss.controller.spawnedLevel, new Vector3(), delay: 0);
                 }
 				
 				didStateAction = true;

@@ -24,7 +24,7 @@ public class ButtonBuyCharm : ButtonNGUI
 		{
 			// Status is set before gold is taken, so both happen in the same click with no await
 			// between.
-			petCharmDef.SetStatus(E.ItemStatus.Bought);
+			petCharmDef.SetStatus((int)E.ItemStatus.Bought);
 			Game.PlayerM.DecreaseCurrency(E.Currency.Gold, petCharmDef.cost);
 			ServerManager.ReportMetric(E.MetricType.BoughtCharmGold, petCharmDef.cost);
 			Game.SoundM.Play2DSound(E.SoundList.UIPurchase, 1f);

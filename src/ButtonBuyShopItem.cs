@@ -92,7 +92,7 @@ public class ButtonBuyShopItem : ButtonNGUI
         spriteGoldIcon.gameObject.SetActive(false);
         labelCost.gameObject.SetActive(false);
 
-        SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Locked]);
+        SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
         spriteFlasher.gameObject.SetActive(true);
 
         labelCost.text = itemDef.cost.ToString();
@@ -102,7 +102,7 @@ public class ButtonBuyShopItem : ButtonNGUI
         // Cost labels are shown unless the item is both owned and maxed.
         if (!itemDef.GetIsOwned() || !itemDef.GetIsMaxed())
         {
-            SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Locked]);
+            SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
             switch (itemDef.costType)
             {
                 // Social cost types show a text label instead of a price.

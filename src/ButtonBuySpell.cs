@@ -29,7 +29,7 @@ public class ButtonBuySpell : ButtonNGUI
 			if (cost <= currTotal)
 			{
 				// costType 0 is logged as gold spent and any other value as coins spent.
-				E.MetricType metricType = spell.costType == 0 ? E.MetricType.GoldSpentSpell : E.MetricType.COinsSpentSpell;
+				E.MetricType metricType = spell.costType == 0 ? E.MetricType.BoughtSpellGold : E.MetricType.BoughtSpellEpic;
 				ServerManager.ReportMetric(metricType, cost);
 				ServerManager.ReportMetric(E.MetricType.BoughtSpellId, spell.id);
 

@@ -37,7 +37,7 @@ public class ButtonGetItem : ButtonNGUI {
 		}
 
 		// The first watched video always gives the same item
-		if(Game.PlayerM.GetMetricCount(E.Metrics.VideoAdsWatched) == 0) {
+		if(Game.PlayerM.GetMetricCount((int)E.Metrics.VideoAdsWatched) == 0) {
 			rewardId = 4;
 		}
 
@@ -53,7 +53,7 @@ public class ButtonGetItem : ButtonNGUI {
 		StartCoroutine(Delayed(reward));
 
 		// Metric engagement
-		Game.PlayerM.MetricTrigger(E.Metrics.VideoAdsWatched);
+		Game.PlayerM.MetricTrigger((int)E.Metrics.VideoAdsWatched);
 
 		// Send analytics
 		UnityEngine.Analytics.Analytics.CustomEvent("Ad Watch - Game Over Item", new System.Collections.Generic.Dictionary<string, object>()

@@ -85,7 +85,7 @@ public class ButtonHUDUsePet : ButtonNGUI
 		{
 			// Shown only when the key item status is 1, the pet has an action and the mode's
 			// PetStatic rule is 0.
-			gameObject.SetActive((Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.CaveOfTrial_Pet) == 1) && Game.PetM.GetDoesPetHaveAction() && Game.ActiveGameMode.modeRules[(int)E.ModeRules.PetStatic] == 0);
+			gameObject.SetActive((Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.CaveOfTrial_Pet) == 1) && Game.PetM.GetDoesPetHaveAction() && Game.ActiveGameMode.modeRules[(int)ModeRules.PetStatic] == 0);
 			spriteIcon.spriteName = "petIcon_" + petDef.id.ToString();
 			UpdateCooldown();
 		}

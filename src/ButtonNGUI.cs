@@ -75,7 +75,7 @@ public class ButtonNGUI : UIObject
     {
 
         // Play Sound
-        E.SoundList soundToPlay = (overrideClickSound == E.SoundList.Default) ? E.SoundList.ButtonClick : overrideClickSound;
+        E.SoundList soundToPlay = (overrideClickSound == E.SoundList.Default) ? E.SoundList.UIClick : overrideClickSound;
         // A Default override means the standard button click sound.
         Game.SoundM.Play2DSound(soundToPlay, 1f, 1f);
 

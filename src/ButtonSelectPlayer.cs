@@ -67,7 +67,7 @@ public class ButtonSelectPlayer : ButtonNGUI {
 		string tempButton = (isNew) ? "button_game_blue" : "buttonFancy";
 		SetButtonSprite(tempButton);
 		// The HighestArea stat indexes levelData, so it must be a valid level index.
-		spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)p.statsOverall[(int)E.StatType.HighestArea]].charScreenIconID;
+		spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)p.statsOverall[(int)E.StatsOverall.FurthestLevel]].charScreenIconID;
 		if (!isNew) {
 			playerSprite.Init(playerSlot);
 		}

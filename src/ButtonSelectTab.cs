@@ -78,6 +78,6 @@ public class ButtonSelectTab : ButtonNGUI {
 
 	private bool AchievementComplete() {
 		// Any status above zero counts as unlocked.
-		return Game.KeyItemM.GetKeyItemStatus(E.KeyItems.EpicShop) > 0 ? true : false;
+		return Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) > 0 ? true : false;
 	}
 }

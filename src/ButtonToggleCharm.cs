@@ -16,15 +16,15 @@ public class ButtonToggleCharm : ButtonNGUI
 	{
 		base.OnClick();
 		// Locked charms cannot be toggled; owned ones flip between Bought and Complete.
-		if(petCharmDef != null && petCharmDef.GetStatus() != E.ItemStatus.Locked)
+		if(petCharmDef != null && petCharmDef.GetStatus() != (int)E.ItemStatus.Locked)
 		{
-			if(petCharmDef.GetStatus() == E.ItemStatus.Bought)
+			if(petCharmDef.GetStatus() == (int)E.ItemStatus.Bought)
 			{
-				petCharmDef.SetStatus(E.ItemStatus.Complete);
+				petCharmDef.SetStatus((int)E.ItemStatus.Complete);
 			}
 			else
 			{
-				petCharmDef.SetStatus(E.ItemStatus.Bought);
+				petCharmDef.SetStatus((int)E.ItemStatus.Bought);
 			}
 			popup.SetStatusLabel(petCharmDef);
 			Game.SoundM.Play2DSound(E.SoundList.UIEquip, 1f);

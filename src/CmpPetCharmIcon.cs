@@ -42,11 +42,11 @@ public class CmpPetCharmIcon : MonoBehaviour
 		if(petCharmDef != null && petCharmDef.id != (int)E.PetCharmID.None)
 		{
 			spriteIcon.color = Color.white;
-			if(petCharmDef.GetStatus() == E.ItemStatus.Locked)
+			if(petCharmDef.GetStatus() == (int)E.ItemStatus.Locked)
 			{
 				spriteIcon.color = new Color(0.2f, 0.2f, 0.2f);
 			}
-			if(petCharmDef.GetStatus() == E.ItemStatus.Complete)
+			if(petCharmDef.GetStatus() == (int)E.ItemStatus.Complete)
 			{
 				spriteIcon.color = new Color(0.5f, 0.5f, 0.5f);
 			}
@@ -58,7 +58,7 @@ public class CmpPetCharmIcon : MonoBehaviour
 	
 		// The select highlight shows only for locked charms the selected pet is high enough to
 		// unlock, and only once the pet is owned.
-		spriteSelect.gameObject.SetActive(petCharmDef != null && petCharmDef.GetStatus() == E.ItemStatus.Locked && CmpPets.GetSelectedPet().GetLevel() >= petCharmDef.reqLevel && CmpPets.GetSelectedPet().GetLevel() > 0);
+		spriteSelect.gameObject.SetActive(petCharmDef != null && petCharmDef.GetStatus() == (int)E.ItemStatus.Locked && CmpPets.GetSelectedPet().GetLevel() >= petCharmDef.reqLevel && CmpPets.GetSelectedPet().GetLevel() > 0);
 		spriteSelect.GetComponent<TweenAlpha>().ResetToBeginning();
 		// Requires GetSelectedPet to be set before any icon is filled, or this throws.
 		spriteLock.gameObject.SetActive(petCharmDef != null && CmpPets.GetSelectedPet().GetLevel() < petCharmDef.reqLevel);

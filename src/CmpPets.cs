@@ -1,5 +1,4 @@
 using UnityEngine;
-using PlayerData;
 
 
 public class CmpPets : CmpActiveTab 
@@ -91,9 +90,9 @@ public class CmpPets : CmpActiveTab
 		containerOrbs.transform.FindChild("buttonOrbs").GetComponent<ButtonGetOrbs>().SetContents(this);
 
 		// The tip appears once key item 1 is past Locked.
-		if(Game.KeyItemM.GetKeyItemStatus(1) > E.ItemStatus.Locked)
+		if(Game.KeyItemM.GetKeyItemStatus(1) > (int)E.ItemStatus.Locked)
 		{
-			Game.CheckTip(E.Tips.RelicTip1);
+			Game.CheckTip((int)E.Tips.RelicTip1);
 		}
 	}
 

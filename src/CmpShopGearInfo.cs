@@ -89,7 +89,7 @@ public class CmpShopGearInfo : MonoBehaviour {
 			labelLevel.color = gear.GetIsUnlocked() ? Color.white : GameDetails.GetColor(E.Colors.DamageRed);
 		}
 
-		spriteMagicDamage.gameObject.SetActive(gear.damageType == E.DamageType.Magic && gear.reqLevel <= Game.PlayerM.CurPlayer.level);
+		spriteMagicDamage.gameObject.SetActive(gear.damageType == (int)E.DamageType.Magic && gear.reqLevel <= Game.PlayerM.CurPlayer.level);
 		string spriteIconName = "icon_smallSword";
 		if(gear.gearType == E.GearTypes.Armor)
 			spriteIconName = "icon_smallArmor";

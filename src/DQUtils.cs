@@ -51,7 +51,7 @@ public static class DQUtils {
     #endregion
 
     #region HELPER COROUTINE'S
-    public static IEnumerator ScaleBounce(object[] parms)
+    public static IEnumerator ScaleBounce(params object[] parms)
     {
         Transform trans = (Transform)parms[0];
         float scale = (float)parms[1];
@@ -77,7 +77,7 @@ public static class DQUtils {
         }
     }
 
-    public static IEnumerator FlashWidgetAlpha(object[] parms)
+    public static IEnumerator FlashWidgetAlpha(params object[] parms)
     {
         UISprite sprite = (UISprite)parms[0];
         float rate = (float)parms[1];

@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 
 using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Dbg is short for Debug and is used to debug when DEBUG_FLAG is defined

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EnumLists;
 
 
 /// <summary>
@@ -112,7 +111,7 @@ public class BattleObjectDef{
 		growthRates[2] = attackRateGrowth;
 	}
 	
-	public void SetGeneral(int id = -1, string name = "Name", E.SpawnTypes type = E.SpawnTypes.Linear, string prefab = "", bool showInBeastiary = true)
+	public void SetGeneral(int id = -1, string name = "Name", E.SpawnTypes type = E.SpawnTypes.Enemy, string prefab = "", bool showInBeastiary = true)
 	{
 		general[0] = id;
 		general[1] = name;

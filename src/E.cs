@@ -37,6 +37,17 @@ public enum DungeonRewardState
 /// </summary>
 public static class E
 {
+    /// <summary>
+    /// Goal types matched against AchievementDef goal[0]; they follow the raw ids 0 to 19 that the
+    /// code already passes.
+    /// </summary>
+    public enum AchievementType
+    {
+        GetEquipmentEpic = 20,
+        EquipmentSets = 21,
+        BlockCount = 22
+    }
+
     public enum AdNetworks
     {
         Unity,
@@ -268,6 +279,19 @@ public static class E
 		Perks
     }
 
+    /// <summary>
+    /// An item's costType. Differs from Currency from 2 upward.
+    /// </summary>
+    public enum CurrencyTypes
+    {
+        Gold = 0,
+        EpicCoins = 1,
+        LikeUs = 2,
+        Free = 3,
+        Twitter = 4,
+        Unobtainable = 5
+    }
+
     public enum DamageAbilities
     {
         MBurn,
@@ -278,6 +302,19 @@ public static class E
         Slow,
         Gooed,
 		NONE
+    }
+
+    /// <summary>
+    /// DamageDef.damType. Shares its numbers with the attack types that Enemy.TakeDamage reads: -1
+    /// untyped, 0 and 1 physical, 2 magic, 3 environmental.
+    /// </summary>
+    public enum DamageType
+    {
+        None = -1,
+        Magic = 2,
+        Field = 3,
+        Poison,
+        Special
     }
 
     public enum DeathColors
@@ -341,6 +378,13 @@ public static class E
         EskimoThief = 87
     }
 
+    public enum EnemyRarity
+    {
+        Normal,
+        Elite,
+        Rare
+    }
+
     public enum EventContents
     {
         Gold,
@@ -400,6 +444,27 @@ public static class E
     /// <summary>
     /// The first six take 0 to 5. Catacombs jumps to 8, so 6 and 7 name no environment.
     /// </summary>
+    /// <summary>
+    /// Status of a charm or key item: 1 is on and 2 is off.
+    /// </summary>
+    public enum ItemStatus
+    {
+        Locked,
+        Bought,
+        Complete
+    }
+
+    /// <summary>
+    /// Key item ids, the index into keyItemData.
+    /// </summary>
+    public enum KeyItems
+    {
+        WalletCapacity = 0,
+        EpicShop = 2,
+        CaveOfTrial_Pet = 3,
+        Tickets = 12
+    }
+
     public enum LevelEnviro
     {
         GoblinHills,
@@ -423,6 +488,14 @@ public static class E
         ModeEnding,
         DailyDHub,
         Event
+    }
+
+    /// <summary>
+    /// Map node ids.
+    /// </summary>
+    public enum Maps
+    {
+        WorldMap = 0
     }
 
     public enum MetricType
@@ -462,13 +535,25 @@ public static class E
         PurchaseFailed,
         PlayerLegendLevel,
         PlayerLegendAtLevel,
-        PerkPointBonusYes
+        PerkPointBonusYes,
+        DistanceTraveledNormal,
+        DistanceTraveledHero,
+        DistanceTraveledAdventure
     }
 
     /// <summary>
     /// These pickup ids share the id space with the enemy enums. buffer and Levelend lie far above
     /// every other id.
     /// </summary>
+    /// <summary>
+    /// Indexes into the player's metricTrackers. AdsManager and BossBat use 2 and 4 raw.
+    /// </summary>
+    public enum Metrics
+    {
+        VideoAdsWatched,
+        WatchedAdGetRevive
+    }
+
     public enum Misc
     {
         None = -1,
@@ -537,6 +622,14 @@ public static class E
 		Minigame
     }
 
+    /// <summary>
+    /// Map node status: 1 is chosen, 2 and up is finished, 6 mastered.
+    /// </summary>
+    public enum NodeStatus
+    {
+        Complete = 2
+    }
+
     public enum NodeType
     {
         Battle,
@@ -574,6 +667,16 @@ public static class E
         FiveHolyBomb = 280
     }
 
+    public enum PetCharmID
+    {
+        None = -1
+    }
+
+    public enum Pets
+    {
+        None = -1
+    }
+
     public enum PlayerBonuses
     {
         Gear,
@@ -587,6 +690,27 @@ public static class E
         Spell,
         Pet,
         Tool
+    }
+
+    /// <summary>
+    /// Status effect ids the player gets from poison and goo hits.
+    /// </summary>
+    public enum PlayerStatusEffects
+    {
+        Poison = 8,
+        Goo = 9
+    }
+
+    /// <summary>
+    /// The tabs of the player panel, in the order of its tab buttons.
+    /// </summary>
+    public enum PlayerTabs
+    {
+        Character,
+        Inventory,
+        Pets,
+        Prestige,
+        Relic
     }
 
     public enum PopupList
@@ -645,6 +769,13 @@ public static class E
     /// <summary>
     /// DemonCherub is 39, after the Misc ids 31 to 38, not next to FlyingBooks at 30.
     /// </summary>
+    public enum QuestType
+    {
+        Distance,
+        EnemyKill,
+        SpellUse
+    }
+
     public enum RareEnemies
     {
         None = -1,
@@ -757,6 +888,11 @@ public enum SoundList
         ReckoningWand = 129
     }
 
+    public enum SpecialUnlocks
+    {
+        None = -1
+    }
+
     public enum SpellMaterials
     {
         Fire,
@@ -828,6 +964,16 @@ public enum SoundList
         None
     }
 
+    /// <summary>
+    /// Tip ids, the index into tipData; they follow the raw ids 0 to 17 that the code already uses.
+    /// </summary>
+    public enum Tips
+    {
+        RelicTip1 = 18,
+        DuelSky = 19,
+        DuelWorld = 20
+    }
+
     public enum UIColors
     {
         Default,
@@ -835,7 +981,11 @@ public enum SoundList
         Red,
         Yellow,
         Teal,
-        Purple
+        Purple,
+        /// <summary>
+        /// No colour override. Not an index into GameDetails.UIColors.
+        /// </summary>
+        None
     }
 
     public enum UseItemRestoreType

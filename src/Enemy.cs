@@ -133,7 +133,7 @@ public class Enemy : BattleObject
         SetLife(hp);
         definition.damData.damage = damage;
 
-        if (!definition.IsStationary() && !definition.IsBoss() && definition.rarity != E.EnemyRarity.Normal)
+        if (!definition.IsStationary() && !definition.IsBoss() && definition.rarity != (int)E.EnemyRarity.Normal)
         {
             if (!enemy.hpBarUI)
             {
@@ -145,7 +145,7 @@ public class Enemy : BattleObject
 
             Game.SoundM.Play2DSound(E.SoundList.AreaComplete, 0.75f, 1f);
 
-            string txt = definition.rarity == E.EnemyRarity.Elite ? "Elite Monster!" : "Rare Monster!";
+            string txt = definition.rarity == (int)E.EnemyRarity.Elite ? "Elite Monster!" : "Rare Monster!";
             Game.UI.ShowTextSlideout(txt);
         }
 

@@ -526,7 +526,7 @@ public class Game : MonoBehaviour
         {
             case E.GameModes.Endless:
                 distanceType = (int)E.MetricType.DistanceTraveledNormal;
-                earnedType = (int)E.MetricType.GoldNormal;
+                earnedType = (int)E.MetricType.GoldEarnedClassic;
                 break;
             case E.GameModes.Hero:
                 distanceType = (int)E.MetricType.DistanceTraveledHero;
@@ -534,7 +534,7 @@ public class Game : MonoBehaviour
                 break;
             case E.GameModes.DailyDungeon:
                 distanceType = (int)E.MetricType.DistanceTraveledAdventure;
-                earnedType = (int)E.MetricType.GoldAdventure;
+                earnedType = (int)E.MetricType.GoldEarnedDungeon;
                 break;
         }
 
@@ -1146,11 +1146,10 @@ public class Game : MonoBehaviour
         }
         CheckNewBestStat(E.StatsOverall.BestGold, PlayerM.gold);
         CheckNewBestStat(E.StatsOverall.BestDistance, PlayerM.GetDistance());
-        Player.statsOverall[(int)E.StatsOverall.Gold] += PlayerM.gold;
-        Player.statsOverall[(int)E.StatsOverall.Distance] += PlayerM.GetDistance();
-        Player.statsOverall[(int)E.StatsOverall.DashTime] += PlayerM.dashTime;
-        Player.statsOverall[(int)E.StatsOverall.KillCount] += PlayerM.enemyKills;
-        Player.statsOverall[(int)E.StatsOverall.RoomLoops] += LevelM.completionLoops;
+        Player.statsOverall[(int)E.StatsOverall.TotalGold] += PlayerM.gold;
+        Player.statsOverall[(int)E.StatsOverall.TotalDistance] += PlayerM.GetDistance();
+        Player.statsOverall[(int)E.StatsOverall.TotalDashTime] += PlayerM.dashTime;
+        Player.statsOverall[(int)E.StatsOverall.LoopsCompleted] += LevelM.completionLoops;
 
         PlayerM.GiveCurrency();
         // Only epic coins not yet granted during the run are added here, so coins already given
@@ -1693,7 +1692,7 @@ public class Game : MonoBehaviour
             {
                 pos = spawnPosRight;
             }
-            BattleObject newOoze = LevelM.SpawnSpecific(12, 1, DQUtils.RandX(pos), 0f);
+            BattleObject newOoze = LevelM.SpawnSpecific(12, 1, DQUtils.RandX(pos, 1f), 0f);
             newOoze.OnDeathEvent += (int id) => { --NumAlive; };
 
             yield return new WaitForSeconds(Random.Range(0.3f, 1f));

@@ -3,8 +3,6 @@ using System.Linq;
 using System;
 using UnityEngine;
 using System.Xml.Serialization;
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine.Assertions;
 using Object = UnityEngine.Object;
 using Enums = E;
@@ -32,7 +30,7 @@ public class GearManager
         return gearList;
     }
 
-    public List<GearDef> CreateGearList(Enums.GearTypes[] _gearTypes, int[] _costTypes)
+    public List<GearDef> CreateGearList(Enums.GearTypes[] _gearTypes = null, int[] _costTypes = null)
     {
         var gearList = new List<GearDef>();
         for (var i = 0; i < gearData.gearData.Length; i++)
@@ -158,7 +156,7 @@ public class GearManager
                 {
                     value += gear.nextLevelIncrements[0] * (level - 1);
                 }
-                else if (attrib == Enums.Attribs.Health)
+                else if (attrib == Enums.Attribs.MaxHP)
                 {
                     value += gear.nextLevelIncrements[1] * (level - 1);
                 }
@@ -304,15 +302,15 @@ public class GearManager
         // With deductGold false the gear is granted with no charge and no metrics.
         if (deductGold)
         {
-            var metric = gear.costType == 0 ? Enums.MetricType.BoughtGear : Enums.MetricType.BoughtGearEpic;
+            var metric = gear.costType == 0 ? Enums.MetricType.BoughtGearGold : Enums.MetricType.BoughtGearEpic;
             ServerManager.ReportMetric(metric, gear.cost);
             ServerManager.ReportMetric(Enums.MetricType.BoughtGearId, gear.id);
 
             // Any cost type other than Epic is charged in gold.
-            if (gear.costType == (int)E.CurrencyType.Epic)
+            if (gear.costType == (int)E.CurrencyTypes.EpicCoins)
             {
                 Game.PlayerM.DecreaseCurrency(E.Currency.Epic, gear.cost);
-                Game.AchievementM.UpdateProgress((int)E.AchievementType.GetEquipmentEpic);
+                Game.AchievementM.UpdateProgress((int)E.AchievementType.GetEquipmentEpic, 1);
             }
             else
             {
@@ -330,7 +328,7 @@ public class GearManager
             Game.PlayerM.CurPlayer.ownedGear[gear.id] = true;
         }
 
-        Game.AchievementM.UpdateProgress((int)E.AchievementType.EquipmentSets);
+        Game.AchievementM.UpdateProgress((int)E.AchievementType.EquipmentSets, 1);
         SaveDataManager.SavePlayerData();
     }
     

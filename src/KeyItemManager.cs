@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
 using System.Xml.Serialization;
-using CodeStage.AntiCheat.ObscuredTypes;
-using CodeStage.AntiCheat.Storage;
 using Object = UnityEngine.Object;
 using Enums = E;
 
@@ -49,7 +47,7 @@ public class KeyItemManager
         {
             if (removeCurrency && keyItem.GetLevel() >= 0 && !keyItem.GetIsMaxLevel())
             {
-                if (keyItem.costType == (int) Enums.CurrencyType.Epic)
+                if (keyItem.costType == (int) Enums.CurrencyTypes.EpicCoins)
                 {
                     Game.PlayerM.DecreaseCurrency(Enums.Currency.Epic, keyItem.costLevels[keyItem.GetLevel()]);
                 }
@@ -59,7 +57,7 @@ public class KeyItemManager
                 }
             }
 
-            keyItem.SetStatus((int) Enums.KeyItemStatus.Collected);
+            keyItem.SetStatus((int) Enums.ItemStatus.Bought);
             Game.PlayerM.CurPlayer.KeyItemInfo.keyItemLevels[id]++;
             
             // The tip shows only on first collection; the clock stays paused until the popup's

@@ -39,7 +39,7 @@ public class ButtonBuyGear : ButtonNGUI
                 Game.SoundM.Play2DSound(E.SoundList.UIPurchase);
 
                 // A purchase is followed by an immediate equip, so the bought gear is always worn.
-                Game.GearM.BoughtGear(gear, gear.costType != 2);
+                Game.GearM.BoughtGear(gear, gear.costType != 2 && gear.costType != 4);
                 // equip it
                 Game.GearM.EquipGear(gear);
                 Game.SoundM.Play2DSound(E.SoundList.UIEquip);

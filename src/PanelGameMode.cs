@@ -61,7 +61,7 @@ public class PanelGameMode : Panel {
 		labelWorldProgress.text = (Mathf.Round(p * 1000.0f) / 10.0f).ToString();
 
 		// Inform the player they have filled the capacity
-		if(Game.PlayerM.CurPlayer.CurrencyEpicCoins > Game.KeyItemM.GetKeyItemValue(E.KeyItems.WalletCapacity)) {
+		if(Game.PlayerM.CurPlayer.CurrencyEpicCoins > Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity)) {
 			Game.PopupM.SetActivePopup(E.PopupList.Info).GetComponent<PopupInfo>().SetValues("Epic Coins", 
 			                  "You have more Epic Coins than your wallet can hold, you cannot earn any more until you upgrade your wallet.", 
 			                  "keyItemIcon_0");

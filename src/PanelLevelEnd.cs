@@ -260,8 +260,8 @@ public class PanelLevelEnd : Panel {
 		labelRating.color = (rating >= 3) ? new Color(0.95f,0.18f,0.18f) : labelRating.color;
 		
 		
-		// Forces the loop icons on in Story mode for level id 4.
-		SetLoop(Game.ActiveGameMode.gameType == E.GameMode.Story && Game.LevelM.curLevelDef.id == 4);
+		// Forces the loop icons on in Endless mode for level id 4.
+		SetLoop(Game.ActiveGameMode.gameType == E.GameModes.Endless && Game.LevelM.curLevelDef.id == 4);
 		
 		containerGold.alpha = 0f;
 		containerKills.alpha = 0f;
@@ -285,7 +285,7 @@ public class PanelLevelEnd : Panel {
 		Game.SoundM.Play2DSound(E.SoundList.AreaComplete, 1f, 1f);
 		// An ad shows on every Nth completed area, where N is adAreaCompleteRate. A value of -1
 		// turns ads off.
-		shouldShowAd = (GameDetails.adAreaCompleteRate != -1) && ((Game.PlayerM.CurPlayer.statsOverall[(uint)E.StatType.AreasCompleted] % GameDetails.adAreaCompleteRate) == 0f) ? true : false;
+		shouldShowAd = (GameDetails.adAreaCompleteRate != -1) && ((Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.AreasCompleted] % GameDetails.adAreaCompleteRate) == 0f) ? true : false;
 		doCompletionEffect = Game.LevelM.GetWillBeLoop();
 	}
 	

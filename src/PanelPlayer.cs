@@ -130,7 +130,7 @@ public class PanelPlayer : Panel
 		if (id >= 0)
 		{
 			KeyItemDef key = Game.KeyItemM.GetKeyItemByID(id);
-			isLocked = Game.KeyItemM.GetKeyItemStatus(id) == E.ItemStatus.Locked;
+			isLocked = Game.KeyItemM.GetKeyItemStatus(id) == (int)E.ItemStatus.Locked;
 			// Sprite name is built from the key item id, e.g. id 3 gives "keyItemIcon_3".
 			containerLocked.transform.FindChild("spriteIcon").GetComponent<UISprite>().spriteName = "keyItemIcon_" + id.ToString();
 			containerLocked.transform.FindChild("labelDesc").GetComponent<UILabel>().text = "You require the [00FF00]" + key.name + "[-] key item to unlock " + buttonPlayerTab[curTabIndex].desc + ".";

@@ -95,7 +95,7 @@ public class PanelWorldMap : Panel
 		}
 		
 		labelEpic.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyEpicCoins > 0 || Game.KeyItemM.GetKeyItemStatus(2) > 0);
-		labelChallengeTickets.transform.parent.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyChallengeTickets > 0 || Game.KeyItemM.GetKeyItemStatus((int)E.KeyItemList.Tickets) > 0);
+		labelChallengeTickets.transform.parent.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyChallengeTickets > 0 || Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.Tickets) > 0);
 
 		SetNodeStatuses();
 		UpdateContents();

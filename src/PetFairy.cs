@@ -29,7 +29,7 @@ public class PetFairy : Pet {
         Game.GetEffect("fxFairySpark", new Vector3(transform.position.x + 0.6f, transform.position.y - 0.2f, 0), Quaternion.identity);
 
         Game.AddEffectPrefabToDic("fxBeamsGold");
-        Game.GetEffect("fxBeamsGold", Game.PlayerM.goPlayer.transform.position);
+        Game.GetEffect("fxBeamsGold", Game.PlayerM.goPlayer.transform.position, Quaternion.identity);
 
         Game.SoundM.Play2DSound(E.SoundList.PlayerHealed, 1, 1);
     }

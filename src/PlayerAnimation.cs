@@ -73,6 +73,6 @@ public class PlayerAnimation : MonoBehaviour {
         Vector3 pos = Game.PlayerM.goPlayer.transform.position;
 
         Game.AddEffectPrefabToDic ("fxDustCircle");
-        Game.GetEffect ("fxDustCircle", new Vector3 (pos.x, pos.y, pos.z + 0.3f));
+        Game.GetEffect ("fxDustCircle", new Vector3 (pos.x, pos.y, pos.z + 0.3f), Quaternion.identity);
     }
 }

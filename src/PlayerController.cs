@@ -333,7 +333,7 @@ public class PlayerController : MonoBehaviour {
 		transform.rotation = Quaternion.identity;
 		
 		IsFrozen = false;
-		iceDamageDef = new DamageDef(null, freezeTickDamage, DamageType.None, null, false, 4, null, string.Empty, null);
+		iceDamageDef = new DamageDef(null, freezeTickDamage, (int)E.DamageType.None, null, false, 4, null, string.Empty, null);
 		iceDamageDef.showDmgNumbers = true;
 		
 		isAttacking = false;
@@ -1089,7 +1089,7 @@ public class PlayerController : MonoBehaviour {
 			yield return null;
 		}
 		
-		Game.cameraFollow.CameraShake(10f);
+		Game.cameraFollow.CameraShake(10f, 4f);
 		animator.enabled = true;
 		fxFreezeRenderer.sprite = fxFreezeSprites[5];
 		

@@ -550,32 +550,23 @@ public class PlayerManager : MonoBehaviour
         attribs = new float[GameDetails.attribCount];
         statusEffectBonus = new float[GameDetails.attribCount];
         curStatusEffects = new List<StatusEffectDef>();
-        attribs[(int)E.Attribs.AttackBounces] = 3;
-        attribs[(int)E.Attribs.AttackSpeed] = 2;
+        attribs[(int)E.Attribs.AtkSpeed] = 2;
 
         // Max HP grows by hpPerLevel for each level after the first; e.g. level 4 gives 20 + 3 * 5
         // = 35.
         attribs[(int)E.Attribs.MaxHP] = 20 + ((CurPlayer.level - 1) * hpPerLevel);
-        attribs[(int)E.Attribs.MoveSpeed] = 0.1f;
         attribs[(int)E.Attribs.Damage] = 1;
-        attribs[(int)E.Attribs.DamageInterval] = 1.5f;
         attribs[(int)E.Attribs.WeaponDamageMagic] = 1;
-        attribs[(int)E.Attribs.MaxRevives] = 50;
+        attribs[(int)E.Attribs.ReviveLimit] = 50;
         attribs[17] = 5;
 
         // Max mana grows by mpPerLevel for each level after the first; e.g. level 4 gives 10 + 3 *
         // 2 = 16.
         attribs[(int)E.Attribs.MaxMana] = 10 + ((CurPlayer.level - 1) * mpPerLevel);
         attribs[(int)E.Attribs.ManaRegen] = 0.1f;
-        attribs[(int)E.Attribs.TimeFreeze] = 3;
-        attribs[(int)E.Attribs.TimeSlow] = 3;
         attribs[(int)E.Attribs.SpellCooldown] = 1;
 
-        attribs[(int)E.Attribs.ItemBlastRadius] = 25;
-        attribs[(int)E.Attribs.ItemDuration] = 1;
         attribs[(int)E.Attribs.ItemCooldown] = 1.5f;
-        attribs[(int)E.Attribs.VisibilityCurrent] = 0.5f;
-        attribs[(int)E.Attribs.DashCooldown] = 5;
 
         // Stamina and mana start full, so they must be read after the base attributes above have
         // been set.
@@ -692,13 +683,13 @@ public class PlayerManager : MonoBehaviour
 
             }
             //ignore blocks and eva
-            if (damageData.damType == (int)E.DamageType.Poison && Utils.RollChance(GetAttribValue(E.Attribs.ResistPoison), 0f))
+            if (damageData.damType == (int)E.DamageType.Poison && !Utils.RollChance(GetAttribValue(E.Attribs.ResistPoison), 0f))
             {
                 stamina -= damage;
                 stamina = Mathf.Max(stamina, 0.1f);
             }
             //check for absolute negation
-            if (damageData.damType == (int)E.DamageType.Magic)
+            if (damageData.damType != (int)E.DamageType.Special && damageData.damType != (int)E.DamageType.Field && damageData.damType != (int)E.DamageType.Poison)
             {
                 //has invincibility
                 if (GetAttribValue(E.Attribs.Invincibility) > 0)
@@ -911,7 +902,7 @@ public class PlayerManager : MonoBehaviour
                     {
                         Game.UseItemM.UseItem(44, true);
                     }
-                    Game.AchievementM.UpdateProgress((int)E.AchieveID.blockCount);
+                    Game.AchievementM.UpdateProgress((int)E.AchievementType.BlockCount, 1);
                 }
             }
             //animations
@@ -1049,8 +1040,8 @@ public class PlayerManager : MonoBehaviour
     }
     public bool GetHasEnoughCurrency(int _cost, int _costType)
     {
-        int playerGold = _costType == (int)E.CostType.EpicCoins ? CurPlayer.CurrencyEpicCoins : CurPlayer.CurrencyGold;
-        bool isFree = (_costType == (int)E.CostType.Free || _costType == (int)E.CostType.Unobtainable);
+        int playerGold = _costType == (int)E.CurrencyTypes.EpicCoins ? CurPlayer.CurrencyEpicCoins : CurPlayer.CurrencyGold;
+        bool isFree = (_costType == (int)E.CurrencyTypes.Free || _costType == (int)E.CurrencyTypes.Unobtainable);
         if (isFree)
         {
             return true;
@@ -1262,9 +1253,9 @@ public class PlayerManager : MonoBehaviour
     }
     public void ModifyEpicCoins(int value)
     {
-        // Epic coins are only credited while the saved balance is below the WorldMap key item
+        // Epic coins are only credited while the saved balance is below the Epic Wallet key item
         // value, so that value acts as a cap on earning.
-        if (value > 0 && CurPlayer.CurrencyEpicCoins < Game.KeyItemM.GetKeyItemValue((int)KeyItemID.WorldMap))
+        if (value > 0 && CurPlayer.CurrencyEpicCoins < Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity))
         {
             totaledEpicAccum += value;
         }
@@ -1751,7 +1742,7 @@ public class PlayerManager : MonoBehaviour
         yield return new WaitForSeconds(1f);
         deathAdCounts++;
         Revive();
-        MetricTrigger((int)E.Metric.WatchedAdGetRevive);
+        MetricTrigger((int)E.Metrics.WatchedAdGetRevive);
         Analytics.CustomEvent("AD Watch - Revive", new Dictionary<string, object>
         {
             {"Watched Ad", true },

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 
-using SimpleJSON;
 
 /// <summary>
 /// Consolation chest: tap several times to break it open, then tap again to claim the prize and

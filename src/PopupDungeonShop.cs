@@ -158,7 +158,7 @@ public class PopupDungeonShop : MonoBehaviour {
 		bool canAfford = Game.PlayerM.HasCurrency(useGold ? E.Currency.Gold : E.Currency.Epic, item.cost);
 		
 		if (canAfford) {
-			E.MetricType metric = useGold ? E.MetricType.ShopBuyByGold : E.MetricType.ShopBuyByEpic;
+			E.MetricType metric = useGold ? E.MetricType.BoughtHubItemGold : E.MetricType.BoughtHubItemEpic;
 			
 			ServerManager.ReportMetric(metric, item.cost);
 			Game.PlayerM.DecreaseCurrency(useGold ? E.Currency.Gold : E.Currency.Epic, item.cost);
@@ -307,7 +307,7 @@ public class PopupDungeonShop : MonoBehaviour {
 					int itemId = nonCappedItems[UnityEngine.Random.Range(0, nonCappedItems.Count)];
 					UseItemDef itemToFill = items[itemId];
 					
-					float maxUseItemValue = Game.PlayerM.CurPlayer.staticAttribs[(int) E.Attribs.MaxUseItem];
+					float maxUseItemValue = Game.PlayerM.CurPlayer.staticAttribs[(int) E.Attribs.MaxUseItems];
 					
 					float valueToFillFloat = maxUseItemValue - itemToFill.GetQuantity();
 					

@@ -400,7 +400,7 @@ public class PopupFountain : MonoBehaviour {
         }
 
         ////Show FX
-        GameObject fx = Game.GetEffect("fxPetAppear", chests[0]._transform.localPosition);
+        GameObject fx = Game.GetEffect("fxPetAppear", chests[0]._transform.localPosition, Quaternion.identity);
         fx.transform.SetParent(chests[0]._transform, false);
         fx.transform.localPosition = Vector3.zero + Vector3.right*2.1f;
         fx.transform.localScale = new Vector3(50f, 50f, 1);

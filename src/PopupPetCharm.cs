@@ -59,13 +59,13 @@ public class PopupPetCharm : NGUIPopup {
 
 		}
 		// Buying is offered only for a locked charm whose pet meets reqLevel.
-		if(petCharmDef != null && petDef != null && petDef.GetLevel() > 0 && petDef.GetLevel() >= petCharmDef.reqLevel && petCharmDef.GetStatus() == PetCharmStatus.Locked)
+		if(petCharmDef != null && petDef != null && petDef.GetLevel() > 0 && petDef.GetLevel() >= petCharmDef.reqLevel && petCharmDef.GetStatus() == (int)E.ItemStatus.Locked)
 		{
 			containers[0].gameObject.SetActive(true);
 			buttonBuyCharm.SetContent(petCharmDef);
 		}
 		// Any unlocked charm gets the toggle panel, whatever the pet state.
-		if(petCharmDef != null && petCharmDef.GetStatus() != PetCharmStatus.Locked)			
+		if(petCharmDef != null && petCharmDef.GetStatus() != (int)E.ItemStatus.Locked)			
 		{
 			containers[1].gameObject.SetActive(true);
 			buttonToggleCharm.SetContent(petCharmDef, this);
@@ -75,7 +75,7 @@ public class PopupPetCharm : NGUIPopup {
 
 	public void SetStatusLabel(PetCharmDef petCharmDef)
 	{
-		string status = petCharmDef.GetStatus() == PetCharmStatus.Equipped ? "[4CFF4C]On[-]" : "[FF5454]Off[-]";
+		string status = petCharmDef.GetStatus() == (int)E.ItemStatus.Bought ? "[4CFF4C]On[-]" : "[FF5454]Off[-]";
 		labelStatus.text = "Charm is: " + status;
 	}
 }

@@ -74,7 +74,7 @@ public class SkillManager
             }
 
             // update curr stamina if skill is health skill
-            if (skill.GetPropsAttrib() == E.Attribs.Health && Game.playerActive)
+            if (skill.GetPropsAttrib() == E.Attribs.MaxHP && Game.playerActive)
             {
                 // A health skill also adds one point's value to current stamina right away, but
                 // only while the player is active.

@@ -225,7 +225,7 @@ public class SpellManager : MonoBehaviour
                 {
                     // The PainfulMagic rule deals half the cost as pierce damage, using integer
                     // division (cost 15 deals 7). Stamina is then raised to at least 0.1.
-                    Game.PlayerM.TakeDamage(new DamageDef(null, magicCost / 2, (int)E.Attribs.Pierce,
+                    Game.PlayerM.TakeDamage(new DamageDef(null, magicCost / 2, (int)E.DamageType.Special,
                                 null, false, 4f));
                     Game.PlayerM.stamina = Mathf.Max(Game.PlayerM.GetStamina(), 0.1f);
                 }
@@ -328,7 +328,7 @@ public class SpellManager : MonoBehaviour
                     Game.PlayerM.CurPlayer.statsOverall[6]++;
                     Game.AchievementM.UpdateProgress(2, 1, -1);
 
-                    Game.QuestM.UpdateQuestProgress(1, (int)Quest.questType.kUseSpells);
+                    Game.QuestM.UpdateQuestProgress(1, (int)E.QuestType.SpellUse);
                 }
             }
         }

@@ -57,24 +57,6 @@ public class StoreItemManager
     private void CloseShields()
     {
         UnityEngine.GameObject activePopup = Game.PopupM.GetActivePopup();
-        GoldShop GoldShop = activePopup.GetComponent<GoldShop>();
-        if (GoldShop != null)
-        {
-            GoldShop.RefreshItems();
-            GoldShop.ToggleClickShield(false);
-        }
-        PetOrbShop PetOrbShop = activePopup.GetComponent<PetOrbShop>();
-        if (PetOrbShop != null)
-        {
-            PetOrbShop.RefreshItems();
-            PetOrbShop.ToggleClickShield(false);
-        }
-        TicketShop TicketShop = activePopup.GetComponent<TicketShop>();
-        if (TicketShop != null)
-        {
-            TicketShop.RefreshItems();
-            TicketShop.ToggleClickShield(false);
-        }
         PopupPremiumShop popupPremiumShop = activePopup.GetComponent<PopupPremiumShop>();
         if (popupPremiumShop != null)
         {

@@ -145,7 +145,7 @@ public class UIManager : UnityEngine.MonoBehaviour
     public void CreateDamageLabel(float damage, UnityEngine.Vector3 pos, UnityEngine.Color color)
     {
         //don't show damage numbers if the game option is toggled
-        if (Game.PlayerM.CurPlayer.optionToggles[(int)E.ToggleType.DamageNumbers])
+        if (Game.PlayerM.CurPlayer.optionToggles[(int)E.MoreOptions.HideDamageNumbers])
         return;
 
         float damageAmount = UnityEngine.Mathf.Clamp(damage, 1, 150);
@@ -307,11 +307,11 @@ public class UIManager : UnityEngine.MonoBehaviour
         {
             switch (Game.QuestM.GetQuest().questType)
             {
-                case QuestType.Distance:
+                case (int)E.QuestType.Distance:
                     return isHudIcon ? "quest_distance_HUD" : "quest_distance";
-                case QuestType.EnemyKill:
+                case (int)E.QuestType.EnemyKill:
                     return isHudIcon ? "quest_enemyKill_HUD" : "quest_enemyKill";
-                case QuestType.SpellUse:
+                case (int)E.QuestType.SpellUse:
                     return isHudIcon ? "quest_spellUse_HUD": "quest_spellUse";
                 default: return isHudIcon ? "quest_itemUse_HUD" : "quest_itemUse";
             }
