@@ -1,13 +1,16 @@
 using UnityEngine;
+using System.Linq;
 
 public class GearData
 {
 	/// <summary>
-	/// A gear's id is its slot here. 0-7 weapons, 8-13 armor, 14-20 accessories, 21-23 legendary
-	/// gear (found in the daily dungeon), 24 an accessory behind special unlock 0. Costs are in
-	/// gold (costType 0) or epic coins (costType 1).
+	/// A gear's id is its slot here, and an index into the player's owned gear and legendary
+	/// levels. 0-7 weapons, 8-13 armor, 14-20 accessories, 24 an accessory behind special unlock
+	/// 0, 120-129 the legendary gear of E.SpecialItems (found in the daily dungeon); the ids
+	/// between are disabled placeholders. Costs are in gold (costType 0) or epic coins (costType 1);
+	/// legendary gear is Unobtainable (5).
 	/// </summary>
-	public GearDef[] gearData = new GearDef[25];
+	public GearDef[] gearData = new GearDef[130];
 
 	/// <summary>
 	/// Attack delay (AtkRate) at or below which the character screen reads slow, med, fast and
@@ -87,33 +90,88 @@ public class GearData
 								 new E.Attribs[] {E.Attribs.Int, E.Attribs.MaxMana}, new float[] {10, 5});
 		gearData[20].specialAttribs = new E.Attribs[] {E.Attribs.Int, E.Attribs.MaxMana};
 
-		// Legendary gear: levels 1 to 10 come from the daily dungeon; buying it again raises the
-		// level. Specials scale with the level (value / 10 * level).
-		gearData[21] = new GearDef(21, E.GearTypes.Weapon, "Blade of Ages", "A legendary sword.", 5000, 0, 1,
-								 new E.Attribs[] {E.Attribs.Damage, E.Attribs.AtkRate, E.Attribs.Range, E.Attribs.CritChance, E.Attribs.Luck, E.Attribs.FireDamage},
-								 new float[] {20, 0.8f, 4f, 10, 10, 0.5f});
-		gearData[21].subType = E.GearSubType.Sword;
-		gearData[21].specialAttribs = new E.Attribs[] {E.Attribs.CritChance, E.Attribs.Luck, E.Attribs.FireDamage};
-		gearData[21].legendaryLevelCount = 10;
-		gearData[21].nextLevelIncrements = new float[] {3, 0};
-		gearData[21].nextText = "+3 Damage";
-		gearData[22] = new GearDef(22, E.GearTypes.Armor, "Aegis of Ages", "Legendary armor.", 5000, 0, 1,
-								 new E.Attribs[] {E.Attribs.Defense, E.Attribs.MaxHP, E.Attribs.MoveSpeedMax, E.Attribs.ResistAilment, E.Attribs.Dodge, E.Attribs.Luck},
-								 new float[] {0.25f, 20, 10, 20, 10, 10});
-		gearData[22].specialAttribs = new E.Attribs[] {E.Attribs.ResistAilment, E.Attribs.Dodge, E.Attribs.Luck};
-		gearData[22].legendaryLevelCount = 10;
-		gearData[22].nextLevelIncrements = new float[] {0.02f, 5};
-		gearData[22].nextText = "+2% Defense, +5 HP";
-		gearData[23] = new GearDef(23, E.GearTypes.Accessory, "Crown of Ages", "A legendary crown.", 5000, 0, 1,
-								 new E.Attribs[] {E.Attribs.Int, E.Attribs.MaxMana, E.Attribs.Luck}, new float[] {10, 20, 10});
-		gearData[23].specialAttribs = new E.Attribs[] {E.Attribs.Int, E.Attribs.MaxMana, E.Attribs.Luck};
-		gearData[23].legendaryLevelCount = 10;
-		gearData[23].nextText = "Stronger specials";
-
 		// Granted by an achievement (special unlock 0), then bought as usual.
 		gearData[24] = new GearDef(24, E.GearTypes.Accessory, "Champion's Crest", "Worn by champions.", 2500, 0, 1,
 								 new E.Attribs[] {E.Attribs.Damage, E.Attribs.MaxHP}, new float[] {5, 10});
 		gearData[24].specialAttribs = new E.Attribs[] {E.Attribs.Damage, E.Attribs.MaxHP};
 		gearData[24].specialUnlockID = 0;
+
+		// Legendary gear: levels 1 to 10 come from the daily dungeon, and it can't be bought.
+		// Damage (weapon), Defense and MaxHP (armor) grow by nextLevelIncrements per level; the
+		// specials scale with the level (value / 10 * level). The third special shows at level 10.
+		gearData[120] = Legendary(E.SpecialItems.RaptorTalon, E.GearTypes.Accessory, "Raptor Talon", "Strike first, strike true.", new E.Attribs[0], new float[0],
+								 new E.Attribs[] {E.Attribs.CritChance, E.Attribs.Dodge, E.Attribs.SneakAttack}, new float[] {10, 10, 20});
+		gearData[121] = Legendary(E.SpecialItems.CatsEyeBand, E.GearTypes.Accessory, "Cat's Eye Band", "Nothing escapes its gaze.", new E.Attribs[0], new float[0],
+								 new E.Attribs[] {E.Attribs.Luck, E.Attribs.Dodge, E.Attribs.TreasureHunt}, new float[] {20, 10, 10});
+		gearData[122] = Legendary(E.SpecialItems.DragoonCasque, E.GearTypes.Armor, "Dragoon Casque", "Forged in dragon fire.", armor, new float[] {0.2f, 15, 10},
+								 new E.Attribs[] {E.Attribs.ResistAilment, E.Attribs.FireDamage, E.Attribs.ReturnDamage}, new float[] {20, 0.5f, 5});
+		gearData[122].nextLevelIncrements = new float[] {0.01f, 3};
+		gearData[122].nextText = "+1% Defense, +3 HP";
+		gearData[123] = Legendary(E.SpecialItems.BlessedVestments, E.GearTypes.Armor, "Blessed Vestments", "Woven with holy light.", armor, new float[] {0.15f, 20, 10.5f},
+								 new E.Attribs[] {E.Attribs.MaxMana, E.Attribs.HolyDamage, E.Attribs.ResistPoison}, new float[] {20, 0.5f, 50});
+		gearData[123].nextLevelIncrements = new float[] {0.01f, 4};
+		gearData[123].nextText = "+1% Defense, +4 HP";
+		gearData[124] = Legendary(E.SpecialItems.GhostKnightsSabre, E.GearTypes.Weapon, "Ghost Knight's Sabre", "Its knight still follows it.", weapon, new float[] {22, 0.9f, 4f},
+								 new E.Attribs[] {E.Attribs.SummonDamageBonus, E.Attribs.SummonDuration, E.Attribs.CritChance}, new float[] {0.5f, 0.5f, 10});
+		gearData[124].subType = E.GearSubType.Sword;
+		gearData[125] = Legendary(E.SpecialItems.HydrasFang, E.GearTypes.Weapon, "Hydra's Fang", "Still drips with venom.", weapon, new float[] {14, 0.6f, 2.8f},
+								 new E.Attribs[] {E.Attribs.Poison, E.Attribs.PoisonDamage, E.Attribs.HydraFireSummon}, new float[] {1, 10, 20});
+		gearData[125].subType = E.GearSubType.Dagger;
+		gearData[126] = Legendary(E.SpecialItems.StaffOfWither, E.GearTypes.Weapon, "Staff of Wither", "All it touches withers.", weapon, new float[] {16, 1f, 4.5f},
+								 new E.Attribs[] {E.Attribs.Int, E.Attribs.StaffBonusDamage, E.Attribs.AutoAttackPoison}, new float[] {20, 0.3f, 10});
+		gearData[126].subType = E.GearSubType.Staff;
+		gearData[126].damageType = 2;
+		gearData[126].weaponHitSound = E.SoundList.MagicDamage;
+		gearData[127] = Legendary(E.SpecialItems.BladeOfSagas, E.GearTypes.Weapon, "Blade of Sagas", "Every hero has carried it.", weapon, new float[] {26, 0.85f, 4.2f},
+								 new E.Attribs[] {E.Attribs.SwordBonusDamage, E.Attribs.VsBoss, E.Attribs.CritChance}, new float[] {0.3f, 0.5f, 10});
+		gearData[127].subType = E.GearSubType.Sword;
+		gearData[128] = Legendary(E.SpecialItems.KnifeOfFates, E.GearTypes.Weapon, "Knife of Fates", "It cuts the thread of fate.", weapon, new float[] {12, 0.5f, 2.5f},
+								 new E.Attribs[] {E.Attribs.Luck, E.Attribs.CritChanceDagger, E.Attribs.InstantKillChance}, new float[] {20, 15, 5});
+		gearData[128].subType = E.GearSubType.Knife;
+		gearData[129] = Legendary(E.SpecialItems.ReckoningWand, E.GearTypes.Weapon, "Reckoning Wand", "Calls down the storm.", weapon, new float[] {15, 0.9f, 5f},
+								 new E.Attribs[] {E.Attribs.Int, E.Attribs.LightningDamage, E.Attribs.AutoAttackLightning}, new float[] {20, 0.5f, 10});
+		gearData[129].subType = E.GearSubType.Wand;
+		gearData[129].damageType = 2;
+		gearData[129].weaponHitSound = E.SoundList.MagicDamage;
+
+		for (int i = 0; i < gearData.Length; i++)
+		{
+			GearDef gear = gearData[i];
+			// Ids with no gear get a disabled row, so every loop over the table can read them.
+			if (gear == null)
+			{
+				gearData[i] = new GearDef(i, E.GearTypes.None, "Unused", string.Empty, 0, (int)E.CurrencyTypes.Unobtainable, 1, new E.Attribs[0], new float[0]);
+				gearData[i].enabled = false;
+			}
+			// The weapon slot is never empty (a weapon can't be unequipped), so each weapon also
+			// carries what no other source gives a fresh player: the critical hit multiplier, the
+			// charged blast (twice the weapon's damage), the wait between blocks, the block's
+			// strike back and the first spell slot. On legendary weapons GearManager scales these
+			// with the level like the specials.
+			else if (gear.gearType == E.GearTypes.Weapon)
+			{
+				gear.attribsD[E.Attribs.CritDamage] = 2;
+				gear.attribsD[E.Attribs.ChargeDamage] = gear.attribsD[E.Attribs.Damage] * 2;
+				gear.attribsD[E.Attribs.ChargeSize] = 1;
+				gear.attribsD[E.Attribs.ChargeTime] = 1.5f;
+				gear.attribsD[E.Attribs.BlockRate] = 1;
+				gear.attribsD[E.Attribs.BlockDamage] = 1;
+				gear.attribsD[E.Attribs.SpellSlots] = 1;
+			}
+		}
+	}
+
+	/// <summary>
+	/// A legendary gear row: the base stats (weapon or armor) and its three specials, with 10 levels.
+	/// </summary>
+	private static GearDef Legendary(E.SpecialItems item, E.GearTypes gearType, string name, string desc, E.Attribs[] stats, float[] statValues, E.Attribs[] specials, float[] specialValues)
+	{
+		GearDef gear = new GearDef((int)item, gearType, name, desc, 0, (int)E.CurrencyTypes.Unobtainable, 1,
+								   stats.Concat(specials).ToArray(), statValues.Concat(specialValues).ToArray());
+		gear.specialAttribs = specials;
+		gear.legendaryLevelCount = 10;
+		gear.nextLevelIncrements = new float[] {gearType == E.GearTypes.Weapon ? 2 : 0, 0};
+		gear.nextText = gearType == E.GearTypes.Weapon ? "+2 Damage" : "Stronger specials";
+		return gear;
 	}
 }

@@ -555,6 +555,7 @@ public class PlayerManager : MonoBehaviour
         // Max HP grows by hpPerLevel for each level after the first; e.g. level 4 gives 20 + 3 * 5
         // = 35.
         attribs[(int)E.Attribs.MaxHP] = 20 + ((CurPlayer.level - 1) * hpPerLevel);
+        attribs[(int)E.Attribs.MoveSpeedAccel] = 0.1f;
         attribs[(int)E.Attribs.Damage] = 1;
         attribs[(int)E.Attribs.WeaponDamageMagic] = 1;
         attribs[(int)E.Attribs.ReviveLimit] = 50;

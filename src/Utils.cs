@@ -219,7 +219,7 @@ public static class Utils
 
     #region NUMBERS
     /// <summary>
-    /// Moves n toward target by a per second, without passing it.
+    /// Moves n toward target by a for each call, without passing it.
     /// </summary>
     public static float IncrementTowards(float n, float target, float a)
     {
@@ -228,7 +228,7 @@ public static class Utils
             return n;
         }
         float dir = Mathf.Sign(target - n);
-        n += a * Game.Clock.deltaTime * dir;
+        n += a * dir;
         return (dir == Mathf.Sign(target - n)) ? n : target;
     }
 
