@@ -1,0 +1,31 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    // Job 1: Game.Awake builds the managers and the save data; Game.Start starts the services.
+    [Fact]
+    public void BootCreatesManagersSaveDataAndServices()
+    {
+        Game game = TestGame.Boot();
+        TestGame.Step(); // the store answers a frame after Game.Start
+
+        Assert.Same(game, Game.Instance);
+        Assert.NotNull(Game.UI);
+        Assert.NotNull(Game.UI.hud);
+        Assert.NotNull(Game.PopupM);
+        Assert.NotNull(Game.Server.Settings);
+        Assert.NotNull(Game.LevelM);
+        Assert.Equal(3, SaveDataManager.SaveData.Players.Length);
+        Assert.Same(SaveDataManager.SaveData.Players[0], Game.PlayerM.CurPlayer);
+        Assert.Equal(1, SaveDataManager.Settings.timesPlayed);
+        Assert.False(string.IsNullOrEmpty(SaveDataManager.Settings.guid));
+        Assert.True(File.Exists(SaveDataManager.GetPlayerSavePath()));
+        Assert.NotNull(Game.SpellM.GetSpellById(0));
+        Game.BattleEffectM.StopAllBattleEffects();
+
+        Assert.True(UnityServices.CanPurchase());
+        Assert.False(Social.localUser.authenticated);
+    }
+}

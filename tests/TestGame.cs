@@ -1,0 +1,267 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Xml.Serialization;
+using UnityEngine;
+using Xunit;
+
+// Tests reset the engine and the game's statics, so they must not run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the program as the host does: the main scene's objects that the code looks up by name or tag,
+/// then the Game component (its Awake builds every manager and the current player), then one frame so
+/// Start runs. Each Boot gets a fresh engine, fresh statics and a fresh temp folder.
+/// </summary>
+public static class TestGame
+{
+    // The scene: "path[#tag]: Component(field=value) ...". {a,b} and {0..2} expand; a name starting with
+    // '!' is saved inactive. Roots are built inactive and activated when complete, so Awake finds children.
+    const string M = "UI Root/Camera/";
+    static readonly string[] Scene =
+    {
+        "Main Camera#MainCamera: Camera CameraFollow", "Main Camera/cmpScreenWipe: MeshRenderer UVShrinker",
+        "{prefabBounds,prefabSpellBounds}: BoxCollider2D", "Death#Death", "_spawners/spawner{0..2}: BoxCollider2D",
+        "_background/enviroDDHub: Enviro", "_background/enviroDDHub/staticSection/Fountain", "_background/fxPlayerFog: SpriteRenderer",
+        "UI Root/Camera#UICamera: Camera", M + "cmpFade: UISprite RetroFade",
+        M + "panelComponents/{cmpAchievementUnlocked,cmpItemFound,cmpTip}: UIWidget",
+        M + "panelComponents/cmpAchievementUnlocked: CmpAchievementUnlocked", M + "panelComponents/cmpItemFound: CmpItemFound",
+        M + "panelComponents/cmpTip: CmpTip", M + "panelComponents/cmpTextSlideout: CmpTextSlideout",
+        M + "panelComponents/{cmpAchievementUnlocked/labelName,cmpAchievementUnlocked/labelDesc,cmpItemFound/labelName,cmpTextSlideout/label,cmpTip/labelText}: UILabel",
+        M + "panelComponents/{cmpAchievementUnlocked,cmpItemFound,cmpTip}/spriteIcon: UISprite",
+        // panels
+        M + "panelMainMenu: MainMenu", M + "panelMainMenu/labelVersion: UILabel",
+        M + "panelMainMenu/containerButtons/button1: UISprite ButtonSelectPlayer(playerSlot=0)",
+        M + "panelMainMenu/containerButtons/button2: UISprite ButtonSelectPlayer(playerSlot=1)",
+        M + "panelMainMenu/containerButtons/button3: UISprite ButtonSelectPlayer(playerSlot=2)",
+        M + "panelMainMenu/containerButtons/button{1..3}/{labelProgress,labelNewGame}: UILabel",
+        M + "panelMainMenu/containerButtons/button{1..3}/{spriteIcon,spriteArea,spriteActive}: UISprite",
+        M + "panelMainMenu/containerButtons/button{1..3}/!spritePlayer: PlayerAnimation",
+        M + "panelInstructions: Instructions", M + "panelInstructions/containerStep{0..2}",
+        M + "panelGameOver: GameOver", M + "panelGameOver/containerStats/{containerGold,containerKills,containerTime}: UIWidget",
+        M + "panelGameOver/containerStats/{labelTitle,containerKills/labelKills,containerTime/labelTime,containerGold/labelGold,containerGold/labelMultiplier}: UILabel",
+        M + "panelGameOver/containerStats/{containerTime/spriteLoop,containerGold/spriteIcon}: UISprite",
+        M + "panelGameOver/containerWatchAd/buttonWatchAd: UISprite ButtonGetItem", M + "panelGameOver/containerWatchAd/buttonWatchAd/labelRareChance: UILabel",
+        M + "panelGameOver/{containerTips/labelTip,containerQuest/labelDesc,labelNewBest}: UILabel",
+        M + "panelGameOver/containerQuest/{spriteQuest,spriteCollect,spriteFill}: UISprite",
+        M + "panelGameOver/containerButtons/buttonOkay: UISprite ButtonNGUI", M + "panelGameOver/containerButtons/{buttonTweet,buttonLeaderboard}",
+        M + "panelHUD: HUD", M + "panelHUD/containerLoot: UIWidget", M + "panelHUD/containerLoot/labelLoot: UILabel",
+        M + "panelHUD/{containerPromo,containerFirstEntryArrows,containerGuideBlock,containerUseArrows,containerSplat,buttonSkills}",
+        M + "panelHUD/{containerStamina,containerMagic,containerGold}: UIObject",
+        M + "panelHUD/{containerFrozen,containerDehydrate,containerStamina,containerMagic,containerProgress,containerBossHP}/spriteFill: UISprite",
+        M + "panelHUD/{containerStamina/spriteHeart,containerMagic/spriteMana,containerGold/spriteIcon,spriteFlash}: UISprite",
+        M + "panelHUD/containerProgress/{spriteEndIcon,spriteLoop,spriteBossNear}: UISprite",
+        M + "panelHUD/{containerStamina/labelStamina,containerMagic/labelMagic,containerGold/labelGold,containerScore/labelScore}: UILabel",
+        M + "panelHUD/{containerDistance/labelDistance,containerDailyDungeon/labelLevel,labelLevel,labelWave,labelEffect,labelAreaComplete,labelDebug}: UILabel",
+        M + "panelLevelEnd: PanelLevelEnd", M + "panelLevelEnd/{containerStats/containerGold,containerStats/containerKills,containerStats/containerTime,containerLoop}: UIWidget",
+        M + "panelLevelEnd/{containerStats/containerGold/labelGold,containerStats/containerKills/labelKills,containerStats/containerTime/labelTime}: UILabel",
+        M + "panelLevelEnd/{containerStats/labelRate,containerLoop/labelLoops,labelTap}: UILabel",
+        M + "panelLevelEnd/containerProgress/{spriteLichHead,spriteAreaComplete{0..5},spriteAreaCheck{0..5},spritePath{1..5}}: UISprite",
+        M + "panelLevelEnd/labelTap/{spriteLoopLeft,spriteLoopRight}: UISprite",
+        M + "panelIntro: PanelIntro", M + "panelIntro/buttonStart: UISprite ButtonNGUI",
+        M + "panelPlayer: PanelPlayer", M + "panelPlayer/containerMain{,/containerTabs,/containerActive}: UIWidget",
+        M + "panelPlayer/containerMain/containerTabs/containerLocked: UIPanel", M + "panelPlayer/containerMain/containerTabs/buttonPromo",
+        M + "panelPlayer/containerMain/containerActive/cmpPlayer: CmpCharacter", M + "panelPlayer/containerMain/containerActive/cmpInventory: CmpInventory",
+        M + "panelPlayer/containerMain/containerActive/cmpPets: CmpPets", M + "panelPlayer/containerMain/containerActive/cmpPrestige: CmpPrestige",
+        M + "panelPlayer/containerMain/containerActive/cmpRelics: CmpRelics",
+        M + "panelPlayer/containerMain/containerTabs/buttonTab{0..4}: UISprite ButtonPlayerTab",
+        M + "panelPlayer/containerMain/containerTabs/{buttonTab{0..4}/spriteTabSelected,buttonTab3/spritePoints}: UISprite",
+        M + "panelPlayer/cmpHeader: CmpHeader", M + "panelPlayer/cmpHeader/{containerGold,containerQuest,containerEpicCoins}: UIWidget",
+        M + "panelPlayer/cmpHeader/{containerGold/labelGold,containerEpicCoins/labelAmount,containerQuest/spriteQuest/labelProgress}: UILabel",
+        M + "panelPlayer/cmpHeader/containerQuest/spriteQuest: UISprite ButtonCharQuest", M + "panelPlayer/cmpHeader/containerQuest/spriteQuest/spriteNotif: UISprite",
+        M + "panelGameMode: PanelGameMode", M + "panelGameMode/{containerClassic,containerHeroMode,containerAdventure}: UIWidget",
+        M + "panelGameMode/{containerClassic/labelBest,containerHeroMode/labelBest,containerAdventure/labelProgress}: UILabel",
+        M + "panelWorldMap: PanelWorldMap", M + "panelWorldMap/{cmpHeader,containerFooter,containerFooter/containerUpgrade}: UIWidget",
+        M + "panelWorldMap/{cmpHeader/buttonTickets/label,cmpHeader/containerGold/labelGold,cmpHeader/containerEpicCoins/labelAmount}: UILabel",
+        M + "panelWorldMap/containerFooter/{labelComplete,containerUpgrade/spritePoints/labelPoints}: UILabel",
+        M + "panelWorldMap/containerFooter/{spriteComplete,containerShop/spriteSale}: UISprite", M + "panelWorldMap/containerFooter/spriteComplete/spriteGlass: UISprite ButtonNGUI",
+        M + "panelWorldMap/containerMap: UIPanel", M + "panelWorldMap/containerMap/PrefabMapNodes/spriteArrow: UISprite", M + "panelWorldMap/spriteFade: TweenAlpha",
+        M + "panelMinigame: PanelMinigame", M + "panelMinigame/cmpMinigame0: CmpArrowGame",
+    };
+
+    public static string Folder { get; private set; }
+
+    /// <summary>Where ServerManager reads time.txt and settings.xml (GAME_SERVER_ADDRESS points here).</summary>
+    public static string ServerFolder
+    {
+        get { return Path.Combine(Folder, "Server"); }
+    }
+
+    /// <summary>
+    /// Fresh engine, statics and folders; setup (e.g. WriteServer, save files) runs before the scene
+    /// is built; then the scene, the Game component (Awake) and one frame (Start).
+    /// </summary>
+    public static Game Boot(Action setup = null)
+    {
+        EngineLoop.Reset();
+        ResetStatics();
+        if (Folder != null && Directory.Exists(Folder))
+        {
+            Directory.Delete(Folder, true);
+        }
+        Folder = Path.Combine(Path.GetTempPath(), "gametest-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Folder);
+        Application.persistentDataPath = Folder;
+        Application.dataPath = Folder;
+        Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", ServerFolder);
+        if (setup != null)
+        {
+            setup();
+        }
+
+        List<GameObject> roots = new List<GameObject>();
+        foreach (string line in Scene)
+        {
+            string[] parts = line.Split(new[] { ": " }, 2, StringSplitOptions.None);
+            foreach (string path in Expand(parts[0]))
+            {
+                GameObject go = Node(path, roots);
+                foreach (string comp in parts.Length > 1 ? parts[1].Split(' ') : new string[0])
+                {
+                    Add(go, comp);
+                }
+            }
+        }
+        foreach (GameObject root in roots)
+        {
+            root.SetActive(true);
+        }
+
+        Game game = new GameObject("Game").AddComponent<Game>();
+        Step();
+        return game;
+    }
+
+    public static void Step(int frames = 1, float dt = 1f / 60f)
+    {
+        for (int i = 0; i < frames; i++)
+        {
+            EngineLoop.Step(dt);
+        }
+    }
+
+    /// <summary>Puts the server's files (time.txt, settings.xml) in ServerFolder.</summary>
+    public static void WriteServer(DateTime utcNow, GameServerSettings settings)
+    {
+        Directory.CreateDirectory(ServerFolder);
+        File.WriteAllText(Path.Combine(ServerFolder, "time.txt"), utcNow.ToString("o"));
+        using (StreamWriter w = new StreamWriter(Path.Combine(ServerFolder, "settings.xml")))
+        {
+            new XmlSerializer(typeof(GameServerSettings)).Serialize(w, settings);
+        }
+    }
+
+    // The object at path (created with its parents when missing; new roots start inactive).
+    static GameObject Node(string path, List<GameObject> roots)
+    {
+        Transform parent = null;
+        foreach (string raw in path.Split('/'))
+        {
+            string[] nameTag = raw.TrimStart('!').Split('#');
+            Transform t = parent == null ? roots.Select(r => r.transform).FirstOrDefault(r => r.name == nameTag[0]) : parent.Find(nameTag[0]);
+            if (t == null)
+            {
+                GameObject go = new GameObject(nameTag[0]);
+                if (parent == null)
+                {
+                    go.SetActive(false);
+                    roots.Add(go);
+                }
+                else
+                {
+                    go.transform.SetParent(parent);
+                    go.SetActive(!raw.StartsWith("!"));
+                }
+                t = go.transform;
+            }
+            if (nameTag.Length > 1)
+            {
+                t.gameObject.tag = nameTag[1];
+            }
+            parent = t;
+        }
+        return parent.gameObject;
+    }
+
+    // "Type" or "Type(field=value,...)"; the type is the game's own or the engine's.
+    static void Add(GameObject go, string spec)
+    {
+        string[] p = spec.TrimEnd(')').Split('(');
+        Assembly asm = typeof(Game).Assembly;
+        Type type = asm.GetType(p[0]) ?? asm.GetType("UnityEngine." + p[0]);
+        Component c = go.GetComponents<Component>().FirstOrDefault(type.IsInstanceOfType) ?? go.AddComponent(type);
+        foreach (string set in p.Length > 1 ? p[1].Split(',') : new string[0])
+        {
+            string[] kv = set.Split('=');
+            FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType));
+        }
+    }
+
+    // Expands the first {a,b} or {0..2} group (groups may nest) and recurses.
+    static IEnumerable<string> Expand(string s)
+    {
+        int open = s.IndexOf('{');
+        if (open < 0)
+        {
+            return new[] { s };
+        }
+        int depth = 0, close = open;
+        List<int> commas = new List<int>();
+        for (int i = open; i < s.Length; i++)
+        {
+            if (s[i] == '{') depth++;
+            if (s[i] == '}' && --depth == 0) { close = i; break; }
+            if (s[i] == ',' && depth == 1) commas.Add(i);
+        }
+        string body = s.Substring(open + 1, close - open - 1);
+        List<string> options = new List<string>();
+        if (commas.Count == 0 && body.Contains(".."))
+        {
+            string[] r = body.Split(new[] { ".." }, StringSplitOptions.None);
+            for (int i = int.Parse(r[0]); i <= int.Parse(r[1]); i++) options.Add(i.ToString());
+        }
+        else
+        {
+            int start = open + 1;
+            foreach (int comma in commas.Concat(new[] { close }))
+            {
+                options.Add(s.Substring(start, comma - start));
+                start = comma + 1;
+            }
+        }
+        string head = s.Substring(0, open), tail = s.Substring(close + 1);
+        return options.SelectMany(o => Expand(head + o + tail));
+    }
+
+    // Statics of the game's own (and NGUI's) global-namespace types back to their first values.
+    static void ResetStatics()
+    {
+        foreach (Type t in typeof(Game).Assembly.GetTypes())
+        {
+            if (t.Namespace != null || t.ContainsGenericParameters)
+            {
+                continue;
+            }
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            {
+                if (!f.IsLiteral && !f.IsInitOnly)
+                {
+                    f.SetValue(null, null);
+                }
+            }
+            if (t.TypeInitializer != null)
+            {
+                // Reflection won't run a type initializer twice; a call to it from emitted code does.
+                DynamicMethod rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
+            }
+        }
+    }
+}
