@@ -27,5 +27,7 @@ public class BootTests
 
         Assert.True(UnityServices.CanPurchase());
         Assert.False(Social.localUser.authenticated);
+
+        TestGame.Step(10); // a few frames of Game.Update on the main menu, with no error caught
     }
 }

@@ -82,6 +82,20 @@ public static class TestGame
         M + "panelMinigame: PanelMinigame", M + "panelMinigame/cmpMinigame0: CmpArrowGame",
     };
 
+    // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
+    // Each root is placed (Resources.Place) at folder + root name; a member set to a name of art
+    // (e.g. sprite=fxCoinGold_0) gets the blank placeholder of that name.
+    const string C = "UI/Popups/|popupConfirmation/containerBG";
+    static readonly string[] Prefabs =
+    {
+        "Prefabs/FX/|fxCoinGold: SpriteRenderer(sprite=fxCoinGold_0)", "Prefabs/FX/|fxCoinEpic: SpriteRenderer(sprite=fxCoinEpic_0)",
+        "Prefabs/FX/|fxRunSmoke/smoke: SpriteRenderer", "Prefabs/FX/|{fxSplat,fxBurst}: SpriteRenderer",
+        "Prefabs/FX/|{fxGibs1,fxGibs2}: ParticleSystem Renderer", "UI/|cmpArcLabel/label: UILabel", "Enviros/|enviro_0: Enviro",
+        "Prefabs/Enemy/|CollectItem: CollectItem", "Prefabs/Enemy/|CollectItem/{sprite0,sprite1,sprite2,sprite3_large,sprite4_large,sprite5,sprite6}",
+        "UI/Popups/|popupConfirmation: PopupConfirmation", C + ": UIWidget", C + "/{labelTitle,labelDesc,buttonNo/label}: UILabel",
+        C + "/{spriteBG,buttonYes,buttonNo}: UISprite", C + "/buttonYes: ButtonConfirm", C + "/buttonNo: ButtonClose",
+    };
+
     public static string Folder { get; private set; }
 
     /// <summary>Where ServerManager reads time.txt and settings.xml (GAME_SERVER_ADDRESS points here).</summary>
@@ -112,25 +126,14 @@ public static class TestGame
             setup();
         }
 
-        List<GameObject> roots = new List<GameObject>();
-        foreach (string line in Scene)
+        foreach (KeyValuePair<string, List<GameObject>> folder in Build(Prefabs))
         {
-            string[] parts = line.Split(new[] { ": " }, 2, StringSplitOptions.None);
-            foreach (string path in Expand(parts[0]))
-            {
-                GameObject go = Node(path, roots);
-                foreach (string comp in parts.Length > 1 ? parts[1].Split(' ') : new string[0])
-                {
-                    Add(go, comp);
-                }
-            }
+            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
         }
-        foreach (GameObject root in roots)
-        {
-            root.SetActive(true);
-        }
+        Build(Scene)[""].ForEach(root => root.SetActive(true));
 
-        Game game = new GameObject("Game").AddComponent<Game>();
+        Game game = null;
+        Guard(() => game = new GameObject("Game").AddComponent<Game>());
         Step();
         return game;
     }
@@ -139,8 +142,27 @@ public static class TestGame
     {
         for (int i = 0; i < frames; i++)
         {
-            EngineLoop.Step(dt);
+            Guard(() => EngineLoop.Step(dt));
         }
+    }
+
+    // Runs engine work with the console's error stream captured (and still shown): an exception that
+    // the engine caught and logged (in Awake, Start, Update, a coroutine...) fails the test.
+    static void Guard(Action run)
+    {
+        TextWriter stderr = Console.Error;
+        StringWriter log = new StringWriter();
+        Console.SetError(log);
+        try
+        {
+            run();
+        }
+        finally
+        {
+            Console.SetError(stderr);
+            stderr.Write(log);
+        }
+        Assert.False(log.ToString().Contains("Exception: "), log.ToString());
     }
 
     /// <summary>Puts the server's files (time.txt, settings.xml) in ServerFolder.</summary>
@@ -152,6 +174,30 @@ public static class TestGame
         {
             new XmlSerializer(typeof(GameServerSettings)).Serialize(w, settings);
         }
+    }
+
+    // Builds a table's objects; the roots (inactive) by the text before '|' (the Resources folder; "" if none).
+    static Dictionary<string, List<GameObject>> Build(string[] table)
+    {
+        Dictionary<string, List<GameObject>> roots = new Dictionary<string, List<GameObject>>();
+        foreach (string line in table)
+        {
+            string[] parts = line.Split(new[] { ": " }, 2, StringSplitOptions.None);
+            foreach (string full in Expand(parts[0]))
+            {
+                string[] at = full.Contains('|') ? full.Split('|') : new[] { "", full };
+                if (!roots.ContainsKey(at[0]))
+                {
+                    roots[at[0]] = new List<GameObject>();
+                }
+                GameObject go = Node(at[1], roots[at[0]]);
+                foreach (string comp in parts.Length > 1 ? parts[1].Split(' ') : new string[0])
+                {
+                    Add(go, comp);
+                }
+            }
+        }
+        return roots;
     }
 
     // The object at path (created with its parents when missing; new roots start inactive).
@@ -186,7 +232,8 @@ public static class TestGame
         return parent.gameObject;
     }
 
-    // "Type" or "Type(field=value,...)"; the type is the game's own or the engine's.
+    // "Type" or "Type(member=value,...)"; the type is the game's own or the engine's; an engine object's
+    // value is the name of art, loaded as its placeholder.
     static void Add(GameObject go, string spec)
     {
         string[] p = spec.TrimEnd(')').Split('(');
@@ -196,8 +243,11 @@ public static class TestGame
         foreach (string set in p.Length > 1 ? p[1].Split(',') : new string[0])
         {
             string[] kv = set.Split('=');
-            FieldInfo f = type.GetField(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-            f.SetValue(c, Convert.ChangeType(kv[1], f.FieldType));
+            MemberInfo m = type.GetMember(kv[0], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)[0];
+            PropertyInfo prop = m as PropertyInfo;
+            Type t = prop != null ? prop.PropertyType : ((FieldInfo)m).FieldType;
+            object v = typeof(UnityEngine.Object).IsAssignableFrom(t) ? Resources.Load(kv[1], t) : Convert.ChangeType(kv[1], t);
+            if (prop != null) prop.SetValue(c, v); else ((FieldInfo)m).SetValue(c, v);
         }
     }
 

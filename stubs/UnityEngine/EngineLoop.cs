@@ -63,8 +63,8 @@ namespace UnityEngine
             }
         }
 
-        // Destroys every live object (OnDisable and OnDestroy are called), drops coroutines and pending
-        // destroys, and sets Time back to zero.
+        // Destroys every live object (OnDisable and OnDestroy are called), drops coroutines, pending
+        // destroys and placed assets, and sets Time back to zero.
         public static void Reset()
         {
             foreach (GameObject go in GameObject.LiveObjects.ToArray())
@@ -80,6 +80,7 @@ namespace UnityEngine
             }
             coroutines.Clear();
             pendingDestroys.Clear();
+            Resources.ClearPlaced();
             Time.ResetClock();
         }
 

@@ -14,6 +14,8 @@ namespace UnityEngine
         readonly List<Component> components = new List<Component>();
         readonly Transform ownTransform;
         bool selfActive = true;
+        // Placed as an asset (Resources.Place): not live, never active in a hierarchy.
+        internal bool isAsset;
         string ownTag = "Untagged";
 
         public GameObject() : this("New Game Object")
@@ -74,7 +76,7 @@ namespace UnityEngine
         {
             get
             {
-                if (!selfActive || isDestroyed)
+                if (!selfActive || isDestroyed || isAsset)
                 {
                     return false;
                 }
@@ -206,17 +208,18 @@ namespace UnityEngine
             return GetComponentsInChildren<T>(false);
         }
 
-        // This object first, then its children depth first; inactive objects only when asked for.
+        // This object first, whatever its own state (the callers ask objects they have just deactivated),
+        // then its children depth first; children set inactive only when asked for.
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
             List<T> result = new List<T>();
-            CollectInChildren(result, includeInactive);
+            CollectInChildren(result, includeInactive, true);
             return result.ToArray();
         }
 
-        void CollectInChildren<T>(List<T> result, bool includeInactive)
+        void CollectInChildren<T>(List<T> result, bool includeInactive, bool start)
         {
-            if (!includeInactive && !activeInHierarchy)
+            if (!includeInactive && !start && !selfActive)
             {
                 return;
             }
@@ -229,7 +232,7 @@ namespace UnityEngine
             }
             foreach (Transform child in ownTransform.ChildList)
             {
-                child.gameObject.CollectInChildren(result, includeInactive);
+                child.gameObject.CollectInChildren(result, includeInactive, false);
             }
         }
 
