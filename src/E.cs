@@ -442,9 +442,6 @@ public static class E
     }
 
     /// <summary>
-    /// The first six take 0 to 5. Catacombs jumps to 8, so 6 and 7 name no environment.
-    /// </summary>
-    /// <summary>
     /// Status of a charm or key item: 1 is on and 2 is off.
     /// </summary>
     public enum ItemStatus
@@ -465,6 +462,9 @@ public static class E
         Tickets = 12
     }
 
+    /// <summary>
+    /// The first six take 0 to 5. Catacombs jumps to 8, so 6 and 7 name no environment.
+    /// </summary>
     public enum LevelEnviro
     {
         GoblinHills,
@@ -542,10 +542,6 @@ public static class E
     }
 
     /// <summary>
-    /// These pickup ids share the id space with the enemy enums. buffer and Levelend lie far above
-    /// every other id.
-    /// </summary>
-    /// <summary>
     /// Indexes into the player's metricTrackers. AdsManager and BossBat use 2 and 4 raw.
     /// </summary>
     public enum Metrics
@@ -554,6 +550,10 @@ public static class E
         WatchedAdGetRevive
     }
 
+    /// <summary>
+    /// These pickup ids share the id space with the enemy enums. buffer and Levelend lie far above
+    /// every other id.
+    /// </summary>
     public enum Misc
     {
         None = -1,
@@ -766,9 +766,6 @@ public static class E
         DungeonFountain
     }
 
-    /// <summary>
-    /// DemonCherub is 39, after the Misc ids 31 to 38, not next to FlyingBooks at 30.
-    /// </summary>
     public enum QuestType
     {
         Distance,
@@ -776,6 +773,9 @@ public static class E
         SpellUse
     }
 
+    /// <summary>
+    /// DemonCherub is 39, after the Misc ids 31 to 38, not next to FlyingBooks at 30.
+    /// </summary>
     public enum RareEnemies
     {
         None = -1,
