@@ -99,6 +99,8 @@ public class BattleObjectData
 		/// Bosses: hp, damage, xp, gold at level 1; each leaves a gold chest when beaten
 		BossMonster((int)E.Boss.GoblinKing, "Goblin King Boss", 60, 3, 50, 100);
 		BossMonster((int)E.Boss.MoBat, "Mo Bat", 90, 4, 80, 150);
+		// BossBat's spit (RangedAttack with its own damage) fires the definition's projectile.
+		battleObjectData[(int)E.Boss.MoBat].projPrefab = "Proj_BatSpit";
 		BossMonster((int)E.Boss.OozeQueen, "Ooze Queen", 120, 5, 120, 200);
 		BossMonster((int)E.Boss.SwampMonster, "Swamp Monster", 160, 6, 160, 300);
 		BossMonster((int)E.Boss.DemonKnight, "Demon Knight", 200, 8, 220, 400);

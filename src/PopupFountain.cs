@@ -521,7 +521,7 @@ public class PopupFountain : MonoBehaviour {
             case 1:
                 return id >= 285 && id <= 288;
             case 2:
-                return id >= 289 && id <= 301;
+                return id >= 289 && id <= 302;
             default:
                 return false;
         }

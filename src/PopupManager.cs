@@ -42,6 +42,25 @@ public class PopupManager
     /// </summary>
     public GameObject SetActivePopup(E.PopupList popup, bool isModal = true, bool hidePrevious = false, Action callback = null)
     {
+        GameObject go = CreatePopup(popup);
+        if (go == null)
+        {
+            return null;
+        }
+
+        OpenPopup entry = new OpenPopup();
+        entry.popup = go;
+        entry.callback = callback;
+        openPopups.Add(entry);
+
+        return go;
+    }
+
+    /// <summary>
+    /// The popup's prefab made a child of the UI camera, not yet stacked.
+    /// </summary>
+    private GameObject CreatePopup(E.PopupList popup)
+    {
         GameObject prefab = Resources.Load<GameObject>(kPopupPath + popup.ToString());
         if (prefab == null)
         {
@@ -51,12 +70,6 @@ public class PopupManager
 
         GameObject go = NGUITools.AddChild(Game.UI.uiCamera.gameObject, prefab);
         go.name = "popup" + popup.ToString();
-
-        OpenPopup entry = new OpenPopup();
-        entry.popup = go;
-        entry.callback = callback;
-        openPopups.Add(entry);
-
         return go;
     }
 
@@ -93,7 +106,7 @@ public class PopupManager
     }
 
     /// <summary>
-    /// The popup on top, or null. Popups destroyed by their own buttons (the confirmation's yes and
+    /// The popup on top, or null. Popups destroyed by their own buttons (the dungeon confirmation's
     /// no) are dropped from the stack here without their callbacks.
     /// </summary>
     public GameObject GetActivePopup()
@@ -108,11 +121,13 @@ public class PopupManager
 
     /// <summary>
     /// Yes/no popup: parms holds the title and the description. isDialog shows a single OKAY
-    /// button, which runs callBackNo.
+    /// button, which runs callBackNo. It is not stacked: its buttons run the callback and then
+    /// destroy it, so a callback that removes the active popup removes the one beneath
+    /// (PopupLegend, ButtonCharacterClearData, PopupSkills).
     /// </summary>
     public void CreateConfirmation(object[] parms, bool isDialog = false, Action callBackYes = null, Action callBackNo = null, string spriteBgName = null)
     {
-        GameObject go = SetActivePopup(E.PopupList.Confirmation);
+        GameObject go = CreatePopup(E.PopupList.Confirmation);
         if (go == null)
         {
             return;
@@ -147,11 +162,16 @@ public class PopupManager
     }
 
     /// <summary>
-    /// Confirmation used by the legendary (dungeon) gear; callback runs on yes.
+    /// Confirmation used by the legendary (dungeon) gear; callback runs on yes. Unlike
+    /// CreateConfirmation it is the active popup, which the callback removes (GearManager.EquipGear).
     /// </summary>
     public static void ShowDungeonConfirmation(string text, Action callback)
     {
-        Game.PopupM.CreateConfirmation(new object[] { "Confirm", text }, false, callback);
+        GameObject go = Game.PopupM.SetActivePopup(E.PopupList.Confirmation);
+        if (go != null)
+        {
+            go.GetComponent<PopupConfirmation>().SetContents(new object[] { "Confirm", text }, false, callback);
+        }
     }
 
     /// <summary>

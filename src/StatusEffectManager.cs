@@ -58,6 +58,7 @@ public class StatusEffectManager
         newEff.timeRemaining = baseEff.duration;
         newEff.isNegative = baseEff.isNegative;
         newEff.permanent = baseEff.permanent;
+        newEff.isPercent = baseEff.isPercent;
 
         return newEff;
     }
@@ -241,6 +242,7 @@ public class StatusEffectManager
         eff.id = -1;
         eff.timeRemaining = duration;
         eff.isNegative = isNegative;
+        eff.isPercent = isPercent;
         // effects is left unset when None. An enemy custom effect reads effects[0], so it needs
         // this set.
         if (effects != E.StatusEffects.None) { eff.effects = new E.StatusEffects[] { effects }; }

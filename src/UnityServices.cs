@@ -58,6 +58,11 @@ public class UnityServices : MonoBehaviour, IStoreListener
     {
         Debug.Log("[Services] Authenticated: " + success);
         onAuthenticated(success);
+        if (success)
+        {
+            // The platform's own steps after sign-in (Game Center's banner, achievements).
+            SocialManager.Init();
+        }
         if (success && GameDetails.isAndroid())
         {
             TinyGPS.LoadFromCloud("PlayerData");

@@ -64,7 +64,7 @@ namespace UnityEngine
         }
 
         // Destroys every live object (OnDisable and OnDestroy are called), drops coroutines, pending
-        // destroys and placed assets, and sets Time back to zero.
+        // destroys, placed assets and a pending click, and sets Time back to zero.
         public static void Reset()
         {
             foreach (GameObject go in GameObject.LiveObjects.ToArray())
@@ -81,6 +81,7 @@ namespace UnityEngine
             coroutines.Clear();
             pendingDestroys.Clear();
             Resources.ClearPlaced();
+            Input.ResetClick();
             Time.ResetClock();
         }
 

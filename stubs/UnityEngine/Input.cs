@@ -1,11 +1,28 @@
-// Stand-in for the Unity engine's Input: there is no keyboard, mouse or touch screen here, so no key or
-// button is ever down, the mouse stays at (0, 0) and there are no touches. Also KeyCode and Touch.
+// Stand-in for the Unity engine's Input: there is no keyboard, mouse or touch screen here, so no key is
+// ever down, the mouse stays at (0, 0) and there are no touches. Also KeyCode and Touch. A mouse button is
+// down only when a test clicks: Input.Click is the stand-in's own test hook, not a Unity API; the button
+// goes down (and up) during the next frame that EngineLoop.Step runs, as a tap on the screen.
 using System;
 
 namespace UnityEngine
 {
     public static class Input
     {
+        static int clickButton = -1;
+        static int clickFrame = -1;
+
+        public static void Click(int button = 0)
+        {
+            clickButton = button;
+            clickFrame = Time.frameCount + 1;
+        }
+
+        internal static void ResetClick()
+        {
+            clickButton = -1;
+            clickFrame = -1;
+        }
+
         public static bool GetKey(KeyCode key)
         {
             return false;
@@ -18,12 +35,12 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return false;
+            return GetMouseButtonDown(button);
         }
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == clickButton && Time.frameCount == clickFrame;
         }
 
         public static Vector3 mousePosition

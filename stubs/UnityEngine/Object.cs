@@ -218,8 +218,9 @@ namespace UnityEngine
 
         static readonly Type[] engineBaseTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour) };
 
-        // Every field of the component's own classes is copied; references to the original's own objects
-        // (its GameObjects and components) point at their copies, and arrays and lists are copied the same way.
+        // Every field of the component's own classes is copied, except [NonSerialized] ones, which keep the
+        // copy's own initial values as Unity's do; references to the original's own objects (its GameObjects
+        // and components) point at their copies, and arrays and lists are copied the same way.
         static void CopyComponentFields(Component source, Component copy, Dictionary<Object, Object> map)
         {
             Behaviour sb = source as Behaviour;
@@ -231,7 +232,10 @@ namespace UnityEngine
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    f.SetValue(copy, Remap(f.GetValue(source), map));
+                    if (!f.IsNotSerialized)
+                    {
+                        f.SetValue(copy, Remap(f.GetValue(source), map));
+                    }
                 }
             }
         }
