@@ -23,11 +23,12 @@ public class BootTests
         Assert.False(string.IsNullOrEmpty(SaveDataManager.Settings.guid));
         Assert.True(File.Exists(SaveDataManager.GetPlayerSavePath()));
         Assert.NotNull(Game.SpellM.GetSpellById(0));
+        Assert.NotNull(Game.curDropTables);
         Game.BattleEffectM.StopAllBattleEffects();
 
         Assert.True(UnityServices.CanPurchase());
         Assert.False(Social.localUser.authenticated);
 
-        TestGame.Step(10); // a few frames of Game.Update on the main menu, with no error caught
+        TestGame.Step(150); // Game.Update on the main menu and the menu music's fade-in at 2 s, with no error caught
     }
 }

@@ -1,0 +1,555 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The daily dungeon (jobs 60-66). The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
+/// day: two level sets (set 0: two levels, rule NoBlock, a Dehydrate first level, a GoblinKing boss
+/// ending its second level; set 1: one level, rule EnvironDamageUp, Freeze), 300 m for gear 122.
+/// </summary>
+public class DailyDungeonTests
+{
+    const int Wednesday = 3; // the server's day (2024-05-01), the index into the settings' arrays
+
+    // Popups the dungeon chains open, in TestGame's table style.
+    const string D = "UI/Popups/|popupDungeonMain/containerBG", R = "UI/Popups/|popupDungeonReward/container";
+    const string S = "UI/Popups/|popupDungeonShop/container", F = "UI/Popups/|popupDungeonFountain";
+    const string P = "UI/Popups/|popupPrize/containerBG";
+    static readonly string[] Popups =
+    {
+        "UI/Popups/|popupDungeonMain: PopupDungeonMain", D + "/buttonPlay: UISprite BoxCollider ButtonNGUI", D + "/buttonPlay/{spriteLock,labelPlay}",
+        D + "/parentRefresh/buttonRefresh: UISprite ButtonNGUI", D + "/parentDesc/parentMod/mod{0..3}/spriteBullet: UISprite",
+        D + "/{parentRefresh/buttonRefresh/labelGold,parentRefresh/labelReady,labelNext,parentDesc/labelName,parentDesc/labelDesc}: UILabel",
+        D + "/{parentDesc/parentMod/mod{0..3}/labelAttribute,parentTargetDistance/labelTargetDistance,parentItem/parentProgressBar/labelProgress}: UILabel",
+        D + "/parentItem/parentProgressBar/spriteBar{,/spriteChest0,/spriteChest1}: UISprite",
+        D + "/parentItem/buttonItem: ButtonNGUI", D + "/parentItem/buttonItem/{spriteItem,spriteCheckmark}: UISprite",
+        "UI/Popups/|popupDungeonReward: PopupDungeonReward", R + "/buttonOkay: UISprite ButtonNGUI",
+        R + "/{labelItemStatus,labelItemName,buttonOkay/labelOkay,header/labelHeader,parentProgressBar/labelProgress}: UILabel",
+        R + "/parentItem/{labelAccessoryDesc,labelLevel,labelReward,parentStats/labelStats{0..2},parentAttribs/attrib{0..2}/labelAttribute}: UILabel",
+        R + "/{parentProgressBar/spriteBar,parentItem/spriteItem,parentItem/spriteBGInnerBorder}: UISprite",
+        "UI/Popups/|popupDungeonShop: PopupDungeonShop", S + "/parentShop/buttonBuy: UISprite BoxCollider ButtonNGUI",
+        S + "/{labelGold,labelEpic,parentShop/labelItemName,parentShop/labelItemDesc,parentShop/buttonBuy/labelGold}: UILabel",
+        S + "/parentShop/{spriteIcon,buttonBuy/spriteLock,buttonBuy/spriteGold}: UISprite",
+        S + "/parentShop/parentItems/item{0..3}: UISprite ButtonNGUI", S + "/parentShop/parentItems/item{0..3}/spriteBorder: UISprite",
+        S + "/parentRefill/refill{0..2}/buttonRefill: UISprite BoxCollider ButtonNGUI", S + "/parentRefill/refill2/spriteItem: UISprite",
+        S + "/parentRefill/refill{0..2}/{labelRefill,buttonRefill/labelGold}: UILabel", S + "/parentRefill/refill{0..2}/buttonRefill/{spriteCoin,spriteLock}: UISprite",
+        "UI/Popups/|popupDungeonMod: PopupDungeonMod", "UI/Popups/|popupDungeonMod/container/parentMod/mod{0..3}/labelDesc: UILabel",
+        F + ": PopupFountain", F + "/{spawnPos,centerPos,container/buttonClose}", F + "/container/ChooseTitle/labelsub: UILabel",
+        F + "/container/parentChests/spriteGirl: SpriteRenderer", F + "/container/parentChests/chest{0..2}: BoxCollider2D",
+        F + "/container/parentChests/chest{0..2}/{price,spritePrize/amount}: UILabel",
+        F + "/container/parentChests/chest{0..2}/{spritePrize,spritePrize/Shine/glow}: SpriteRenderer",
+        F + "/container/parentChests/chest{0..2}/spriteBG: SpriteRenderer Animator",
+        "UI/Popups/|popupPrize: PopupPrize", P + "{,/containerCurrency,/containerItem}: UIWidget", P + "/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
+        P + "/{labelTitle,labelDesc,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity,containerCurrency/labelAmount}: UILabel",
+        "UI/Popups/|popupDungeonLevSetDesc: PopupDungeonLevSetDesc", "UI/Popups/|popupDungeonLevSetDesc/containerBG/labelDesc: UILabel",
+    };
+
+    static Game Boot()
+    {
+        Game game = TestGame.Boot(() =>
+        {
+            GameServerSettings s = new GameServerSettings();
+            s.Dungeon.Dungeons = Enumerable.Repeat(0, 7).ToArray();
+            s.Dungeon.Items = Enumerable.Repeat(122, 7).ToArray();
+            s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
+            s.Dungeon.StartTime = "2024-01-01T00:00:00Z";
+            s.Dungeon.EndTime = "2025-01-01T00:00:00Z";
+            TestGame.WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), s);
+            RunKit.Frames("Sprites/FX/fxCoinGold");
+            RunKit.Frames("Sprites/weapon0");
+            RunKit.Place("Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer");
+        });
+        TestGame.Step(3); // the server answers: Game.HandleServerSettings → AllocateDungeonFromSettings
+        RunKit.Place(Popups);
+        // the fountain's serialized curves, and its chests apart
+        PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
+        fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+        for (int i = 0; i < 3; i++)
+        {
+            fountain.transform.Find("container/parentChests/chest" + i).localPosition = new Vector3(100 * i, 0, 0);
+        }
+        return game;
+    }
+
+    // What a run needs beyond the scene: the player's prefab and the HUD's pet button (RunKit).
+    static void PrepareRun()
+    {
+        RunKit.Place(RunKit.Prefabs);
+        RunKit.Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonPet/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite");
+        Game.UI.hud.Awake();
+        Game.PlayerM.CurPlayer.sawTutorial = true;
+    }
+
+    static Transform Child(string path)
+    {
+        return PopupManager.activePopup.transform.Find(path);
+    }
+
+    static UILabel Label(string path)
+    {
+        return Child(path).GetComponent<UILabel>();
+    }
+
+    // The newest confirmation (not stacked: a child of the UI camera).
+    static Transform Confirmation()
+    {
+        Transform camera = Game.UI.uiCamera.transform;
+        return Enumerable.Range(0, camera.childCount).Select(camera.GetChild).Last(t => t.name == "popupConfirmation");
+    }
+
+    // The engine's trigger message: a body tagged Player enters the chest.
+    static void Touch(DungeonPrizeChest chest)
+    {
+        GameObject body = new GameObject("body");
+        body.tag = "Player";
+        typeof(DungeonPrizeChest).GetMethod("OnTriggerEnter2D", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+            .Invoke(chest, new object[] { body.AddComponent<BoxCollider2D>() });
+    }
+
+    static void EnterHub()
+    {
+        Game.StartDailyD();
+        Game.LevelM.SetLevel();
+        Game.LevelM.SetLevel();
+        TestGame.Step(60);
+    }
+
+    static void Click(Transform button)
+    {
+        button.GetComponent<ButtonNGUI>().OnClick();
+    }
+
+    // Job 60: the server's settings name today's dungeon; it is loaded from Resources. A new day resets
+    // and saves every player's dungeon progress first; a dungeon that can't be loaded marks the
+    // settings invalid; the debug reset loads the test dungeon.
+    [Fact]
+    public void AllocateFromSettingsLoadsTodaysDungeonAndResetsOnANewDay()
+    {
+        Boot();
+        DailyDungeonDef d = Game.DailyDungeon;
+        Assert.True(Game.DungeonSettings.Valid);
+        Assert.Equal(Wednesday, SaveDataManager.Settings.dungeonDay);
+        Assert.Equal(2, d.levelSets.Length);
+        Assert.Equal(3, d.totalNumLevels);
+        Assert.Equal(122, d.itemId);
+        Assert.Equal(300f, d.targetDistance);
+        Assert.Equal("Test Dungeon 2", d.levelSets[0]._LevelDefs[1].name);
+
+        // same day: the progress stays
+        Game.CurDungeonInfo.AccumulatedDistance = 120;
+        Game.AllocateDungeonFromSettings();
+        Assert.Equal(120, Game.CurDungeonInfo.AccumulatedDistance);
+
+        // new day: every player is reset and saved
+        SaveDataManager.SaveData.Players[1].DungeonInfo.AwardedPrizes = 2;
+        SaveDataManager.SavePlayerData();
+        SaveDataManager.Settings.dungeonDay = Wednesday - 1;
+        Game.AllocateDungeonFromSettings();
+        Assert.Equal(0, Game.CurDungeonInfo.AccumulatedDistance);
+        PlayerDef[] saved = SaveDataManager.LoadPlayerData().Players;
+        Assert.Equal(0, saved[0].DungeonInfo.AccumulatedDistance);
+        Assert.Equal(0, saved[1].DungeonInfo.AwardedPrizes);
+        Assert.Equal(Wednesday, SaveDataManager.LoadSettings().dungeonDay);
+
+        // no such dungeon: invalid, nothing thrown
+        Game.DungeonSettings.ActiveDungeonId = 1;
+        Game.AllocateDungeonFromSettings();
+        Assert.False(Game.DungeonSettings.Valid);
+
+        // debug reset: progress cleared, TestDungeon_<DailyDungeonTestNum> for gear 122 at 50 m
+        Game.CurDungeonInfo.AccumulatedDistance = 7;
+        Game.DungeonReset();
+        Assert.Equal(0, SaveDataManager.LoadPlayerData().Players[0].DungeonInfo.AccumulatedDistance);
+        Assert.Equal(2, Game.DailyDungeon.levelSets.Length);
+        Assert.Equal(50f, Game.DailyDungeon.targetDistance);
+        Assert.Equal(122, Game.DailyDungeon.itemId);
+    }
+
+    // Job 60: LoadAndInit turns the designer's def into waves, levels and rules.
+    [Fact]
+    public void LoadAndInitBuildsWavesLevelsAndRules()
+    {
+        Boot();
+        LevelSet s0 = Game.DailyDungeon.levelSets[0], s1 = Game.DailyDungeon.levelSets[1];
+
+        WaveDef enemy = s0.waveDefs[0][0];
+        Assert.Equal(new[] { 5, 5 }, enemy.spawnIDS); // a single goblin entry is doubled
+        Assert.Equal(new[] { 1, 1 }, enemy.spawnCounts); // a count of 0 spawns 1
+        Assert.Equal(new[] { 1, 1 }, enemy.spawnMinLevel); // unset levels are 1
+        Assert.Equal(new[] { 1 }, enemy.staticIDS); // a bush
+        Assert.Equal(40.2f, enemy.GetDistance(), 3);
+        Assert.True(s0.waveDefs[0][2].isEndWaveDD);
+        Assert.Equal(new[] { -1, 53 }, s0.waveDefs[1][1].staticIDS); // the item pouch
+        Assert.True(s0.waveDefs[1][2].isBossWaveDD);
+        Assert.Equal(new[] { 20 }, s0.waveDefs[1][2].spawnIDS);
+
+        Assert.Equal(new[] { 1, 2, 3 }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.dailyDungeonLev));
+        Assert.Equal(new[] { false, true, true }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.lastLevOfSet));
+        Assert.Equal(new[] { "", "icon_bossOgre" }, s0._LevelDefs.Select(l => l.bossIcon));
+        Assert.Equal(EnviroEffectType.Dehydrate, s0._LevelDefs[0].enviroEffectSettings.type);
+        Assert.Null(s0._LevelDefs[1].enviroEffectSettings); // an effect not in use is left out
+
+        Assert.Equal(E.GameModes.DailyDungeon, s0._GameModeDef.gameType);
+        Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 0, 0 }, s0._GameModeDef.modeRules);
+        Assert.Equal(new[] { 1, 0, 0, 0, 0, 0, 0, 1, 0 }, Game.DailyDungeon.GetAllRules());
+        Assert.True(Game.DailyDungeon.IsRuleInCurrentSet((int)ModeRules.NoBlock));
+        Assert.False(Game.DailyDungeon.IsRuleInCurrentSet((int)ModeRules.EnvironDamageUp));
+    }
+
+    // Job 61: the main popup shows the cooldown; skipping it costs 12 gold a second and starts the run.
+    [Fact]
+    public void MainPopupShowsCooldownAndGoldSkipStartsTheRun()
+    {
+        Boot();
+        PrepareRun();
+        Game.CurDungeonInfo.AccumulatedDistance = 100;
+        Game.CurDungeonInfo.SetLastExitTime(DateTime.Now.AddSeconds(100.5));
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
+        GameObject popup = PopupManager.activePopup;
+        Assert.False(Child("containerBG/buttonPlay").gameObject.activeSelf);
+        Assert.True(Child("containerBG/parentRefresh").gameObject.activeSelf);
+        int cost = int.Parse(Label("containerBG/parentRefresh/buttonRefresh/labelGold").text);
+        Assert.InRange(cost, 99 * 12, 100 * 12);
+        Assert.Equal(0, cost % 12);
+        Assert.Equal("100/300m", Label("containerBG/parentItem/parentProgressBar/labelProgress").text);
+        Assert.Equal("dungeon_OpenChest", Child("containerBG/parentItem/parentProgressBar/spriteBar/spriteChest0").GetComponent<UISprite>().spriteName);
+        Assert.Equal("dungeon_ClosedChest", Child("containerBG/parentItem/parentProgressBar/spriteBar/spriteChest1").GetComponent<UISprite>().spriteName);
+        // the dungeon's rules, those of the current set in yellow
+        UILabel mod0 = Label("containerBG/parentDesc/parentMod/mod0/labelAttribute"), mod1 = Label("containerBG/parentDesc/parentMod/mod1/labelAttribute");
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.NoBlock], mod0.text);
+        Assert.Equal(Color.yellow, mod0.color);
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.EnvironDamageUp], mod1.text);
+        Assert.Equal(Color.white, mod1.color);
+        Assert.False(Child("containerBG/parentDesc/parentMod/mod2/labelAttribute").gameObject.activeSelf);
+
+        // too little gold: the gold prompt, no run
+        Click(Child("containerBG/parentRefresh/buttonRefresh"));
+        Assert.Equal("Need Gold", Confirmation().Find("containerBG/labelTitle").GetComponent<UILabel>().text);
+        Assert.Same(popup, PopupManager.activePopup);
+        Assert.False(Game.playerActive);
+
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 5000);
+        Click(Child("containerBG/parentRefresh/buttonRefresh"));
+        int spent = 5000 - Game.PlayerM.CurPlayer.CurrencyGold;
+        Assert.InRange(spent, 98 * 12, 100 * 12);
+        Assert.Equal(0, spent % 12);
+        Assert.Null(PopupManager.activePopup);
+        Assert.True(Game.playerActive);
+        Assert.Equal(E.GameModes.DailyDungeon, Game.ActiveGameMode.gameType);
+        Assert.Same(Game.DailyDungeon.levelSets[0]._LevelDefs[0], Game.LevelM.curLevelDef);
+        TestGame.Step(30);
+    }
+
+    // Job 61: play with no cooldown goes through the climate warning of the first level; a finished
+    // dungeon locks play and hands out the gear if the player lacks it.
+    [Fact]
+    public void PlayWarnsOfTheClimateThenStartsAndFinishedDungeonIsLocked()
+    {
+        Boot();
+        PrepareRun();
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
+        Assert.False(Child("containerBG/parentRefresh").gameObject.activeSelf);
+        Click(Child("containerBG/buttonPlay"));
+        Transform warning = Confirmation();
+        Assert.Equal("Warning!", warning.Find("containerBG/labelTitle").GetComponent<UILabel>().text);
+        Assert.False(Game.playerActive);
+        Click(warning.Find("containerBG/buttonYes"));
+        Assert.True(Game.playerActive);
+        Assert.Same(Game.DailyDungeon.levelSets[0]._LevelDefs[0], Game.LevelM.curLevelDef);
+        Assert.Equal(0f, Game.DailyDungeon.currentAccumulatedDist);
+        TestGame.Step(30);
+        Assert.True(Game.DailyDungeon.currentAccumulatedDist > 0);
+
+        Game.CurDungeonInfo.AccumulatedDistance = 300;
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
+        Assert.True(Child("containerBG/buttonPlay/spriteLock").gameObject.activeSelf);
+        Assert.False(Child("containerBG/buttonPlay").GetComponent<BoxCollider>().enabled);
+        Assert.True(Game.PlayerM.CurPlayer.ownedGear[122]);
+        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+    }
+
+    // Job 62: in a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
+    // rolled, no distance counted), then the next set; after the last set the dungeon loops, harder.
+    [Fact]
+    public void SetLevelWalksLevelsThroughTheHubAndLoopsHarder()
+    {
+        Boot();
+        PrepareRun();
+        Game.StartDailyD();
+        DailyDungeonDef d = Game.DailyDungeon;
+        LevelSet s0 = d.levelSets[0], s1 = d.levelSets[1];
+        Game.LevelM.SetLevel();
+        Assert.Same(s0._LevelDefs[1], Game.LevelM.curLevelDef);
+        Assert.False(Game.PlayerM.atDailyDungeonHub);
+
+        Game.LevelM.SetLevel();
+        TestGame.Step(60);
+        Assert.True(Game.PlayerM.atDailyDungeonHub);
+        Assert.Equal(E.LevelState.DailyDHub, Game.LevelM.activeState);
+        Assert.Equal(1, d.curLevelSetIndex);
+        Assert.Equal(new[] { 64, 65 }, Game.DungeonShop.itemIds.Skip(2)); // first hub before a freeze level
+        Assert.True(FountainAccess.chestsLeft);
+        float total = d.totalAccumulatedDist;
+        Game.ModifyDistance(50f);
+        Assert.Equal(total, d.totalAccumulatedDist);
+
+        Game.LevelM.SetLevel(); // leaves the hub
+        TestGame.Step(240);
+        Assert.False(Game.PlayerM.atDailyDungeonHub);
+        Assert.Same(s1._LevelDefs[0], Game.LevelM.curLevelDef);
+        Assert.Contains(Game.PlayerM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
+
+        float gold = s0._GameModeDef.goldMultiple;
+        Game.LevelM.SetLevel();
+        TestGame.Step(60);
+        Assert.True(Game.PlayerM.atDailyDungeonHub);
+        Assert.DoesNotContain(Game.PlayerM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
+        Assert.Equal(0, d.curLevelSetIndex);
+        Assert.Equal(4, d.curLevelDef.dailyDungeonLev);
+        Assert.Equal(gold * 2, s0._GameModeDef.goldMultiple);
+        Assert.Equal(new[] { 2, 2 }, s0.waveDefs[0][0].spawnMinLevel);
+        Assert.Equal(40.6f, s0.waveDefs[0][1].GetDistance(), 3);
+        Assert.Equal(new[] { 1 }, s0.waveDefs[1][2].spawnMinLevel); // the boss wave stays
+    }
+
+    // Job 63: a third and two thirds of the distance (4 m ahead) give a dungeon prize each, the whole
+    // distance the legendary gear; progress is saved with each, and each 1000 m of a run.
+    [Fact]
+    public void MilestonesAwardPrizesThenTheLegendaryGear()
+    {
+        Boot();
+        DailyDungeonDef d = Game.DailyDungeon;
+        DailyDungeonInfo info = Game.CurDungeonInfo;
+        Func<int> prizes = () => Enumerable.Range(260, 21).Count(id => Game.PlayerM.CurPlayer.MapInfo.prizesCollected[id] == 1);
+        Func<DailyDungeonInfo> saved = () => SaveDataManager.LoadPlayerData().Players[0].DungeonInfo;
+        d.totalAccumulatedDist = 95;
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(0, info.AwardedPrizes);
+        d.totalAccumulatedDist = 96;
+        d.CheckPrizesAndSaveProgress();
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(1, info.AwardedPrizes);
+        Assert.Equal(1, prizes());
+        Assert.Equal(96, saved().AccumulatedDistance);
+        d.totalAccumulatedDist = 196;
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(2, info.AwardedPrizes);
+        Assert.False(Game.PlayerM.CurPlayer.ownedGear[122]);
+        d.totalAccumulatedDist = 297;
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(3, saved().AwardedPrizes);
+        Assert.True(Game.PlayerM.CurPlayer.ownedGear[122]);
+        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+
+        d.totalAccumulatedDist = 400;
+        d.currentAccumulatedDist = 1001;
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(297, saved().AccumulatedDistance);
+        d.currentAccumulatedDist = 999.6f;
+        d.CheckPrizesAndSaveProgress();
+        Assert.Equal(400, saved().AccumulatedDistance);
+        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+    }
+
+    // Job 63: the popup's item teases the gear; a prize chest the player touches shows its prize once,
+    // the final chest the gear just earned.
+    [Fact]
+    public void PrizeChestsShowTheRewardPopups()
+    {
+        Boot();
+        Game.CurDungeonInfo.AccumulatedDistance = 100;
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
+        Click(Child("containerBG/parentItem/buttonItem"));
+        Assert.Equal("Today's Reward", Label("container/header/labelHeader").text);
+        Assert.Equal("Dash another 200m to earn it!", Label("container/labelItemStatus").text);
+        Assert.Equal(0, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+
+        DungeonPrizeChest chest = new GameObject("chest").AddComponent<DungeonPrizeChest>();
+        chest.Init(265, false);
+        Touch(chest);
+        GameObject popup = PopupManager.activePopup;
+        Assert.Equal("You've Received\n[00FF00]5000 Gold![-]", Label("container/parentItem/labelReward").text);
+        Assert.Equal("Dash another [00FF00]100m[-] to earn the next one!", Label("container/labelItemStatus").text);
+        Assert.Equal("100/300m", Label("container/parentProgressBar/labelProgress").text);
+        Assert.True(Game.Clock.isPaused);
+        Touch(chest);
+        Assert.Same(popup, PopupManager.activePopup);
+
+        GearManager.UpgradeLegendaryGear(122);
+        chest.Init(122, true);
+        Touch(chest);
+        Assert.Equal("Congratulations", Label("container/header/labelHeader").text);
+        Assert.Equal("Dragoon Casque", Label("container/labelItemName").text);
+        Assert.Equal("Lv.1", Label("container/parentItem/labelLevel").text);
+        Assert.Equal("CLAIM", Label("container/buttonOkay/labelOkay").text);
+    }
+
+    // Job 64: in the hub the shop (opened as DungeonShopTrigger opens it) sells one item, slot 0 used at
+    // once, and refills the missing HP for as many epic coins; a reopened shop stays sold.
+    [Fact]
+    public void HubShopSellsOneItemAndRefillsHP()
+    {
+        Boot();
+        PrepareRun();
+        EnterHub();
+        DailyDungeonShop shop = Game.DungeonShop;
+        UseItemDef item = Game.UseItemM.GetItemById(shop.itemIds[0]);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 10000);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 100);
+        Game.PlayerM.ModifyStamina(-10);
+        PopupManager.ShowDungeonShop(shop);
+        Assert.Equal(item.name, Label("container/parentShop/labelItemName").text);
+        Assert.Equal("Refill [4CFF4C] 10 HP[-]?", Label("container/parentRefill/refill0/labelRefill").text);
+
+        Click(Child("container/parentShop/buttonBuy"));
+        Assert.Equal(10000 - item.cost, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal(shop.itemIds[0], Game.PlayerM.specialItemId);
+        Assert.Equal(0, Game.PlayerM.specialItemParameter);
+        Assert.Equal(0, shop.buyState);
+        Click(Child("container/parentShop/parentItems/item1"));
+        Assert.Equal(item.name, Label("container/parentShop/labelItemName").text); // the choice is spent
+
+        Click(Child("container/parentRefill/refill0/buttonRefill"));
+        Assert.Equal(90, Game.PlayerM.CurPlayer.CurrencyEpicCoins);
+        Assert.Equal(Game.PlayerM.GetAttribValue(E.Attribs.MaxHP, true, false), Game.PlayerM.GetStamina());
+
+        Game.PopupM.RemoveActivePopup();
+        PopupManager.ShowDungeonShop(shop);
+        Assert.True(Child("container/parentShop/buttonBuy/spriteLock").gameObject.activeSelf);
+        Assert.False(Child("container/parentShop/buttonBuy").GetComponent<BoxCollider>().enabled);
+    }
+
+    // Job 64: each of the four slots is rolled from its pool; a hot level adds item 62 to the
+    // accessories; the first freeze hub offers only the sun stones 64 and 65, later ones add them.
+    [Fact]
+    public void ShopRollsEachSlotFromTheClimatesPools()
+    {
+        Boot();
+        EnviroEffectSettings climate = Game.DailyDungeon.curLevelDef.enviroEffectSettings; // Dehydrate
+        DailyDungeonShop shop = new DailyDungeonShop();
+        Action<int[], int[]> rolls = (ammo, accessory) =>
+        {
+            for (int i = 0; i < 60; i++)
+            {
+                shop.Reset();
+                Assert.Contains(shop.itemIds[0], new[] { 55, 56, 57 });
+                Assert.Contains(shop.itemIds[1], new[] { 52, 53, 54 });
+                Assert.Contains(shop.itemIds[2], ammo);
+                Assert.Contains(shop.itemIds[3], accessory);
+                Assert.Equal(-1, shop.buyState);
+            }
+        };
+        rolls(new[] { 49, 50, 51 }, new[] { 58, 59, 60, 62 });
+        climate.type = EnviroEffectType.Freeze;
+        shop.Reset();
+        Assert.Equal(new[] { 64, 65 }, shop.itemIds.Skip(2));
+        rolls(new[] { 49, 50, 51, 64 }, new[] { 58, 59, 60, 65 });
+        climate.useEnviroEffect = false;
+        rolls(new[] { 49, 50, 51 }, new[] { 58, 59, 60 });
+    }
+
+    // Job 65: the HUD's mod button lists the dungeon's rules, the current set's in yellow; the set
+    // description shows and closes on a press after 1.5 s; a run's end sets the cooldown to 4 s a metre.
+    [Fact]
+    public void ModButtonListsRulesAndRunEndSetsTheCooldown()
+    {
+        Boot();
+        PrepareRun();
+        RunKit.Attach(Game.UI.hud.transform, "buttonDungeonMod: UISprite ButtonDungeonMod");
+        Game.StartDailyD();
+        Game.DailyDungeon.CheckModButton();
+        Assert.True(ButtonDungeonMod.Instance.gameObject.activeSelf);
+        ButtonDungeonMod.Instance.OnClick();
+        UILabel mod0 = Label("container/parentMod/mod0/labelDesc"), mod1 = Label("container/parentMod/mod1/labelDesc");
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.NoBlock], mod0.text);
+        Assert.Equal(Color.yellow, mod0.color);
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.EnvironDamageUp], mod1.text);
+        Assert.Equal(Color.white, mod1.color);
+        Assert.False(Child("container/parentMod/mod2").gameObject.activeSelf);
+        Game.PopupM.RemoveActivePopup();
+
+        PopupManager.ShowDungeonPopup(DungeonPopupType.LevelSetDesc);
+        GameObject desc = PopupManager.activePopup;
+        Assert.Equal("Goblin hills", Label("containerBG/labelDesc").text);
+        Input.Click();
+        TestGame.Step();
+        Assert.True(desc != null);
+        TestGame.Step(90);
+        Input.Click();
+        TestGame.Step(2);
+        Assert.True(desc == null);
+
+        // the game over panel's widgets that its Init touches
+        Transform gameOver = Game.UI.uiCamera.transform.Find("panelGameOver");
+        RunKit.Attach(gameOver.Find("containerQuest"), "labelTitle: UILabel");
+        foreach (string widget in new[] { "containerWatchAd", "containerButtons", "containerTips" })
+        {
+            gameOver.Find(widget).gameObject.AddComponent<UIWidget>();
+        }
+        Game.DailyDungeon.totalAccumulatedDist = 100;
+        Game.DailyDungeon.currentAccumulatedDist = 12.6f;
+        Game.ProcessGameOver();
+        Assert.InRange(Game.CurDungeonInfo.GetSecondsTillNextRun(), 50, 52); // 4 s × 13 m, to the second
+        Assert.Equal("You're 200m away from completing today's dungeon!", gameOver.Find("containerQuest/labelDesc").GetComponent<UILabel>().text);
+        Assert.Equal(-1, Game.PlayerM.specialItemId);
+    }
+
+    // Job 66: the fountain rolls a prize of each tier and hands them out in a planned tier order,
+    // whichever chest is tapped: the first free, the next for GameDetails.firstChestCost epic coins.
+    // The plan here: tier 1, then tier 2 (rolled as the Megalixir, 302, the last tier-2 prize).
+    [Fact]
+    public void FountainGivesTheFirstChestFreeThenSellsTheNext()
+    {
+        Boot();
+        PrepareRun();
+        EnterHub();
+        // the atlases' art of the fountain's prizes
+        foreach (PrizeDef prize in Enumerable.Range(281, 22).Select(Game.MapM.GetPrizeDefByID))
+        {
+            UIAtlas atlas = PopupDungeonReward.GetPrizeSpriteAtlas(prize);
+            atlas.texture = new Texture2D(64, 64);
+            atlas.spriteList.Add(new UISpriteData { name = PopupDungeonReward.GetPrizeSpriteName(prize), width = 8, height = 8 });
+        }
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Fountain);
+        PopupFountain.Chest[] chests = PopupFountain.chests;
+        Assert.InRange(chests[0]._prizeId, 281, 284);
+        Assert.InRange(chests[1]._prizeId, 285, 288);
+        Assert.InRange(chests[2]._prizeId, 289, 302);
+        Assert.Equal(new[] { 0, 1, 2 }, PopupFountain.orderOfChestsToAward.OrderBy(t => t));
+        PopupManager.activePopup.GetComponent<PopupFountain>().SetNewPrizes(new[] { chests[0]._prizeId, chests[1]._prizeId, 302 });
+        PopupFountain.orderOfChestsToAward = new[] { 1, 2, 0 };
+        TestGame.Step(360); // the chests' show
+
+        Func<int, int> tap = i =>
+        {
+            chests[i]._transform.position = Game.UI.uiCamera.ScreenToWorldPoint(Input.mousePosition);
+            Input.Click();
+            TestGame.Step(60);
+            return chests[i]._prizeId;
+        };
+        int first = tap(2);
+        Assert.True(chests[2]._awarded);
+        Assert.InRange(first, 285, 288);
+        Assert.Equal(1, Game.PlayerM.CurPlayer.MapInfo.prizesCollected[first]);
+        Game.PopupM.RemoveActivePopup();
+        Game.PopupM.RemoveActivePopup(); // the prize popups (the fountain's and the award's)
+        TestGame.Step();
+
+        Game.PlayerM.DecreaseCurrency(E.Currency.Epic, Game.PlayerM.CurPlayer.CurrencyEpicCoins); // the first prize may be coins
+        tap(0); // no epic coins: refused, and picking stays off until the fountain is opened again
+        Assert.False(chests[0]._awarded);
+        Assert.Equal("Not enough coins, Sorry.", PopupManager.activePopup.transform.Find("container/ChooseTitle/labelsub").GetComponent<UILabel>().text);
+        Game.PopupM.RemoveActivePopup();
+        PopupManager.ShowDungeonPopup(DungeonPopupType.Fountain);
+        Assert.Equal(new[] { true, true, false }, chests.Select(c => c._price.gameObject.activeSelf)); // reopened: the rest priced
+        Assert.Equal(GameDetails.firstChestCost.ToString(), chests[0]._chestPrice.text);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, GameDetails.firstChestCost);
+        int epic = Game.PlayerM.CurPlayer.CurrencyEpicCoins;
+        int second = tap(0);
+        Assert.True(chests[0]._awarded);
+        PrizeDef won = Game.MapM.GetPrizeDefByID(second);
+        Assert.Equal(epic - GameDetails.firstChestCost + (won.prizeType == PrizeTypes.EpicCoins ? (int)won.prizeValue : 0), Game.PlayerM.CurPlayer.CurrencyEpicCoins);
+        Assert.Equal(302, second);
+    }
+}

@@ -1,0 +1,230 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The end of a run (jobs 13, 14, 29, 30) and the climate of a run (31): a node's run started as its
+/// popup starts it, with the prize, result and chest popups' prefabs in TestGame's table style.
+/// </summary>
+public class GameOverTests
+{
+    const string Z = "UI/Popups/|popupPrize", O = "UI/Popups/|popupChallengeOver", K = "UI/Popups/|popupConsolationPrize";
+    static readonly string[] Popups =
+    {
+        Z + ": PopupPrize", Z + "/containerBG{,/containerCurrency,/containerItem}: UIWidget",
+        Z + "/containerBG/{labelTitle,labelDesc,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity,containerCurrency/labelAmount}: UILabel",
+        Z + "/containerBG/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
+        O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
+        O + "/containerBG/buttonPlay: ButtonPopupNodeChallenge", O + "/containerBG/buttonLeaderboard: ButtonPopupNodeLeaderboard",
+        O + "/containerBG/buttonClose: ButtonClose", O + "/containerBG/buttonTweet: ButtonTweet",
+        O + "/containerBG/{labelTitle,labelScore,labelNewBest,containerPrize/labelNextScore}: UILabel",
+        O + "/containerBG/{spriteHeader,containerChests/spriteBurst,containerChests/spritePrize{0..4}}: UISprite",
+        K + ": PopupConsolationPrize", K + "/{containerBG,containerBG/containerNextChest,containerPrizeAwarded}: UIWidget",
+        K + "/{spriteFlash,containerBG/spritePrize,containerPrizeAwarded/spriteItem}: UISprite", K + "/containerBG/spritePrize: TweenPosition",
+        K + "/containerBG/{labelScore,labelClaimPrize}: UILabel",
+        "Prefabs/FX/|{fxFreezeBreak,fxAppearRear}", "UI/WorldMap/|cmpContainerChestTier1/chestClosed: TweenRotation", "UI/WorldMap/|cmpContainerChestTier1/{chestSparkle,chestBottom,chestMid,chestTop,spriteShine}",
+    };
+
+    // Boots with a run's prefabs and the end-of-run popups, and starts the node's mode as its popup
+    // does (player is set up before). The test scene's result panels lack children that their Init
+    // looks up (not their Awake): they are attached.
+    static void StartNode(int modeId, int nodeId, System.Action<PlayerDef> player = null)
+    {
+        MapKit.Boot(true);
+        RunKit.Place(Popups);
+        Transform over = Game.UI.gameOver.transform;
+        RunKit.Attach(over.Find("containerQuest"), "labelTitle: UILabel");
+        foreach (string widget in new[] { "containerTips", "containerWatchAd", "containerButtons" })
+        {
+            over.Find(widget).gameObject.AddComponent<UIWidget>();
+        }
+        RunKit.Attach(Game.UI.panelLevelEnd.transform.Find("containerStats/containerGold"), "spriteIcon: UISprite");
+        if (player != null)
+        {
+            player(Game.PlayerM.CurPlayer);
+        }
+        MapKit.Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[modeId], nodeId < 0 ? null : Game.MapM.GetMapNodeByID(nodeId)));
+        TestGame.Step();
+    }
+
+    static void Seconds(float s)
+    {
+        TestGame.Step(Mathf.CeilToInt(s * 20), 0.05f);
+    }
+
+    static void Tap()
+    {
+        Input.Click();
+        TestGame.Step();
+    }
+
+    static string Label(Component panel, string path)
+    {
+        return panel.transform.Find(path).GetComponent<UILabel>().text;
+    }
+
+    // Jobs 29 and 13: clearing a battle node's only area ends the mode: the node is done, its
+    // finish prize is given and shown until a tap, then the victory summary opens.
+    [Fact]
+    public void ClearingLastAreaFinishesNodeWithPrize()
+    {
+        StartNode(2, 2, pd => pd.MapInfo.SetNodeStatus(1, 1));
+        int gold = Game.PlayerM.CurPlayer.CurrencyGold;
+        MapKit.Do(Game.LevelM.EndLevelSequence);
+        Seconds(4.5f);
+
+        MapInfo map = Game.PlayerM.CurPlayer.MapInfo;
+        Assert.Equal(1, map.nodeStatus[2]);
+        Assert.Equal(1, map.modeCompleted[2]);
+        Assert.Equal(1, map.prizesCollected[0]);
+        Assert.Equal(gold + 500, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal("Area Cleared!", MapKit.Title("Prize"));
+        Assert.NotEqual(UIManager.Panels.GameOver, Game.UI.curPanel);
+
+        Tap();
+        TestGame.Step();
+        Assert.Null(MapKit.Popup("Prize"));
+        Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
+        Assert.Equal("VICTORY!", Label(Game.UI.gameOver, "containerStats/labelTitle"));
+        Assert.False(Game.playerActive);
+    }
+
+    // Job 13: a master run raises the node one mastery step; the last step gives the mastered
+    // prize and counts for the mastery achievement (goal 14). A plain finish later keeps the mastery.
+    [Fact]
+    public void MasterRunMastersNode()
+    {
+        StartNode(3, 2, pd => pd.MapInfo.SetNodeStatus(2, 5));
+        int epic = Game.PlayerM.CurPlayer.CurrencyEpicCoins;
+        MapKit.Do(Game.LevelM.EndLevelSequence);
+        Seconds(4.5f);
+        Assert.Equal(6, Game.MapM.GetNodeStatus(2));
+        Assert.Equal("Area Mastered!", MapKit.Title("Prize"));
+        Assert.Equal(epic + 10, Game.PlayerM.CurPlayer.CurrencyEpicCoins);
+
+        Tap();
+        TestGame.Step();
+        Assert.Equal(1, Game.PlayerM.CurPlayer.achievementProgress[18]);
+        Game.MapM.SetNodeStatus(2, 1);
+        Assert.Equal(6, Game.MapM.GetNodeStatus(2));
+    }
+
+    // Job 29: an area that isn't the mode's last shows the area summary, and a tap after it plays
+    // loads the next area.
+    [Fact]
+    public void AreaSummaryLeadsToNextArea()
+    {
+        StartNode(0, 0);
+        MapKit.Do(Game.LevelM.EndLevelSequence);
+        Seconds(4.5f);
+        Assert.Equal(UIManager.Panels.LevelEnd, Game.UI.curPanel);
+        Assert.True(Game.PlayerM.Controller.IsStopped);
+        Transform tap = Game.UI.panelLevelEnd.transform.Find("labelTap");
+        Assert.False(tap.gameObject.activeSelf);
+
+        Seconds(8f);
+        Assert.True(tap.gameObject.activeSelf);
+        Tap();
+        Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
+        Assert.Same(Game.LevelM.levelData.levelData[1], Game.LevelM.curLevelDef);
+        Assert.False(Game.PlayerM.Controller.IsStopped);
+    }
+
+    // Job 30: the hero falls; the run's distance sets the best score and the totals, its gold is
+    // banked, and the summary opens in stages up to its buttons.
+    [Fact]
+    public void DeathBanksRunAndShowsSummary()
+    {
+        StartNode(0, 0);
+        Game.PlayerM.ModifyGold(120);
+        Seconds(2f);
+        PlayerDef pd = Game.PlayerM.CurPlayer;
+        int gold = pd.CurrencyGold;
+        Assert.True(Game.PlayerM.gold >= 120);
+        MapKit.Do(() => Game.PlayerM.GameOver());
+        Seconds(4f);
+
+        int distance = Game.PlayerM.GetDistance();
+        Assert.True(distance > 0);
+        Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
+        Assert.Equal(distance, pd.highScore);
+        Assert.Equal(distance, pd.MapInfo.modeBest[0]);
+        Assert.Equal(distance, pd.statsOverall[(int)E.StatsOverall.TotalDistance]);
+        Assert.Equal(gold + Game.PlayerM.gold, pd.CurrencyGold);
+        GameOver over = Game.UI.gameOver;
+        Assert.Equal("GAME OVER", Label(over, "containerStats/labelTitle"));
+        Assert.Equal(((int)Game.PlayerM.runStats[0]).ToString(), Label(over, "containerStats/containerTime/labelTime"));
+        Assert.True(over.transform.Find("labelNewBest").gameObject.activeSelf);
+
+        UIWidget buttons = over.transform.Find("containerButtons").GetComponent<UIWidget>();
+        Assert.Equal(0, buttons.alpha);
+        Seconds(5f);
+        Assert.Equal(1, buttons.alpha);
+    }
+
+    // Job 14: a challenge run below the next node prize earns the consolation chest of its score's
+    // tier; taps open it and claim the prize, then the result popup offers a replay for tickets.
+    [Fact]
+    public void ChallengeOverGivesChestAndReplaysForTickets()
+    {
+        StartNode(6, 5);
+        Game.PlayerM.ModifyScore(150);
+        int gold = Game.PlayerM.CurPlayer.CurrencyGold;
+        MapKit.Do(() => Game.PlayerM.GameOver());
+        Seconds(4f);
+        Assert.NotNull(MapKit.Popup("ConsolationPrize"));
+        Assert.Null(MapKit.Popup("ChallengeOver"));
+
+        for (int i = 0; i < 5; i++)
+        {
+            Tap();
+        }
+        Seconds(1.2f);
+        Assert.Contains("only 50 points away", Label(Game.UI.uiCamera.transform.Find("panelComponents/cmpTip").GetComponent<CmpTip>(), "labelText"));
+        int banked = Game.PlayerM.CurPlayer.CurrencyGold;
+        Tap();
+        Assert.Equal(banked + 100, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal(1, Game.PlayerM.CurPlayer.MapInfo.prizesCollected[12]);
+        Assert.Equal("Consolation Prize", MapKit.Title("Prize"));
+        Transform result = MapKit.Popup("ChallengeOver").transform.Find("containerBG");
+        Assert.Equal("150", result.Find("labelScore").GetComponent<UILabel>().text);
+        Assert.Equal("500", result.Find("containerPrize/labelNextScore").GetComponent<UILabel>().text);
+
+        ButtonPopupNodeChallenge replay = result.Find("buttonPlay").GetComponent<ButtonPopupNodeChallenge>();
+        MapKit.Click(replay);
+        Assert.Equal("Need Tickets", MapKit.Title("Confirmation"));
+        Game.PlayerM.IncreaseCurrency(E.Currency.Tickets, 1);
+        MapKit.Click(replay);
+        Assert.Equal(0, Game.PlayerM.CurPlayer.CurrencyChallengeTickets);
+        Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
+        Assert.True(Game.playerActive);
+    }
+
+    // Job 31: a freezing climate fills its meter on the HUD; when full the hero takes the damage
+    // and freezes. An environment event holds the level in its event state while it plays.
+    [Fact]
+    public void ClimateFreezesHeroAndEventsHoldLevel()
+    {
+        StartNode(0, 0);
+        EnviroEffectSettings cold = new EnviroEffectSettings();
+        cold.type = EnviroEffectType.Freeze;
+        cold.incrementSpeed = .1f;
+        cold.increment = 50;
+        cold.prefabSpawnChance = 0;
+        MapKit.Do(() => Game.EnviroM.SetEnviroEffect(cold));
+        Assert.True(Game.UI.hud.containerFrozen.activeSelf);
+        float stamina = Game.PlayerM.GetStamina();
+        TestGame.Step(7);
+        Assert.Equal(.5f, Game.UI.hud.frozenLabel.fillAmount);
+        Assert.False(Game.PlayerM.Controller.IsFrozen);
+        TestGame.Step(7);
+        Assert.Equal(1f, Game.UI.hud.frozenLabel.fillAmount);
+        Assert.True(Game.PlayerM.Controller.IsFrozen);
+        Assert.True(Game.PlayerM.GetStamina() < stamina);
+
+        E.LevelState state = Game.LevelM.activeState;
+        MapKit.Do(() => Game.Instance.FireEnviroEvent(EnviroEventType.SpawnItem));
+        Assert.Equal(E.LevelState.Event, Game.LevelM.activeState);
+        Seconds(4.2f);
+        Assert.Equal(state, Game.LevelM.activeState);
+    }
+}

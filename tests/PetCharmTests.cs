@@ -1,0 +1,162 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class PetCharmTests
+{
+    // The pets tab of the player panel: the children CmpPets and its buttons look up.
+    static readonly string[] PetsTab =
+    {
+        "{containerCharms,containerUpgrade,containerPetInfo,containerOrbs,containerPetSelect,containerFind}: UIWidget",
+        "containerPetInfo/{labelName,labelDesc,labelLevel,spriteBarFill/labelXP}: UILabel",
+        "containerPetInfo/{spriteBarFill,spritePetIcon,spritePetFrame,labelLevel/spriteFrame}: UISprite",
+        "{labelUpgrade,containerUpgrade/labelUpgrade,containerUpgrade/buttonUpgrade/labelOkay,containerOrbs/labelOrbs,containerFind/labelFind}: UILabel",
+        "containerUpgrade/buttonUpgrade: UISprite ButtonUpgradePet", "containerOrbs/buttonOrbs: UISprite ButtonGetOrbs",
+        "buttonEquip: UISprite ButtonEquipPet", "buttonEquip/{labelEquip,labelCost}: UILabel", "buttonEquip/spriteFlash: UISprite",
+        "containerPetSelect/cmpPetIcon{0..7}/{spriteIcon,spriteSelected,spriteEquipped,spriteLock}: UISprite",
+        "containerPetSelect/cmpPetIcon0: CmpPetIcon(petID=0) ButtonSelectPet", "containerPetSelect/cmpPetIcon1: CmpPetIcon(petID=1) ButtonSelectPet",
+        "containerPetSelect/cmpPetIcon2: CmpPetIcon(petID=2) ButtonSelectPet", "containerPetSelect/cmpPetIcon{3..7}: CmpPetIcon ButtonSelectPet",
+        "containerCharms/cmpPetCharmIcon{0..4}: CmpPetCharmIcon", "containerCharms/cmpPetCharmIcon{0..4}/spriteIcon: UISprite ButtonSelectCharm",
+        "containerCharms/cmpPetCharmIcon{0..4}/spriteSelect: UISprite TweenAlpha", "containerCharms/cmpPetCharmIcon{0..4}/spriteLock: UISprite",
+    };
+
+    const string C = "UI/Popups/|popupPetCharm/containerBG/";
+    static readonly string[] CharmPopup =
+    {
+        "UI/Popups/|popupPetCharm: PopupPetCharm", C + "{labelTitle,labelDesc,container0/buttonBuy/labelCost,container1/labelStatus,container2/label}: UILabel",
+        C + "spriteIcon: UISprite", C + "container0/buttonBuy: UISprite ButtonBuyCharm", C + "container1/buttonOkay: UISprite ButtonToggleCharm",
+    };
+
+    // The premium shop that get-orbs opens, and its item cell.
+    const string P = "UI/Popups/|popupPremiumShop", R = "UI/Cmps/|cmpPremiumShopItem";
+    static readonly string[] PremiumShop =
+    {
+        P + ": PopupPremiumShop", P + "/{containerSale,containerTabs}: UIWidget", P + "/{containerClickShield,containerWatchAd}",
+        P + "/containerItems: UIScrollView", P + "/containerItems/panelGrid: UIGrid", P + "/containerTabs/buttonTab{0..2}/spriteOn",
+        P + "/{labelDesc,labelSubtitle,containerSale/labelTitle,containerSale/labelTimeLeft}: UILabel", P + "/containerTabs/buttonTab{0..2}: ButtonNGUI",
+        R + ": CmpPremiumShopItem", R + "/{containerSale,containerBestValue}", R + "/{labelCost,labelAmount,labelOld,labelSoldOut,labelDesc}: UILabel",
+        R + "/{spriteIcon,spriteShadow,labelAmount/spriteCurrencyIcon}: UISprite", R + "/buttonSelect: ButtonPremiumShopItem",
+    };
+
+    // Boots, sets the player up and opens the player panel on the pets tab, as its tab button does.
+    static CmpPets OpenPetsTab(Action<PlayerDef> player)
+    {
+        TestGame.Boot();
+        ScreenKit.Place(CharmPopup);
+        ScreenKit.Place(PremiumShop);
+        GameObject tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpPets", PetsTab);
+        player(Game.PlayerM.CurPlayer);
+        using (Context ctx = Context.Get())
+        {
+            ctx["Tab"] = (int)E.PlayerTabs.Pets;
+            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
+        }
+        TestGame.Step();
+        return tab.GetComponent<CmpPets>();
+    }
+
+    static T Child<T>(Component root, string path)
+    {
+        return root.transform.Find(path).GetComponent<T>();
+    }
+
+    // Job 38: the equip button buys an unowned pet with gold, then equips it, then unequips it; a pet
+    // the player can't afford opens the not-enough-gold popup and stays unowned.
+    [Fact]
+    public void EquipPetButtonBuysEquipsAndUnequips()
+    {
+        CmpPets tab = OpenPetsTab(p => { p.level = 10; Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 1500); });
+        ButtonEquipPet equip = Child<ButtonEquipPet>(tab, "buttonEquip");
+        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+
+        equip.OnClick(); // the Fairy (pet 0, 1000 gold), shown first
+        Assert.Equal(1, pets.petLevels[0]);
+        Assert.Equal(500, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal(-1, pets.CurPet);
+        equip.OnClick();
+        Assert.Equal(0, pets.CurPet);
+        Assert.Equal("Unequip", ScreenKit.Text(equip, "labelEquip"));
+        equip.OnClick();
+        Assert.Equal(-1, pets.CurPet);
+
+        Child<ButtonSelectPet>(tab, "containerPetSelect/cmpPetIcon2").OnClick(); // the Bear, 1500 gold
+        Assert.Equal("Bear", ScreenKit.Text(tab, "containerPetInfo/labelName"));
+        equip.OnClick();
+        Assert.Equal(0, pets.petLevels[2]);
+        Assert.Equal(500, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+    }
+
+    // Job 39: the upgrade button spends pet orbs for the next level once the pet has its xp; short of
+    // orbs it opens the not-enough-orbs popup. Get-orbs opens the premium shop on its orbs tab.
+    [Fact]
+    public void UpgradePetSpendsOrbsAndGetOrbsOpensTheOrbShop()
+    {
+        CmpPets tab = OpenPetsTab(p => { p.PetInfo.petLevels[0] = 1; p.PetInfo.petXP[0] = 50; p.PetInfo.PetOrbs = 5; });
+        ButtonUpgradePet upgrade = Child<ButtonUpgradePet>(tab, "containerUpgrade/buttonUpgrade");
+        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+        Assert.True(upgrade.gameObject.activeInHierarchy);
+
+        upgrade.OnClick(); // level 1 to 2 costs 10 orbs
+        Assert.Equal(1, pets.petLevels[0]);
+        Assert.Equal("Need Orbs", ScreenKit.ConfirmationTitle());
+
+        Game.PlayerM.IncreaseCurrency(E.Currency.Orbs, 5);
+        upgrade.OnClick();
+        Assert.Equal(2, pets.petLevels[0]);
+        Assert.Equal(0, pets.PetOrbs);
+        Assert.Equal(0, pets.petXP[0]);
+        Assert.False(upgrade.gameObject.activeInHierarchy); // the next level needs xp first
+
+        Child<ButtonGetOrbs>(tab, "containerOrbs/buttonOrbs").OnClick();
+        Assert.Equal("Orbs 'n Tickets", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "labelSubtitle"));
+    }
+
+    // Job 40: a charm icon opens the charm popup; buying takes the gold and turns the charm on, the
+    // toggle turns it off and on; only a charm that is on shortens the pet's time between actions
+    // and adds to its values. Short of gold, or below the charm's pet level, nothing is bought.
+    [Fact]
+    public void CharmsAreBoughtAndToggledAndChangeThePet()
+    {
+        CmpPets tab = OpenPetsTab(p => { p.PetInfo.petLevels[0] = 1; p.PetInfo.CurPet = 0; Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 800); });
+        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+        Assert.Equal(12f, Game.PetM.GetPetCooldown(true));
+
+        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon0/spriteIcon").OnClick(); // Swift Charm, 500 gold, -1 s
+        PopupPetCharm popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
+        Assert.True(popup.transform.Find("containerBG/container0").gameObject.activeSelf);
+        Child<ButtonBuyCharm>(popup, "containerBG/container0/buttonBuy").OnClick();
+        Assert.Equal((int)E.ItemStatus.Bought, pets.petCharms[0]);
+        Assert.Equal(300, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Null(Game.PopupM.GetActivePopup());
+        Assert.Equal(11f, Game.PetM.GetPetCooldown(true));
+
+        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon0/spriteIcon").OnClick();
+        popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
+        ButtonToggleCharm toggle = Child<ButtonToggleCharm>(popup, "containerBG/container1/buttonOkay");
+        toggle.OnClick();
+        Assert.Equal((int)E.ItemStatus.Complete, pets.petCharms[0]);
+        Assert.Contains("Off", ScreenKit.Text(popup, "containerBG/container1/labelStatus"));
+        Assert.Equal(12f, Game.PetM.GetPetCooldown(true));
+        toggle.OnClick();
+        Assert.Equal(11f, Game.PetM.GetPetCooldown(true));
+        Game.PopupM.RemoveActivePopup();
+
+        pets.petCharms[1] = (int)E.ItemStatus.Bought; // Healing Charm: heals 1 more
+        Assert.Equal(2f, Game.PetM.GetPetValue(0, 1));
+
+        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon2/spriteIcon").OnClick(); // needs the Fairy at level 3
+        popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
+        Assert.False(popup.transform.Find("containerBG/container0").gameObject.activeSelf);
+        Assert.Equal("Requires Fairy level 3", ScreenKit.Text(popup, "containerBG/container2/label"));
+        Game.PopupM.RemoveActivePopup();
+
+        pets.petCharms[1] = (int)E.ItemStatus.Locked;
+        pets.petLevels[0] = 2;
+        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon1/spriteIcon").OnClick(); // 1000 gold, 300 held
+        Child<ButtonBuyCharm>(Game.PopupM.GetActivePopup().transform, "containerBG/container0/buttonBuy").OnClick();
+        Assert.Equal((int)E.ItemStatus.Locked, pets.petCharms[1]);
+        Assert.Equal(300, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+    }
+}

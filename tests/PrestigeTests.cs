@@ -1,0 +1,153 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+public class PrestigeTests
+{
+    // The prestige tab of the player panel and its perk cell.
+    static readonly string[] PrestigeTab =
+    {
+        "containerPerks: UIScrollView", "containerPerks/panelGrid: UIGrid", "{containerLegend,containerPerkInfo/buttonPerk/label}",
+        "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonTest,buttonTest1,buttonTest2}: UISprite ButtonNGUI",
+        "{containerLegend/labelCant,containerLegend/buttonLegend/labelLegend,containerLevel/labelLevel,containerLevel/labelPoints}: UILabel",
+        "containerPerkInfo/{labelDesc,labelLevel,labelName,buttonPerk/label,labelReqLegend,labelMaxed}: UILabel",
+        "containerPerkInfo/labelPoints: UILabel TweenAlpha", "containerLevel/spriteLevelFrame: UISprite",
+    };
+
+    const string PC = "UI/Cmps/|cmpPerkIcon", L = "UI/Popups/|popupLegend/containerBG", LC = "UI/Popups/|popupLegendComplete", LB = "UI/Popups/|popupLegendBonus/parentItems/item{0..4}";
+    static readonly string[] Prefabs =
+    {
+        PC + ": CmpPerkIcon ButtonNGUI", PC + "/{spriteIcon,spriteSelected,spriteLock}: UISprite", PC + "/spriteLock/labelLevel: UILabel",
+        "UI/Popups/|popupLegend: PopupLegend", L + "/labelDesc: UILabel(text=[value1]:[value])", L + "/buttonYes: UISprite ButtonNGUI",
+        LC + ": PopupLegendComplete UIPanel", LC + "/containerBG: UIWidget", LC + "/{ClickShieldActive,containerBG/containerNoSpecial}",
+        LC + "/{containerBG/labelDesc,containerBG/labelLevel,containerBG/containerSpecial/labelBonusDesc}: UILabel",
+        LC + "/{spriteFlash,containerBG/spriteIcon}: UISprite", LC + "/containerBG/containerSpecial/buttonYes: UISprite ButtonPurchasePerks",
+        LC + "/containerBG/containerSpecial/buttonYes/label: UILabel",
+        "UI/Popups/|popupLegendBonus: PopupLegendBonus", LB + "/{labelDesc,spriteItem/labelItem}: UILabel", LB + "/spriteItem: UISprite",
+    };
+
+    static PlayerDef Player
+    {
+        get { return Game.PlayerM.CurPlayer; }
+    }
+
+    // Boots, sets the player up and opens the player panel on the prestige tab.
+    static CmpPrestige OpenPrestigeTab(Action<PlayerDef> player)
+    {
+        TestGame.Boot();
+        ScreenKit.Place(Prefabs);
+        GameObject tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpPrestige", PrestigeTab);
+        player(Player);
+        using (Context ctx = Context.Get())
+        {
+            ctx["Tab"] = (int)E.PlayerTabs.Prestige;
+            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
+        }
+        return tab.GetComponent<CmpPrestige>();
+    }
+
+    static void Click(Component root, string path)
+    {
+        root.transform.Find(path).GetComponent<ButtonNGUI>().OnClick();
+    }
+
+    // Job 49: from the legend level, the legend button opens the legend popup; its yes asks again,
+    // and the second yes makes the player the next Legend: the perk points (a tenth of the level)
+    // are added and the character starts over, keeping key items, epic coins and perks; the
+    // complete popup shows the new level. Below the legend level the button isn't shown.
+    [Fact]
+    public void LegendButtonConfirmsTwiceAndStartsTheCharacterOver()
+    {
+        CmpPrestige tab = OpenPrestigeTab(p =>
+        {
+            p.level = GameDetails.legendMinLevel;
+            Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 900);
+            Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 7);
+            p.KeyItemInfo.keyItemLevels[13] = p.KeyItemInfo.keyItems[13] = 1;
+            p.LegendInfo.perkLevels[0] = 1;
+            p.ownedGear[9] = true;
+            p.ownedSkills[0] = 3;
+            p.ownedSpells[1] = 2;
+            p.PetInfo.petLevels[0] = 2;
+        });
+        Assert.Contains("5", ScreenKit.Text(tab, "containerLegend/buttonLegend/labelLegend"));
+
+        Click(tab, "containerLegend/buttonLegend");
+        GameObject legend = Game.PopupM.GetActivePopup();
+        TestGame.Step();
+        Assert.Equal("1:5", ScreenKit.Text(legend.transform, "containerBG/labelDesc"));
+        Click(legend.transform, "containerBG/buttonYes");
+        Assert.Equal(0, Player.LegendInfo.legendLevel);
+        ScreenKit.Confirm();
+
+        Assert.Equal(1, Player.LegendInfo.legendLevel);
+        Assert.Equal(5, Player.LegendInfo.perkPoints);
+        Assert.Equal(1, Player.level);
+        Assert.Equal(0, Player.CurrencyGold);
+        Assert.False(Player.ownedGear[9]);
+        Assert.Equal(0, Player.ownedSkills[0]);
+        Assert.Equal(0, Player.ownedSpells[1]);
+        Assert.Equal(0, Player.PetInfo.petLevels[0]);
+        Assert.Equal(7, Player.CurrencyEpicCoins);
+        Assert.Equal(1, Player.KeyItemInfo.keyItems[13]);
+        Assert.Equal(1, Player.LegendInfo.perkLevels[0]);
+        GameObject complete = Game.PopupM.GetActivePopup();
+        Assert.Equal("1", ScreenKit.Text(complete.transform, "containerBG/labelLevel"));
+        Assert.False(legend);
+        TestGame.Step(20); // the complete popup's flash
+
+        Game.PopupM.RemoveActivePopup();
+        tab.UpdateInfo();
+        Assert.False(tab.transform.Find("containerLegend/buttonLegend").gameObject.activeSelf);
+        Game.PrestigeM.Prestige();
+        Assert.Equal(1, Player.LegendInfo.legendLevel);
+    }
+
+    // Job 50: the perk button buys the selected perk's next level with perk points; a perk cell
+    // selects its perk; a perk above the legend level, a maxed perk or one the player can't pay
+    // for gets no level.
+    [Fact]
+    public void PerkButtonBuysLevelsOfTheSelectedPerk()
+    {
+        CmpPrestige tab = OpenPrestigeTab(p => { p.LegendInfo.legendLevel = 1; p.LegendInfo.perkPoints = 4; });
+        LegendInfo legend = Player.LegendInfo;
+
+        Click(tab, "containerPerkInfo/buttonPerk"); // Toughness, 1 point a level
+        Assert.Equal(1, legend.perkLevels[0]);
+        Assert.Equal(3, legend.perkPoints);
+        Assert.Equal("Lv. 1/5", ScreenKit.Text(tab, "containerPerkInfo/labelLevel"));
+
+        tab.transform.Find("containerPerks/panelGrid").GetChild(2).GetComponent<ButtonNGUI>().OnClick(); // Fortune needs Legend 2
+        Assert.Equal("Fortune", ScreenKit.Text(tab, "containerPerkInfo/labelName"));
+        Assert.False(tab.transform.Find("containerPerkInfo/buttonPerk").gameObject.activeSelf);
+        Game.PrestigeM.AddPerkLevel(2);
+        Assert.Equal(0, legend.perkLevels[2]);
+        legend.perkLevels[1] = 5; // Might at max
+        Game.PrestigeM.AddPerkLevel(1);
+        Assert.Equal(5, legend.perkLevels[1]);
+        Assert.Equal(3, legend.perkPoints);
+
+        legend.legendLevel = 3;
+        legend.perkPoints = 1;
+        Game.PrestigeM.AddPerkLevel(3); // Arcana costs 2
+        Assert.Equal(0, legend.perkLevels[3]);
+        Assert.Equal(1, legend.perkPoints);
+    }
+
+    // The legend bonus popup shows the bonuses won, the next one, and hides the rest.
+    [Fact]
+    public void LegendBonusPopupShowsWonNextAndHiddenBonuses()
+    {
+        TestGame.Boot();
+        ScreenKit.Place(Prefabs);
+        Player.LegendInfo.legendLevel = 2;
+        PopupLegendBonus popup = Game.PopupM.SetActivePopup(E.PopupList.LegendBonus).GetComponent<PopupLegendBonus>();
+        popup.Initialize();
+        popup.SetContent();
+
+        Assert.Equal(LegendBonusData.BonusDefs[1].desc, ScreenKit.Text(popup, "parentItems/item1/labelDesc"));
+        Assert.Equal("[00FF00]Next:[-] " + LegendBonusData.BonusDefs[2].desc, ScreenKit.Text(popup, "parentItems/item2/labelDesc"));
+        Assert.Equal("???", ScreenKit.Text(popup, "parentItems/item3/labelDesc"));
+        Assert.Equal("4", ScreenKit.Text(popup, "parentItems/item3/spriteItem/labelItem"));
+    }
+}

@@ -1,0 +1,468 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A run: the prefabs that the run's chains load (the player, the placeholder enemy, effects,
+/// popups, frames), placed in TestGame's table style, and a run started as a map node starts one.
+/// </summary>
+public static class RunKit
+{
+    const string P = "Prefabs/|Player", I = "UI/Popups/|popupInfo";
+    public static readonly string[] Prefabs =
+    {
+        P + "#Player: PlayerController", P + "/{airstream,shield,fxStunned,fxPoison,fxSlow,fxGooed,fxHaste,fxDodge,dummyFXRunSmoke}",
+        P + "/charge: AudioSource", P + "/weaponPivot/weaponCol: BoxCollider2D Weapon", P + "/fxFreeze: SpriteRenderer",
+        P + "/!weaponSprite: SpriteRenderer(sprite=weapon0_0) AnimatedSprite(resourcePath=Sprites/)",
+        P + "/playerAnimCont: SpriteRenderer Animator PlayerAnimation",
+        "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_Mage: EventItem", "Prefabs/Spells/|PlayerBlast",
+        // Every battle object whose own prefab isn't there falls back on the placeholder enemy.
+        "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
+        "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/Spells/|Spell_4: Spell_4", "Prefabs/FX/|fxDustBurst", "Enviros/|enviro_1: Enviro",
+        I + ": PopupInfo", I + "/containerBG/{labelTitle,labelDesc}: UILabel", I + "/containerBG/spriteIcon: UISprite",
+    };
+
+    // TestGame's table builder (private there): roots by Resources folder.
+    static readonly MethodInfo build = typeof(TestGame).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
+
+    /// <summary>Builds a table of prefabs (TestGame's style) and places each root.</summary>
+    public static void Place(params string[] table)
+    {
+        foreach (KeyValuePair<string, List<GameObject>> folder in (Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { table }))
+        {
+            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
+        }
+    }
+
+    /// <summary>
+    /// Builds rows (TestGame's style) under a live scene object. The test scene lacks the HUD's pet
+    /// button, which HUD.Awake looks up; it is added and the HUD woken again.
+    /// </summary>
+    public static void Attach(Transform parent, params string[] rows)
+    {
+        foreach (GameObject root in ((Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { rows }))[""])
+        {
+            root.transform.SetParent(parent);
+            root.SetActive(true);
+        }
+    }
+
+    static readonly MethodInfo expand = typeof(TestGame).GetMethod("Expand", BindingFlags.NonPublic | BindingFlags.Static);
+    static readonly MethodInfo node = typeof(TestGame).GetMethod("Node", BindingFlags.NonPublic | BindingFlags.Static);
+    static readonly MethodInfo add = typeof(TestGame).GetMethod("Add", BindingFlags.NonPublic | BindingFlags.Static);
+
+    /// <summary>
+    /// Scene rows (TestGame's style) added to the live scene: missing objects are created under
+    /// their live parents and missing components added, for what the test scene lacks.
+    /// </summary>
+    public static void Scene(params string[] rows)
+    {
+        foreach (string row in rows)
+        {
+            string[] parts = row.Split(new[] { ": " }, 2, StringSplitOptions.None);
+            foreach (string path in (IEnumerable<string>)expand.Invoke(null, new object[] { parts[0] }))
+            {
+                List<GameObject> roots = new List<GameObject> { GameObject.Find(path.Split('/')[0]) };
+                GameObject go = (GameObject)node.Invoke(null, new object[] { path, roots });
+                foreach (string comp in parts.Length > 1 ? parts[1].Split(' ') : new string[0])
+                {
+                    add.Invoke(null, new object[] { go, comp });
+                }
+            }
+        }
+    }
+
+    /// <summary>Places n blank sprites where LoadAll finds them as the frames at path.</summary>
+    public static void Frames(string path, int n = 4)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            Resources.Place(path + "/" + i, Resources.Load<Sprite>(path + "_" + i));
+        }
+    }
+
+    /// <summary>A Unity message the physics stand-in never sends (OnTriggerEnter2D...).</summary>
+    public static void Send(Component to, string message, params object[] args)
+    {
+        to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(to, args);
+    }
+
+    /// <summary>Boots with the run's prefabs and starts the mode as a map node would.</summary>
+    public static void Start(int modeId = 0, Action<PlayerDef> player = null, bool sawTutorial = true)
+    {
+        TestGame.Boot(() =>
+        {
+            Place(Prefabs);
+            Frames("Sprites/FX/fxCoinGold");
+            Frames("Sprites/weapon0");
+        });
+        Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonPet/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite");
+        Game.UI.hud.Awake();
+        // What the game over panel's Init reads and the test scene lacks.
+        Scene("UI Root/Camera/panelGameOver/{containerWatchAd,containerTips,containerButtons}: UIWidget",
+            "UI Root/Camera/panelGameOver/containerQuest/labelTitle: UILabel");
+        // Pickups left behind are pooled at the death line, below the screen (the test scene's is
+        // at the origin, where the player still climbs to its spot).
+        Game.dummyDeath.position = new Vector3(0, -5, 0);
+        PlayerDef pd = Game.PlayerM.CurPlayer;
+        pd.sawTutorial = sawTutorial;
+        if (player != null)
+        {
+            player(pd);
+        }
+        Game.StartGame(Game.Data.gameModes.gameModeData[modeId]);
+        TestGame.Step();
+    }
+
+    /// <summary>
+    /// After Start: no more spawns and an empty field, so only a test's own enemies act; the
+    /// player's dodge roll (0..100) always loses.
+    /// </summary>
+    public static void Quiet()
+    {
+        Game.LevelM.Stop();
+        Game.CleanUp();
+        Game.PlayerM.StatusEffectBuff(E.Attribs.Dodge, -1, false);
+    }
+
+    /// <summary>An enemy of that kind, spawned at the top of the screen.</summary>
+    public static Enemy Spawn(int id)
+    {
+        return Game.LevelM.SpawnSpecific(id).enemy;
+    }
+}
+
+public class RunTests
+{
+    static PlayerManager PM
+    {
+        get { return Game.PlayerM; }
+    }
+
+    // Job 15: StartGame shows the HUD, sets up the level, spawns the player, uses the loadout
+    // (items, then a real cast of each spell), caches the attributes and starts the clock.
+    [Fact]
+    public void StartGameSpawnsPlayerAndUsesLoadout()
+    {
+        RunKit.Start(0, pd =>
+        {
+            pd.curUseItems[0] = (int)E.UseItemTypes.WarriorsDrink;
+            pd.curSpells[0] = 4;
+        });
+
+        Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
+        Assert.Same(Game.LevelM.levelData.levelData[0], Game.LevelM.curLevelDef);
+        Assert.True(PM.isAlive && Game.playerActive && PM.usingFinalAttribValues);
+        Assert.Equal("Player(Clone)", PM.goPlayer.name);
+        Assert.Contains(PM.curStatusEffects, fx => fx.attribs[0] == E.Attribs.Damage);
+        Assert.Contains(PM.curStatusEffects, fx => fx.attribs[0] == E.Attribs.MoveSpeedMax);
+        Assert.True(PM.GetMagic() < PM.GetAttribValue(E.Attribs.MaxMana));
+        Assert.False(Game.Clock.isPaused);
+    }
+
+    // Job 16: each frame ticks the clock, the player, the controller and the enemies; while paused
+    // only the clock runs. (Escape's quit confirmation needs a key the input stand-in never has.)
+    [Fact]
+    public void GameLoopTicksThePlayerAndHoldsWhilePaused()
+    {
+        RunKit.Start();
+        float dash = PM.dashTime, distance = PM.distance;
+        TestGame.Step(10);
+        Assert.True(PM.dashTime > dash && PM.distance > distance);
+
+        Game.Clock.Pause();
+        dash = PM.dashTime;
+        distance = PM.distance;
+        float time = Game.Clock.time;
+        TestGame.Step(10);
+        Assert.Equal(dash, PM.dashTime);
+        Assert.Equal(distance, PM.distance);
+        Assert.True(Game.Clock.time > time);
+    }
+
+    // Job 17: an endless run before the tutorial skips the level; at its spot the player gets the
+    // instructions, which advance only on the current step's action and then start the level.
+    [Fact]
+    public void TutorialStepsThroughActionsThenStartsTheLevel()
+    {
+        RunKit.Start(0, null, false);
+        Assert.Null(Game.LevelM.curLevelDef);
+        TestGame.Step(200);
+        Assert.Equal(UIManager.Panels.Instructions, Game.UI.curPanel);
+        Assert.True(Game.instructionsActive);
+
+        PM.Controller.ChargeAttack(2); // not the current step
+        PM.Controller.ArenaAttack();
+        TestGame.Step(70);
+        PM.Controller.ArenaBlock();
+        TestGame.Step(40);
+        Assert.Equal(UIManager.Panels.Instructions, Game.UI.curPanel);
+        PM.Controller.ChargeAttack(2);
+
+        Assert.False(Game.instructionsActive);
+        Assert.True(PM.CurPlayer.sawTutorial);
+        Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
+        Assert.Same(Game.LevelM.levelData.levelData[0], Game.LevelM.curLevelDef);
+    }
+
+    // Job 18: the controller's speed is MoveSpeedMax - Slow - 1.85 per enemy at the player; the
+    // distance is the speed over distanceFactor; near the high score the flag and the cheer come.
+    [Fact]
+    public void DashSpeedRuleDistanceAndBestFlag()
+    {
+        RunKit.Start(0, pd => pd.highScore = 30);
+        PM.StatusEffectBuff(E.Attribs.MoveSpeedAccel, 100, false);
+        PM.StatusEffectBuff(E.Attribs.Slow, 3, false);
+        PM.distance = 22;
+        Game.LevelM.enemiesAtPlayer = 2;
+        float run = PM.runStats[0];
+
+        TestGame.Step(1, 0.1f);
+
+        Assert.Equal(10 - 3 - 2 * 1.85f, PM.Controller.curSpeed, 3);
+        Assert.Equal(22 + 3.3f * 0.1f / 2, PM.distance, 3);
+        Assert.Equal(3.3f * 0.1f / 2, PM.runStats[0] - run, 3);
+        Assert.True(Game.LevelM.createdFlag);
+        Assert.False(PM.didNewBestEffect);
+
+        PM.distance = 30;
+        TestGame.Step();
+        Assert.True(PM.didNewBestEffect);
+        Assert.Equal(PlayerState.Cheer, PM.Controller.CurrentState);
+    }
+
+    // Job 19: a swing's hitbox hurts the enemy it touches (damage applied on the enemy's tick), a
+    // charge attack at 1 is a quarter of ChargeDamage, the charge's area ticks ChargeAOE every 0.5 s,
+    // and a hit taken while the shield is up is blocked and struck back with BlockDamage.
+    [Fact]
+    public void AttackChargeAndBlockHurtTheEnemy()
+    {
+        RunKit.Start();
+        RunKit.Quiet();
+        Enemy ogre = RunKit.Spawn((int)E.Enemies.Ogre);
+        float hp = ogre.GetLife();
+
+        PM.Controller.ArenaAttack();
+        RunKit.Send(PM.Controller.weaponScripts, "OnTriggerEnter2D", ogre.collider);
+        TestGame.Step();
+        Assert.InRange(hp - ogre.GetLife(), 6 * 0.9f, 6 * 1.1f);
+
+        hp = ogre.GetLife();
+        PM.Controller.ChargeAttack(1);
+        RunKit.Send(UnityEngine.Object.FindObjectOfType<ChargeAttack>(), "OnTriggerEnter2D", ogre.collider);
+        TestGame.Step();
+        Assert.Equal(hp - 10 * 0.25f, ogre.GetLife(), 3);
+
+        hp = ogre.GetLife();
+        PM.StatusEffectBuff(E.Attribs.ChargeAOE, 3, false);
+        ChargeAoEDamage area = new GameObject("area").AddComponent<ChargeAoEDamage>();
+        for (int i = 0; i < 35; i++)
+        {
+            TestGame.Step();
+            RunKit.Send(area, "OnTriggerStay2D", ogre.collider);
+        }
+        TestGame.Step();
+        Assert.Equal(hp - 3, ogre.GetLife(), 3);
+
+        hp = ogre.GetLife();
+        float stamina = PM.stamina;
+        PM.Controller.ArenaBlock();
+        TestGame.Step();
+        Assert.True(PM.Controller.isBlocking);
+        Assert.True(ogre.AttackPlayer());
+        TestGame.Step();
+        Assert.Equal(stamina, PM.stamina);
+        Assert.Equal(hp - PM.GetAttribValue(E.Attribs.BlockDamage), ogre.GetLife(), 3);
+        TestGame.Step(40);
+        Assert.False(PM.Controller.isBlocking);
+    }
+
+    // Jobs 19, 20: a challenge mode's rules: no shield, and the player takes double damage.
+    [Fact]
+    public void ChallengeRulesDoubleDamageAndNoBlock()
+    {
+        RunKit.Start(6);
+        PM.Controller.ArenaBlock();
+        TestGame.Step();
+        Assert.False(PM.Controller.isBlocking);
+
+        float stamina = PM.stamina;
+        PM.TakeDamage(new DamageDef(null, 2, (int)E.DamageType.Special));
+        Assert.Equal(stamina - 4, PM.stamina, 3);
+    }
+
+    // Job 20: invincibility and dodging negate a hit, Special (and Field) damage goes straight
+    // through, Defense takes at most 90% off.
+    [Fact]
+    public void TakeDamageNegationDirectDamageAndDefenceCap()
+    {
+        RunKit.Start();
+        RunKit.Quiet();
+        float stamina = PM.stamina;
+
+        PM.StatusEffectBuff(E.Attribs.Invincibility, 1, false);
+        Assert.True(PM.TakeDamage(new DamageDef(null, 5)));
+        Assert.Equal(stamina, PM.stamina);
+        PM.TakeDamage(new DamageDef(null, 5, (int)E.DamageType.Special));
+        Assert.Equal(stamina - 5, PM.stamina, 3);
+        PM.StatusEffectBuff(E.Attribs.Invincibility, 1, false, true);
+
+        stamina = PM.stamina;
+        PM.StatusEffectBuff(E.Attribs.Defense, 5, false);
+        Assert.False(PM.TakeDamage(new DamageDef(null, 10)));
+        Assert.Equal(stamina - 1, PM.stamina, 3);
+        Assert.Equal(1, PM.hitByEnemyCount);
+
+        PM.StatusEffectBuff(E.Attribs.Dodge, 200, false);
+        PM.TakeDamage(new DamageDef(null, 10));
+        Assert.Equal(stamina - 1, PM.stamina, 3);
+        Assert.Equal(1, PM.hitByEnemyCount);
+    }
+
+    // Job 20: a hit's ailments land on their chance (here certain) unless the ailment is resisted:
+    // slow, poison, stun, mana burn, blind and goo.
+    [Fact]
+    public void TakeDamageAilmentsAndResist()
+    {
+        RunKit.Start();
+        RunKit.Quiet();
+        float[] chances = { 101, 101, 101, 101, 101, 101, 101 };
+        // MBurn, Poison, Stun, Blind, Steal, Slow, Gooed
+        float[] values = { 3, 1, 2, 0.5f, 0, 2, 1 };
+        float magic = PM.magic;
+
+        PM.TakeDamage(new DamageDef(null, 1, -1, chances, false, 4, values));
+
+        Assert.Equal(magic - 3, PM.magic, 3);
+        Assert.True(PM.Controller.IsSlowed && PM.Controller.IsPoisoned && PM.Controller.IsGooed);
+        Assert.Equal(2, PM.Controller.stunTimer, 3);
+        Assert.Equal(new[] { "Slow", "Poison", "Fog", "Goo" }, PM.curStatusEffects.Select(fx => fx.name));
+
+        PM.StatusEffectBuff(E.Attribs.ResistAilment, 200, false);
+        PM.TakeDamage(new DamageDef(null, 1, -1, chances, false, 4, values));
+        Assert.Equal(4, PM.curStatusEffects.Count);
+        Assert.Equal(2, PM.Controller.stunTimer, 3);
+    }
+
+    // Job 21: a pickup flies to the player and is collected; gold waits for the next UI tick.
+    [Fact]
+    public void PickupFliesToThePlayerAndIsCollected()
+    {
+        RunKit.Start();
+        CollectItem coin = Game.GetGeneric<CollectItem>("CollectItem", PM.goPlayer.transform.position, Quaternion.identity);
+        coin.SetValue(new CollectItemDef(E.CollectItemTypes.Gold, 7, 0));
+        CollectItem orb = Game.GetGeneric<CollectItem>("CollectItem", PM.goPlayer.transform.position, Quaternion.identity);
+        orb.SetValue(new CollectItemDef(E.CollectItemTypes.PetOrb, 2, 0));
+        int orbs = PM.CurPlayer.PetInfo.PetOrbs;
+
+        TestGame.Step(120);
+        Assert.False(coin.gameObject.activeSelf || orb.gameObject.activeSelf);
+        Assert.Equal(orbs + 2, PM.CurPlayer.PetInfo.PetOrbs);
+        Assert.Equal(7, PM.gold + PM.totaledGoldAccum);
+        TestGame.Step(60);
+        Assert.Equal(7, PM.gold);
+    }
+
+    // Job 22: XP raises as many levels as it covers (3 skill points each, leftover kept); level 2
+    // pauses for its tip; double XP doubles; nothing past the max level.
+    [Fact]
+    public void XPRaisesLevelsAndSkillPoints()
+    {
+        RunKit.Start();
+        int points = PM.CurPlayer.skillPoints;
+        PM.ModifyXP(GameDetails.xpLevels[0] + GameDetails.xpLevels[1] + 5);
+        Assert.Equal(3, PM.CurPlayer.level);
+        Assert.Equal(points + 6, PM.CurPlayer.skillPoints);
+        Assert.Equal(5, PM.CurPlayer.xp);
+        Assert.True(Game.Clock.isPaused);
+        Game.PopupM.RemoveActivePopup();
+        Assert.False(Game.Clock.isPaused);
+
+        SaveDataManager.Settings.purchaseDoubleXP = true;
+        PM.ModifyXP(10);
+        Assert.Equal(25, PM.CurPlayer.xp);
+
+        PM.CurPlayer.level = GameDetails.maxLevel + 1;
+        PM.ModifyXP(1000);
+        Assert.Equal(25, PM.CurPlayer.xp);
+    }
+
+    // Job 22: the level-up popup holds the clock while open; its skills button opens the skills
+    // popup, its close button resumes and closes.
+    [Fact]
+    public void LevelUpPopupPausesAndOpensSkills()
+    {
+        RunKit.Start();
+        RunKit.Place("UI/Popups/|popupLevelUp: PopupLevelUp", "UI/Popups/|popupLevelUp/buttonSkills: UISprite ButtonLevelUpSkills",
+            "UI/Popups/|popupLevelUp/buttonClose: UISprite ButtonLevelUpClose", "UI/Popups/|popupSkills");
+        GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.LevelUp);
+        TestGame.Step();
+        Assert.True(Game.Clock.isPaused);
+
+        popup.GetComponentInChildren<ButtonLevelUpSkills>().OnClick();
+        Assert.Equal("popupSkills", Game.PopupM.GetActivePopup().name);
+        Game.PopupM.RemoveActivePopup(false);
+        popup.GetComponentInChildren<ButtonLevelUpClose>().OnClick();
+        Assert.False(Game.Clock.isPaused);
+        Assert.Null(Game.PopupM.GetActivePopup());
+    }
+
+    // Job 23: a fatal hit slows the player to a stop, then (no revive) wipes and ends the run on the
+    // game over panel, banking the run's gold.
+    [Fact]
+    public void DeathWipesAndEndsTheRun()
+    {
+        RunKit.Start();
+        PM.ModifyGold(12);
+        TestGame.Step(61);
+        PM.TakeDamage(new DamageDef(null, 100, (int)E.DamageType.Special));
+        Assert.True(PM.isDying);
+        TestGame.Step(300);
+        Assert.False(PM.isAlive);
+        Assert.False(Game.playerActive);
+        Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
+        Assert.Equal(12, PM.CurPlayer.CurrencyGold);
+    }
+
+    // Job 23: with a revive chance the fatal hit revives the player with ReviveStamina.
+    [Fact]
+    public void ReviveRestoresThePlayer()
+    {
+        RunKit.Start();
+        PM.StatusEffectBuff(E.Attribs.ReviveChance, 100, false);
+        PM.StatusEffectBuff(E.Attribs.ReviveStamina, 8, false);
+        PM.TakeDamage(new DamageDef(null, 100, (int)E.DamageType.Special));
+        TestGame.Step(60);
+        Assert.True(PM.isAlive && !PM.isDying);
+        Assert.Equal(1, PM.reviveCount);
+        Assert.Equal(8, PM.stamina, 3);
+    }
+
+    // Job 23: the pause popup holds the clock until a tap; quitting from the HUD asks first, then
+    // ends the run without a revive.
+    [Fact]
+    public void QuitEndsTheRunAndPauseHoldsTheClock()
+    {
+        RunKit.Start();
+        RunKit.Place("UI/Popups/|popupPause: PopupPause");
+        Game.PopupM.SetActivePopup(E.PopupList.Pause);
+        TestGame.Step();
+        Assert.True(Game.Clock.isPaused);
+        Input.Click();
+        TestGame.Step();
+        Assert.False(Game.Clock.isPaused);
+        Assert.Null(Game.PopupM.GetActivePopup());
+
+        RunKit.Attach(Game.UI.hud.transform, "buttonQuit: UISprite ButtonQuit");
+        PM.StatusEffectBuff(E.Attribs.ReviveChance, 100, false);
+        Game.UI.hud.transform.Find("buttonQuit").GetComponent<ButtonQuit>().OnClick();
+        UnityEngine.Object.FindObjectsOfType<PopupConfirmation>().Last().GetComponentInChildren<ButtonConfirm>().OnClick();
+        Assert.True(PM.quitLast && PM.isDying);
+        TestGame.Step(300);
+        Assert.Equal(0, PM.reviveCount);
+        Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
+    }
+}

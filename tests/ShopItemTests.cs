@@ -1,0 +1,590 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The screens the shop, pet and legend buttons act through, built in TestGame's table style: popup
+/// and cell prefabs placed where the code loads them, and children added to the scene's panels.
+/// </summary>
+public static class ScreenKit
+{
+    /// <summary>The info popup that tips and found items open.</summary>
+    public static readonly string[] InfoPopup =
+    {
+        "UI/Popups/|popupInfo: PopupInfo", "UI/Popups/|popupInfo/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupInfo/containerBG/spriteIcon: UISprite",
+    };
+
+    // TestGame's table builder (private there): roots by Resources folder.
+    static readonly MethodInfo build = typeof(TestGame).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
+
+    static Dictionary<string, List<GameObject>> Build(string[] table)
+    {
+        return (Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { table });
+    }
+
+    /// <summary>Builds prefabs ("folder/|root/child: ...") and places each root.</summary>
+    public static void Place(params string[] table)
+    {
+        foreach (KeyValuePair<string, List<GameObject>> folder in Build(table))
+        {
+            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
+        }
+    }
+
+    /// <summary>Builds rows under a scene object (path below "UI Root/Camera/") and returns it.</summary>
+    public static GameObject Under(string path, params string[] rows)
+    {
+        Transform parent = GameObject.Find("UI Root").transform.Find("Camera/" + path);
+        foreach (GameObject root in Build(rows)[""])
+        {
+            root.transform.SetParent(parent, false);
+            root.SetActive(true);
+        }
+        return parent.gameObject;
+    }
+
+    /// <summary>The newest open confirmation (confirmations aren't stacked as the active popup), or null.</summary>
+    public static PopupConfirmation Confirmation()
+    {
+        PopupConfirmation[] open = Object.FindObjectsOfType<PopupConfirmation>();
+        return open.Length > 0 ? open[open.Length - 1] : null;
+    }
+
+    /// <summary>The newest confirmation's title, or null when none is open.</summary>
+    public static string ConfirmationTitle()
+    {
+        PopupConfirmation popup = Confirmation();
+        return popup == null ? null : popup.transform.Find("containerBG/labelTitle").GetComponent<UILabel>().text;
+    }
+
+    /// <summary>A label's text under a component's object.</summary>
+    public static string Text(Component root, string path)
+    {
+        return root.transform.Find(path).GetComponent<UILabel>().text;
+    }
+
+    /// <summary>The player's yes on the newest confirmation.</summary>
+    public static void Confirm()
+    {
+        Confirmation().transform.Find("containerBG/buttonYes").GetComponent<ButtonConfirm>().OnClick();
+    }
+}
+
+public class ShopItemTests
+{
+    static PlayerDef Player
+    {
+        get { return Game.PlayerM.CurPlayer; }
+    }
+
+    static T Child<T>(Component root, string path)
+    {
+        return root.transform.Find(path).GetComponent<T>();
+    }
+
+    // Opens a popup as its shop button does and runs a frame so it fills itself (Start).
+    static T Open<T>(E.PopupList popup)
+    {
+        T shop = Game.PopupM.SetActivePopup(popup).GetComponent<T>();
+        TestGame.Step();
+        return shop;
+    }
+
+    // ---- Use items (HUD) ----
+
+    // The HUD's item slot 0 and the dungeon's special item slot, and the pet button beside them.
+    static readonly string[] HudButtons =
+    {
+        "containerUse/{buttonItem0,buttonSpecial,buttonPet}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite",
+        "containerUse/{buttonItem0,buttonSpecial}/labelQuantity: UILabel", "containerUse/buttonItem0: UISprite ButtonHUDUseItem",
+        "containerUse/buttonSpecial: UISprite ButtonHUDUseItem(isSpecialItem=true)", "containerUse/buttonPet: UISprite ButtonHUDUsePet",
+    };
+
+    // Job 36: the item button uses the slot's item (one taken from the stock, its effect, the use
+    // counted) and starts the slot's cooldown, during which it does nothing; the special item
+    // button uses the dungeon item without touching the stock and starts its own cooldown.
+    [Fact]
+    public void HudItemButtonsUseItemsAndStartCooldowns()
+    {
+        TestGame.Boot();
+        Transform hud = ScreenKit.Under("panelHUD", HudButtons).transform;
+        Game.UI.hud.Awake(); // the HUD collects its use buttons when it wakes; these came later
+        Player.curUseItems[0] = 21; // Skill Point Potion: +1 skill point
+        Player.ownedUseItems[21] = 2;
+        Game.PlayerM.specialItemId = 33; // Magic Ticket: +1 challenge ticket
+        Player.ownedUseItems[33] = 1;
+        Game.UI.ShowPanel(UIManager.Panels.HUD);
+        Game.PlayerM.isAlive = true; // out in a run
+        ButtonHUDUseItem slot = Child<ButtonHUDUseItem>(hud, "containerUse/buttonItem0");
+        ButtonHUDUseItem special = Child<ButtonHUDUseItem>(hud, "containerUse/buttonSpecial");
+        int points = Player.skillPoints, tickets = Player.CurrencyChallengeTickets;
+
+        slot.OnClick();
+        Assert.Equal(1, Player.ownedUseItems[21]);
+        Assert.Equal(points + 1, Player.skillPoints);
+        Assert.Equal("1", ScreenKit.Text(slot, "labelQuantity"));
+        Assert.Equal(Game.UseItemM.GetItemCooldown(21), Game.PlayerM.GetCooldown(E.PlayerHUDActions.Item, 0));
+        slot.OnClick(); // cooling down
+        Assert.Equal(1, Player.ownedUseItems[21]);
+
+        special.OnClick();
+        Assert.Equal(tickets + 1, Player.CurrencyChallengeTickets);
+        Assert.Equal(1, Player.ownedUseItems[33]);
+        Assert.Equal(Game.UseItemM.GetItemCooldown(33), Game.PlayerM.specialItemCooldown);
+        Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.ItemsUsed]);
+    }
+
+    // Job 37: an item found or won is added free; a bought one is charged in its currency.
+    [Fact]
+    public void BoughtItemAddsOneAndChargesOnlyPurchases()
+    {
+        TestGame.Boot();
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 100);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 15);
+        UseItemDef potion = Game.UseItemM.GetItemById(0), ticket = Game.UseItemM.GetItemById(33); // 50 gold; 10 epic coins
+
+        Game.UseItemM.BoughtItem(potion);
+        Game.UseItemM.BoughtItem(potion, true);
+        Game.UseItemM.BoughtItem(ticket, true);
+        Assert.Equal(2, Player.ownedUseItems[0]);
+        Assert.Equal(1, Player.ownedUseItems[33]);
+        Assert.Equal(50, Player.CurrencyGold);
+        Assert.Equal(5, Player.CurrencyEpicCoins);
+    }
+
+    // ---- Gear shop ----
+
+    const string G = "UI/Popups/|popupGearShop", GI = G + "/containerInfo/cmpShopGearInfo", GC = "UI/Cmps/|cmpShopGearIcon";
+    static readonly string[] GearShop =
+    {
+        G + ": PopupShopGear", G + "/containerGear: UIScrollView", G + "/containerGear/panelGrid: UIGrid", G + "/spriteGoldIcon: UISprite",
+        G + "/spriteGoldIcon/labelGold: UILabel", G + "/containerTabs/buttonTab{0..4}/{spriteTabIcon,spriteHighlight}: UISprite",
+        G + "/containerTabs/buttonTab0: UISprite ButtonSelectTab", G + "/containerTabs/buttonTab1: UISprite ButtonSelectTab(tabIndex=1)",
+        G + "/containerTabs/buttonTab2: UISprite ButtonSelectTab(tabIndex=2)", G + "/containerTabs/buttonTab3: UISprite ButtonSelectTab(tabIndex=3,isEpicShopTab=true)",
+        G + "/containerTabs/buttonTab4: UISprite ButtonSelectTab(tabIndex=4)",
+        GI + ": CmpShopGearInfo", GI + "/{labelName,labelDesc,labelLevel,labelNext,containerValue{0..2}/{labelStat,labelValue},containerSpecial{0..2}/labelSpecial}: UILabel",
+        GI + "/{containerValue0/spriteMagicDamage,containerSpecial{0..2}/spriteSpecialIcon,spriteIconType}: UISprite",
+        GI + "/buttonBuy: UISprite ButtonBuyGear", GI + "/buttonBuy/{labelCost,labelEquip}: UILabel", GI + "/buttonBuy/{spriteGoldIcon,spriteFlash}: UISprite",
+        GC + ": CmpShopGearIcon", GC + "/{spriteGearIcon,spriteLock,spriteLegendLock,spriteSelected,spriteEquipped,spriteFrame,spriteFlash}: UISprite",
+        GC + "/{spriteLegendLock/labelLevel,labelLegendaryLevel}: UILabel", GC + "/buttonSelect: UISprite ButtonSelectGear",
+        G + "/buttonClose: UISprite ButtonShopGearClose",
+    };
+
+    static PopupShopGear OpenGearShop(int gold)
+    {
+        TestGame.Boot();
+        ScreenKit.Place(GearShop);
+        ScreenKit.Place(ScreenKit.InfoPopup);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        return Open<PopupShopGear>(E.PopupList.GearShop);
+    }
+
+    static int[] Listed(PopupShopGear shop)
+    {
+        return shop.gridIcons.Select(icon => icon.GetComponent<CmpShopGearIcon>().id).ToArray();
+    }
+
+    static void SwitchTab(PopupShopGear shop, int tab)
+    {
+        Child<ButtonSelectTab>(shop, "containerTabs/buttonTab" + tab).OnClick();
+        TestGame.Step(); // the tab clears the grid, waits for the frame's end and fills it
+    }
+
+    static void SelectGear(PopupShopGear shop, int id)
+    {
+        shop.gridIcons.First(icon => icon.GetComponent<CmpShopGearIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectGear>().OnClick();
+    }
+
+    // Job 42: each tab lists its gear (type and currency, by required level), opening on the gear
+    // worn; a cell shows its gear; the epic tab's first visit shows its tip and counts for the
+    // achievement; the legendary tab lists the dungeon gear, not buyable.
+    [Fact]
+    public void GearShopTabsListTheirGearAndShowTheSelected()
+    {
+        PopupShopGear shop = OpenGearShop(0);
+        Assert.Equal(new[] { 0, 1, 2, 4, 3, 5, 6 }, Listed(shop));
+        Assert.Equal("Wooden Sword", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+
+        SwitchTab(shop, 1);
+        Assert.Equal(new[] { 8, 9, 10, 12, 11 }, Listed(shop));
+        Assert.Equal("Cloth Tunic", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+        SelectGear(shop, 11);
+        Assert.Equal("Plate Armor", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+        Assert.True(shop.gridIcons[shop.selectedID].transform.Find("spriteSelected").gameObject.activeSelf);
+        Assert.Equal(11, shop.gridIcons[shop.selectedID].GetComponent<CmpShopGearIcon>().id);
+
+        SwitchTab(shop, 2);
+        Assert.Equal(new[] { 24, 14, 15, 16, 19, 17, 18 }, Listed(shop));
+        SwitchTab(shop, 3);
+        Assert.Equal(new[] { 7, 13, 20 }, Listed(shop));
+        Assert.Equal("Epic Shop", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "containerBG/labelTitle"));
+        Assert.Equal(1, Player.achievementProgress[32]);
+        Game.PopupM.RemoveActivePopup();
+
+        SwitchTab(shop, 4);
+        Assert.Equal(Enumerable.Range(120, 10).ToArray(), Listed(shop));
+        Assert.False(shop.transform.Find("containerInfo/cmpShopGearInfo/buttonBuy").gameObject.activeSelf);
+    }
+
+    // Job 43: buying takes the gold, owns the gear and wears it in its slot; the same button then
+    // unequips and equips it; short of gold nothing is bought; closing caches the attributes.
+    [Fact]
+    public void BuyGearButtonBuysEquipsUnequipsAndCloseCachesAttributes()
+    {
+        PopupShopGear shop = OpenGearShop(1000);
+        SwitchTab(shop, 1);
+        SelectGear(shop, 9); // Leather Armor: 600 gold
+        ButtonBuyGear buy = Child<ButtonBuyGear>(shop, "containerInfo/cmpShopGearInfo/buttonBuy");
+
+        buy.OnClick();
+        Assert.True(Player.ownedGear[9]);
+        Assert.Equal(400, Player.CurrencyGold);
+        Assert.Equal(9, Player.curGear[2].id);
+        Assert.Equal("Unequip", ScreenKit.Text(buy, "labelEquip"));
+        buy.OnClick();
+        Assert.Null(Player.curGear[2]);
+        buy.OnClick();
+        Assert.Equal(9, Player.curGear[2].id);
+
+        SelectGear(shop, 10); // Chain Mail: 1800 gold
+        buy.OnClick();
+        Assert.False(Player.ownedGear[10]);
+        Assert.Equal(400, Player.CurrencyGold);
+        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+
+        Child<ButtonShopGearClose>(shop, "buttonClose").OnClick();
+        Assert.Null(Game.PopupM.GetActivePopup());
+        Assert.Equal(Game.PlayerM.GetAttribValue(E.Attribs.MaxHP), Player.staticAttribs[(int)E.Attribs.MaxHP]);
+    }
+
+    // Accessories fill slots 3 and 4, then replace slot 3. A legendary is equipped only after the
+    // player confirms, and takes the place of the legendary worn before (one at a time); its
+    // stats grow with its level.
+    [Fact]
+    public void AccessorySlotsAndOneLegendaryAtATime()
+    {
+        PopupShopGear shop = OpenGearShop(0);
+        GearManager gear = Game.GearM;
+        gear.EquipGear(gear.GetGearByID(14));
+        gear.EquipGear(gear.GetGearByID(15));
+        gear.EquipGear(gear.GetGearByID(16));
+        Assert.Equal(new[] { 16, 15 }, new[] { Player.curGear[3].id, Player.curGear[4].id });
+
+        GearManager.UpgradeLegendaryGear(122); // Dragoon Casque (armor), level 1
+        GearManager.UpgradeLegendaryGear(124); // Ghost Knight's Sabre (weapon), level 2
+        GearManager.UpgradeLegendaryGear(124);
+        gear.EquipGear(gear.GetGearByID(122));
+        Assert.Equal(8, Player.curGear[2].id);
+        ScreenKit.Confirm();
+        Assert.Equal(122, Player.curGear[2].id);
+
+        SwitchTab(shop, 4);
+        Game.PopupM.RemoveActivePopup(); // the legendary tab's tip
+        SelectGear(shop, 124);
+        Child<ButtonBuyGear>(shop, "containerInfo/cmpShopGearInfo/buttonBuy").OnClick();
+        ScreenKit.Confirm();
+        Assert.Equal(124, Player.curGear[0].id);
+        Assert.Null(Player.curGear[2]);
+        Assert.Same(shop.gameObject, Game.PopupM.GetActivePopup());
+        Assert.Equal(22 + 2, gear.GetStatValue(E.Attribs.Damage, new[] { Player.curGear[0] })); // +2 a level above 1
+        Assert.Equal(10f / 10 * 2, gear.GetStatValue(E.Attribs.CritChance, new[] { Player.curGear[0] })); // specials: a tenth a level
+    }
+
+    // ---- Spells ----
+
+    const string S = "UI/Popups/|popupSpells", SI = S + "/containerInfo/cmpShopSpellInfo", SC = "UI/Cmps/|cmpShopSpellIcon";
+    static readonly string[] SpellShop =
+    {
+        S + ": PopupSpells", S + "/spriteGold: UISprite", S + "/spriteGold/labelGold: UILabel", S + "/containerGear: UIScrollView",
+        S + "/containerGear/panelGrid: UIGrid", SI + ": CmpShopSpellInfo",
+        SI + "/{labelName,labelDesc,labelLevel,labelNext,labelNextTitle,containerManaCost/labelManaCost,buttonBuy/labelCost}: UILabel",
+        SI + "/buttonBuy: UISprite ButtonBuySpell", SI + "/buttonBuy/spriteGoldIcon: UISprite",
+        SI + "/containerEquippedSpells/buttonSpell{0..2}/{spriteSelect,spriteRemove,spriteLock}: UISprite",
+        SI + "/containerEquippedSpells/buttonSpell0: UISprite ButtonEquipSpell", SI + "/containerEquippedSpells/buttonSpell1: UISprite ButtonEquipSpell(index=1)",
+        SI + "/containerEquippedSpells/buttonSpell2: UISprite ButtonEquipSpell(index=2)",
+        SC + ": CmpShopSpellIcon", SC + "/{spriteIcon,spriteLock,spriteSelected,spriteEquipped,spriteMysteryLock,spriteFlash}: UISprite",
+        SC + "/containerLevel/spriteFillBG/spriteFill: UISprite", SC + "/containerLevel/spriteFillBG: UISprite", SC + "/containerLevel/spriteFillBG/spriteDivider",
+        SC + "/buttonSelect: UISprite ButtonSelectSpell",
+    };
+
+    static PopupSpells OpenSpellShop(int gold)
+    {
+        TestGame.Boot();
+        ScreenKit.Place(SpellShop);
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        return Open<PopupSpells>(E.PopupList.Spells);
+    }
+
+    static void SelectSpell(PopupSpells shop, int id)
+    {
+        shop.gridIcons.First(icon => icon.GetComponent<CmpShopSpellIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectSpell>().OnClick();
+    }
+
+    // Job 44: each buy charges the next level's cost and raises the level; the first level goes to
+    // a free spell slot (the weapon gives one); short of gold nothing is bought.
+    [Fact]
+    public void BuySpellButtonChargesEachLevelAndEquipsTheFirst()
+    {
+        PopupSpells shop = OpenSpellShop(1250);
+        ButtonBuySpell buy = Child<ButtonBuySpell>(shop, "containerInfo/cmpShopSpellInfo/buttonBuy");
+
+        buy.OnClick(); // Barrier: 300, then 600
+        buy.OnClick();
+        Assert.Equal(2, Player.ownedSpells[0]);
+        Assert.Equal(350, Player.CurrencyGold);
+        Assert.Equal(new[] { 0, -1, -1 }, Player.curSpells);
+
+        SelectSpell(shop, 1); // Magic Missile: 250, then 500
+        buy.OnClick();
+        Assert.Equal(1, Player.ownedSpells[1]);
+        Assert.Equal(new[] { 0, -1, -1 }, Player.curSpells); // no free slot
+        buy.OnClick();
+        Assert.Equal(1, Player.ownedSpells[1]);
+        Assert.Equal(100, Player.CurrencyGold);
+        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+    }
+
+    // Job 45: a slot holding the selected spell unequips it, an empty or other slot equips it; an
+    // unlearned spell asks to be bought, and yes buys it.
+    [Fact]
+    public void EquipSpellSlotsEquipUnequipAndOfferToBuy()
+    {
+        PopupSpells shop = OpenSpellShop(400);
+        Player.level = 2;
+        Player.ownedSpells[0] = 1;
+        Player.ownedSpells[1] = 1;
+        Player.curSpells[0] = 0;
+        ButtonEquipSpell slot0 = Child<ButtonEquipSpell>(shop, "containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell0");
+        ButtonEquipSpell slot1 = Child<ButtonEquipSpell>(shop, "containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell1");
+        SelectSpell(shop, 0);
+
+        slot0.OnClick();
+        Assert.Equal(-1, Player.curSpells[0]);
+        slot0.OnClick();
+        Assert.Equal(0, Player.curSpells[0]);
+        SelectSpell(shop, 1);
+        slot0.OnClick();
+        Assert.Equal(1, Player.curSpells[0]);
+
+        SelectSpell(shop, 2); // Recover, not learned: 400 gold
+        slot1.OnClick();
+        Assert.Equal(-1, Player.curSpells[1]);
+        Assert.Equal("Confirm", ScreenKit.ConfirmationTitle());
+        ScreenKit.Confirm();
+        Assert.Equal(1, Player.ownedSpells[2]);
+        Assert.Equal(0, Player.CurrencyGold);
+    }
+
+    // ---- Skills ----
+
+    const string K = "UI/Popups/|popupSkills", KI = K + "/containerInfo/cmpSkillInfo", KC = "UI/Cmps/|cmpSkillIcon";
+    static readonly string[] SkillsPopup =
+    {
+        K + ": PopupSkills", K + "/containerSkills: UIScrollView", K + "/containerSkills/panelGrid: UIGrid",
+        K + "/containerSkillPoints/{labelSkillPoints,buttonRespec/labelButton}: UILabel", K + "/containerSkillPoints/buttonRespec: UISprite ButtonRespec",
+        KI + ": CmpSkillInfo", KI + "/{labelName,labelDesc,labelLevel,labelNext,labelNextTitle,buttonBuy/labelButton,labelReqSkill}: UILabel",
+        KI + "/spriteArrow: UISprite", KI + "/buttonBuy: UISprite ButtonUpgradeSkill",
+        KC + ": CmpSkillIcon", KC + "/{spriteSkillIcon,spriteLock,spriteSelected,spriteFlash,containerLevel/spriteFillBG,containerLevel/spriteFillBG/spriteFill}: UISprite",
+        KC + "/containerLevel/spriteFillBG/spriteDivider", KC + "/buttonSelect: UISprite ButtonSelectSkill",
+    };
+
+    static PopupSkills OpenSkills(int level, int gold)
+    {
+        TestGame.Boot();
+        ScreenKit.Place(SkillsPopup);
+        Player.level = level;
+        Player.skillPoints = (level - 1) * Game.PlayerM.skillPointsLevel;
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        return Open<PopupSkills>(E.PopupList.Skills);
+    }
+
+    // Job 46: a point raises the selected skill; with none left the player is told. Respec costs
+    // the spent points times GameDetails.respecCost: yes takes the gold, refunds every point and
+    // clears spell and item slots 1 and 2.
+    [Fact]
+    public void UpgradeSkillSpendsPointsAndRespecRefundsThemForGold()
+    {
+        PopupSkills popup = OpenSkills(3, 1000);
+        ButtonUpgradeSkill upgrade = Child<ButtonUpgradeSkill>(popup, "containerInfo/cmpSkillInfo/buttonBuy");
+        Player.curSpells[1] = 4;
+        Player.curUseItems[2] = 0;
+
+        upgrade.OnClick(); // Vitality
+        upgrade.OnClick();
+        Assert.Equal(2, Player.ownedSkills[0]);
+        Assert.Equal(4, Player.skillPoints);
+        Assert.Equal("4", ScreenKit.Text(popup, "containerSkillPoints/labelSkillPoints"));
+        Assert.Equal((2 * GameDetails.respecCost).ToString(), ScreenKit.Text(popup, "containerSkillPoints/buttonRespec/labelButton"));
+
+        Child<ButtonRespec>(popup, "containerSkillPoints/buttonRespec").OnClick();
+        ScreenKit.Confirm();
+        Assert.Equal(1000 - 2 * GameDetails.respecCost, Player.CurrencyGold);
+        Assert.Equal(0, Player.ownedSkills[0]);
+        Assert.Equal(6, Player.skillPoints);
+        Assert.Equal(-1, Player.curSpells[1]);
+        Assert.Equal(-1, Player.curUseItems[2]);
+        Assert.Equal("RESPECT!", ScreenKit.ConfirmationTitle());
+        TestGame.Step(); // the popup refills a frame later
+        Assert.Equal("6", ScreenKit.Text(popup, "containerSkillPoints/labelSkillPoints"));
+
+        Player.skillPoints = 0;
+        upgrade.OnClick();
+        Assert.Equal(0, Player.ownedSkills[0]);
+        Assert.Equal("OUT OF POINTS", ScreenKit.ConfirmationTitle());
+    }
+
+    // A skill above its max (a lowered level) is reset for free when the skill popup opens.
+    [Fact]
+    public void SkillsPopupResetsExceededSkillsForFree()
+    {
+        TestGame.Boot();
+        ScreenKit.Place(SkillsPopup);
+        Player.level = 3;
+        Player.ownedSkills[1] = 6; // Strength has 5 points at most
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 1000);
+        Open<PopupSkills>(E.PopupList.Skills);
+
+        Assert.Equal("Error", ScreenKit.ConfirmationTitle());
+        ScreenKit.Confirm();
+        Assert.Equal(0, Player.ownedSkills[1]);
+        Assert.Equal(6, Player.skillPoints);
+        Assert.Equal(1000, Player.CurrencyGold);
+        Assert.Null(Game.PopupM.GetActivePopup());
+    }
+
+    // ---- Key items ----
+
+    // The inventory tab of the player panel and its key item cell.
+    static readonly string[] InventoryTab =
+    {
+        "{containerInfo,containerUpgrade,containerFind}: UIWidget", "containerSelect: UIPanel UIScrollView", "containerSelect/panelGrid: UIGrid",
+        "{labelCollected,containerInfo/labelName,containerInfo/labelDesc,containerInfo/labelLevel,containerInfo/buttonToggle/label}: UILabel",
+        "{containerUpgrade/labelUpgrade,containerUpgrade/buttonUpgrade/labelOkay,containerFind/labelFind}: UILabel",
+        "{containerInfo/spriteIcon,containerInfo/spriteFrame/Sprite,containerUpgrade/buttonUpgrade/spriteIcon}: UISprite",
+        "containerInfo/buttonToggle: UISprite ButtonToggleKeyItem", "containerUpgrade/buttonUpgrade: UISprite ButtonUpgradeKeyItem",
+    };
+    const string KeyCell = "UI/Cmps/|cmpKeyItemIcon";
+    static readonly string[] KeyItemCell =
+    {
+        KeyCell + ": CmpKeyItemIcon", KeyCell + "/labelOff: UILabel", KeyCell + "/{spriteIcon,spriteSelected,spriteFrame}: UISprite",
+        KeyCell + "/buttonSelect: UISprite ButtonSelectKeyItem",
+    };
+
+    // Job 47: an upgrade charges the next level's cost and raises the level, short of gold nothing
+    // changes; the toggle turns a key item off and on (its bonus counts only while on);
+    // Game.CheckKeyItems grants the key items earned (first epic coin, legend level) with their tip.
+    [Fact]
+    public void KeyItemsUpgradeToggleAndEarnedOnesAreGranted()
+    {
+        TestGame.Boot();
+        ScreenKit.Place(KeyItemCell);
+        ScreenKit.Place(ScreenKit.InfoPopup);
+        CmpInventory tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpInventory", InventoryTab).GetComponent<CmpInventory>();
+        KeyItemInfo keys = Player.KeyItemInfo;
+        keys.keyItemLevels[0] = keys.keyItems[0] = 1; // Epic Wallet: 5000 gold to level 2, then 15000
+        keys.keyItemLevels[13] = keys.keyItems[13] = 1; // Lucky Clover: +10 luck while on
+        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 10000);
+        using (Context ctx = Context.Get())
+        {
+            ctx["Tab"] = (int)E.PlayerTabs.Inventory;
+            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
+        }
+        Game.PopupM.RemoveActivePopup(); // the inventory's tip
+        ButtonUpgradeKeyItem upgrade = Child<ButtonUpgradeKeyItem>(tab, "containerUpgrade/buttonUpgrade");
+        ButtonToggleKeyItem toggle = Child<ButtonToggleKeyItem>(tab, "containerInfo/buttonToggle");
+
+        tab.gridItems.First(cell => cell.keyItemDef.id == 0).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
+        upgrade.OnClick();
+        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal(5000, Player.CurrencyGold);
+        Assert.Equal("2", ScreenKit.Text(tab, "containerInfo/labelLevel"));
+        Assert.Equal(250, Game.KeyItemM.GetKeyItemValue(0));
+        upgrade.OnClick();
+        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+
+        tab.gridItems.First(cell => cell.keyItemDef.id == 13).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
+        float luck = Game.PlayerM.GetAttribValue(E.Attribs.Luck);
+        toggle.OnClick();
+        Assert.Equal(2, keys.keyItems[13]);
+        Assert.Equal("off", ScreenKit.Text(toggle, "label"));
+        Assert.Equal(luck - 10, Game.PlayerM.GetAttribValue(E.Attribs.Luck));
+        toggle.OnClick();
+        Assert.Equal(1, keys.keyItems[13]);
+
+        Player.level = GameDetails.legendMinLevel;
+        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 1);
+        Game.CheckKeyItems();
+        Assert.Equal(new[] { 1, 1 }, new[] { keys.keyItemLevels[2], keys.keyItems[2] }); // Merchant's Seal
+        Assert.Equal(1, keys.keyItems[19]); // Legend's Crown
+        Assert.Equal("Legend's Crown Found!", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "containerBG/labelTitle"));
+        Assert.True(Game.Clock.isPaused);
+    }
+
+    // ---- Attributes ----
+
+    // Job 48: an attribute is the base plus gear, skills, key items that are on, perks, the legend
+    // bonuses, the bonus tiers and the equipped pet; CacheStaticAttribs keeps the totals.
+    [Fact]
+    public void AttributeAddsEverySourceAndIsCached()
+    {
+        TestGame.Boot();
+        PlayerManager pm = Game.PlayerM;
+        float hp = pm.GetAttribValue(E.Attribs.MaxHP);
+        Game.GearM.EquipGear(Game.GearM.GetGearByID(9)); // Leather Armor: +5 (the Cloth Tunic gave 0)
+        Player.ownedSkills[0] = 2; // Vitality: +3 a point
+        Player.KeyItemInfo.keyItemLevels[15] = Player.KeyItemInfo.keyItems[15] = 1; // Iron Heart: +10 while on
+        Player.LegendInfo.perkLevels[0] = 1; // Toughness: +5
+        Player.LegendInfo.legendLevel = 1; // legend bonus 1: +10
+        Player.TimeInfo.loginStreak = 2; // Stamina Bonus tier 2 (needs key item 9): +20
+        Player.KeyItemInfo.keyItemLevels[9] = 1;
+        Game.BonusM.CacheBonusStatus();
+        Assert.Equal(hp + 5 + 6 + 10 + 5 + 10 + 20, pm.GetAttribValue(E.Attribs.MaxHP));
+
+        pm.CacheStaticAttribs();
+        Assert.Equal(pm.GetAttribValue(E.Attribs.MaxHP), Player.staticAttribs[(int)E.Attribs.MaxHP]);
+        Player.KeyItemInfo.keyItems[15] = 2; // off
+        Player.TimeInfo.loginStreak = 0;
+        Assert.Equal(hp + 5 + 6 + 5 + 10 + 20, pm.GetAttribValue(E.Attribs.MaxHP)); // the tiers stay cached
+
+        float intel = pm.GetAttribValue(E.Attribs.Int);
+        Player.PetInfo.petLevels[1] = 1;
+        Player.PetInfo.CurPet = 1; // the Owl: +5 Int while equipped
+        Assert.Equal(intel + 5, pm.GetAttribValue(E.Attribs.Int));
+    }
+
+    const string ST = "UI/Popups/|popupStats/containerStats/", AA = "UI/Popups/|popupAllAttributes", AC = "UI/Cmps/|cmpAttribute";
+    static readonly string[] StatsPopups =
+    {
+        "UI/Popups/|popupStats: PopupStats", ST + "{labelStatsOverall,labelStatsOverallValues}: UILabel",
+        AA + ": PopupAllAttributes", AA + "/containerGrid: UIScrollView", AA + "/containerGrid/panelGrid: UIGrid",
+        AC + ": CmpAttribute", AC + "/{labelName,labelDesc,labelValue}: UILabel",
+    };
+
+    // The stats popup lists each lifetime stat with its value (the furthest level by its area's
+    // name); the attributes popup lists each attribute shown there with its current value.
+    [Fact]
+    public void StatsAndAttributesPopupsListTheValues()
+    {
+        TestGame.Boot();
+        ScreenKit.Place(StatsPopups);
+        Player.statsOverall[(int)E.StatsOverall.ItemsUsed] = 12.6f;
+        Player.statsOverall[(int)E.StatsOverall.FurthestLevel] = 1;
+
+        PopupStats stats = Open<PopupStats>(E.PopupList.Stats);
+        string[] names = ScreenKit.Text(stats, "containerStats/labelStatsOverall").Split('\n');
+        string[] values = ScreenKit.Text(stats, "containerStats/labelStatsOverallValues").Split('\n');
+        Assert.Equal(GameDetails.statsOverallText[(int)E.StatsOverall.ItemsUsed], names[(int)E.StatsOverall.ItemsUsed]);
+        Assert.Equal("13", values[(int)E.StatsOverall.ItemsUsed]);
+        Assert.Equal(GameDetails.areaText[1], values[(int)E.StatsOverall.FurthestLevel]);
+
+        PopupAllAttributes all = Open<PopupAllAttributes>(E.PopupList.AllAttributes);
+        CmpAttribute[] rows = all.GetComponentsInChildren<CmpAttribute>();
+        AttributeDef[] shown = Game.Data.attributes.sortedAttribs.Where(a => a.showInAttributes).ToArray();
+        Assert.Equal(shown.Length, rows.Length);
+        Assert.Equal(shown[0].name, ScreenKit.Text(rows[0], "labelName"));
+        Assert.Equal(Game.UI.GetAttribDisplayValue(shown[0].attrib).ToString(), ScreenKit.Text(rows[0], "labelValue"));
+    }
+}

@@ -1,0 +1,371 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// A run (RunKit's) with the prefabs of the spells, battle effects, pets and the bat boss, in
+/// TestGame's table style, placed before Game.Awake registers the spell, effect and projectile
+/// prefabs. The test scene has no HUD spell or pet button: they are attached as RunKit attaches the
+/// pet button, and the HUD woken again to collect them.
+/// </summary>
+public static class BattleKit
+{
+    const string S = "Prefabs/Spells/|", B = "Prefabs/BattleEffects/|", P = "Prefabs/Pets/|";
+
+    // Each Spell_N with the children its Awake looks up; what spells and effects fire.
+    public static readonly string[] Prefabs =
+    {
+        S + "Spell_0: Spell_0", S + "Spell_0/vfx", S + "Spell_1: Spell_1", S + "Spell_2: Spell_2", S + "Spell_2/vfx",
+        S + "Spell_3: Spell_3", S + "Spell_5: Spell_5", S + "Spell_5/spriteGround: SpriteRenderer", S + "Spell_7: Spell_7", S + "Spell_7/vfx: Spell_Blades", S + "Spell_7/vfx/2DGameFix", S + "Spell_9: Spell_9",
+        S + "Spell_11: Spell_11", S + "Spell_12: Spell_12", S + "Spell_13: Spell_13", S + "Spell_14: Spell_14", S + "Spell_17: Spell_17",
+        S + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball}: Projectile", S + "LightningStrike: LightningStrike",
+        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater}", "Prefabs/FX/|Explosion: Explosion",
+        B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
+        B + "BattleEffectNinjitsu: BattleEffectNinjitsu", B + "BattleEffectHydra: BattleEffectHydra", B + "BattleEffectHydra/sprite: Animator",
+        B + "BattleEffectGhostKnight#Ghost Knight: BattleEffectGhostKnight", B + "BattleEffectGhostKnight/{sprite,spriteShadow}: Animator",
+        B + "BattleEffectGhostKnight/sprite: BattleEffect_AnimController", B + "DamageAoE: DamageAoE",
+        B + "BattleEffectSnowball: BattleEffectSnowBall", B + "BattleEffectSmash: BattleEffectSmash", B + "BattleEffectMeteor: BattleEffectMeteor",
+        B + "BattleEffectFlameStaff: BattleEffectFlameStaff(numBalls=5,waitBetweenBalls=0.1)", B + "BattleEffectHerosBow: BattleEffectHerosBow(numArrows=5)",
+        B + "BattleEffectSlingShot: BattleEffectSlingShot", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
+        "Prefabs/UseItems/|SlingShot: SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
+        "Prefabs/UseItems/|BoomerangBasic: BoomerangLauncher",
+        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss
+        P + "PetFairy: PetFairy(petDefID=0)", P + "PetOwl: PetOwl(petDefID=1)", P + "PetBear: PetBear(petDefID=2)", P + "PetDragon: PetDragon(petDefID=3)",
+        P + "PetGhost: PetGhost(petDefID=4)", P + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
+        P + "PetActionBear: PetActionBear", P + "PetActionOwl", P + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}",
+        "Prefabs/Enemy/|Enemy_MoBat#Enemy: BoxCollider2D Enemy BossBat", "Prefabs/Enemy/|Enemy_MoBat/sprite: SpriteRenderer Animator BossAnimEvent",
+        "Prefabs/Enemy/|Proj_BatSpit: EnemyProjectile",
+        "UI/Popups/|popupDialog: PopupInfo", "UI/Popups/|popupDialog/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupDialog/containerBG/spriteIcon: UISprite",
+    };
+
+    public static void Start(Action<PlayerDef> player = null)
+    {
+        TestGame.Boot(() =>
+        {
+            RunKit.Place(RunKit.Prefabs);
+            RunKit.Frames("Sprites/FX/fxCoinGold");
+            RunKit.Frames("Sprites/weapon0");
+            RunKit.Frames("Sprites/FX/fxBurst");
+            RunKit.Place(Prefabs);
+            // the player's body, which RunKit's player lacks, and the boomerang's path: prefab settings
+            Resources.Load<GameObject>("Prefabs/Player").AddComponent<BoxCollider2D>();
+            Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
+        });
+        RunKit.Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonSpell0: UISprite ButtonHUDUseSpell",
+            "{buttonPet,buttonSpell0}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite", "buttonSpell0/labelCost: UILabel");
+        Game.UI.hud.Awake();
+        PlayerDef pd = Game.PlayerM.CurPlayer;
+        pd.sawTutorial = true;
+        if (player != null)
+        {
+            player(pd);
+        }
+        Game.StartGame(Game.Data.gameModes.gameModeData[0]);
+        TestGame.Step();
+    }
+
+    /// <summary>The live objects of type T under one of Game's pool parents.</summary>
+    public static T[] Live<T>(string parent) where T : Component
+    {
+        return Game.Instance.transform.Find(parent).GetComponentsInChildren<T>();
+    }
+
+    /// <summary>Touches a fresh monster with the hitter (the physics stand-in sends no triggers) and
+    /// checks the hit took life off it a frame later.</summary>
+    public static Enemy Hurts(Component hitter)
+    {
+        Enemy bat = RunKit.Spawn((int)E.Enemies.Bat);
+        float life = bat.GetLife();
+        RunKit.Send(hitter, "OnTriggerEnter2D", bat.GetComponent<Collider2D>());
+        TestGame.Step();
+        Assert.True(bat.GetLife() < life, hitter.name + " didn't hurt");
+        return bat;
+    }
+
+    /// <summary>Whether the animator was given that trigger (the animator stand-in keeps it).</summary>
+    public static bool Triggered(Animator animator, string trigger)
+    {
+        var parameters = (System.Collections.Generic.Dictionary<string, object>)typeof(Animator)
+            .GetField("parameters", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(animator);
+        return parameters.ContainsKey(trigger);
+    }
+}
+
+public class SpellEffectTests
+{
+    static PlayerManager PM
+    {
+        get { return Game.PlayerM; }
+    }
+
+    // Job 32: the HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
+    // the loadout's cast at the start is still up) set to the spell's level, stats and cooldown.
+    [Fact]
+    public void SpellButtonCastsThePooledSpell()
+    {
+        BattleKit.Start(pd => { pd.ownedSpells[0] = 2; pd.curSpells[0] = 0; });
+        ButtonHUDUseSpell button = Game.UI.hud.transform.Find("buttonSpell0").GetComponent<ButtonHUDUseSpell>();
+        SpellDef barrier = Game.SpellM.GetSpellById(0);
+        float magic = PM.GetMagic(), defense = PM.GetAttribValue(E.Attribs.Defense);
+        float casts = PM.CurPlayer.statsOverall[6];
+
+        button.OnClick();
+
+        Assert.Equal(magic - Game.SpellM.GetSpellCost(0), PM.GetMagic());
+        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
+        Assert.Equal(Game.SpellM.GetSpellCooldown(0), PM.GetCooldown(E.PlayerHUDActions.Spell, 0));
+        Assert.Equal(2, PM.goPlayer.GetComponentsInChildren<Spell_0>().Length);
+        Assert.Equal(2, PM.curStatusEffects.Count(fx => fx.name == "Barrier"));
+        Assert.Equal(defense + barrier.value1[2], PM.GetAttribValue(E.Attribs.Defense), 4);
+
+        magic = PM.GetMagic();
+        button.OnClick(); // on cooldown
+        Assert.Equal(magic, PM.GetMagic());
+    }
+
+    // Job 32 rules: without the magic nothing is cast, unless free (free casts pay and count
+    // nothing); FreeCast waives a paid cast's magic but it counts; CopySpellChance repeats it free
+    // 0.25 s later; PainfulMagic costs half the magic cost in stamina; a forced level is clamped; an
+    // instance whose time is up goes back to the pool and is cast again.
+    [Fact]
+    public void UseSpellPaysOrRefusesRepeatsHurtsAndReusesThePool()
+    {
+        BattleKit.Start(pd => pd.ownedSpells[0] = 1);
+        Func<Spell_0[]> barriers = () => PM.goPlayer.GetComponentsInChildren<Spell_0>(true);
+        float casts = PM.CurPlayer.statsOverall[6];
+        PM.ModifyMagic(-PM.GetMagic());
+        Game.SpellM.UseSpell(0);
+        Assert.Empty(barriers());
+        Game.SpellM.UseSpell(0, true);
+        Assert.Single(barriers());
+        Assert.Equal(casts, PM.CurPlayer.statsOverall[6]);
+
+        PM.StatusEffectBuff(E.Attribs.FreeCast, 100, false);
+        PM.StatusEffectBuff(E.Attribs.CopySpellChance, 200, false);
+        PM.ModifyMagic(10);
+        Game.SpellM.UseSpell(0);
+        Assert.Equal(10, PM.GetMagic());
+        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
+        TestGame.Step(20);
+        Assert.Equal(3, barriers().Count(b => b.gameObject.activeSelf));
+        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
+
+        Game.ActiveGameMode.modeRules[(int)ModeRules.PainfulMagic] = 1;
+        float stamina = PM.GetStamina();
+        Game.SpellM.UseSpell(0, true, 9);
+        Assert.Equal(stamina - Game.SpellM.GetSpellCost(0) / 2, PM.GetStamina(), 4);
+        Assert.Equal(Game.SpellM.GetSpellById(0).value1[4], PM.curStatusEffects.Last().values[0]);
+
+        PM.Controller.StopMoving(); // the level holds while the time passes
+        TestGame.Step(120, 0.1f); // past every barrier's time
+        Assert.DoesNotContain(barriers(), b => b.gameObject.activeSelf);
+        Game.SpellM.UseSpell(0, true);
+        Assert.Equal(4, barriers().Length);
+        Assert.Single(barriers(), b => b.gameObject.activeSelf);
+    }
+
+    // Job 33, the buffs: Recover heals value3, adds ResistAilment and cures an ailment; Haste adds
+    // its five effects; Ninjitsu's battle effect adds crit, dodge and ninja stars and the dodge
+    // flag. Each effect ends after its time (PM.Tick), Ninjitsu's flag with the effect (OnExit).
+    [Fact]
+    public void BuffSpellsAddTheirEffectsUntilTheirTimeIsUp()
+    {
+        BattleKit.Start(pd => pd.ownedSpells[2] = pd.ownedSpells[4] = pd.ownedSpells[14] = 1);
+        Func<string, StatusEffectDef[]> named = n => PM.curStatusEffects.Where(fx => fx.name == n).ToArray();
+        Game.StatusEffectM.AddPlayerEffect(0, false);
+        PM.ModifyStamina(-10);
+        float stamina = PM.GetStamina();
+
+        Game.SpellM.UseSpell(2, true);
+        Game.SpellM.UseSpell(4, true);
+        Game.SpellM.UseSpell(14, true);
+
+        SpellDef recover = Game.SpellM.GetSpellById(2), ninjitsu = Game.SpellM.GetSpellById(14);
+        Assert.Equal(stamina + recover.value3[1], PM.GetStamina());
+        Assert.DoesNotContain(PM.curStatusEffects, fx => fx.isNegative);
+        Assert.Equal(E.Attribs.ResistAilment, named("Recover").Single().attribs[0]);
+        Assert.Equal(recover.value2[1], named("Recover").Single().values[0]);
+        Assert.Equal(5, named("Haste").Length);
+        Assert.True(PM.Controller.IsHaste);
+        Assert.Equal(new[] { ninjitsu.value1[1], ninjitsu.value2[1], ninjitsu.value3[1] }, named("Ninjitsu").Select(fx => fx.values[0]));
+        Assert.Equal(new[] { E.Attribs.CritChance, E.Attribs.Dodge, E.Attribs.NinjaStar }, named("Ninjitsu").Select(fx => fx.attribs[0]));
+        Assert.True(PM.Controller.IsDodge);
+
+        PM.Controller.StopMoving();
+        TestGame.Step(150, 0.1f);
+        Assert.Empty(PM.curStatusEffects);
+        Assert.False(PM.Controller.IsHaste);
+        Assert.False(PM.Controller.IsDodge);
+        Assert.Empty(BattleKit.Live<BattleEffect>("BattleEffectManager"));
+    }
+
+    // Job 33, the attacks: Magic Missile fires value1 + MissileCount missiles; Fireball one ball
+    // of size value2, and with HydraFireSummon a free Hydra (spell 17: value2 hydras); Acid Rain
+    // value3 clouds; Lightning Ball a bolt from each of its value2 balls; Frost Nova's blast slows
+    // what it hits by value3 of its speed; the Blades hurt an enemy that touches them; the Ghost
+    // Knight's attack (its animation event) leaves a damage area.
+    [Fact]
+    public void AttackSpellsFireProjectilesSummonAndHit()
+    {
+        BattleKit.Start(pd => { foreach (int id in new[] { 1, 3, 5, 7, 11, 12, 13, 17 }) pd.ownedSpells[id] = 1; });
+        PM.StatusEffectBuff(E.Attribs.MissileCount, 2, false);
+        PM.StatusEffectBuff(E.Attribs.HydraFireSummon, 100, false);
+
+        Game.SpellM.UseSpell(1, true);
+        Game.SpellM.UseSpell(3, true);
+        Game.SpellM.UseSpell(11, true);
+        Game.SpellM.UseSpell(13, true);
+
+        Projectile[] shots = BattleKit.Live<Projectile>("ProjectilePool");
+        Assert.Equal(Game.SpellM.GetSpellById(1).value1[1] + 2, shots.Count(p => p.name == "MagicMissile"));
+        Projectile fireball = shots.Single(p => p.name == "Fireball");
+        Assert.Equal(Game.SpellM.GetSpellById(3).value2[1], fireball.transform.localScale.x);
+        Assert.Equal(Game.SpellM.GetSpellById(13).value2[1], shots.Count(p => p.name == "LightningBall"));
+        BattleEffect[] effects = BattleKit.Live<BattleEffect>("BattleEffectManager");
+        Assert.Equal(Game.SpellM.GetSpellById(17).value2[1], effects.Count(e => e is BattleEffectHydra));
+        Assert.Equal(Game.SpellM.GetSpellById(11).value3[1], effects.Count(e => e.name.Contains("AcidRain")));
+
+        Game.SpellM.UseSpell(5, true);
+        Enemy frozen = BattleKit.Hurts(BattleKit.Live<Projectile>("ProjectilePool").Single(p => p.name == "Iceblast"));
+        Assert.Equal(frozen.curSpeed * Game.SpellM.GetSpellById(5).value3[1], frozen.statusAttribs[(int)E.StatusEffects.Slow], 4);
+        Game.SpellM.UseSpell(7, true);
+        BattleKit.Hurts(PM.goPlayer.GetComponentInChildren<Spell_Blades>());
+
+        Game.SpellM.UseSpell(12, true);
+        BattleEffect knight = BattleKit.Live<BattleEffectGhostKnight>("BattleEffectManager").Single();
+        BattleEffect_AnimController clip = knight.GetComponentInChildren<BattleEffect_AnimController>();
+        clip.DoEffect();
+        BattleKit.Hurts(UnityEngine.Object.FindObjectOfType<DamageAoE>());
+        clip.DoDestroyEffect();
+        Assert.False(knight.gameObject.activeSelf);
+    }
+
+    // Job 34: CreateBattleEffect makes "BattleEffect"+name from its pool, a new one while the others
+    // are out and the first free one after; the values are the effect's own copy (OnValueChange
+    // raises them); a positive time ends it on the clock; an unknown name gives nothing; a warm-up
+    // is made and put back at once.
+    [Fact]
+    public void CreateBattleEffectPoolsCopiesValuesAndTimesEffects()
+    {
+        BattleKit.Start();
+        PM.StatusEffectBuff(E.Attribs.IceDamage, 0.5f, false);
+        float[] values = { 3, 10 };
+
+        BattleEffect first = Game.BattleEffectM.CreateBattleEffect("Snowball", values, Vector3.one, 2f);
+        BattleEffect second = Game.BattleEffectM.CreateBattleEffect("Snowball", values);
+
+        Assert.NotSame(first, second);
+        Assert.Equal(Vector3.one, first.transform.position);
+        Assert.Equal(15, first.values[1]);
+        Assert.Equal(10, values[1]);
+        Assert.Equal(2, BattleKit.Live<Projectile>("ProjectilePool").Count(p => p.name == "Snowball"));
+        PM.Controller.StopMoving();
+        TestGame.Step(25, 0.1f);
+        Assert.False(first.gameObject.activeSelf);
+        Assert.True(second.gameObject.activeSelf);
+        Assert.Same(first, Game.BattleEffectM.CreateBattleEffect("Snowball", values));
+        Assert.Null(Game.BattleEffectM.CreateBattleEffect("Nothing"));
+        Assert.False(Game.BattleEffectM.CreateBattleEffect("Smash", null, Vector3.zero, -1, true).gameObject.activeSelf);
+    }
+
+    // Job 34, what they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
+    // Meteor drops values[0] stars; the Lightning spell strikes every value3 s; the Bomb Brigade's
+    // bombs land and explode; the flame staff fires its balls in two passes, the bow its arrows and
+    // the sling shot a stone; the boomerang flies its path and back. Each of them hurts a monster.
+    [Fact]
+    public void BattleEffectsAndLaunchersHitMonsters()
+    {
+        BattleKit.Start(pd => pd.ownedSpells[9] = 1);
+        PM.Controller.StopMoving();
+        BattleEffect smash = Game.BattleEffectM.CreateBattleEffect("Smash", new float[] { 2, 50 });
+        Assert.Equal(2, smash.transform.localScale.x);
+        BattleKit.Hurts(smash);
+        TestGame.Step(20);
+        Assert.False(smash.gameObject.activeSelf);
+
+        Game.UseItemM.UseItem(11, true);
+        TestGame.Step(10);
+        Starburst[] stars = BattleKit.Live<Starburst>("GenericsParent");
+        Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Length);
+        BattleKit.Hurts(stars[0]);
+
+        Game.SpellM.UseSpell(9, true);
+        TestGame.Step(55);
+        BattleKit.Hurts(BattleKit.Live<LightningStrike>("GenericsParent").Single());
+
+        Game.UseItemM.UseItem((int)E.UseItemTypes.BombBrigade, true);
+        BombBrigade[] bombs = BattleKit.Live<BombBrigade>("GenericsParent");
+        Assert.Equal(Game.UseItemM.GetItemById(44).values[0], bombs.Length);
+        GameObject ground = new GameObject("ground");
+        ground.tag = "Ground";
+        RunKit.Send(bombs[0], "OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
+        Assert.False(bombs[0].gameObject.activeSelf);
+        BattleKit.Hurts(BattleKit.Live<Explosion>("GenericsParent").Single());
+
+        foreach (int weapon in new[] { 55, 56, 57 }) // flame staff, hero's bow, sling shot
+        {
+            Game.UseItemM.UseItem(weapon, true);
+        }
+        TestGame.Step(30);
+        Assert.Equal(2 * 5, BattleKit.Live<FlameStaffLauncher>("GenericsParent").Length);
+        Assert.Equal(5, BattleKit.Live<HerosBowLauncher>("GenericsParent").Length);
+        BattleKit.Hurts(BattleKit.Live<SlingShotLauncher>("GenericsParent").Single());
+
+        Game.UseItemM.UseItem(51, true);
+        BoomerangLauncher boomerang = BattleKit.Live<BoomerangLauncher>("GenericsParent").Single();
+        BattleKit.Hurts(boomerang);
+        TestGame.Step(200);
+        Assert.False(boomerang.gameObject.activeSelf);
+    }
+
+    // Job 35: a player effect adds its values to its attributes, and again only gains time; a
+    // negative one is resisted with ResistAilment, unless forced; RemovePlayerNegativeEffect(id)
+    // cures that one; PM.Tick counts the time, poison hurts, and the ended effect gives its values
+    // back. On a monster an effect adds to its status slot (a slow by a part of its speed), again
+    // only gains time, burns it and ends in its tick, giving the slot back.
+    [Fact]
+    public void StatusEffectsStackResistCureTickAndExpire()
+    {
+        BattleKit.Start();
+        StatusEffectManager effects = Game.StatusEffectM;
+        float damage = PM.GetAttribValue(E.Attribs.Damage);
+        effects.AddPlayerEffect(4);
+        effects.AddPlayerEffect(4);
+        StatusEffectDef strength = PM.curStatusEffects.Single();
+        Assert.Equal(damage + 2, PM.GetAttribValue(E.Attribs.Damage));
+        Assert.Equal(10, strength.timeRemaining);
+
+        PM.StatusEffectBuff(E.Attribs.ResistAilment, 100, false);
+        effects.AddPlayerEffect(1);
+        Assert.Single(PM.curStatusEffects);
+        effects.AddPlayerEffect(1, false);
+        effects.AddPlayerEffect(8, false);
+        Assert.Equal(damage, PM.GetAttribValue(E.Attribs.Damage));
+        effects.RemovePlayerNegativeEffect(1);
+        Assert.Equal(damage + 2, PM.GetAttribValue(E.Attribs.Damage));
+        Assert.Equal(new[] { 4, 8 }, PM.curStatusEffects.Select(fx => fx.id));
+
+        Enemy bat = Game.LevelM.SpawnSpecific((int)E.Enemies.Bat, 30, new Vector3(0, 50, 0)).enemy; // far off
+        effects.AddCreatureEffect(bat, 1);
+        effects.AddCreatureEffect(bat, 1);
+        effects.AddCreatureEffect(bat, 0);
+        Assert.Equal(1, bat.statusAttribs[(int)E.StatusEffects.DoT]);
+        Assert.Equal(-0.5f * bat.curSpeed, bat.statusAttribs[(int)E.StatusEffects.Slow], 4);
+        Assert.Equal(new[] { 6f, 3f }, bat.curStatusEffects.Select(fx => fx.timeRemaining));
+
+        PM.Controller.StopMoving();
+        PM.StatusEffectBuff(E.Attribs.PoisonDamage, 1, false);
+        float stamina = PM.GetStamina(), life = bat.GetLife();
+        TestGame.Step(420); // 7 s
+        Assert.True(PM.GetStamina() < stamina);
+        Assert.True(bat.GetLife() < life);
+        Assert.Equal(new[] { 4 }, PM.curStatusEffects.Select(fx => fx.id));
+        Assert.Empty(bat.curStatusEffects);
+        Assert.Equal(0, bat.statusAttribs[(int)E.StatusEffects.DoT]);
+        Assert.Equal(0, bat.statusAttribs[(int)E.StatusEffects.Slow], 4);
+        TestGame.Step(240);
+        Assert.Empty(PM.curStatusEffects);
+        Assert.Equal(damage, PM.GetAttribValue(E.Attribs.Damage));
+    }
+}
