@@ -1,14 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Coroutine host: Game hands itself over in Awake, and coroutines are run on that behaviour.
+/// Coroutine host: Game hands itself over in Awake; no code runs coroutines through CR, so nothing is kept.
 /// </summary>
 public static class CR
 {
-    static MonoBehaviour host;
-
     public static void Init(MonoBehaviour _host)
     {
-        host = _host;
     }
 }

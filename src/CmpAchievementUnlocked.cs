@@ -1,9 +1,11 @@
+using System;
 using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
 /// Banner announcing unlocked achievements, one at a time: each fades in, stays, then fades out, and
 /// the next queued one follows. Uses frame time, so it also plays while the game clock is paused.
+/// CmpItemFound is the same banner for found items.
 /// </summary>
 public class CmpAchievementUnlocked : MonoBehaviour
 {
@@ -11,11 +13,11 @@ public class CmpAchievementUnlocked : MonoBehaviour
 	private const float fadeTime = 0.25f;
 
 	private UIWidget widget;
-	private UILabel labelName;
-	private UILabel labelDesc;
-	private UISprite spriteIcon;
+	protected UILabel labelName;
+	protected UISprite spriteIcon;
 
-	private Queue<AchievementDef> queue = new Queue<AchievementDef>();
+	// Each entry fills in the banner when its turn comes.
+	private Queue<Action> queue = new Queue<Action>();
 	private bool isShowing;
 	private float timer;
 
@@ -23,7 +25,6 @@ public class CmpAchievementUnlocked : MonoBehaviour
 	{
 		widget = GetComponent<UIWidget>();
 		labelName = transform.FindChild("labelName").GetComponent<UILabel>();
-		labelDesc = transform.FindChild("labelDesc").GetComponent<UILabel>();
 		spriteIcon = transform.FindChild("spriteIcon").GetComponent<UISprite>();
 		widget.alpha = 0f;
 	}
@@ -34,7 +35,9 @@ public class CmpAchievementUnlocked : MonoBehaviour
 		{
 			if (queue.Count > 0)
 			{
-				Show(queue.Dequeue());
+				queue.Dequeue()();
+				timer = 0f;
+				isShowing = true;
 			}
 			return;
 		}
@@ -51,15 +54,16 @@ public class CmpAchievementUnlocked : MonoBehaviour
 
 	public void AddAchievement(AchievementDef def)
 	{
-		queue.Enqueue(def);
+		Enqueue(() =>
+		{
+			labelName.text = def.name;
+			transform.FindChild("labelDesc").GetComponent<UILabel>().text = def.desc;
+			spriteIcon.spriteName = def.iconName;
+		});
 	}
 
-	private void Show(AchievementDef def)
+	protected void Enqueue(Action show)
 	{
-		labelName.text = def.name;
-		labelDesc.text = def.desc;
-		spriteIcon.spriteName = def.iconName;
-		timer = 0f;
-		isShowing = true;
+		queue.Enqueue(show);
 	}
 }

@@ -186,15 +186,12 @@ public static class GameDetails
 
 	public const string PATH_SOUNDS = "Sounds/sfx/";
 
+	// Indices into UIColors.
 	public enum ButtonColor
 	{
-		Default,
-		Blue,
-		Red,
-		Yellow,
-		Teal,
-		Purple,
-		Green
+		Red = 2,
+		Yellow = 3,
+		Green = 6
 	}
 
 	// Hex colours (RRGGBB) by ButtonColor; the first six follow E.UIColors.

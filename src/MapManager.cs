@@ -17,14 +17,7 @@ public class MapManager
 
     public MapNodeDef GetMapNodeByID(int id)
     {
-        MapNodeDef[] nodes = Game.Data.mapNodeData.mapData;
-        if (id >= 0 && id < nodes.Length)
-        {
-            return nodes[id];
-        }
-
-        Debug.LogWarning("That map node doesn't exist .. Id: " + id);
-        return null;
+        return Utils.GetByID(Game.Data.mapNodeData.mapData, id, "map node");
     }
 
     public int GetNodeStatus(int id)

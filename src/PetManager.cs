@@ -23,33 +23,12 @@ public class PetManager
 
     public PetDef GetPetByID(int id)
     {
-        PetDef[] pets = Game.Data.pets.petData;
-        if (id >= 0 && id < pets.Length)
-        {
-            return pets[id];
-        }
-
-        // id == -1 is no pet
-        if (id != -1)
-        {
-            Debug.LogWarning("That pet doesn't exist .. Id: " + id);
-        }
-        return null;
+        return Utils.GetByID(Game.Data.pets.petData, id, "pet");
     }
 
     public PetCharmDef GetPetCharmByID(int id)
     {
-        PetCharmDef[] charms = Game.Data.petCharms.petCharmData;
-        if (id >= 0 && id < charms.Length)
-        {
-            return charms[id];
-        }
-
-        if (id != -1)
-        {
-            Debug.LogWarning("That pet charm doesn't exist .. Id: " + id);
-        }
-        return null;
+        return Utils.GetByID(Game.Data.petCharms.petCharmData, id, "pet charm");
     }
 
     /// <summary>

@@ -37,14 +37,7 @@ public class PrestigeManager
 
     public PerkDef GetPerkByID(int id)
     {
-        PerkDef[] perks = Game.Data.perkData.data;
-        if (id >= 0 && id < perks.Length)
-        {
-            return perks[id];
-        }
-
-        Debug.LogWarning("That perk doesn't exist .. Id: " + id);
-        return null;
+        return Utils.GetByID(Game.Data.perkData.data, id, "perk");
     }
 
     /// <summary>

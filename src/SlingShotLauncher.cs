@@ -1,25 +1,24 @@
 using UnityEngine;
 
 /// <summary>
-/// Pooled sling shot stone. It leaves from the player aimed at a random enemy (straight up when
-/// there is none) and hits the first enemy it touches; the epic one bursts into an Explosion
-/// instead. It goes back to the pool on a hit or after lifeTime.
+/// Pooled sling shot stone: flies and hits as a ShotLauncher does, aimed at a random enemy
+/// (straight up when there is none); the epic one bursts into an Explosion instead.
 /// </summary>
-public class SlingShotLauncher : MonoBehaviour
+public class SlingShotLauncher : ShotLauncher
 {
     public bool isEpic;
-    public float speed = 10f;
-    public float damage = 30f;
     public float explosionSize = 2f;
-    public float lifeTime = 3f;
 
-    private float timer;
-
-    void OnEnable()
+    public SlingShotLauncher()
     {
-        timer = 0f;
-        // Handed out at the origin, so it is moved onto the player and aimed.
-        transform.position = Game.PlayerPos;
+        speed = 10f;
+        damage = 30f;
+        lifeTime = 3f;
+    }
+
+    protected override void Place()
+    {
+        base.Place();
         transform.rotation = Quaternion.identity;
 
         Enemy target = Game.GetRandomEnemy(true);
@@ -29,39 +28,17 @@ public class SlingShotLauncher : MonoBehaviour
         }
     }
 
-    void Update()
+    protected override void Hit(Enemy enemy)
     {
-        if (!Game.Clock.isPaused)
+        if (isEpic)
         {
-            transform.Translate(Vector3.up * speed * Game.Clock.deltaTime);
-
-            timer += Game.Clock.deltaTime;
-            if (timer > lifeTime)
-            {
-                Game.GenericDead(this, name);
-            }
+            Explosion asset = Game.GetGeneric<Explosion>("Explosion", transform.position, Quaternion.identity);
+            asset.SetValues(damage, explosionSize);
+            Game.TimedGenericPoolDestroy(asset, 1f);
         }
-    }
-
-    void OnTriggerEnter2D(Collider2D other)
-    {
-        if (other.CompareTag("Enemy"))
+        else
         {
-            Enemy enemy = Game.GetMappedEnemy(other.gameObject);
-            if (enemy)
-            {
-                if (isEpic)
-                {
-                    Explosion asset = Game.GetGeneric<Explosion>("Explosion", transform.position, Quaternion.identity);
-                    asset.SetValues(damage, explosionSize);
-                    Game.TimedGenericPoolDestroy(asset, 1f);
-                }
-                else
-                {
-                    enemy.TakeDamage(damage, 0, -1, true, false);
-                }
-                Game.GenericDead(this, name);
-            }
+            base.Hit(enemy);
         }
     }
 }

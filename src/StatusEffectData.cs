@@ -44,16 +44,9 @@ public class StatusEffectData
 
 	private static StatusEffectDef NewCreatureEffect(int id, string name, string desc, float duration, E.StatusEffects effect, float value, bool isPercent)
 	{
-		StatusEffectDef def = new StatusEffectDef();
-		def.id = id;
-		def.name = name;
-		def.desc = desc;
-		def.duration = duration;
-		def.timeRemaining = duration;
-		def.isNegative = true;
+		StatusEffectDef def = NewPlayerEffect(id, name, desc, duration, true, null, new float[] {value});
 		def.isPercent = isPercent;
 		def.effects = new E.StatusEffects[] {effect};
-		def.values = new float[] {value};
 		return def;
 	}
 

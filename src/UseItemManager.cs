@@ -13,16 +13,7 @@ public class UseItemManager : MonoBehaviour
     /// </summary>
     public UseItemDef GetItemById(int id)
     {
-        if (id >= 0 && id < useItemData.useItemData.Length && useItemData.useItemData[id] != null)
-        {
-            return useItemData.useItemData[id];
-        }
-
-        if (id != -1)
-        {
-            Debug.LogWarning("That use item doesn't exist .. Id: " + id);
-        }
-        return null;
+        return Utils.GetByID(useItemData.useItemData, id, "use item");
     }
 
     /// <summary>

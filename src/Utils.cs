@@ -51,11 +51,6 @@ public static class Utils
         return GetComponentInChild<UISprite>(parent, name);
     }
 
-    public static UISprite GetChildSprite(this GameObject parent, string name)
-    {
-        return GetComponentInChild<UISprite>(parent.transform, name);
-    }
-
     public static T GetOrAddComponent<T>(this GameObject go) where T : Component
     {
         T component = go.GetComponent<T>();
@@ -309,6 +304,24 @@ public static class Utils
         {
             list.Clear();
         }
+    }
+
+    /// <summary>
+    /// The row of a data table whose slot index is the id, or null with a warning naming the kind
+    /// of row; id -1 means none and is not warned of.
+    /// </summary>
+    public static T GetByID<T>(T[] rows, int id, string kind) where T : class
+    {
+        if (id >= 0 && id < rows.Length && rows[id] != null)
+        {
+            return rows[id];
+        }
+
+        if (id != -1)
+        {
+            Debug.LogWarning("That " + kind + " doesn't exist .. Id: " + id);
+        }
+        return null;
     }
 
     public static T[] GetArrayCopy<T>(T[] array)

@@ -1,5 +1,5 @@
 // Stand-in for the inspector attributes plug-in: marks on fields for the editor's inspector (Deprecated,
-// Designer, Hide, Note with its text, Show). They change nothing at run time.
+// Designer, Hide, Note, Show). They change nothing at run time.
 using System;
 
 [AttributeUsage(AttributeTargets.Field)]
@@ -20,11 +20,8 @@ public class HideAttribute : Attribute
 [AttributeUsage(AttributeTargets.Field)]
 public class NoteAttribute : Attribute
 {
-    public readonly string text;
-
     public NoteAttribute(string text)
     {
-        this.text = text;
     }
 }
 

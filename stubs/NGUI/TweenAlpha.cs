@@ -6,25 +6,12 @@ public class TweenAlpha : UITweener
     public float from = 1f;
     public float to = 1f;
 
-    public float value
-    {
-        get
-        {
-            UIRect rect = GetComponent<UIRect>();
-            return rect != null ? rect.alpha : 1f;
-        }
-        set
-        {
-            UIRect rect = GetComponent<UIRect>();
-            if (rect != null)
-            {
-                rect.alpha = value;
-            }
-        }
-    }
-
     protected override void Sample(float factor)
     {
-        value = Mathf.Lerp(from, to, factor);
+        UIRect rect = GetComponent<UIRect>();
+        if (rect != null)
+        {
+            rect.alpha = Mathf.Lerp(from, to, factor);
+        }
     }
 }

@@ -7,14 +7,8 @@ public class TweenRotation : UITweener
     public Vector3 from;
     public Vector3 to;
 
-    public Quaternion value
-    {
-        get { return transform.localRotation; }
-        set { transform.localRotation = value; }
-    }
-
     protected override void Sample(float factor)
     {
-        value = Quaternion.Euler(Vector3.Lerp(from, to, factor));
+        transform.localRotation = Quaternion.Euler(Vector3.Lerp(from, to, factor));
     }
 }

@@ -18,11 +18,6 @@ public abstract class UITweener : MonoBehaviour
     bool started = false;
     float startTime;
 
-    public float tweenFactor
-    {
-        get { return factor; }
-    }
-
     public void AddOnFinished(Action callback)
     {
         onFinished.Add(callback);
@@ -76,6 +71,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    // Sets the tweened value for a factor between 0 (from) and 1 (to).
+    // Sets what is tweened for a factor between 0 (from) and 1 (to).
     protected abstract void Sample(float factor);
 }

@@ -1,8 +1,7 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames, GooglePlayGames.BasicApi): PlayGamesPlatform
-// and its client configuration. Activate makes it Social.Active. Nobody ever signs in to it: Authenticate,
-// ReportScore and ReportProgress call back false and no achievement loads; its saved-game client is not
-// available (see SavedGame.cs).
-using System;
+// and its client configuration. Activate makes it Social.Active. Nobody ever signs in to it: like the engine's
+// own NoAccountPlatform (ServicesSocial.cs), Authenticate, ReportScore and ReportProgress call back false and
+// no achievement loads; its saved-game client is not available (see SavedGame.cs).
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -34,28 +33,11 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames
 {
-    public class PlayGamesPlatform : ISocialPlatform
+    // Signs nobody in and reports nothing, as the engine's own platform that it extends.
+    public class PlayGamesPlatform : NoAccountPlatform
     {
-        class PlayGamesUser : ILocalUser
-        {
-            public bool authenticated
-            {
-                get { return false; }
-            }
-
-            public void Authenticate(Action<bool> callback)
-            {
-                Debug.Log("[Play Games] Sign-in not available");
-                if (callback != null)
-                {
-                    callback(false);
-                }
-            }
-        }
-
         static PlayGamesPlatform instance;
 
-        readonly ILocalUser user = new PlayGamesUser();
         readonly ISavedGameClient savedGameClient = new UnavailableSavedGameClient();
 
         PlayGamesPlatform()
@@ -80,39 +62,6 @@ namespace GooglePlayGames
         public ISavedGameClient SavedGame
         {
             get { return savedGameClient; }
-        }
-
-        public ILocalUser localUser
-        {
-            get { return user; }
-        }
-
-        public void LoadAchievements(Action<IAchievement[]> callback)
-        {
-            if (callback != null)
-            {
-                callback(new IAchievement[0]);
-            }
-        }
-
-        public void ReportScore(long score, string board, Action<bool> callback)
-        {
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
-
-        public void ReportProgress(string achievementID, double progress, Action<bool> callback)
-        {
-            if (callback != null)
-            {
-                callback(false);
-            }
-        }
-
-        public void ShowLeaderboardUI()
-        {
         }
     }
 }

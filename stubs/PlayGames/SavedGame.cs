@@ -29,37 +29,24 @@ namespace GooglePlayGames.BasicApi.SavedGame
     {
     }
 
+    // No update is ever committed (see CommitUpdate), so the builder keeps nothing.
     public class SavedGameMetadataUpdate
     {
-        public readonly TimeSpan? updatedPlayedTime;
-        public readonly string updatedDescription;
-
-        SavedGameMetadataUpdate(TimeSpan? playedTime, string description)
-        {
-            updatedPlayedTime = playedTime;
-            updatedDescription = description;
-        }
-
         public class Builder
         {
-            TimeSpan? playedTime;
-            string description;
-
             public Builder WithUpdatedPlayedTime(TimeSpan newPlayedTime)
             {
-                playedTime = newPlayedTime;
                 return this;
             }
 
             public Builder WithUpdatedDescription(string newDescription)
             {
-                description = newDescription;
                 return this;
             }
 
             public SavedGameMetadataUpdate Build()
             {
-                return new SavedGameMetadataUpdate(playedTime, description);
+                return new SavedGameMetadataUpdate();
             }
         }
     }

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Animator and AnimatorStateInfo (records the state played and the
-// parameters set; nothing is animated), AnimationCurve with Keyframe (evaluated by cubic Hermite
+// Stand-in for the Unity engine's Animator and AnimatorStateInfo (keeps the time a state was played at and
+// the parameters set; nothing is animated), AnimationCurve with Keyframe (evaluated by cubic Hermite
 // interpolation between keys, as the engine does; keys made from a time and a value have flat tangents)
 // and ParticleSystem (keeps its settings; there are no particles).
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        string stateName;
         float stateTime;
 
         public float speed { get; set; } = 1f;
@@ -21,7 +20,6 @@ namespace UnityEngine
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
-            this.stateName = stateName;
             stateTime = normalizedTime;
         }
 
@@ -118,14 +116,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
-        bool playing;
-
         public Color startColor { get; set; } = Color.white;
         public int maxParticles { get; set; } = 1000;
 
         public void Play()
         {
-            playing = true;
         }
     }
 }

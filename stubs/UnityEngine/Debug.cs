@@ -85,11 +85,6 @@ namespace UnityEngine.Assertions
             }
         }
 
-        public static void IsFalse(bool condition)
-        {
-            IsFalse(condition, null);
-        }
-
         public static void IsFalse(bool condition, string message)
         {
             if (condition)

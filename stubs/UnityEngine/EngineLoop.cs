@@ -1,5 +1,5 @@
-// The stand-in's own frame driver, not a Unity API: the engine runs the frames itself; here tests call
-// EngineLoop.Step to run one frame and EngineLoop.Reset to start over.
+// Stand-in for the engine's own frame loop (not a Unity API: the engine runs the frames itself); here tests
+// call EngineLoop.Step to run one frame and EngineLoop.Reset to start over.
 using System;
 using System.Collections.Generic;
 

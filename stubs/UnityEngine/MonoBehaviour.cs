@@ -102,14 +102,6 @@ namespace UnityEngine
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null && routine.owner == this)
-            {
-                routine.Stop();
-            }
-        }
-
         public void StopCoroutine(IEnumerator routine)
         {
             foreach (Coroutine co in EngineLoop.CoroutinesOf(this))

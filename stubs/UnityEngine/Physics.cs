@@ -7,20 +7,14 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-
-        // The world-space box around the collider's shape (a point at the object's position for a shape
-        // without a known size).
-        public virtual Bounds bounds
-        {
-            get { return Bounds.AroundLocalBox(transform, Vector3.zero, Vector3.zero); }
-        }
     }
 
     public class BoxCollider : Collider
     {
         public Vector3 size { get; set; } = Vector3.one;
 
-        public override Bounds bounds
+        // The world-space box around the collider's shape.
+        public Bounds bounds
         {
             get { return Bounds.AroundLocalBox(transform, Vector3.zero, size); }
         }
@@ -51,14 +45,6 @@ namespace UnityEngine
 
     public struct Ray
     {
-        public Ray(Vector3 origin, Vector3 direction)
-        {
-            this.origin = origin;
-            this.direction = direction.normalized;
-        }
-
-        public Vector3 origin { get; }
-        public Vector3 direction { get; }
     }
 
     public struct RaycastHit

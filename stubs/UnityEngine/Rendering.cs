@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's rendering types: Color, Camera (orthographic projection computed from its
 // transform, orthographicSize and the screen's aspect), Renderer, SpriteRenderer, MeshRenderer, Material
-// (keeps the values set on it), Sprite, Texture, Texture2D, Gizmos (draws nothing), LayerMask. Nothing is drawn.
+// (keeps the colours and offsets set on it), Sprite, Texture, Texture2D, Gizmos (draws nothing), LayerMask. Nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -122,10 +122,10 @@ namespace UnityEngine
             return ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
         }
 
-        // An orthographic camera looks straight ahead from the screen point.
+        // Rays hit nothing here (see Physics), so the ray needs no origin or direction.
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0f)), transform.rotation * Vector3.forward);
+            return new Ray();
         }
     }
 
@@ -178,7 +178,6 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
-        readonly Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
 
         internal Material()
         {
@@ -216,9 +215,9 @@ namespace UnityEngine
             offsets[propertyName] = value;
         }
 
+        // Nothing is drawn, so the scale is not kept.
         public void SetTextureScale(string propertyName, Vector2 value)
         {
-            scales[propertyName] = value;
         }
     }
 

@@ -30,8 +30,9 @@ namespace UnityEngine.SocialPlatforms
         void ShowLeaderboardUI();
     }
 
-    // The engine's own platform when no other is active: there is no account to sign in with.
-    internal class NoAccountPlatform : ISocialPlatform
+    // The engine's own platform when no other is active (and the base of the Play Games one): there is no
+    // account to sign in with.
+    public class NoAccountPlatform : ISocialPlatform
     {
         class NoAccountUser : ILocalUser
         {
