@@ -1,6 +1,7 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class BootTests
 {
@@ -8,8 +9,8 @@ public class BootTests
     [Fact]
     public void BootCreatesManagersSaveDataAndServices()
     {
-        Game game = TestGame.Boot();
-        TestGame.Step(); // the store answers a frame after Game.Start
+        Game game = Boot();
+        Step(); // the store answers a frame after Game.Start
 
         Assert.Same(game, Game.Instance);
         Assert.NotNull(Game.UI);
@@ -18,7 +19,7 @@ public class BootTests
         Assert.NotNull(Game.Server.Settings);
         Assert.NotNull(Game.LevelM);
         Assert.Equal(3, SaveDataManager.SaveData.Players.Length);
-        Assert.Same(SaveDataManager.SaveData.Players[0], Game.PlayerM.CurPlayer);
+        Assert.Same(SaveDataManager.SaveData.Players[0], Player);
         Assert.Equal(1, SaveDataManager.Settings.timesPlayed);
         Assert.False(string.IsNullOrEmpty(SaveDataManager.Settings.guid));
         Assert.True(File.Exists(SaveDataManager.GetPlayerSavePath()));
@@ -29,6 +30,6 @@ public class BootTests
         Assert.True(UnityServices.CanPurchase());
         Assert.False(Social.localUser.authenticated);
 
-        TestGame.Step(150); // Game.Update on the main menu and the menu music's fade-in at 2 s, with no error caught
+        Step(150); // Game.Update on the main menu and the menu music's fade-in at 2 s, with no error caught
     }
 }

@@ -1,12 +1,16 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class BossPetBattleTests
 {
-    static PlayerManager PM
+
+    // Whether the animator was given that trigger (the animator stand-in keeps it).
+    static bool Triggered(Animator animator, string trigger)
     {
-        get { return Game.PlayerM; }
+        return ((System.Collections.Generic.Dictionary<string, object>)typeof(Animator)
+            .GetField("parameters", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(animator)).ContainsKey(trigger);
     }
 
     static Pet Spawned()
@@ -23,17 +27,17 @@ public class BossPetBattleTests
         Pet fairy = Spawned();
         Assert.IsType<PetFairy>(fairy);
         PM.Controller.StopMoving();
-        TestGame.Step(100, 0.1f);
-        Assert.False(BattleKit.Triggered(fairy.animController, "trigAction"));
-        TestGame.Step(30, 0.1f); // past 12 s at its height
-        Assert.True(BattleKit.Triggered(fairy.animController, "trigAction"));
+        Step(100, 0.1f);
+        Assert.False(Triggered(fairy.animController, "trigAction"));
+        Step(30, 0.1f); // past 12 s at its height
+        Assert.True(Triggered(fairy.animController, "trigAction"));
         Assert.InRange(fairy.actionTimer, 0, 2);
 
         PM.ModifyStamina(-10);
         float stamina = PM.GetStamina();
         fairy.sprite.GetComponent<PetAnimController>().DoAction();
         Assert.InRange(PM.GetStamina() - stamina, 1, 3);
-        Assert.Equal(1, PM.CurPlayer.PetInfo.petXP[0]);
+        Assert.Equal(1, Player.PetInfo.petXP[0]);
     }
 
     // Job 41, the HUD: with the Cave of Trial key item the pet waits for the player; its button
@@ -47,18 +51,18 @@ public class BossPetBattleTests
         ButtonHUDUsePet button = Game.UI.hud.transform.Find("buttonPet").GetComponent<ButtonHUDUsePet>();
         Assert.True(button.gameObject.activeSelf);
         PM.Controller.StopMoving();
-        TestGame.Step(150, 0.1f);
+        Step(150, 0.1f);
         Assert.Equal(0, fairy.actionTimer);
-        float actions = PM.CurPlayer.statsOverall[(int)E.StatsOverall.PetActions];
+        float actions = Player.statsOverall[(int)E.StatsOverall.PetActions];
         PM.StatusEffectBuff(E.Attribs.DoublePetAction, 100, false);
 
         button.OnClick();
         button.OnClick();
 
-        Assert.True(BattleKit.Triggered(fairy.animController, "trigAction"));
-        Assert.Equal(actions + 1, PM.CurPlayer.statsOverall[(int)E.StatsOverall.PetActions]);
+        Assert.True(Triggered(fairy.animController, "trigAction"));
+        Assert.Equal(actions + 1, Player.statsOverall[(int)E.StatsOverall.PetActions]);
         Assert.Equal(Game.PetM.GetPetCooldown(true), PM.GetCooldown(E.PlayerHUDActions.Pet, 0));
-        Assert.Equal("Double Pet Action!", Game.UI.hud.transform.Find("labelEffect").GetComponent<UILabel>().text);
+        Assert.Equal("Double Pet Action!", Text(Game.UI.hud, "labelEffect"));
     }
 
     // Job 41, each pet's action (its animation event): the bear's smash (size value3) hurts; the
@@ -73,7 +77,7 @@ public class BossPetBattleTests
         {
             Game.PetM.EquipPet(id);
             Game.PetM.SpawnPet();
-            TestGame.Step(); // Start
+            Step(); // Start
             Spawned().sprite.GetComponent<PetAnimController>().DoAction(); // the action's animation event
         };
 
@@ -95,7 +99,7 @@ public class BossPetBattleTests
 
         act(1);
         Assert.Contains(PM.curStatusEffects, fx => fx.name == "Barrier");
-        Assert.Equal(new[] { 0, 1, 1, 1, 1 }, PM.CurPlayer.PetInfo.petXP.Take(5));
+        Assert.Equal(new[] { 0, 1, 1, 1, 1 }, Player.PetInfo.petXP.Take(5));
     }
 
     // Job 27: at the end of the Dark Forest the bat boss comes (the player stops, the others go);
@@ -116,34 +120,32 @@ public class BossPetBattleTests
         Assert.Equal(E.LevelState.Boss, level.activeState);
         Assert.True(PM.Controller.IsStopped);
         Assert.False(other.isAlive);
-        TestGame.Step();
+        Step();
         Assert.Equal("Intro", bat.activeState.stateName);
 
-        TestGame.Step(60);
+        Step(60);
         Assert.True(Game.Clock.isPaused);
         Game.PopupM.RemoveActivePopup(); // the player closes the dialog
-        TestGame.Step(70);
+        Step(70);
         Assert.Equal("Move Pattern 1", bat.activeState.stateName);
-        TestGame.Step(300);
+        Step(300);
         Assert.Contains(bat.activeState.stateName, new[] { "Idle", "Attack", "Spawn Bats", "Spit Attack" });
 
         Enemy boss = bat.bossController.enemy;
         boss.TakeDamage(boss.GetLife() * 0.6f);
-        TestGame.Step();
+        Step();
         Assert.Equal(1, bat.bossController.curPhase);
         float stamina = PM.GetStamina();
         bat.GetComponentInChildren<BossAnimEvent>().Attack(1);
         Assert.True(PM.GetStamina() < stamina);
         bat.GetComponentInChildren<BossAnimEvent>().RangedAttack(2); // the spit's animation event
         EnemyProjectile spit = BattleKit.Live<EnemyProjectile>("GenericsParent").Single();
-        RunKit.Send(spit, "OnTriggerEnter2D", PM.goPlayer.GetComponent<Collider2D>());
+        Send(spit, "OnTriggerEnter2D", PM.goPlayer.GetComponent<Collider2D>());
         Assert.False(spit.gameObject.activeSelf);
         Game.KillAllEnemies(false); // any bats it called, which would go on biting
 
-        // the area summary's gold icon, which the test scene lacks
-        RunKit.Attach(GameObject.Find("UI Root").transform.Find("Camera/panelLevelEnd/containerStats/containerGold"), "spriteIcon: UISprite");
         boss.TakeDamage(boss.GetLife() * 2);
-        TestGame.Step(360);
+        Step(360);
         Assert.True(level.killedBoss);
         Assert.Null(level.activeBoss);
         Assert.False(bat.gameObject.activeSelf);

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// The daily dungeon (jobs 60-66). The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
@@ -15,8 +16,7 @@ public class DailyDungeonTests
     // Popups the dungeon chains open, in TestGame's table style.
     const string D = "UI/Popups/|popupDungeonMain/containerBG", R = "UI/Popups/|popupDungeonReward/container";
     const string S = "UI/Popups/|popupDungeonShop/container", F = "UI/Popups/|popupDungeonFountain";
-    const string P = "UI/Popups/|popupPrize/containerBG";
-    static readonly string[] Popups =
+    static readonly string[] Popups = PrizePopup.Concat(new[]
     {
         "UI/Popups/|popupDungeonMain: PopupDungeonMain", D + "/buttonPlay: UISprite BoxCollider ButtonNGUI", D + "/buttonPlay/{spriteLock,labelPlay}",
         D + "/parentRefresh/buttonRefresh: UISprite ButtonNGUI", D + "/parentDesc/parentMod/mod{0..3}/spriteBullet: UISprite",
@@ -40,12 +40,12 @@ public class DailyDungeonTests
         F + "/container/parentChests/chest{0..2}/{price,spritePrize/amount}: UILabel",
         F + "/container/parentChests/chest{0..2}/{spritePrize,spritePrize/Shine/glow}: SpriteRenderer",
         F + "/container/parentChests/chest{0..2}/spriteBG: SpriteRenderer Animator",
-        "UI/Popups/|popupPrize: PopupPrize", P + "{,/containerCurrency,/containerItem}: UIWidget", P + "/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
-        P + "/{labelTitle,labelDesc,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity,containerCurrency/labelAmount}: UILabel",
         "UI/Popups/|popupDungeonLevSetDesc: PopupDungeonLevSetDesc", "UI/Popups/|popupDungeonLevSetDesc/containerBG/labelDesc: UILabel",
-    };
+        "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
+    }).ToArray();
 
-    static Game Boot()
+    // Boots with the server's settings and the popups (and a run's prefabs when run).
+    static Game Boot(bool run = false)
     {
         Game game = TestGame.Boot(() =>
         {
@@ -55,30 +55,18 @@ public class DailyDungeonTests
             s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
             s.Dungeon.StartTime = "2024-01-01T00:00:00Z";
             s.Dungeon.EndTime = "2025-01-01T00:00:00Z";
-            TestGame.WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), s);
-            RunKit.Frames("Sprites/FX/fxCoinGold");
-            RunKit.Frames("Sprites/weapon0");
-            RunKit.Place("Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer");
-        });
-        TestGame.Step(3); // the server answers: Game.HandleServerSettings → AllocateDungeonFromSettings
-        RunKit.Place(Popups);
-        // the fountain's serialized curves, and its chests apart
-        PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
-        fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-        for (int i = 0; i < 3; i++)
-        {
-            fountain.transform.Find("container/parentChests/chest" + i).localPosition = new Vector3(100 * i, 0, 0);
-        }
+            WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), s);
+            // the fountain's serialized curves, and its chests apart
+            PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
+            fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            for (int i = 0; i < 3; i++)
+            {
+                fountain.transform.Find("container/parentChests/chest" + i).localPosition = new Vector3(100 * i, 0, 0);
+            }
+        }, run ? Popups.Concat(RunKit.Prefabs).ToArray() : Popups);
+        Player.sawTutorial |= run;
+        Step(3); // the server answers: Game.HandleServerSettings → AllocateDungeonFromSettings
         return game;
-    }
-
-    // What a run needs beyond the scene: the player's prefab and the HUD's pet button (RunKit).
-    static void PrepareRun()
-    {
-        RunKit.Place(RunKit.Prefabs);
-        RunKit.Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonPet/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite");
-        Game.UI.hud.Awake();
-        Game.PlayerM.CurPlayer.sawTutorial = true;
     }
 
     static Transform Child(string path)
@@ -91,20 +79,16 @@ public class DailyDungeonTests
         return Child(path).GetComponent<UILabel>();
     }
 
-    // The newest confirmation (not stacked: a child of the UI camera).
-    static Transform Confirmation()
+    // The popup lists the dungeon's two rules (NoBlock, EnvironDamageUp), those of the current set in
+    // yellow, and hides the third row.
+    static void Rules(string label, string third)
     {
-        Transform camera = Game.UI.uiCamera.transform;
-        return Enumerable.Range(0, camera.childCount).Select(camera.GetChild).Last(t => t.name == "popupConfirmation");
-    }
-
-    // The engine's trigger message: a body tagged Player enters the chest.
-    static void Touch(DungeonPrizeChest chest)
-    {
-        GameObject body = new GameObject("body");
-        body.tag = "Player";
-        typeof(DungeonPrizeChest).GetMethod("OnTriggerEnter2D", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-            .Invoke(chest, new object[] { body.AddComponent<BoxCollider2D>() });
+        UILabel mod0 = Label(string.Format(label, 0)), mod1 = Label(string.Format(label, 1));
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.NoBlock], mod0.text);
+        Assert.Equal(Color.yellow, mod0.color);
+        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.EnvironDamageUp], mod1.text);
+        Assert.Equal(Color.white, mod1.color);
+        Assert.False(Child(third).gameObject.activeSelf);
     }
 
     static void EnterHub()
@@ -112,12 +96,7 @@ public class DailyDungeonTests
         Game.StartDailyD();
         Game.LevelM.SetLevel();
         Game.LevelM.SetLevel();
-        TestGame.Step(60);
-    }
-
-    static void Click(Transform button)
-    {
-        button.GetComponent<ButtonNGUI>().OnClick();
+        Step(60);
     }
 
     // Job 60: the server's settings name today's dungeon; it is loaded from Resources. A new day resets
@@ -201,8 +180,7 @@ public class DailyDungeonTests
     [Fact]
     public void MainPopupShowsCooldownAndGoldSkipStartsTheRun()
     {
-        Boot();
-        PrepareRun();
+        Boot(true);
         Game.CurDungeonInfo.AccumulatedDistance = 100;
         Game.CurDungeonInfo.SetLastExitTime(DateTime.Now.AddSeconds(100.5));
         PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
@@ -215,30 +193,24 @@ public class DailyDungeonTests
         Assert.Equal("100/300m", Label("containerBG/parentItem/parentProgressBar/labelProgress").text);
         Assert.Equal("dungeon_OpenChest", Child("containerBG/parentItem/parentProgressBar/spriteBar/spriteChest0").GetComponent<UISprite>().spriteName);
         Assert.Equal("dungeon_ClosedChest", Child("containerBG/parentItem/parentProgressBar/spriteBar/spriteChest1").GetComponent<UISprite>().spriteName);
-        // the dungeon's rules, those of the current set in yellow
-        UILabel mod0 = Label("containerBG/parentDesc/parentMod/mod0/labelAttribute"), mod1 = Label("containerBG/parentDesc/parentMod/mod1/labelAttribute");
-        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.NoBlock], mod0.text);
-        Assert.Equal(Color.yellow, mod0.color);
-        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.EnvironDamageUp], mod1.text);
-        Assert.Equal(Color.white, mod1.color);
-        Assert.False(Child("containerBG/parentDesc/parentMod/mod2/labelAttribute").gameObject.activeSelf);
+        Rules("containerBG/parentDesc/parentMod/mod{0}/labelAttribute", "containerBG/parentDesc/parentMod/mod2/labelAttribute");
 
         // too little gold: the gold prompt, no run
         Click(Child("containerBG/parentRefresh/buttonRefresh"));
-        Assert.Equal("Need Gold", Confirmation().Find("containerBG/labelTitle").GetComponent<UILabel>().text);
+        Assert.Equal("Need Gold", Title("Confirmation"));
         Assert.Same(popup, PopupManager.activePopup);
         Assert.False(Game.playerActive);
 
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 5000);
+        PM.IncreaseCurrency(E.Currency.Gold, 5000);
         Click(Child("containerBG/parentRefresh/buttonRefresh"));
-        int spent = 5000 - Game.PlayerM.CurPlayer.CurrencyGold;
+        int spent = 5000 - Player.CurrencyGold;
         Assert.InRange(spent, 98 * 12, 100 * 12);
         Assert.Equal(0, spent % 12);
         Assert.Null(PopupManager.activePopup);
         Assert.True(Game.playerActive);
         Assert.Equal(E.GameModes.DailyDungeon, Game.ActiveGameMode.gameType);
         Assert.Same(Game.DailyDungeon.levelSets[0]._LevelDefs[0], Game.LevelM.curLevelDef);
-        TestGame.Step(30);
+        Step(30);
     }
 
     // Job 61: play with no cooldown goes through the climate warning of the first level; a finished
@@ -246,27 +218,25 @@ public class DailyDungeonTests
     [Fact]
     public void PlayWarnsOfTheClimateThenStartsAndFinishedDungeonIsLocked()
     {
-        Boot();
-        PrepareRun();
+        Boot(true);
         PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
         Assert.False(Child("containerBG/parentRefresh").gameObject.activeSelf);
         Click(Child("containerBG/buttonPlay"));
-        Transform warning = Confirmation();
-        Assert.Equal("Warning!", warning.Find("containerBG/labelTitle").GetComponent<UILabel>().text);
+        Assert.Equal("Warning!", Title("Confirmation"));
         Assert.False(Game.playerActive);
-        Click(warning.Find("containerBG/buttonYes"));
+        Confirm();
         Assert.True(Game.playerActive);
         Assert.Same(Game.DailyDungeon.levelSets[0]._LevelDefs[0], Game.LevelM.curLevelDef);
         Assert.Equal(0f, Game.DailyDungeon.currentAccumulatedDist);
-        TestGame.Step(30);
+        Step(30);
         Assert.True(Game.DailyDungeon.currentAccumulatedDist > 0);
 
         Game.CurDungeonInfo.AccumulatedDistance = 300;
         PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
         Assert.True(Child("containerBG/buttonPlay/spriteLock").gameObject.activeSelf);
         Assert.False(Child("containerBG/buttonPlay").GetComponent<BoxCollider>().enabled);
-        Assert.True(Game.PlayerM.CurPlayer.ownedGear[122]);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[122]);
+        Assert.Equal(1, Player.legendaryGearLevels[122]);
     }
 
     // Job 62: in a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
@@ -274,18 +244,17 @@ public class DailyDungeonTests
     [Fact]
     public void SetLevelWalksLevelsThroughTheHubAndLoopsHarder()
     {
-        Boot();
-        PrepareRun();
+        Boot(true);
         Game.StartDailyD();
         DailyDungeonDef d = Game.DailyDungeon;
         LevelSet s0 = d.levelSets[0], s1 = d.levelSets[1];
         Game.LevelM.SetLevel();
         Assert.Same(s0._LevelDefs[1], Game.LevelM.curLevelDef);
-        Assert.False(Game.PlayerM.atDailyDungeonHub);
+        Assert.False(PM.atDailyDungeonHub);
 
         Game.LevelM.SetLevel();
-        TestGame.Step(60);
-        Assert.True(Game.PlayerM.atDailyDungeonHub);
+        Step(60);
+        Assert.True(PM.atDailyDungeonHub);
         Assert.Equal(E.LevelState.DailyDHub, Game.LevelM.activeState);
         Assert.Equal(1, d.curLevelSetIndex);
         Assert.Equal(new[] { 64, 65 }, Game.DungeonShop.itemIds.Skip(2)); // first hub before a freeze level
@@ -295,16 +264,16 @@ public class DailyDungeonTests
         Assert.Equal(total, d.totalAccumulatedDist);
 
         Game.LevelM.SetLevel(); // leaves the hub
-        TestGame.Step(240);
-        Assert.False(Game.PlayerM.atDailyDungeonHub);
+        Step(240);
+        Assert.False(PM.atDailyDungeonHub);
         Assert.Same(s1._LevelDefs[0], Game.LevelM.curLevelDef);
-        Assert.Contains(Game.PlayerM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
+        Assert.Contains(PM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
 
         float gold = s0._GameModeDef.goldMultiple;
         Game.LevelM.SetLevel();
-        TestGame.Step(60);
-        Assert.True(Game.PlayerM.atDailyDungeonHub);
-        Assert.DoesNotContain(Game.PlayerM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
+        Step(60);
+        Assert.True(PM.atDailyDungeonHub);
+        Assert.DoesNotContain(PM.curStatusEffects, e => e != null && e.attribs[0] == E.Attribs.EnvironmentDamage);
         Assert.Equal(0, d.curLevelSetIndex);
         Assert.Equal(4, d.curLevelDef.dailyDungeonLev);
         Assert.Equal(gold * 2, s0._GameModeDef.goldMultiple);
@@ -321,7 +290,7 @@ public class DailyDungeonTests
         Boot();
         DailyDungeonDef d = Game.DailyDungeon;
         DailyDungeonInfo info = Game.CurDungeonInfo;
-        Func<int> prizes = () => Enumerable.Range(260, 21).Count(id => Game.PlayerM.CurPlayer.MapInfo.prizesCollected[id] == 1);
+        Func<int> prizes = () => Enumerable.Range(260, 21).Count(id => Player.MapInfo.prizesCollected[id] == 1);
         Func<DailyDungeonInfo> saved = () => SaveDataManager.LoadPlayerData().Players[0].DungeonInfo;
         d.totalAccumulatedDist = 95;
         d.CheckPrizesAndSaveProgress();
@@ -335,12 +304,12 @@ public class DailyDungeonTests
         d.totalAccumulatedDist = 196;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(2, info.AwardedPrizes);
-        Assert.False(Game.PlayerM.CurPlayer.ownedGear[122]);
+        Assert.False(Player.ownedGear[122]);
         d.totalAccumulatedDist = 297;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(3, saved().AwardedPrizes);
-        Assert.True(Game.PlayerM.CurPlayer.ownedGear[122]);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[122]);
+        Assert.Equal(1, Player.legendaryGearLevels[122]);
 
         d.totalAccumulatedDist = 400;
         d.currentAccumulatedDist = 1001;
@@ -349,7 +318,7 @@ public class DailyDungeonTests
         d.currentAccumulatedDist = 999.6f;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(400, saved().AccumulatedDistance);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+        Assert.Equal(1, Player.legendaryGearLevels[122]);
     }
 
     // Job 63: the popup's item teases the gear; a prize chest the player touches shows its prize once,
@@ -363,22 +332,25 @@ public class DailyDungeonTests
         Click(Child("containerBG/parentItem/buttonItem"));
         Assert.Equal("Today's Reward", Label("container/header/labelHeader").text);
         Assert.Equal("Dash another 200m to earn it!", Label("container/labelItemStatus").text);
-        Assert.Equal(0, Game.PlayerM.CurPlayer.legendaryGearLevels[122]);
+        Assert.Equal(0, Player.legendaryGearLevels[122]);
 
         DungeonPrizeChest chest = new GameObject("chest").AddComponent<DungeonPrizeChest>();
+        GameObject body = new GameObject("body"); // the engine's trigger message: a body tagged Player enters the chest
+        body.tag = "Player";
+        Collider2D player = body.AddComponent<BoxCollider2D>();
         chest.Init(265, false);
-        Touch(chest);
+        Send(chest, "OnTriggerEnter2D", player);
         GameObject popup = PopupManager.activePopup;
         Assert.Equal("You've Received\n[00FF00]5000 Gold![-]", Label("container/parentItem/labelReward").text);
         Assert.Equal("Dash another [00FF00]100m[-] to earn the next one!", Label("container/labelItemStatus").text);
         Assert.Equal("100/300m", Label("container/parentProgressBar/labelProgress").text);
         Assert.True(Game.Clock.isPaused);
-        Touch(chest);
+        Send(chest, "OnTriggerEnter2D", player);
         Assert.Same(popup, PopupManager.activePopup);
 
         GearManager.UpgradeLegendaryGear(122);
         chest.Init(122, true);
-        Touch(chest);
+        Send(chest, "OnTriggerEnter2D", player);
         Assert.Equal("Congratulations", Label("container/header/labelHeader").text);
         Assert.Equal("Dragoon Casque", Label("container/labelItemName").text);
         Assert.Equal("Lv.1", Label("container/parentItem/labelLevel").text);
@@ -390,29 +362,28 @@ public class DailyDungeonTests
     [Fact]
     public void HubShopSellsOneItemAndRefillsHP()
     {
-        Boot();
-        PrepareRun();
+        Boot(true);
         EnterHub();
         DailyDungeonShop shop = Game.DungeonShop;
         UseItemDef item = Game.UseItemM.GetItemById(shop.itemIds[0]);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 10000);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 100);
-        Game.PlayerM.ModifyStamina(-10);
+        PM.IncreaseCurrency(E.Currency.Gold, 10000);
+        PM.IncreaseCurrency(E.Currency.Epic, 100);
+        PM.ModifyStamina(-10);
         PopupManager.ShowDungeonShop(shop);
         Assert.Equal(item.name, Label("container/parentShop/labelItemName").text);
         Assert.Equal("Refill [4CFF4C] 10 HP[-]?", Label("container/parentRefill/refill0/labelRefill").text);
 
         Click(Child("container/parentShop/buttonBuy"));
-        Assert.Equal(10000 - item.cost, Game.PlayerM.CurPlayer.CurrencyGold);
-        Assert.Equal(shop.itemIds[0], Game.PlayerM.specialItemId);
-        Assert.Equal(0, Game.PlayerM.specialItemParameter);
+        Assert.Equal(10000 - item.cost, Player.CurrencyGold);
+        Assert.Equal(shop.itemIds[0], PM.specialItemId);
+        Assert.Equal(0, PM.specialItemParameter);
         Assert.Equal(0, shop.buyState);
         Click(Child("container/parentShop/parentItems/item1"));
         Assert.Equal(item.name, Label("container/parentShop/labelItemName").text); // the choice is spent
 
         Click(Child("container/parentRefill/refill0/buttonRefill"));
-        Assert.Equal(90, Game.PlayerM.CurPlayer.CurrencyEpicCoins);
-        Assert.Equal(Game.PlayerM.GetAttribValue(E.Attribs.MaxHP, true, false), Game.PlayerM.GetStamina());
+        Assert.Equal(90, Player.CurrencyEpicCoins);
+        Assert.Equal(PM.GetAttribValue(E.Attribs.MaxHP, true, false), PM.GetStamina());
 
         Game.PopupM.RemoveActivePopup();
         PopupManager.ShowDungeonShop(shop);
@@ -454,45 +425,32 @@ public class DailyDungeonTests
     [Fact]
     public void ModButtonListsRulesAndRunEndSetsTheCooldown()
     {
-        Boot();
-        PrepareRun();
-        RunKit.Attach(Game.UI.hud.transform, "buttonDungeonMod: UISprite ButtonDungeonMod");
+        Boot(true);
+        Attach("panelHUD", "buttonDungeonMod: UISprite ButtonDungeonMod");
         Game.StartDailyD();
         Game.DailyDungeon.CheckModButton();
         Assert.True(ButtonDungeonMod.Instance.gameObject.activeSelf);
         ButtonDungeonMod.Instance.OnClick();
-        UILabel mod0 = Label("container/parentMod/mod0/labelDesc"), mod1 = Label("container/parentMod/mod1/labelDesc");
-        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.NoBlock], mod0.text);
-        Assert.Equal(Color.yellow, mod0.color);
-        Assert.Equal(GameDetails.conditionsText[(int)ModeRules.EnvironDamageUp], mod1.text);
-        Assert.Equal(Color.white, mod1.color);
-        Assert.False(Child("container/parentMod/mod2").gameObject.activeSelf);
+        Rules("container/parentMod/mod{0}/labelDesc", "container/parentMod/mod2");
         Game.PopupM.RemoveActivePopup();
 
         PopupManager.ShowDungeonPopup(DungeonPopupType.LevelSetDesc);
         GameObject desc = PopupManager.activePopup;
         Assert.Equal("Goblin hills", Label("containerBG/labelDesc").text);
         Input.Click();
-        TestGame.Step();
+        Step();
         Assert.True(desc != null);
-        TestGame.Step(90);
+        Step(90);
         Input.Click();
-        TestGame.Step(2);
+        Step(2);
         Assert.True(desc == null);
 
-        // the game over panel's widgets that its Init touches
-        Transform gameOver = Game.UI.uiCamera.transform.Find("panelGameOver");
-        RunKit.Attach(gameOver.Find("containerQuest"), "labelTitle: UILabel");
-        foreach (string widget in new[] { "containerWatchAd", "containerButtons", "containerTips" })
-        {
-            gameOver.Find(widget).gameObject.AddComponent<UIWidget>();
-        }
         Game.DailyDungeon.totalAccumulatedDist = 100;
         Game.DailyDungeon.currentAccumulatedDist = 12.6f;
         Game.ProcessGameOver();
         Assert.InRange(Game.CurDungeonInfo.GetSecondsTillNextRun(), 50, 52); // 4 s × 13 m, to the second
-        Assert.Equal("You're 200m away from completing today's dungeon!", gameOver.Find("containerQuest/labelDesc").GetComponent<UILabel>().text);
-        Assert.Equal(-1, Game.PlayerM.specialItemId);
+        Assert.Equal("You're 200m away from completing today's dungeon!", Text(Game.UI.gameOver, "containerQuest/labelDesc"));
+        Assert.Equal(-1, PM.specialItemId);
     }
 
     // Job 66: the fountain rolls a prize of each tier and hands them out in a planned tier order,
@@ -501,8 +459,7 @@ public class DailyDungeonTests
     [Fact]
     public void FountainGivesTheFirstChestFreeThenSellsTheNext()
     {
-        Boot();
-        PrepareRun();
+        Boot(true);
         EnterHub();
         // the atlases' art of the fountain's prizes
         foreach (PrizeDef prize in Enumerable.Range(281, 22).Select(Game.MapM.GetPrizeDefByID))
@@ -519,37 +476,37 @@ public class DailyDungeonTests
         Assert.Equal(new[] { 0, 1, 2 }, PopupFountain.orderOfChestsToAward.OrderBy(t => t));
         PopupManager.activePopup.GetComponent<PopupFountain>().SetNewPrizes(new[] { chests[0]._prizeId, chests[1]._prizeId, 302 });
         PopupFountain.orderOfChestsToAward = new[] { 1, 2, 0 };
-        TestGame.Step(360); // the chests' show
+        Step(360); // the chests' show
 
         Func<int, int> tap = i =>
         {
             chests[i]._transform.position = Game.UI.uiCamera.ScreenToWorldPoint(Input.mousePosition);
             Input.Click();
-            TestGame.Step(60);
+            Step(60);
             return chests[i]._prizeId;
         };
         int first = tap(2);
         Assert.True(chests[2]._awarded);
         Assert.InRange(first, 285, 288);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.MapInfo.prizesCollected[first]);
+        Assert.Equal(1, Player.MapInfo.prizesCollected[first]);
         Game.PopupM.RemoveActivePopup();
         Game.PopupM.RemoveActivePopup(); // the prize popups (the fountain's and the award's)
-        TestGame.Step();
+        Step();
 
-        Game.PlayerM.DecreaseCurrency(E.Currency.Epic, Game.PlayerM.CurPlayer.CurrencyEpicCoins); // the first prize may be coins
+        PM.DecreaseCurrency(E.Currency.Epic, Player.CurrencyEpicCoins); // the first prize may be coins
         tap(0); // no epic coins: refused, and picking stays off until the fountain is opened again
         Assert.False(chests[0]._awarded);
-        Assert.Equal("Not enough coins, Sorry.", PopupManager.activePopup.transform.Find("container/ChooseTitle/labelsub").GetComponent<UILabel>().text);
+        Assert.Equal("Not enough coins, Sorry.", Text(PopupManager.activePopup, "container/ChooseTitle/labelsub"));
         Game.PopupM.RemoveActivePopup();
         PopupManager.ShowDungeonPopup(DungeonPopupType.Fountain);
         Assert.Equal(new[] { true, true, false }, chests.Select(c => c._price.gameObject.activeSelf)); // reopened: the rest priced
         Assert.Equal(GameDetails.firstChestCost.ToString(), chests[0]._chestPrice.text);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, GameDetails.firstChestCost);
-        int epic = Game.PlayerM.CurPlayer.CurrencyEpicCoins;
+        PM.IncreaseCurrency(E.Currency.Epic, GameDetails.firstChestCost);
+        int epic = Player.CurrencyEpicCoins;
         int second = tap(0);
         Assert.True(chests[0]._awarded);
         PrizeDef won = Game.MapM.GetPrizeDefByID(second);
-        Assert.Equal(epic - GameDetails.firstChestCost + (won.prizeType == PrizeTypes.EpicCoins ? (int)won.prizeValue : 0), Game.PlayerM.CurPlayer.CurrencyEpicCoins);
+        Assert.Equal(epic - GameDetails.firstChestCost + (won.prizeType == PrizeTypes.EpicCoins ? (int)won.prizeValue : 0), Player.CurrencyEpicCoins);
         Assert.Equal(302, second);
     }
 }

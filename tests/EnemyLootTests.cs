@@ -1,13 +1,10 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class EnemyLootTests
 {
-    static PlayerManager PM
-    {
-        get { return Game.PlayerM; }
-    }
 
     static int Active(int id)
     {
@@ -59,7 +56,7 @@ public class EnemyLootTests
         lm.SetLevel();
         Assert.Equal(0, lm.curLevelIndex);
         Assert.Equal(2, lm.completionLoops);
-        Assert.Equal(2, PM.CurPlayer.statsOverall[15]);
+        Assert.Equal(2, Player.statsOverall[15]);
     }
 
     // Job 25: an enemy at the player slows the run and attacks: the first blow after a quarter of
@@ -72,10 +69,10 @@ public class EnemyLootTests
         Enemy goblin = Game.LevelM.SpawnSpecific((int)E.Enemies.Goblin, 1, PM.goPlayer.transform.position).enemy;
         float stamina = PM.stamina, hp = goblin.GetLife();
 
-        TestGame.Step(20);
+        Step(20);
         Assert.Equal(1, Game.LevelM.enemiesAtPlayer);
         Assert.Equal(stamina, PM.stamina);
-        TestGame.Step(15);
+        Step(15);
         Assert.Equal(stamina - 1 * (1 - 0.05f), PM.stamina, 3);
         Assert.Equal(hp - 2, goblin.GetLife(), 3);
     }
@@ -90,7 +87,7 @@ public class EnemyLootTests
         int xp = PM.xp;
 
         goblin.TakeDamage(100);
-        TestGame.Step();
+        Step();
 
         Assert.False(goblin.isAlive || goblin.gameObject.activeSelf);
         Assert.Equal(1, PM.enemyKills);
@@ -98,9 +95,9 @@ public class EnemyLootTests
         Assert.Equal(2, PM.totaledGoldAccum);
         Assert.Equal(2, PM.score);
         Assert.Equal(1, PM.comboCur);
-        Assert.Equal(1, PM.CurPlayer.spawnItemCounts[(int)E.Enemies.Goblin]);
-        Assert.Equal(1, PM.CurPlayer.statsOverall[10]);
-        TestGame.Step(60);
+        Assert.Equal(1, Player.spawnItemCounts[(int)E.Enemies.Goblin]);
+        Assert.Equal(1, Player.statsOverall[10]);
+        Step(60);
         Assert.Equal(2, PM.gold);
     }
 
@@ -115,7 +112,7 @@ public class EnemyLootTests
 
         ogre.invincTimer = 1;
         ogre.TakeDamage(5);
-        TestGame.Step();
+        Step();
         Assert.Equal(hp, ogre.GetLife());
 
         ogre.invincTimer = 0;
@@ -123,13 +120,13 @@ public class EnemyLootTests
         PM.StatusEffectBuff(E.Attribs.VsWeakness, 0.5f, false);
         ogre.TakeDamage(4, 2);
         ogre.TakeDamage(2);
-        TestGame.Step();
+        Step();
         Assert.Equal(hp - (4 + 2 + 4 * 0.5f), ogre.GetLife(), 3);
 
         hp = ogre.GetLife();
         ogre.definition.abilities[1] = 0.5f;
         ogre.TakeDamage(4, 2);
-        TestGame.Step();
+        Step();
         Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);
     }
 
@@ -142,12 +139,12 @@ public class EnemyLootTests
         LootTable table = Game.curDropTables.GetTableOfId(0);
         Assert.Equal(new[] { E.UseItemTypes.None, E.UseItemTypes.HPPotion, E.UseItemTypes.ManaPot }, table.items.Select(i => i.type));
         table.chances = new[] { 0, 1, 0 }; // the potion, for certain
-        int potions = PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion];
+        int potions = Player.ownedUseItems[(int)E.UseItemTypes.HPPotion];
 
         RunKit.Spawn((int)E.Enemies.Goblin).TakeDamage(100);
-        TestGame.Step();
+        Step();
 
-        Assert.Equal(potions + 1, PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(potions + 1, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
         Assert.Empty(Game.curLootDrops);
     }
 
@@ -161,13 +158,13 @@ public class EnemyLootTests
         table.chances = new[] { 0, 1, 0 };
         BattleObjectDef goblin = Game.Data.battleObjects.battleObjectData[(int)E.Enemies.Goblin];
         BattleObjectDef bush = Game.Data.battleObjects.battleObjectData[(int)E.StaticEnemies.Bush];
-        int potions = PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion];
+        int potions = Player.ownedUseItems[(int)E.UseItemTypes.HPPotion];
 
         table.rules.Add(new LootTableRule { type = LootTableRuleType.NoStatic });
         Game.HandleLootDrop(bush);
-        Assert.Equal(potions, PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(potions, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
         Game.HandleLootDrop(goblin);
-        Assert.Equal(potions + 1, PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(potions + 1, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
 
         table.rules[0] = new LootTableRule { type = LootTableRuleType.OnlyEnviroIDs, values = { 3 } };
         Game.HandleLootDrop(goblin);
@@ -177,6 +174,6 @@ public class EnemyLootTests
         table.chances = new[] { 0, 1, 0 };
         Game.LevelM.curLevelDef.lootTableIds = new[] { 0, 7 };
         Game.HandleLootDrop(goblin);
-        Assert.Equal(potions + 1, PM.CurPlayer.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(potions + 1, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
     }
 }

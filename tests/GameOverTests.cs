@@ -1,5 +1,7 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// The end of a run (jobs 13, 14, 29, 30) and the climate of a run (31): a node's run started as its
@@ -7,12 +9,9 @@ using Xunit;
 /// </summary>
 public class GameOverTests
 {
-    const string Z = "UI/Popups/|popupPrize", O = "UI/Popups/|popupChallengeOver", K = "UI/Popups/|popupConsolationPrize";
-    static readonly string[] Popups =
+    const string O = "UI/Popups/|popupChallengeOver", K = "UI/Popups/|popupConsolationPrize";
+    internal static readonly string[] Popups = PrizePopup.Concat(Chests).Concat(new[]
     {
-        Z + ": PopupPrize", Z + "/containerBG{,/containerCurrency,/containerItem}: UIWidget",
-        Z + "/containerBG/{labelTitle,labelDesc,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity,containerCurrency/labelAmount}: UILabel",
-        Z + "/containerBG/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
         O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
         O + "/containerBG/buttonPlay: ButtonPopupNodeChallenge", O + "/containerBG/buttonLeaderboard: ButtonPopupNodeLeaderboard",
         O + "/containerBG/buttonClose: ButtonClose", O + "/containerBG/buttonTweet: ButtonTweet",
@@ -21,45 +20,32 @@ public class GameOverTests
         K + ": PopupConsolationPrize", K + "/{containerBG,containerBG/containerNextChest,containerPrizeAwarded}: UIWidget",
         K + "/{spriteFlash,containerBG/spritePrize,containerPrizeAwarded/spriteItem}: UISprite", K + "/containerBG/spritePrize: TweenPosition",
         K + "/containerBG/{labelScore,labelClaimPrize}: UILabel",
-        "Prefabs/FX/|{fxFreezeBreak,fxAppearRear}", "UI/WorldMap/|cmpContainerChestTier1/chestClosed: TweenRotation", "UI/WorldMap/|cmpContainerChestTier1/{chestSparkle,chestBottom,chestMid,chestTop,spriteShine}",
-    };
+        "Prefabs/FX/|{fxFreezeBreak,fxAppearRear}",
+    }).ToArray();
 
     // Boots with a run's prefabs and the end-of-run popups, and starts the node's mode as its popup
-    // does (player is set up before). The test scene's result panels lack children that their Init
-    // looks up (not their Awake): they are attached.
+    // does (player is set up before).
     static void StartNode(int modeId, int nodeId, System.Action<PlayerDef> player = null)
     {
         MapKit.Boot(true);
-        RunKit.Place(Popups);
-        Transform over = Game.UI.gameOver.transform;
-        RunKit.Attach(over.Find("containerQuest"), "labelTitle: UILabel");
-        foreach (string widget in new[] { "containerTips", "containerWatchAd", "containerButtons" })
-        {
-            over.Find(widget).gameObject.AddComponent<UIWidget>();
-        }
-        RunKit.Attach(Game.UI.panelLevelEnd.transform.Find("containerStats/containerGold"), "spriteIcon: UISprite");
+        Place(Popups);
         if (player != null)
         {
-            player(Game.PlayerM.CurPlayer);
+            player(Player);
         }
-        MapKit.Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[modeId], nodeId < 0 ? null : Game.MapM.GetMapNodeByID(nodeId)));
-        TestGame.Step();
+        Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[modeId], nodeId < 0 ? null : Game.MapM.GetMapNodeByID(nodeId)));
+        Step();
     }
 
     static void Seconds(float s)
     {
-        TestGame.Step(Mathf.CeilToInt(s * 20), 0.05f);
+        Step(Mathf.CeilToInt(s * 20), 0.05f);
     }
 
     static void Tap()
     {
         Input.Click();
-        TestGame.Step();
-    }
-
-    static string Label(Component panel, string path)
-    {
-        return panel.transform.Find(path).GetComponent<UILabel>().text;
+        Step();
     }
 
     // Jobs 29 and 13: clearing a battle node's only area ends the mode: the node is done, its
@@ -68,23 +54,23 @@ public class GameOverTests
     public void ClearingLastAreaFinishesNodeWithPrize()
     {
         StartNode(2, 2, pd => pd.MapInfo.SetNodeStatus(1, 1));
-        int gold = Game.PlayerM.CurPlayer.CurrencyGold;
-        MapKit.Do(Game.LevelM.EndLevelSequence);
+        int gold = Player.CurrencyGold;
+        Do(Game.LevelM.EndLevelSequence);
         Seconds(4.5f);
 
-        MapInfo map = Game.PlayerM.CurPlayer.MapInfo;
+        MapInfo map = Player.MapInfo;
         Assert.Equal(1, map.nodeStatus[2]);
         Assert.Equal(1, map.modeCompleted[2]);
         Assert.Equal(1, map.prizesCollected[0]);
-        Assert.Equal(gold + 500, Game.PlayerM.CurPlayer.CurrencyGold);
-        Assert.Equal("Area Cleared!", MapKit.Title("Prize"));
+        Assert.Equal(gold + 500, Player.CurrencyGold);
+        Assert.Equal("Area Cleared!", Title("Prize"));
         Assert.NotEqual(UIManager.Panels.GameOver, Game.UI.curPanel);
 
         Tap();
-        TestGame.Step();
-        Assert.Null(MapKit.Popup("Prize"));
+        Step();
+        Assert.Null(Popup("Prize"));
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
-        Assert.Equal("VICTORY!", Label(Game.UI.gameOver, "containerStats/labelTitle"));
+        Assert.Equal("VICTORY!", Text(Game.UI.gameOver, "containerStats/labelTitle"));
         Assert.False(Game.playerActive);
     }
 
@@ -94,16 +80,16 @@ public class GameOverTests
     public void MasterRunMastersNode()
     {
         StartNode(3, 2, pd => pd.MapInfo.SetNodeStatus(2, 5));
-        int epic = Game.PlayerM.CurPlayer.CurrencyEpicCoins;
-        MapKit.Do(Game.LevelM.EndLevelSequence);
+        int epic = Player.CurrencyEpicCoins;
+        Do(Game.LevelM.EndLevelSequence);
         Seconds(4.5f);
         Assert.Equal(6, Game.MapM.GetNodeStatus(2));
-        Assert.Equal("Area Mastered!", MapKit.Title("Prize"));
-        Assert.Equal(epic + 10, Game.PlayerM.CurPlayer.CurrencyEpicCoins);
+        Assert.Equal("Area Mastered!", Title("Prize"));
+        Assert.Equal(epic + 10, Player.CurrencyEpicCoins);
 
         Tap();
-        TestGame.Step();
-        Assert.Equal(1, Game.PlayerM.CurPlayer.achievementProgress[18]);
+        Step();
+        Assert.Equal(1, Player.achievementProgress[18]);
         Game.MapM.SetNodeStatus(2, 1);
         Assert.Equal(6, Game.MapM.GetNodeStatus(2));
     }
@@ -114,10 +100,10 @@ public class GameOverTests
     public void AreaSummaryLeadsToNextArea()
     {
         StartNode(0, 0);
-        MapKit.Do(Game.LevelM.EndLevelSequence);
+        Do(Game.LevelM.EndLevelSequence);
         Seconds(4.5f);
         Assert.Equal(UIManager.Panels.LevelEnd, Game.UI.curPanel);
-        Assert.True(Game.PlayerM.Controller.IsStopped);
+        Assert.True(PM.Controller.IsStopped);
         Transform tap = Game.UI.panelLevelEnd.transform.Find("labelTap");
         Assert.False(tap.gameObject.activeSelf);
 
@@ -126,7 +112,7 @@ public class GameOverTests
         Tap();
         Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
         Assert.Same(Game.LevelM.levelData.levelData[1], Game.LevelM.curLevelDef);
-        Assert.False(Game.PlayerM.Controller.IsStopped);
+        Assert.False(PM.Controller.IsStopped);
     }
 
     // Job 30: the hero falls; the run's distance sets the best score and the totals, its gold is
@@ -135,25 +121,25 @@ public class GameOverTests
     public void DeathBanksRunAndShowsSummary()
     {
         StartNode(0, 0);
-        Game.PlayerM.ModifyGold(120);
+        PM.ModifyGold(120);
         Seconds(2f);
-        PlayerDef pd = Game.PlayerM.CurPlayer;
+        PlayerDef pd = Player;
         int gold = pd.CurrencyGold;
-        Assert.True(Game.PlayerM.gold >= 120);
-        MapKit.Do(() => Game.PlayerM.GameOver());
+        Assert.True(PM.gold >= 120);
+        Do(() => PM.GameOver());
         Seconds(4f);
 
-        int distance = Game.PlayerM.GetDistance();
+        int distance = PM.GetDistance();
         Assert.True(distance > 0);
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
         Assert.Equal(distance, pd.highScore);
         Assert.Equal(distance, pd.MapInfo.modeBest[0]);
         Assert.Equal(distance, pd.statsOverall[(int)E.StatsOverall.TotalDistance]);
-        Assert.Equal(gold + Game.PlayerM.gold, pd.CurrencyGold);
+        Assert.Equal(gold + PM.gold, pd.CurrencyGold);
         GameOver over = Game.UI.gameOver;
-        Assert.Equal("GAME OVER", Label(over, "containerStats/labelTitle"));
-        Assert.Equal(((int)Game.PlayerM.runStats[0]).ToString(), Label(over, "containerStats/containerTime/labelTime"));
-        Assert.True(over.transform.Find("labelNewBest").gameObject.activeSelf);
+        Assert.Equal("GAME OVER", Text(over, "containerStats/labelTitle"));
+        Assert.Equal(((int)PM.runStats[0]).ToString(), Text(over, "containerStats/containerTime/labelTime"));
+        Assert.True(Active(over, "labelNewBest"));
 
         UIWidget buttons = over.transform.Find("containerButtons").GetComponent<UIWidget>();
         Assert.Equal(0, buttons.alpha);
@@ -167,34 +153,34 @@ public class GameOverTests
     public void ChallengeOverGivesChestAndReplaysForTickets()
     {
         StartNode(6, 5);
-        Game.PlayerM.ModifyScore(150);
-        int gold = Game.PlayerM.CurPlayer.CurrencyGold;
-        MapKit.Do(() => Game.PlayerM.GameOver());
+        PM.ModifyScore(150);
+        int gold = Player.CurrencyGold;
+        Do(() => PM.GameOver());
         Seconds(4f);
-        Assert.NotNull(MapKit.Popup("ConsolationPrize"));
-        Assert.Null(MapKit.Popup("ChallengeOver"));
+        Assert.NotNull(Popup("ConsolationPrize"));
+        Assert.Null(Popup("ChallengeOver"));
 
         for (int i = 0; i < 5; i++)
         {
             Tap();
         }
         Seconds(1.2f);
-        Assert.Contains("only 50 points away", Label(Game.UI.uiCamera.transform.Find("panelComponents/cmpTip").GetComponent<CmpTip>(), "labelText"));
-        int banked = Game.PlayerM.CurPlayer.CurrencyGold;
+        Assert.Contains("only 50 points away", Find<UILabel>("panelComponents/cmpTip/labelText").text);
+        int banked = Player.CurrencyGold;
         Tap();
-        Assert.Equal(banked + 100, Game.PlayerM.CurPlayer.CurrencyGold);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.MapInfo.prizesCollected[12]);
-        Assert.Equal("Consolation Prize", MapKit.Title("Prize"));
-        Transform result = MapKit.Popup("ChallengeOver").transform.Find("containerBG");
-        Assert.Equal("150", result.Find("labelScore").GetComponent<UILabel>().text);
-        Assert.Equal("500", result.Find("containerPrize/labelNextScore").GetComponent<UILabel>().text);
+        Assert.Equal(banked + 100, Player.CurrencyGold);
+        Assert.Equal(1, Player.MapInfo.prizesCollected[12]);
+        Assert.Equal("Consolation Prize", Title("Prize"));
+        Transform result = Popup("ChallengeOver").transform.Find("containerBG");
+        Assert.Equal("150", Text(result, "labelScore"));
+        Assert.Equal("500", Text(result, "containerPrize/labelNextScore"));
 
         ButtonPopupNodeChallenge replay = result.Find("buttonPlay").GetComponent<ButtonPopupNodeChallenge>();
-        MapKit.Click(replay);
-        Assert.Equal("Need Tickets", MapKit.Title("Confirmation"));
-        Game.PlayerM.IncreaseCurrency(E.Currency.Tickets, 1);
-        MapKit.Click(replay);
-        Assert.Equal(0, Game.PlayerM.CurPlayer.CurrencyChallengeTickets);
+        Click(replay);
+        Assert.Equal("Need Tickets", Title("Confirmation"));
+        PM.IncreaseCurrency(E.Currency.Tickets, 1);
+        Click(replay);
+        Assert.Equal(0, Player.CurrencyChallengeTickets);
         Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
         Assert.True(Game.playerActive);
     }
@@ -210,19 +196,20 @@ public class GameOverTests
         cold.incrementSpeed = .1f;
         cold.increment = 50;
         cold.prefabSpawnChance = 0;
-        MapKit.Do(() => Game.EnviroM.SetEnviroEffect(cold));
+        Do(() => Game.EnviroM.SetEnviroEffect(cold));
         Assert.True(Game.UI.hud.containerFrozen.activeSelf);
-        float stamina = Game.PlayerM.GetStamina();
-        TestGame.Step(7);
+        PM.StatusEffectBuff(E.Attribs.Dodge, -1, false); // the dodge roll (0..100) never wins
+        float stamina = PM.GetStamina();
+        Step(7);
         Assert.Equal(.5f, Game.UI.hud.frozenLabel.fillAmount);
-        Assert.False(Game.PlayerM.Controller.IsFrozen);
-        TestGame.Step(7);
+        Assert.False(PM.Controller.IsFrozen);
+        Step(7);
         Assert.Equal(1f, Game.UI.hud.frozenLabel.fillAmount);
-        Assert.True(Game.PlayerM.Controller.IsFrozen);
-        Assert.True(Game.PlayerM.GetStamina() < stamina);
+        Assert.True(PM.Controller.IsFrozen);
+        Assert.True(PM.GetStamina() < stamina);
 
         E.LevelState state = Game.LevelM.activeState;
-        MapKit.Do(() => Game.Instance.FireEnviroEvent(EnviroEventType.SpawnItem));
+        Do(() => Game.Instance.FireEnviroEvent(EnviroEventType.SpawnItem));
         Assert.Equal(E.LevelState.Event, Game.LevelM.activeState);
         Seconds(4.2f);
         Assert.Equal(state, Game.LevelM.activeState);

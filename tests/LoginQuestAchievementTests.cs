@@ -2,68 +2,47 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// Daily login, quests, achievements, sign-in and the social links (jobs 55-59).
 /// </summary>
 public class LoginQuestAchievementTests
 {
-    const string D = "UI/Popups/|popupDailyLogin", Z = "UI/Popups/|popupPrize", C = "UI/Popups/|popupDailyPrize";
+    const string D = "UI/Popups/|popupDailyLogin", C = "UI/Popups/|popupDailyPrize";
 
     // The popups these chains open, with the children their Awake and setters use.
-    static readonly string[] Prefabs =
+    static readonly string[] Prefabs = InfoPopup.Concat(PrizePopup).Concat(Chests).Concat(new[]
     {
         D + ": PopupDailyLogin", D + "/spriteFlash: UISprite", D + "/parentStreak/{labelNextStreak,labelStreak}: UILabel",
         D + "/parentStreak/{spriteProgress,spriteGoldLeft,spriteGoldRight}: UISprite",
         D + "/parentStreak/{spriteGoldLeft/labelGoldLeft,spriteGoldRight/labelGoldRight}: UILabel",
         D + "/parentItems/item{0..4}: UISprite ButtonDailyReward", D + "/parentItems/item{0..4}/state: UISprite",
-        Z + ": PopupPrize", Z + "/containerBG{,/containerCurrency,/containerItem}: UIWidget",
-        Z + "/containerBG/{labelTitle,labelDesc,containerCurrency/labelAmount,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity}: UILabel",
-        Z + "/containerBG/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
         C + ": PopupDailyPrize", C + "/containerBG: UIWidget", C + "/{spriteFlash,containerBG/spritePrize}: UISprite",
         C + "/containerBG/{labelPrize,labelClaimPrize}: UILabel",
-        "UI/WorldMap/|cmpContainerChestTier4/chestClosed: TweenRotation", "UI/WorldMap/|cmpContainerChestTier4/{chestSparkle,chestBottom,chestMid,chestTop}",
-        "UI/WorldMap/|cmpContainerChestTier4/spriteShine: TweenScale",
         "UI/Popups/|popupQuest: PopupQuest", "UI/Popups/|popupQuest/containerBG/{labelTitle,labelDesc}: UILabel",
         "UI/Popups/|popupQuest/containerBG/spriteIcon: UISprite",
-    };
+    }).ToArray();
 
     static readonly DateTime Now = new DateTime(2026, 3, 2, 12, 0, 0, DateTimeKind.Utc);
 
-    static PlayerDef Player
-    {
-        get { return Game.PlayerM.CurPlayer; }
-    }
 
     static PlayerDef Saved
     {
-        get { return SaveDataManager.LoadPlayerData().Players[Game.PlayerM.CurPlayerIndex]; }
+        get { return SaveDataManager.LoadPlayerData().Players[PM.CurPlayerIndex]; }
     }
 
     // Boots (with the server's time when given) and places the popups.
     static void Boot(bool server = true)
     {
-        TestGame.Boot(server ? () => TestGame.WriteServer(Now, new GameServerSettings()) : (Action)null);
-        TestGame.Step();
-        PurchaseAdTests.Place(PurchaseAdTests.InfoPopups);
-        PurchaseAdTests.Place(Prefabs);
-    }
-
-    // The game-over panel's children that GameOver.Init uses and the main scene table lacks, for runs
-    // ended by Game.ProcessGameOver.
-    static void CompleteGameOverPanel()
-    {
-        Transform panel = Game.UI.gameOver.transform;
-        new GameObject("labelTitle").AddComponent<UILabel>().transform.SetParent(panel.Find("containerQuest"));
-        foreach (string container in new[] { "containerTips", "containerWatchAd", "containerButtons" })
-        {
-            panel.Find(container).gameObject.AddComponent<UIWidget>();
-        }
+        TestGame.Boot(server ? () => WriteServer(Now, new GameServerSettings()) : (Action)null);
+        Step();
+        Place(Prefabs);
     }
 
     static string Title(GameObject popup)
     {
-        return PurchaseAdTests.Text(popup, "containerBG/labelTitle");
+        return Text(popup, "containerBG/labelTitle");
     }
 
     static T Add<T>() where T : Component
@@ -95,14 +74,14 @@ public class LoginQuestAchievementTests
         Assert.Equal(elixirs + 1, Saved.ownedUseItems[(int)E.UseItemTypes.Elixir]);
         GameObject track = Game.PopupM.GetActivePopup();
         Assert.Equal("popupDailyLogin", track.name);
-        Assert.Equal("Next streak in [F9E019]2[-] days", PurchaseAdTests.Text(track, "parentStreak/labelNextStreak"));
+        Assert.Equal("Next streak in [F9E019]2[-] days", Text(track, "parentStreak/labelNextStreak"));
         Assert.Equal("questionMark", track.transform.Find("parentItems/item4/state").GetComponent<UISprite>().spriteName);
 
-        TestGame.Step(60); // the slot fades in, then the prize shows
+        Step(60); // the slot fades in, then the prize shows
         GameObject prize = Game.PopupM.GetActivePopup();
         Assert.Equal("popupPrize", prize.name);
         Assert.Equal("Daily Prize!", Title(prize));
-        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.Elixir).name, PurchaseAdTests.Text(prize, "containerBG/containerItem/labelName"));
+        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.Elixir).name, Text(prize, "containerBG/containerItem/labelName"));
         Assert.Equal("dailyLogin_checkmark", track.transform.Find("parentItems/item3/state").GetComponent<UISprite>().spriteName);
     }
 
@@ -135,22 +114,22 @@ public class LoginQuestAchievementTests
         DailyLoginManager.LoginCheck(Player);
         Assert.Equal(gold + 500 + 1000 + 500, Player.CurrencyGold);
 
-        TestGame.Step(60); // the earlier tracks show their prizes
+        Step(60); // the earlier tracks show their prizes
         LastLogin(3, 3);
         int potions = Player.ownedUseItems[21];
         DailyLoginManager.LoginCheck(Player);
         Assert.Equal(potions + 1, Player.ownedUseItems[21]);
-        TestGame.Step(60);
+        Step(60);
         Assert.Equal("popupDailyPrize", Game.PopupM.GetActivePopup().name);
         for (int tap = 0; tap < 5; tap++) // 3 to 5 taps open the chest
         {
             Input.Click();
-            TestGame.Step(20);
+            Step(20);
         }
-        TestGame.Step(200);
+        Step(200);
         Input.Click(); // one more claims the prize
-        TestGame.Step();
-        Assert.Equal(Game.UseItemM.GetItemById(21).name, PurchaseAdTests.Text(Game.PopupM.GetActivePopup(), "containerBG/containerItem/labelName"));
+        Step();
+        Assert.Equal(Game.UseItemM.GetItemById(21).name, Text(Game.PopupM.GetActivePopup(), "containerBG/containerItem/labelName"));
     }
 
     // Without the server's time the check asks the server and reports false; once the time has come,
@@ -159,12 +138,12 @@ public class LoginQuestAchievementTests
     public void DailyLoginWaitsForTheServersTime()
     {
         Boot(false);
-        TestGame.WriteServer(Now, new GameServerSettings());
+        WriteServer(Now, new GameServerSettings());
         LastLogin(3, 0);
 
         Assert.False(DailyLoginManager.LoginCheck(Player));
         Assert.Equal(0, Player.LoginInfo.LoginStreak);
-        TestGame.Step(2);
+        Step(2);
 
         Assert.Equal(Now, Game.Server.Settings.CurrentTimeUTC);
         Assert.True(DailyLoginManager.LoginCheck(Player));
@@ -193,17 +172,17 @@ public class LoginQuestAchievementTests
         int before = Reward(quest);
         string rewardText = Game.QuestM.GetRewardText();
         button.OnClick();
-        TestGame.Step();
+        Step();
 
         GameObject popup = Game.PopupM.GetActivePopup();
         Assert.Equal("Quest Complete!", Title(popup));
-        Assert.Equal(rewardText, PurchaseAdTests.Text(popup, "containerBG/labelDesc"));
+        Assert.Equal(rewardText, Text(popup, "containerBG/labelDesc"));
         Assert.Equal(before + (int)quest.rewardValue, Reward(quest));
         Assert.Null(Game.QuestM.GetQuest());
         Assert.Equal(1, Saved.statsOverall[(int)E.StatsOverall.QuestsComplete]);
         Assert.Null(Saved.curQuest);
         Game.PopupM.RemoveActivePopup();
-        Assert.False(Game.UI.gameOver.transform.Find("containerQuest").gameObject.activeSelf);
+        Assert.False(Active(Game.UI.gameOver, "containerQuest"));
     }
 
     // Quest rules: the quest button shows "No Quests" without one; a held quest is kept unless forced;
@@ -214,7 +193,7 @@ public class LoginQuestAchievementTests
     {
         Boot();
         Add<ButtonQuest>().OnClick();
-        TestGame.Step();
+        Step();
         Assert.Equal("No Quests", Title(Game.PopupM.GetActivePopup()));
         Game.PopupM.RemoveActivePopup();
 
@@ -234,10 +213,10 @@ public class LoginQuestAchievementTests
         Game.QuestM.UpdateQuestProgress(200, (int)E.QuestType.Distance);
         Assert.Equal(300, quest.questProgress);
         Add<ButtonQuest>().OnClick();
-        TestGame.Step();
+        Step();
         GameObject popup = Game.PopupM.GetActivePopup();
         Assert.Equal("Long Dash", Title(popup));
-        Assert.Equal("Dash [4CFF4C]500[-] meters in a single run.", PurchaseAdTests.Text(popup, "containerBG/labelDesc"));
+        Assert.Equal("Dash [4CFF4C]500[-] meters in a single run.", Text(popup, "containerBG/labelDesc"));
         Assert.Equal("quest_distance", popup.transform.Find("containerBG/spriteIcon").GetComponent<UISprite>().spriteName);
 
         Player.curQuest = quest = new QuestDef("Monster Hunter", "Defeat [value] monsters.", (int)E.QuestType.EnemyKill, 50, 10);
@@ -255,10 +234,10 @@ public class LoginQuestAchievementTests
         int gold = Player.CurrencyGold;
 
         Game.AchievementM.UpdateProgress(0, 500);
-        TestGame.Step();
+        Step();
 
         Assert.Equal(gold + 500, Player.CurrencyGold);
-        Assert.Equal("First Steps", PurchaseAdTests.Text(Game.UI.uiCamera.gameObject, "panelComponents/cmpAchievementUnlocked/labelName"));
+        Assert.Equal("First Steps", Text(Game.UI.uiCamera, "panelComponents/cmpAchievementUnlocked/labelName"));
         Assert.Equal(1, Saved.achievementRewarded[0]);
 
         Game.AchievementM.UpdateProgress(0, 1500);
@@ -305,28 +284,27 @@ public class LoginQuestAchievementTests
     [Fact]
     public void SignInFailsLeaderboardsAskToConnectAndBestScoresAreKept()
     {
-        string log = PurchaseAdTests.Logged(() => TestGame.Boot());
-        GameObject notice = PurchaseAdTests.Confirmation();
+        string log = Logged(() => TestGame.Boot());
+        GameObject notice = Popup("Confirmation");
         Assert.Equal("Failed!", Title(notice));
-        Assert.Equal("Couldn't authenticate", PurchaseAdTests.Text(notice, "containerBG/labelDesc"));
+        Assert.Equal("Couldn't authenticate", Text(notice, "containerBG/labelDesc"));
         Assert.DoesNotContain("[ServerManager] Login", log);
 
         Add<ButtonMainMenuLeaderboard>().OnClick();
-        Assert.Equal("Whoops!", Title(PurchaseAdTests.Confirmation()));
+        Assert.Equal("Whoops!", TestGame.Title("Confirmation"));
         ButtonPopupNodeLeaderboard nodeBoard = Add<ButtonPopupNodeLeaderboard>();
         nodeBoard.SetValue(Game.MapM.GetMapNodeByID(0)); // the endless road
         nodeBoard.OnClick();
         Assert.Null(Game.PopupM.GetActivePopup());
 
-        CompleteGameOverPanel();
         Game.ActiveGameMode = Game.Data.gameModes.gameModeData[0]; // endless: by distance
-        Game.PlayerM.ModifyScore(5, true);
-        Game.PlayerM.distance = 1234.4f;
+        PM.ModifyScore(5, true);
+        PM.distance = 1234.4f;
         Game.ProcessGameOver();
-        Game.PlayerM.distance = 800f;
+        PM.distance = 800f;
         Game.ProcessGameOver();
         Game.ActiveGameMode = Game.Data.gameModes.gameModeData[2]; // a map battle: by score
-        Game.PlayerM.ModifyScore(120, true);
+        PM.ModifyScore(120, true);
         Game.ProcessGameOver();
         Assert.Equal(1234, Player.MapInfo.modeBest[0]);
         Assert.Equal(120, Player.MapInfo.modeBest[2]);
@@ -342,7 +320,7 @@ public class LoginQuestAchievementTests
         Boot();
         ButtonTweet tweet = Add<ButtonTweet>();
         tweet.SetTwitterMessage(120, "Spider");
-        string log = PurchaseAdTests.Logged(() => tweet.OnClick());
+        string log = Logged(() => tweet.OnClick());
         string url = log.Split('\n').First(line => line.StartsWith("OpenURL: ")).Substring(9).Trim();
         Assert.StartsWith("https://twitter.com/intent/tweet?text=", url);
         string text = Uri.UnescapeDataString(url.Substring(url.IndexOf('=') + 1));
@@ -351,25 +329,23 @@ public class LoginQuestAchievementTests
 
         ButtonMainMenuRate rate = Add<ButtonMainMenuRate>();
         new GameObject("spriteFlag").transform.SetParent(rate.transform);
-        Assert.Contains("OpenURL: " + GameDetails.GetAppStoreLink(false), PurchaseAdTests.Logged(() => rate.OnClick()));
+        Assert.Contains("OpenURL: " + GameDetails.GetAppStoreLink(false), Logged(() => rate.OnClick()));
         Assert.True(SaveDataManager.LoadSettings().hasRated);
-        Assert.Contains("OpenURL: " + GameDetails.GetZalriRelApps(true), PurchaseAdTests.Logged(() => rate.OnClick()));
-        TestGame.Step();
-        Assert.False(rate.transform.Find("spriteFlag").gameObject.activeSelf);
+        Assert.Contains("OpenURL: " + GameDetails.GetZalriRelApps(true), Logged(() => rate.OnClick()));
+        Step();
+        Assert.False(Active(rate, "spriteFlag"));
 
-        Assert.Contains("OpenURL: " + GameDetails.GetTinyForums(), PurchaseAdTests.Logged(() => Add<ButtonContact>().OnClick()));
-        Assert.Contains("OpenURL: " + GameDetails.GetZalriRelApps(false), PurchaseAdTests.Logged(() => Add<ButtonMainMenuMoreGames>().OnClick()));
+        Assert.Contains("OpenURL: " + GameDetails.GetTinyForums(), Logged(() => Add<ButtonContact>().OnClick()));
+        Assert.Contains("OpenURL: " + GameDetails.GetZalriRelApps(false), Logged(() => Add<ButtonMainMenuMoreGames>().OnClick()));
 
         // At a run's end a player above level 7 who hasn't rated is asked, once the countdown is out.
         TestGame.Boot();
         Player.level = 8;
         SaveDataManager.Settings.ratingCountdown = 1;
-        CompleteGameOverPanel();
         Game.ActiveGameMode = Game.Data.gameModes.gameModeData[0];
         Game.ProcessGameOver();
-        GameObject prompt = PurchaseAdTests.Confirmation();
-        Assert.Equal("ENJOYING?", Title(prompt));
-        log = PurchaseAdTests.Logged(() => prompt.transform.Find("containerBG/buttonYes").GetComponent<ButtonConfirm>().OnClick());
+        Assert.Equal("ENJOYING?", TestGame.Title("Confirmation"));
+        log = Logged(Confirm);
         Assert.Contains("OpenURL: " + GameDetails.GetAppStoreLink(false), log);
         Assert.True(SaveDataManager.LoadSettings().hasRated);
     }

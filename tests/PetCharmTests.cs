@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PetCharmTests
 {
@@ -27,37 +28,17 @@ public class PetCharmTests
         C + "spriteIcon: UISprite", C + "container0/buttonBuy: UISprite ButtonBuyCharm", C + "container1/buttonOkay: UISprite ButtonToggleCharm",
     };
 
-    // The premium shop that get-orbs opens, and its item cell.
-    const string P = "UI/Popups/|popupPremiumShop", R = "UI/Cmps/|cmpPremiumShopItem";
-    static readonly string[] PremiumShop =
-    {
-        P + ": PopupPremiumShop", P + "/{containerSale,containerTabs}: UIWidget", P + "/{containerClickShield,containerWatchAd}",
-        P + "/containerItems: UIScrollView", P + "/containerItems/panelGrid: UIGrid", P + "/containerTabs/buttonTab{0..2}/spriteOn",
-        P + "/{labelDesc,labelSubtitle,containerSale/labelTitle,containerSale/labelTimeLeft}: UILabel", P + "/containerTabs/buttonTab{0..2}: ButtonNGUI",
-        R + ": CmpPremiumShopItem", R + "/{containerSale,containerBestValue}", R + "/{labelCost,labelAmount,labelOld,labelSoldOut,labelDesc}: UILabel",
-        R + "/{spriteIcon,spriteShadow,labelAmount/spriteCurrencyIcon}: UISprite", R + "/buttonSelect: ButtonPremiumShopItem",
-    };
-
     // Boots, sets the player up and opens the player panel on the pets tab, as its tab button does.
     static CmpPets OpenPetsTab(Action<PlayerDef> player)
     {
-        TestGame.Boot();
-        ScreenKit.Place(CharmPopup);
-        ScreenKit.Place(PremiumShop);
-        GameObject tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpPets", PetsTab);
-        player(Game.PlayerM.CurPlayer);
-        using (Context ctx = Context.Get())
-        {
-            ctx["Tab"] = (int)E.PlayerTabs.Pets;
-            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
-        }
-        TestGame.Step();
+        Boot();
+        Place(CharmPopup);
+        Place(PurchaseAdTests.PremiumShop);
+        Transform tab = Attach("panelPlayer/containerMain/containerActive/cmpPets", PetsTab);
+        player(Player);
+        ShowTab(E.PlayerTabs.Pets);
+        Step();
         return tab.GetComponent<CmpPets>();
-    }
-
-    static T Child<T>(Component root, string path)
-    {
-        return root.transform.Find(path).GetComponent<T>();
     }
 
     // Job 38: the equip button buys an unowned pet with gold, then equips it, then unequips it; a pet
@@ -65,26 +46,26 @@ public class PetCharmTests
     [Fact]
     public void EquipPetButtonBuysEquipsAndUnequips()
     {
-        CmpPets tab = OpenPetsTab(p => { p.level = 10; Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 1500); });
-        ButtonEquipPet equip = Child<ButtonEquipPet>(tab, "buttonEquip");
-        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+        CmpPets tab = OpenPetsTab(p => { p.level = 10; PM.IncreaseCurrency(E.Currency.Gold, 1500); });
+        ButtonEquipPet equip = Find<ButtonEquipPet>("buttonEquip", tab);
+        PetInfo pets = Player.PetInfo;
 
         equip.OnClick(); // the Fairy (pet 0, 1000 gold), shown first
         Assert.Equal(1, pets.petLevels[0]);
-        Assert.Equal(500, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal(500, Player.CurrencyGold);
         Assert.Equal(-1, pets.CurPet);
         equip.OnClick();
         Assert.Equal(0, pets.CurPet);
-        Assert.Equal("Unequip", ScreenKit.Text(equip, "labelEquip"));
+        Assert.Equal("Unequip", Text(equip, "labelEquip"));
         equip.OnClick();
         Assert.Equal(-1, pets.CurPet);
 
-        Child<ButtonSelectPet>(tab, "containerPetSelect/cmpPetIcon2").OnClick(); // the Bear, 1500 gold
-        Assert.Equal("Bear", ScreenKit.Text(tab, "containerPetInfo/labelName"));
+        Find<ButtonSelectPet>("containerPetSelect/cmpPetIcon2", tab).OnClick(); // the Bear, 1500 gold
+        Assert.Equal("Bear", Text(tab, "containerPetInfo/labelName"));
         equip.OnClick();
         Assert.Equal(0, pets.petLevels[2]);
-        Assert.Equal(500, Game.PlayerM.CurPlayer.CurrencyGold);
-        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+        Assert.Equal(500, Player.CurrencyGold);
+        Assert.Equal("Need Gold", Title("Confirmation"));
     }
 
     // Job 39: the upgrade button spends pet orbs for the next level once the pet has its xp; short of
@@ -93,23 +74,23 @@ public class PetCharmTests
     public void UpgradePetSpendsOrbsAndGetOrbsOpensTheOrbShop()
     {
         CmpPets tab = OpenPetsTab(p => { p.PetInfo.petLevels[0] = 1; p.PetInfo.petXP[0] = 50; p.PetInfo.PetOrbs = 5; });
-        ButtonUpgradePet upgrade = Child<ButtonUpgradePet>(tab, "containerUpgrade/buttonUpgrade");
-        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+        ButtonUpgradePet upgrade = Find<ButtonUpgradePet>("containerUpgrade/buttonUpgrade", tab);
+        PetInfo pets = Player.PetInfo;
         Assert.True(upgrade.gameObject.activeInHierarchy);
 
         upgrade.OnClick(); // level 1 to 2 costs 10 orbs
         Assert.Equal(1, pets.petLevels[0]);
-        Assert.Equal("Need Orbs", ScreenKit.ConfirmationTitle());
+        Assert.Equal("Need Orbs", Title("Confirmation"));
 
-        Game.PlayerM.IncreaseCurrency(E.Currency.Orbs, 5);
+        PM.IncreaseCurrency(E.Currency.Orbs, 5);
         upgrade.OnClick();
         Assert.Equal(2, pets.petLevels[0]);
         Assert.Equal(0, pets.PetOrbs);
         Assert.Equal(0, pets.petXP[0]);
         Assert.False(upgrade.gameObject.activeInHierarchy); // the next level needs xp first
 
-        Child<ButtonGetOrbs>(tab, "containerOrbs/buttonOrbs").OnClick();
-        Assert.Equal("Orbs 'n Tickets", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "labelSubtitle"));
+        Find<ButtonGetOrbs>("containerOrbs/buttonOrbs", tab).OnClick();
+        Assert.Equal("Orbs 'n Tickets", Text(Game.PopupM.GetActivePopup(), "labelSubtitle"));
     }
 
     // Job 40: a charm icon opens the charm popup; buying takes the gold and turns the charm on, the
@@ -118,25 +99,25 @@ public class PetCharmTests
     [Fact]
     public void CharmsAreBoughtAndToggledAndChangeThePet()
     {
-        CmpPets tab = OpenPetsTab(p => { p.PetInfo.petLevels[0] = 1; p.PetInfo.CurPet = 0; Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 800); });
-        PetInfo pets = Game.PlayerM.CurPlayer.PetInfo;
+        CmpPets tab = OpenPetsTab(p => { p.PetInfo.petLevels[0] = 1; p.PetInfo.CurPet = 0; PM.IncreaseCurrency(E.Currency.Gold, 800); });
+        PetInfo pets = Player.PetInfo;
         Assert.Equal(12f, Game.PetM.GetPetCooldown(true));
 
-        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon0/spriteIcon").OnClick(); // Swift Charm, 500 gold, -1 s
+        Find<ButtonSelectCharm>("containerCharms/cmpPetCharmIcon0/spriteIcon", tab).OnClick(); // Swift Charm, 500 gold, -1 s
         PopupPetCharm popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
-        Assert.True(popup.transform.Find("containerBG/container0").gameObject.activeSelf);
-        Child<ButtonBuyCharm>(popup, "containerBG/container0/buttonBuy").OnClick();
+        Assert.True(Active(popup, "containerBG/container0"));
+        Find<ButtonBuyCharm>("containerBG/container0/buttonBuy", popup).OnClick();
         Assert.Equal((int)E.ItemStatus.Bought, pets.petCharms[0]);
-        Assert.Equal(300, Game.PlayerM.CurPlayer.CurrencyGold);
+        Assert.Equal(300, Player.CurrencyGold);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.Equal(11f, Game.PetM.GetPetCooldown(true));
 
-        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon0/spriteIcon").OnClick();
+        Find<ButtonSelectCharm>("containerCharms/cmpPetCharmIcon0/spriteIcon", tab).OnClick();
         popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
-        ButtonToggleCharm toggle = Child<ButtonToggleCharm>(popup, "containerBG/container1/buttonOkay");
+        ButtonToggleCharm toggle = Find<ButtonToggleCharm>("containerBG/container1/buttonOkay", popup);
         toggle.OnClick();
         Assert.Equal((int)E.ItemStatus.Complete, pets.petCharms[0]);
-        Assert.Contains("Off", ScreenKit.Text(popup, "containerBG/container1/labelStatus"));
+        Assert.Contains("Off", Text(popup, "containerBG/container1/labelStatus"));
         Assert.Equal(12f, Game.PetM.GetPetCooldown(true));
         toggle.OnClick();
         Assert.Equal(11f, Game.PetM.GetPetCooldown(true));
@@ -145,18 +126,18 @@ public class PetCharmTests
         pets.petCharms[1] = (int)E.ItemStatus.Bought; // Healing Charm: heals 1 more
         Assert.Equal(2f, Game.PetM.GetPetValue(0, 1));
 
-        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon2/spriteIcon").OnClick(); // needs the Fairy at level 3
+        Find<ButtonSelectCharm>("containerCharms/cmpPetCharmIcon2/spriteIcon", tab).OnClick(); // needs the Fairy at level 3
         popup = Game.PopupM.GetActivePopup().GetComponent<PopupPetCharm>();
-        Assert.False(popup.transform.Find("containerBG/container0").gameObject.activeSelf);
-        Assert.Equal("Requires Fairy level 3", ScreenKit.Text(popup, "containerBG/container2/label"));
+        Assert.False(Active(popup, "containerBG/container0"));
+        Assert.Equal("Requires Fairy level 3", Text(popup, "containerBG/container2/label"));
         Game.PopupM.RemoveActivePopup();
 
         pets.petCharms[1] = (int)E.ItemStatus.Locked;
         pets.petLevels[0] = 2;
-        Child<ButtonSelectCharm>(tab, "containerCharms/cmpPetCharmIcon1/spriteIcon").OnClick(); // 1000 gold, 300 held
-        Child<ButtonBuyCharm>(Game.PopupM.GetActivePopup().transform, "containerBG/container0/buttonBuy").OnClick();
+        Find<ButtonSelectCharm>("containerCharms/cmpPetCharmIcon1/spriteIcon", tab).OnClick(); // 1000 gold, 300 held
+        Find<ButtonBuyCharm>("containerBG/container0/buttonBuy", Game.PopupM.GetActivePopup()).OnClick();
         Assert.Equal((int)E.ItemStatus.Locked, pets.petCharms[1]);
-        Assert.Equal(300, Game.PlayerM.CurPlayer.CurrencyGold);
-        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+        Assert.Equal(300, Player.CurrencyGold);
+        Assert.Equal("Need Gold", Title("Confirmation"));
     }
 }

@@ -1,54 +1,32 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class PrestigeTests
 {
-    // The prestige tab of the player panel and its perk cell.
-    static readonly string[] PrestigeTab =
-    {
-        "containerPerks: UIScrollView", "containerPerks/panelGrid: UIGrid", "{containerLegend,containerPerkInfo/buttonPerk/label}",
-        "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonTest,buttonTest1,buttonTest2}: UISprite ButtonNGUI",
-        "{containerLegend/labelCant,containerLegend/buttonLegend/labelLegend,containerLevel/labelLevel,containerLevel/labelPoints}: UILabel",
-        "containerPerkInfo/{labelDesc,labelLevel,labelName,buttonPerk/label,labelReqLegend,labelMaxed}: UILabel",
-        "containerPerkInfo/labelPoints: UILabel TweenAlpha", "containerLevel/spriteLevelFrame: UISprite",
-    };
-
-    const string PC = "UI/Cmps/|cmpPerkIcon", L = "UI/Popups/|popupLegend/containerBG", LC = "UI/Popups/|popupLegendComplete", LB = "UI/Popups/|popupLegendBonus/parentItems/item{0..4}";
-    static readonly string[] Prefabs =
+    const string PC = "UI/Cmps/|cmpPerkIcon", L = "UI/Popups/|popupLegend/containerBG", LB = "UI/Popups/|popupLegendBonus/parentItems/item{0..4}";
+    // The perk cell the prestige tab lists (also used by ServerDebugTests), and the legend popups.
+    internal static readonly string[] PerkIcon =
     {
         PC + ": CmpPerkIcon ButtonNGUI", PC + "/{spriteIcon,spriteSelected,spriteLock}: UISprite", PC + "/spriteLock/labelLevel: UILabel",
-        "UI/Popups/|popupLegend: PopupLegend", L + "/labelDesc: UILabel(text=[value1]:[value])", L + "/buttonYes: UISprite ButtonNGUI",
-        LC + ": PopupLegendComplete UIPanel", LC + "/containerBG: UIWidget", LC + "/{ClickShieldActive,containerBG/containerNoSpecial}",
-        LC + "/{containerBG/labelDesc,containerBG/labelLevel,containerBG/containerSpecial/labelBonusDesc}: UILabel",
-        LC + "/{spriteFlash,containerBG/spriteIcon}: UISprite", LC + "/containerBG/containerSpecial/buttonYes: UISprite ButtonPurchasePerks",
-        LC + "/containerBG/containerSpecial/buttonYes/label: UILabel",
-        "UI/Popups/|popupLegendBonus: PopupLegendBonus", LB + "/{labelDesc,spriteItem/labelItem}: UILabel", LB + "/spriteItem: UISprite",
     };
-
-    static PlayerDef Player
+    static readonly string[] Prefabs = PerkIcon.Concat(PurchaseAdTests.LegendComplete).Concat(new[]
     {
-        get { return Game.PlayerM.CurPlayer; }
-    }
+        "UI/Popups/|popupLegend: PopupLegend", L + "/labelDesc: UILabel(text=[value1]:[value])", L + "/buttonYes: UISprite ButtonNGUI",
+        "UI/Popups/|popupLegendBonus: PopupLegendBonus", LB + "/{labelDesc,spriteItem/labelItem}: UILabel", LB + "/spriteItem: UISprite",
+    }).ToArray();
+
 
     // Boots, sets the player up and opens the player panel on the prestige tab.
     static CmpPrestige OpenPrestigeTab(Action<PlayerDef> player)
     {
-        TestGame.Boot();
-        ScreenKit.Place(Prefabs);
-        GameObject tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpPrestige", PrestigeTab);
+        Boot();
+        Place(Prefabs);
         player(Player);
-        using (Context ctx = Context.Get())
-        {
-            ctx["Tab"] = (int)E.PlayerTabs.Prestige;
-            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
-        }
-        return tab.GetComponent<CmpPrestige>();
-    }
-
-    static void Click(Component root, string path)
-    {
-        root.transform.Find(path).GetComponent<ButtonNGUI>().OnClick();
+        ShowTab(E.PlayerTabs.Prestige);
+        return Game.UI.panelPlayer.GetComponentInChildren<CmpPrestige>();
     }
 
     // Job 49: from the legend level, the legend button opens the legend popup; its yes asks again,
@@ -61,8 +39,8 @@ public class PrestigeTests
         CmpPrestige tab = OpenPrestigeTab(p =>
         {
             p.level = GameDetails.legendMinLevel;
-            Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 900);
-            Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 7);
+            PM.IncreaseCurrency(E.Currency.Gold, 900);
+            PM.IncreaseCurrency(E.Currency.Epic, 7);
             p.KeyItemInfo.keyItemLevels[13] = p.KeyItemInfo.keyItems[13] = 1;
             p.LegendInfo.perkLevels[0] = 1;
             p.ownedGear[9] = true;
@@ -70,15 +48,15 @@ public class PrestigeTests
             p.ownedSpells[1] = 2;
             p.PetInfo.petLevels[0] = 2;
         });
-        Assert.Contains("5", ScreenKit.Text(tab, "containerLegend/buttonLegend/labelLegend"));
+        Assert.Contains("5", Text(tab, "containerLegend/buttonLegend/labelLegend"));
 
         Click(tab, "containerLegend/buttonLegend");
         GameObject legend = Game.PopupM.GetActivePopup();
-        TestGame.Step();
-        Assert.Equal("1:5", ScreenKit.Text(legend.transform, "containerBG/labelDesc"));
-        Click(legend.transform, "containerBG/buttonYes");
+        Step();
+        Assert.Equal("1:5", Text(legend, "containerBG/labelDesc"));
+        Click(legend, "containerBG/buttonYes");
         Assert.Equal(0, Player.LegendInfo.legendLevel);
-        ScreenKit.Confirm();
+        Confirm();
 
         Assert.Equal(1, Player.LegendInfo.legendLevel);
         Assert.Equal(5, Player.LegendInfo.perkPoints);
@@ -92,13 +70,13 @@ public class PrestigeTests
         Assert.Equal(1, Player.KeyItemInfo.keyItems[13]);
         Assert.Equal(1, Player.LegendInfo.perkLevels[0]);
         GameObject complete = Game.PopupM.GetActivePopup();
-        Assert.Equal("1", ScreenKit.Text(complete.transform, "containerBG/labelLevel"));
+        Assert.Equal("1", Text(complete, "containerBG/labelLevel"));
         Assert.False(legend);
-        TestGame.Step(20); // the complete popup's flash
+        Step(20); // the complete popup's flash
 
         Game.PopupM.RemoveActivePopup();
         tab.UpdateInfo();
-        Assert.False(tab.transform.Find("containerLegend/buttonLegend").gameObject.activeSelf);
+        Assert.False(Active(tab, "containerLegend/buttonLegend"));
         Game.PrestigeM.Prestige();
         Assert.Equal(1, Player.LegendInfo.legendLevel);
     }
@@ -115,11 +93,11 @@ public class PrestigeTests
         Click(tab, "containerPerkInfo/buttonPerk"); // Toughness, 1 point a level
         Assert.Equal(1, legend.perkLevels[0]);
         Assert.Equal(3, legend.perkPoints);
-        Assert.Equal("Lv. 1/5", ScreenKit.Text(tab, "containerPerkInfo/labelLevel"));
+        Assert.Equal("Lv. 1/5", Text(tab, "containerPerkInfo/labelLevel"));
 
         tab.transform.Find("containerPerks/panelGrid").GetChild(2).GetComponent<ButtonNGUI>().OnClick(); // Fortune needs Legend 2
-        Assert.Equal("Fortune", ScreenKit.Text(tab, "containerPerkInfo/labelName"));
-        Assert.False(tab.transform.Find("containerPerkInfo/buttonPerk").gameObject.activeSelf);
+        Assert.Equal("Fortune", Text(tab, "containerPerkInfo/labelName"));
+        Assert.False(Active(tab, "containerPerkInfo/buttonPerk"));
         Game.PrestigeM.AddPerkLevel(2);
         Assert.Equal(0, legend.perkLevels[2]);
         legend.perkLevels[1] = 5; // Might at max
@@ -138,16 +116,16 @@ public class PrestigeTests
     [Fact]
     public void LegendBonusPopupShowsWonNextAndHiddenBonuses()
     {
-        TestGame.Boot();
-        ScreenKit.Place(Prefabs);
+        Boot();
+        Place(Prefabs);
         Player.LegendInfo.legendLevel = 2;
         PopupLegendBonus popup = Game.PopupM.SetActivePopup(E.PopupList.LegendBonus).GetComponent<PopupLegendBonus>();
         popup.Initialize();
         popup.SetContent();
 
-        Assert.Equal(LegendBonusData.BonusDefs[1].desc, ScreenKit.Text(popup, "parentItems/item1/labelDesc"));
-        Assert.Equal("[00FF00]Next:[-] " + LegendBonusData.BonusDefs[2].desc, ScreenKit.Text(popup, "parentItems/item2/labelDesc"));
-        Assert.Equal("???", ScreenKit.Text(popup, "parentItems/item3/labelDesc"));
-        Assert.Equal("4", ScreenKit.Text(popup, "parentItems/item3/spriteItem/labelItem"));
+        Assert.Equal(LegendBonusData.BonusDefs[1].desc, Text(popup, "parentItems/item1/labelDesc"));
+        Assert.Equal("[00FF00]Next:[-] " + LegendBonusData.BonusDefs[2].desc, Text(popup, "parentItems/item2/labelDesc"));
+        Assert.Equal("???", Text(popup, "parentItems/item3/labelDesc"));
+        Assert.Equal("4", Text(popup, "parentItems/item3/spriteItem/labelItem"));
     }
 }

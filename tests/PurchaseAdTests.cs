@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// Premium purchases and ads (jobs 51-54): the store stand-in declines every purchase, so only the
@@ -15,20 +14,17 @@ public class PurchaseAdTests
 {
     const string P = "UI/Popups/|popupPremiumShop", R = "UI/Cmps/|cmpPremiumShopItem", L = "UI/Popups/|popupLegendComplete";
 
-    /// <summary>The info popups (PopupInfo), with the children it uses.</summary>
-    internal static readonly string[] InfoPopups =
-    {
-        "UI/Popups/|popup{PurchaseComplete,Info}: PopupInfo", "UI/Popups/|popup{PurchaseComplete,Info}/containerBG/{labelTitle,labelDesc}: UILabel",
-        "UI/Popups/|popup{PurchaseComplete,Info}/containerBG/spriteIcon: UISprite",
-    };
-
-    // The popups the purchase chains open, with the children their Awake and setters use.
-    static readonly string[] Prefabs =
+    // The popups the purchase chains open, with the children their Awake and setters use (the
+    // legend popup's also used by PrestigeTests, the shop's by PetCharmTests).
+    internal static readonly string[] LegendComplete =
     {
         L + ": PopupLegendComplete UIPanel", L + "/containerBG: UIWidget", L + "/{ClickShieldActive,containerBG/containerNoSpecial}",
         L + "/{containerBG/labelDesc,containerBG/labelLevel,containerBG/containerSpecial/labelBonusDesc}: UILabel",
-        L + "/{spriteFlash,containerBG/spriteIcon}: UISprite", L + "/containerBG/containerSpecial/buttonYes: ButtonPurchasePerks",
+        L + "/{spriteFlash,containerBG/spriteIcon}: UISprite", L + "/containerBG/containerSpecial/buttonYes: UISprite ButtonPurchasePerks",
         L + "/containerBG/containerSpecial/buttonYes/label: UILabel",
+    };
+    internal static readonly string[] PremiumShop =
+    {
         P + ": PopupPremiumShop", P + "/{containerSale,containerTabs}: UIWidget", P + "/{containerClickShield,containerWatchAd}",
         P + "/containerItems: UIScrollView", P + "/containerItems/panelGrid: UIGrid",
         P + "/{labelDesc,labelSubtitle,containerSale/labelTitle,containerSale/labelTimeLeft}: UILabel",
@@ -37,55 +33,6 @@ public class PurchaseAdTests
         R + "/{spriteIcon,spriteShadow,labelAmount/spriteCurrencyIcon}: UISprite", R + "/buttonSelect: ButtonPremiumShopItem",
     };
 
-    static PlayerDef Player
-    {
-        get { return Game.PlayerM.CurPlayer; }
-    }
-
-    /// <summary>Places prefabs given as rows of TestGame's table ("folder/|root/child: Component(member=value) ...").</summary>
-    internal static void Place(params string[] rows)
-    {
-        MethodInfo build = typeof(TestGame).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
-        foreach (KeyValuePair<string, List<GameObject>> folder in (Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { rows }))
-        {
-            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
-        }
-    }
-
-    /// <summary>What the game logs (Debug.Log, Application.OpenURL...) while run runs.</summary>
-    internal static string Logged(Action run)
-    {
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        try
-        {
-            run();
-        }
-        finally
-        {
-            Console.SetOut(stdout);
-            stdout.Write(log);
-        }
-        return log.ToString();
-    }
-
-    /// <summary>The text of a label in a popup (path under the popup).</summary>
-    internal static string Text(GameObject popup, string path)
-    {
-        return popup.transform.Find(path).GetComponent<UILabel>().text;
-    }
-
-    /// <summary>The newest confirmation (confirmations aren't stacked as the active popup).</summary>
-    internal static GameObject Confirmation()
-    {
-        return Game.UI.uiCamera.GetComponentsInChildren<PopupConfirmation>().Last().gameObject;
-    }
-
-    internal static bool Active(GameObject popup, string path)
-    {
-        return popup.transform.Find(path).gameObject.activeSelf;
-    }
 
     /// <summary>The event the store would deliver for a paid purchase of the bundle.</summary>
     static PurchaseEventArgs Paid(string bundle)
@@ -96,10 +43,11 @@ public class PurchaseAdTests
     // Boots with the store ready (it answers a frame after Game.Start) and the popups placed.
     static void BootWithStore()
     {
-        TestGame.Boot();
-        TestGame.Step();
-        Place(InfoPopups);
-        Place(Prefabs);
+        Boot();
+        Step();
+        Place(InfoPopup);
+        Place(LegendComplete);
+        Place(PremiumShop);
     }
 
     static GameObject OpenShop(int tab)
@@ -107,7 +55,7 @@ public class PurchaseAdTests
         ButtonGoPremiumShop button = new GameObject("buttonShop").AddComponent<ButtonGoPremiumShop>();
         button.tabIndex = tab;
         button.OnClick();
-        TestGame.Step(2);
+        Step(2);
         return Game.PopupM.GetActivePopup();
     }
 
@@ -130,12 +78,12 @@ public class PurchaseAdTests
         string log = Logged(() =>
         {
             legend.transform.Find("containerBG/containerSpecial/buttonYes").GetComponent<ButtonPurchasePerks>().OnClick();
-            TestGame.Step(3);
+            Step(3);
         });
 
         Assert.Contains("[Services] Buying dq_perks1", log);
         Assert.True(legend == null);
-        Assert.Equal("Whoops!", Text(Confirmation(), "containerBG/labelTitle"));
+        Assert.Equal("Whoops!", Title("Confirmation"));
         Assert.Equal(points, Player.LegendInfo.perkPoints);
 
         Game.StoreItemM.HandlePurchaseSucceded(Paid("dq_perks1"));
@@ -176,7 +124,7 @@ public class PurchaseAdTests
         Assert.Equal(Game.Server.Settings.Shop.Tab0, Rows(shop).Select(row => row.storeItem.id).ToArray());
 
         shop.transform.Find("containerTabs/buttonTab2").GetComponent<ButtonNGUI>().OnClick();
-        TestGame.Step(2);
+        Step(2);
         CmpPremiumShopItem[] rows = Rows(shop);
         Assert.Equal(Game.Server.Settings.Shop.Tab2, rows.Select(row => row.storeItem.id).ToArray());
         Assert.Equal("Permanent Boosts", Text(shop, "labelSubtitle"));
@@ -189,7 +137,7 @@ public class PurchaseAdTests
         Game.Server.Settings.Sales = new[] { new GameSale { Active = true, Amount = 0.5f, ItemIds = new[] { 0 }, TimeRemaining = TimeSpan.FromHours(1) } };
         Game.Server.Settings.ActiveSaleIndex = 0;
         shop.GetComponent<PopupPremiumShop>().Init(0);
-        TestGame.Step(2);
+        Step(2);
         Assert.True(Active(shop, "containerSale"));
         Assert.Equal("[F9E019FF]SALE![-] 50% Bonus!", Text(shop, "containerSale/labelTitle"));
         GameObject gold = Rows(shop)[0].gameObject;
@@ -200,10 +148,9 @@ public class PurchaseAdTests
         Game.PopupM.RemoveActivePopup();
 
         UIManager.ShowNotEnoughPetOrbPopup();
-        GameObject needOrbs = Confirmation();
-        Assert.Equal("Need Orbs", Text(needOrbs, "containerBG/labelTitle"));
-        needOrbs.transform.Find("containerBG/buttonYes").GetComponent<ButtonConfirm>().OnClick();
-        TestGame.Step(2);
+        Assert.Equal("Need Orbs", Title("Confirmation"));
+        Confirm();
+        Step(2);
         Assert.Equal("Orbs 'n Tickets", Text(Game.PopupM.GetActivePopup(), "labelSubtitle"));
     }
 
@@ -220,20 +167,20 @@ public class PurchaseAdTests
         string log = Logged(() =>
         {
             Rows(shop)[1].transform.Find("buttonSelect").GetComponent<ButtonPremiumShopItem>().OnClick();
-            TestGame.Step(3);
+            Step(3);
         });
 
         Assert.Contains("[Services] Buying dq_gold2", log);
         Assert.True(Active(shop, "containerClickShield"));
-        Assert.Equal("Whoops!", Text(Confirmation(), "containerBG/labelTitle"));
+        Assert.Equal("Whoops!", Title("Confirmation"));
         Assert.Equal(gold, Player.CurrencyGold);
         Assert.Equal(0, Player.iapCounts[1]);
-        TestGame.Step(200);
+        Step(200);
         Assert.False(Active(shop, "containerClickShield"));
 
         // A permanent boost is explained first; closing the explanation buys.
         shop.GetComponent<PopupPremiumShop>().Init(2);
-        TestGame.Step(2);
+        Step(2);
         Rows(shop)[1].transform.Find("buttonSelect").GetComponent<ButtonPremiumShopItem>().OnClick();
         GameObject info = Game.PopupM.GetActivePopup();
         Assert.Equal("Double XP", Text(info, "containerBG/labelTitle"));
@@ -241,20 +188,20 @@ public class PurchaseAdTests
         log = Logged(() =>
         {
             Game.PopupM.RemoveActivePopup();
-            TestGame.Step(3);
+            Step(3);
         });
         Assert.Contains("[Services] Buying dq_doublexp", log);
         Assert.False(SaveDataManager.Settings.purchaseDoubleXP);
 
         ButtonRestorePurchases restore = new GameObject("buttonRestore").AddComponent<ButtonRestorePurchases>();
-        TestGame.Step();
+        Step();
         Assert.False(restore.gameObject.activeSelf);  // iOS only
         log = Logged(() =>
         {
             restore.OnClick();
-            TestGame.Step(2);
+            Step(2);
         });
-        Assert.Equal("Restoring", Text(Confirmation(), "containerBG/labelTitle"));
+        Assert.Equal("Restoring", Title("Confirmation"));
         Assert.Contains("Restore purchases finished: False", log);
         Assert.Equal(gold, Player.CurrencyGold);
     }
@@ -282,7 +229,7 @@ public class PurchaseAdTests
         Assert.Equal(epic + 100, Player.CurrencyEpicCoins);
         SettingsDef settings = SaveDataManager.LoadSettings();
         Assert.True(settings.purchaseRemovedAds && settings.purchaseDoubleXP && settings.purchaseEpicCoinDoubler);
-        PlayerDef saved = SaveDataManager.LoadPlayerData().Players[Game.PlayerM.CurPlayerIndex];
+        PlayerDef saved = SaveDataManager.LoadPlayerData().Players[PM.CurPlayerIndex];
         Assert.Equal(new[] { 1, 0, 0, 0, 1, 1, 1, 0, 1, 1, 1 }, saved.iapCounts.Take(11).ToArray());
         Assert.Equal(0.99f + 0.99f + 0.99f + 1.99f + 2.99f + 3.99f + 4.99f, saved.IAPTotal, 3);
     }
@@ -297,12 +244,12 @@ public class PurchaseAdTests
         int[] items = Player.ownedUseItems.ToArray();
 
         button.OnClick();
-        TestGame.Step(120);
+        Step(120);
 
         Assert.False(button.canClick);
         Assert.Equal(items, Player.ownedUseItems);
         Assert.Null(Game.PopupM.GetActivePopup());
-        Assert.Equal("Failed!", Text(Confirmation(), "containerBG/labelTitle")); // only Game.Start's sign-in notice
+        Assert.Equal("Failed!", Title("Confirmation")); // only Game.Start's sign-in notice
     }
 
     // The server's network priorities: a network that isn't ready is passed over for the first
@@ -314,8 +261,8 @@ public class PurchaseAdTests
         GameServerSettings settings = new GameServerSettings();
         settings.Platforms[0].Ads.Video = new List<E.AdNetworks> { E.AdNetworks.Chartboost };
         settings.Platforms[0].Ads.Inter = new List<E.AdNetworks> { E.AdNetworks.Admob, E.AdNetworks.Chartboost };
-        TestGame.Boot(() => TestGame.WriteServer(DateTime.UtcNow, settings));
-        TestGame.Step();
+        Boot(() => WriteServer(DateTime.UtcNow, settings));
+        Step();
         Assert.Equal(new List<E.AdNetworks> { E.AdNetworks.Chartboost }, Game.Ads.videoNetworks);
         int gold = Player.CurrencyGold;
         bool called = false;
@@ -324,10 +271,10 @@ public class PurchaseAdTests
         Assert.Equal(E.AdNetworks.Unity, Game.Ads.GetAdNetwork(AdType.Interstitial));
         Game.Ads.ShowVideoAd(false, () => called = true);
         Game.Ads.ShowInterstitial();
-        TestGame.Step(120);
+        Step(120);
 
         Assert.False(called);
-        Assert.Equal("Failed!", Text(Confirmation(), "containerBG/labelTitle")); // only Game.Start's sign-in notice
+        Assert.Equal("Failed!", Title("Confirmation")); // only Game.Start's sign-in notice
         Assert.Equal(gold, Player.CurrencyGold);
     }
 }

@@ -1,20 +1,19 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// A run: the prefabs that the run's chains load (the player, the placeholder enemy, effects,
-/// popups, frames), placed in TestGame's table style, and a run started as a map node starts one.
+/// popups), placed in TestGame's table style, and a run started as a map node starts one.
 /// </summary>
 public static class RunKit
 {
-    const string P = "Prefabs/|Player", I = "UI/Popups/|popupInfo";
-    public static readonly string[] Prefabs =
+    const string P = "Prefabs/|Player";
+    public static readonly string[] Prefabs = InfoPopup.Concat(new[]
     {
-        P + "#Player: PlayerController", P + "/{airstream,shield,fxStunned,fxPoison,fxSlow,fxGooed,fxHaste,fxDodge,dummyFXRunSmoke}",
+        P + "#Player: BoxCollider2D PlayerController", P + "/{airstream,shield,fxStunned,fxPoison,fxSlow,fxGooed,fxHaste,fxDodge,dummyFXRunSmoke}",
         P + "/charge: AudioSource", P + "/weaponPivot/weaponCol: BoxCollider2D Weapon", P + "/fxFreeze: SpriteRenderer",
         P + "/!weaponSprite: SpriteRenderer(sprite=weapon0_0) AnimatedSprite(resourcePath=Sprites/)",
         P + "/playerAnimCont: SpriteRenderer Animator PlayerAnimation",
@@ -22,99 +21,20 @@ public static class RunKit
         // Every battle object whose own prefab isn't there falls back on the placeholder enemy.
         "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
         "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/Spells/|Spell_4: Spell_4", "Prefabs/FX/|fxDustBurst", "Enviros/|enviro_1: Enviro",
-        I + ": PopupInfo", I + "/containerBG/{labelTitle,labelDesc}: UILabel", I + "/containerBG/spriteIcon: UISprite",
-    };
+    }).ToArray();
 
-    // TestGame's table builder (private there): roots by Resources folder.
-    static readonly MethodInfo build = typeof(TestGame).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
-
-    /// <summary>Builds a table of prefabs (TestGame's style) and places each root.</summary>
-    public static void Place(params string[] table)
+    /// <summary>Boots with the run's prefabs (setup may place more) and starts the mode as a map node would.</summary>
+    public static void Start(int modeId = 0, Action<PlayerDef> player = null, bool sawTutorial = true, Action setup = null)
     {
-        foreach (KeyValuePair<string, List<GameObject>> folder in (Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { table }))
-        {
-            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
-        }
-    }
-
-    /// <summary>
-    /// Builds rows (TestGame's style) under a live scene object. The test scene lacks the HUD's pet
-    /// button, which HUD.Awake looks up; it is added and the HUD woken again.
-    /// </summary>
-    public static void Attach(Transform parent, params string[] rows)
-    {
-        foreach (GameObject root in ((Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { rows }))[""])
-        {
-            root.transform.SetParent(parent);
-            root.SetActive(true);
-        }
-    }
-
-    static readonly MethodInfo expand = typeof(TestGame).GetMethod("Expand", BindingFlags.NonPublic | BindingFlags.Static);
-    static readonly MethodInfo node = typeof(TestGame).GetMethod("Node", BindingFlags.NonPublic | BindingFlags.Static);
-    static readonly MethodInfo add = typeof(TestGame).GetMethod("Add", BindingFlags.NonPublic | BindingFlags.Static);
-
-    /// <summary>
-    /// Scene rows (TestGame's style) added to the live scene: missing objects are created under
-    /// their live parents and missing components added, for what the test scene lacks.
-    /// </summary>
-    public static void Scene(params string[] rows)
-    {
-        foreach (string row in rows)
-        {
-            string[] parts = row.Split(new[] { ": " }, 2, StringSplitOptions.None);
-            foreach (string path in (IEnumerable<string>)expand.Invoke(null, new object[] { parts[0] }))
-            {
-                List<GameObject> roots = new List<GameObject> { GameObject.Find(path.Split('/')[0]) };
-                GameObject go = (GameObject)node.Invoke(null, new object[] { path, roots });
-                foreach (string comp in parts.Length > 1 ? parts[1].Split(' ') : new string[0])
-                {
-                    add.Invoke(null, new object[] { go, comp });
-                }
-            }
-        }
-    }
-
-    /// <summary>Places n blank sprites where LoadAll finds them as the frames at path.</summary>
-    public static void Frames(string path, int n = 4)
-    {
-        for (int i = 0; i < n; i++)
-        {
-            Resources.Place(path + "/" + i, Resources.Load<Sprite>(path + "_" + i));
-        }
-    }
-
-    /// <summary>A Unity message the physics stand-in never sends (OnTriggerEnter2D...).</summary>
-    public static void Send(Component to, string message, params object[] args)
-    {
-        to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(to, args);
-    }
-
-    /// <summary>Boots with the run's prefabs and starts the mode as a map node would.</summary>
-    public static void Start(int modeId = 0, Action<PlayerDef> player = null, bool sawTutorial = true)
-    {
-        TestGame.Boot(() =>
-        {
-            Place(Prefabs);
-            Frames("Sprites/FX/fxCoinGold");
-            Frames("Sprites/weapon0");
-        });
-        Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonPet/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite");
-        Game.UI.hud.Awake();
-        // What the game over panel's Init reads and the test scene lacks.
-        Scene("UI Root/Camera/panelGameOver/{containerWatchAd,containerTips,containerButtons}: UIWidget",
-            "UI Root/Camera/panelGameOver/containerQuest/labelTitle: UILabel");
-        // Pickups left behind are pooled at the death line, below the screen (the test scene's is
-        // at the origin, where the player still climbs to its spot).
-        Game.dummyDeath.position = new Vector3(0, -5, 0);
-        PlayerDef pd = Game.PlayerM.CurPlayer;
+        Boot(setup, Prefabs);
+        PlayerDef pd = Player;
         pd.sawTutorial = sawTutorial;
         if (player != null)
         {
             player(pd);
         }
         Game.StartGame(Game.Data.gameModes.gameModeData[modeId]);
-        TestGame.Step();
+        Step();
     }
 
     /// <summary>
@@ -125,7 +45,7 @@ public static class RunKit
     {
         Game.LevelM.Stop();
         Game.CleanUp();
-        Game.PlayerM.StatusEffectBuff(E.Attribs.Dodge, -1, false);
+        PM.StatusEffectBuff(E.Attribs.Dodge, -1, false);
     }
 
     /// <summary>An enemy of that kind, spawned at the top of the screen.</summary>
@@ -137,10 +57,6 @@ public static class RunKit
 
 public class RunTests
 {
-    static PlayerManager PM
-    {
-        get { return Game.PlayerM; }
-    }
 
     // Job 15: StartGame shows the HUD, sets up the level, spawns the player, uses the loadout
     // (items, then a real cast of each spell), caches the attributes and starts the clock.
@@ -170,14 +86,14 @@ public class RunTests
     {
         RunKit.Start();
         float dash = PM.dashTime, distance = PM.distance;
-        TestGame.Step(10);
+        Step(10);
         Assert.True(PM.dashTime > dash && PM.distance > distance);
 
         Game.Clock.Pause();
         dash = PM.dashTime;
         distance = PM.distance;
         float time = Game.Clock.time;
-        TestGame.Step(10);
+        Step(10);
         Assert.Equal(dash, PM.dashTime);
         Assert.Equal(distance, PM.distance);
         Assert.True(Game.Clock.time > time);
@@ -190,20 +106,20 @@ public class RunTests
     {
         RunKit.Start(0, null, false);
         Assert.Null(Game.LevelM.curLevelDef);
-        TestGame.Step(200);
+        Step(200);
         Assert.Equal(UIManager.Panels.Instructions, Game.UI.curPanel);
         Assert.True(Game.instructionsActive);
 
         PM.Controller.ChargeAttack(2); // not the current step
         PM.Controller.ArenaAttack();
-        TestGame.Step(70);
+        Step(70);
         PM.Controller.ArenaBlock();
-        TestGame.Step(40);
+        Step(40);
         Assert.Equal(UIManager.Panels.Instructions, Game.UI.curPanel);
         PM.Controller.ChargeAttack(2);
 
         Assert.False(Game.instructionsActive);
-        Assert.True(PM.CurPlayer.sawTutorial);
+        Assert.True(Player.sawTutorial);
         Assert.Equal(UIManager.Panels.HUD, Game.UI.curPanel);
         Assert.Same(Game.LevelM.levelData.levelData[0], Game.LevelM.curLevelDef);
     }
@@ -220,7 +136,7 @@ public class RunTests
         Game.LevelM.enemiesAtPlayer = 2;
         float run = PM.runStats[0];
 
-        TestGame.Step(1, 0.1f);
+        Step(1, 0.1f);
 
         Assert.Equal(10 - 3 - 2 * 1.85f, PM.Controller.curSpeed, 3);
         Assert.Equal(22 + 3.3f * 0.1f / 2, PM.distance, 3);
@@ -229,7 +145,7 @@ public class RunTests
         Assert.False(PM.didNewBestEffect);
 
         PM.distance = 30;
-        TestGame.Step();
+        Step();
         Assert.True(PM.didNewBestEffect);
         Assert.Equal(PlayerState.Cheer, PM.Controller.CurrentState);
     }
@@ -246,14 +162,14 @@ public class RunTests
         float hp = ogre.GetLife();
 
         PM.Controller.ArenaAttack();
-        RunKit.Send(PM.Controller.weaponScripts, "OnTriggerEnter2D", ogre.collider);
-        TestGame.Step();
+        Send(PM.Controller.weaponScripts, "OnTriggerEnter2D", ogre.collider);
+        Step();
         Assert.InRange(hp - ogre.GetLife(), 6 * 0.9f, 6 * 1.1f);
 
         hp = ogre.GetLife();
         PM.Controller.ChargeAttack(1);
-        RunKit.Send(UnityEngine.Object.FindObjectOfType<ChargeAttack>(), "OnTriggerEnter2D", ogre.collider);
-        TestGame.Step();
+        Send(UnityEngine.Object.FindObjectOfType<ChargeAttack>(), "OnTriggerEnter2D", ogre.collider);
+        Step();
         Assert.Equal(hp - 10 * 0.25f, ogre.GetLife(), 3);
 
         hp = ogre.GetLife();
@@ -261,22 +177,22 @@ public class RunTests
         ChargeAoEDamage area = new GameObject("area").AddComponent<ChargeAoEDamage>();
         for (int i = 0; i < 35; i++)
         {
-            TestGame.Step();
-            RunKit.Send(area, "OnTriggerStay2D", ogre.collider);
+            Step();
+            Send(area, "OnTriggerStay2D", ogre.collider);
         }
-        TestGame.Step();
+        Step();
         Assert.Equal(hp - 3, ogre.GetLife(), 3);
 
         hp = ogre.GetLife();
         float stamina = PM.stamina;
         PM.Controller.ArenaBlock();
-        TestGame.Step();
+        Step();
         Assert.True(PM.Controller.isBlocking);
         Assert.True(ogre.AttackPlayer());
-        TestGame.Step();
+        Step();
         Assert.Equal(stamina, PM.stamina);
         Assert.Equal(hp - PM.GetAttribValue(E.Attribs.BlockDamage), ogre.GetLife(), 3);
-        TestGame.Step(40);
+        Step(40);
         Assert.False(PM.Controller.isBlocking);
     }
 
@@ -286,7 +202,7 @@ public class RunTests
     {
         RunKit.Start(6);
         PM.Controller.ArenaBlock();
-        TestGame.Step();
+        Step();
         Assert.False(PM.Controller.isBlocking);
 
         float stamina = PM.stamina;
@@ -356,13 +272,13 @@ public class RunTests
         coin.SetValue(new CollectItemDef(E.CollectItemTypes.Gold, 7, 0));
         CollectItem orb = Game.GetGeneric<CollectItem>("CollectItem", PM.goPlayer.transform.position, Quaternion.identity);
         orb.SetValue(new CollectItemDef(E.CollectItemTypes.PetOrb, 2, 0));
-        int orbs = PM.CurPlayer.PetInfo.PetOrbs;
+        int orbs = Player.PetInfo.PetOrbs;
 
-        TestGame.Step(120);
+        Step(120);
         Assert.False(coin.gameObject.activeSelf || orb.gameObject.activeSelf);
-        Assert.Equal(orbs + 2, PM.CurPlayer.PetInfo.PetOrbs);
+        Assert.Equal(orbs + 2, Player.PetInfo.PetOrbs);
         Assert.Equal(7, PM.gold + PM.totaledGoldAccum);
-        TestGame.Step(60);
+        Step(60);
         Assert.Equal(7, PM.gold);
     }
 
@@ -372,22 +288,22 @@ public class RunTests
     public void XPRaisesLevelsAndSkillPoints()
     {
         RunKit.Start();
-        int points = PM.CurPlayer.skillPoints;
+        int points = Player.skillPoints;
         PM.ModifyXP(GameDetails.xpLevels[0] + GameDetails.xpLevels[1] + 5);
-        Assert.Equal(3, PM.CurPlayer.level);
-        Assert.Equal(points + 6, PM.CurPlayer.skillPoints);
-        Assert.Equal(5, PM.CurPlayer.xp);
+        Assert.Equal(3, Player.level);
+        Assert.Equal(points + 6, Player.skillPoints);
+        Assert.Equal(5, Player.xp);
         Assert.True(Game.Clock.isPaused);
         Game.PopupM.RemoveActivePopup();
         Assert.False(Game.Clock.isPaused);
 
         SaveDataManager.Settings.purchaseDoubleXP = true;
         PM.ModifyXP(10);
-        Assert.Equal(25, PM.CurPlayer.xp);
+        Assert.Equal(25, Player.xp);
 
-        PM.CurPlayer.level = GameDetails.maxLevel + 1;
+        Player.level = GameDetails.maxLevel + 1;
         PM.ModifyXP(1000);
-        Assert.Equal(25, PM.CurPlayer.xp);
+        Assert.Equal(25, Player.xp);
     }
 
     // Job 22: the level-up popup holds the clock while open; its skills button opens the skills
@@ -396,10 +312,10 @@ public class RunTests
     public void LevelUpPopupPausesAndOpensSkills()
     {
         RunKit.Start();
-        RunKit.Place("UI/Popups/|popupLevelUp: PopupLevelUp", "UI/Popups/|popupLevelUp/buttonSkills: UISprite ButtonLevelUpSkills",
+        Place("UI/Popups/|popupLevelUp: PopupLevelUp", "UI/Popups/|popupLevelUp/buttonSkills: UISprite ButtonLevelUpSkills",
             "UI/Popups/|popupLevelUp/buttonClose: UISprite ButtonLevelUpClose", "UI/Popups/|popupSkills");
         GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.LevelUp);
-        TestGame.Step();
+        Step();
         Assert.True(Game.Clock.isPaused);
 
         popup.GetComponentInChildren<ButtonLevelUpSkills>().OnClick();
@@ -417,14 +333,14 @@ public class RunTests
     {
         RunKit.Start();
         PM.ModifyGold(12);
-        TestGame.Step(61);
+        Step(61);
         PM.TakeDamage(new DamageDef(null, 100, (int)E.DamageType.Special));
         Assert.True(PM.isDying);
-        TestGame.Step(300);
+        Step(300);
         Assert.False(PM.isAlive);
         Assert.False(Game.playerActive);
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
-        Assert.Equal(12, PM.CurPlayer.CurrencyGold);
+        Assert.Equal(12, Player.CurrencyGold);
     }
 
     // Job 23: with a revive chance the fatal hit revives the player with ReviveStamina.
@@ -435,7 +351,7 @@ public class RunTests
         PM.StatusEffectBuff(E.Attribs.ReviveChance, 100, false);
         PM.StatusEffectBuff(E.Attribs.ReviveStamina, 8, false);
         PM.TakeDamage(new DamageDef(null, 100, (int)E.DamageType.Special));
-        TestGame.Step(60);
+        Step(60);
         Assert.True(PM.isAlive && !PM.isDying);
         Assert.Equal(1, PM.reviveCount);
         Assert.Equal(8, PM.stamina, 3);
@@ -447,21 +363,20 @@ public class RunTests
     public void QuitEndsTheRunAndPauseHoldsTheClock()
     {
         RunKit.Start();
-        RunKit.Place("UI/Popups/|popupPause: PopupPause");
+        Place("UI/Popups/|popupPause: PopupPause");
         Game.PopupM.SetActivePopup(E.PopupList.Pause);
-        TestGame.Step();
+        Step();
         Assert.True(Game.Clock.isPaused);
         Input.Click();
-        TestGame.Step();
+        Step();
         Assert.False(Game.Clock.isPaused);
         Assert.Null(Game.PopupM.GetActivePopup());
 
-        RunKit.Attach(Game.UI.hud.transform, "buttonQuit: UISprite ButtonQuit");
         PM.StatusEffectBuff(E.Attribs.ReviveChance, 100, false);
-        Game.UI.hud.transform.Find("buttonQuit").GetComponent<ButtonQuit>().OnClick();
-        UnityEngine.Object.FindObjectsOfType<PopupConfirmation>().Last().GetComponentInChildren<ButtonConfirm>().OnClick();
+        Attach("panelHUD", "buttonQuit: UISprite ButtonQuit").Find("buttonQuit").GetComponent<ButtonQuit>().OnClick();
+        Confirm();
         Assert.True(PM.quitLast && PM.isDying);
-        TestGame.Step(300);
+        Step(300);
         Assert.Equal(0, PM.reviveCount);
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
     }

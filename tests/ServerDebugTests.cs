@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// The minigame, options, server settings, cloud saves and the debug cheats (jobs 67-71).
@@ -15,18 +15,12 @@ public class ServerDebugTests
     static readonly string[] Range =
     {
         "Enviros/|enviro_7: Enviro", "Enviros/|enviro_7/target: BoxCollider2D TargetRange(arrowPrefab=Prefabs/TargetArrow,totalArrows=2)",
-        "UI/WorldMap/|cmpContainerChestTier0/chestClosed: TweenRotation", "UI/WorldMap/|cmpContainerChestTier0/{chestSparkle,chestBottom,chestMid,chestTop,spriteShine}",
     };
     static readonly string[] ArrowGame =
     {
         "{containerArrows,containerTime,containerScore,containerText}: UIWidget UIObject", "containerTime/spriteTimeFill: UISprite",
         "{containerArrows/labelArrows,containerTime/labelTime,containerScore/labelScore,containerText/label,containerText/label/labelShadow}: UILabel",
     };
-
-    static string Label(Transform root, string path)
-    {
-        return root.Find(path).GetComponent<UILabel>().text;
-    }
 
     // Job 67: the target range minigame, started from its map node: taps shoot arrows, a hit on the
     // target scores; the round ends when the arrows are spent or the time runs out, with the
@@ -35,48 +29,45 @@ public class ServerDebugTests
     public void TargetRangeShootsScoresAndEnds()
     {
         MapKit.Boot(true);
-        RunKit.Place((string[])typeof(GameOverTests).GetField("Popups", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null));
-        RunKit.Place(Arrow);
-        RunKit.Place(Range);
-        Transform game = Game.UI.panelMinigame.transform.Find("cmpMinigame0");
-        RunKit.Attach(game, ArrowGame);
-        Game.UI.hud.gameObject.SetActive(true); // the scene wakes the HUD's pet button when it loads
-        Game.UI.hud.gameObject.SetActive(false);
+        Place(GameOverTests.Popups);
+        Place(Arrow);
+        Place(Range);
+        Transform game = Attach("panelMinigame/cmpMinigame0", ArrowGame);
         MapNodeDef node = Game.MapM.GetMapNodeByID(6);
-        MapKit.Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[7], node));
-        TestGame.Step();
+        Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[7], node));
+        Step();
 
         TargetRange range = UnityEngine.Object.FindObjectOfType<TargetRange>();
         Assert.Equal(UIManager.Panels.Minigame, Game.UI.curPanel);
         Assert.True(game.gameObject.activeSelf);
-        Assert.Equal(new[] { "x2", "30", "0", "Ready?" }, new[] { "containerArrows/labelArrows", "containerTime/labelTime", "containerScore/labelScore", "containerText/label" }.Select(p => Label(game, p)));
+        Assert.Equal(new[] { "x2", "30", "0", "Ready?" }, new[] { "containerArrows/labelArrows", "containerTime/labelTime", "containerScore/labelScore", "containerText/label" }.Select(p => Text(game, p)));
 
         Input.Click();
-        TestGame.Step();
+        Step();
         TargetRangeArrow arrow = UnityEngine.Object.FindObjectOfType<TargetRangeArrow>();
-        Assert.Equal("x1", Label(game, "containerArrows/labelArrows"));
-        MapKit.Do(() => typeof(TargetRange).GetMethod("OnTriggerEnter2D", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(range, new object[] { arrow.GetComponent<Collider2D>() }));
-        Assert.Equal("1", Label(game, "containerScore/labelScore"));
+        Assert.Equal("x1", Text(game, "containerArrows/labelArrows"));
+        Do(() => Send(range, "OnTriggerEnter2D", arrow.GetComponent<Collider2D>()));
+        Assert.Equal("1", Text(game, "containerScore/labelScore"));
         Assert.Equal(Vector3.zero, arrow.Velocity);
 
         Input.Click();
-        TestGame.Step();
+        Step();
         Input.Click();
-        TestGame.Step(); // no arrows left: the count flashes red
+        Step(); // no arrows left: the count flashes red
         Assert.Equal(Color.red, game.Find("containerArrows/labelArrows").GetComponent<UILabel>().color);
-        TestGame.Step(205, 0.05f); // the last arrow flies out (10 s)
-        Assert.Equal("Out of arrows!", Label(game, "containerText/label"));
+        Step(205, 0.05f); // the last arrow flies out (10 s)
+        Assert.Equal("Out of arrows!", Text(game, "containerText/label"));
         Assert.False(Game.playerActive);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.MapInfo.modeCompleted[7]);
+        Assert.Equal(1, Player.MapInfo.modeCompleted[7]);
 
         // again, without shooting: the last five seconds flash, then the time is up
-        MapKit.Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[7], node));
-        TestGame.Step(522, 0.05f);
-        Assert.Equal("4", Label(game, "containerTime/labelTime"));
+        Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[7], node));
+        Step(522, 0.05f);
+        Assert.Equal("4", Text(game, "containerTime/labelTime"));
         Assert.Equal(Color.red, game.Find("containerTime/labelTime").GetComponent<UILabel>().color);
-        TestGame.Step(100, 0.05f);
-        Assert.Equal("Time's up!", Label(game, "containerText/label"));
-        Assert.Equal(2, Game.PlayerM.CurPlayer.MapInfo.modeCompleted[7]);
+        Step(100, 0.05f);
+        Assert.Equal("Time's up!", Text(game, "containerText/label"));
+        Assert.Equal(2, Player.MapInfo.modeCompleted[7]);
     }
 
     // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
@@ -85,25 +76,25 @@ public class ServerDebugTests
     public void OptionTogglesAndOkay()
     {
         RunKit.Start();
-        RunKit.Place(StartSaveTests.OptionsPopup);
+        Place(StartSaveTests.OptionsPopup);
         Resources.Load<GameObject>("UI/Popups/popupOptions").GetComponentInChildren<ButtonOptionToggles>(true).option = E.MoreOptions.ShowDebugInfo;
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
-        TestGame.Step();
+        Step();
 
-        MapKit.Do(options.GetComponentInChildren<ButtonOptionToggles>().OnClick);
-        MapKit.Do(options.GetComponentInChildren<ButtonShowStory>().OnClick);
-        Assert.True(Game.PlayerM.GetSettingsValue(E.MoreOptions.ShowDebugInfo));
-        Assert.True(Game.PlayerM.CurPlayer.showStory);
-        Assert.True(options.transform.Find("story/spriteChecked").gameObject.activeSelf);
+        Do(options.GetComponentInChildren<ButtonOptionToggles>().OnClick);
+        Do(options.GetComponentInChildren<ButtonShowStory>().OnClick);
+        Assert.True(PM.GetSettingsValue(E.MoreOptions.ShowDebugInfo));
+        Assert.True(Player.showStory);
+        Assert.True(Active(options, "story/spriteChecked"));
 
         SaveDataManager.SetKey(SaveDataManager.DataKey.musicVolume, 0.1f);
         SaveDataManager.SetKey(SaveDataManager.DataKey.sfxVolume, 0.2f);
         Assert.Equal(0.1f, Game.SoundM.MusicVolume);
         Assert.Equal(0.2f, AudioListener.volume);
-        MapKit.Do(options.GetComponentInChildren<ButtonOptionsOkay>().OnClick);
+        Do(options.GetComponentInChildren<ButtonOptionsOkay>().OnClick);
         Assert.Equal(0.1f, SaveDataManager.LoadSettings().musicVolume);
         Assert.Null(Game.PopupM.GetActivePopup());
-        Assert.True(Game.UI.hud.transform.Find("labelDebug").gameObject.activeSelf);
+        Assert.True(Active(Game.UI.hud, "labelDebug"));
     }
 
     // The popups that the server's settings open.
@@ -135,18 +126,18 @@ public class ServerDebugTests
     [Fact]
     public void ServerSettingsShowNewsOnceUpdateSalePromoAndDungeon()
     {
-        Game game = TestGame.Boot(() =>
+        Game game = Boot(() =>
         {
-            TestGame.WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), ServerSettings());
-            RunKit.Place(StartSaveTests.InfoPopup);
-            RunKit.Place(ServerPopups);
+            WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), ServerSettings());
+            Place(InfoPopup);
+            Place(ServerPopups);
         });
         SaveDataManager.SaveData.Players[1].DungeonInfo.AccumulatedDistance = 50;
-        TestGame.Step(3);
+        Step(3);
 
-        Assert.Equal("Hello", Game.UI.uiCamera.transform.Find("popupNews/containerBG/scrollView/labelDesc").GetComponent<UILabel>().text);
-        Assert.Equal("v2.0.0 Available!", Game.UI.uiCamera.transform.Find("popupInfo/containerBG/labelTitle").GetComponent<UILabel>().text);
-        Assert.Equal("25% Bonus Sale on Now!", Game.UI.uiCamera.transform.Find("popupSaleActive/containerBG/labelTitle").GetComponent<UILabel>().text);
+        Assert.Equal("Hello", Find<UILabel>("popupNews/containerBG/scrollView/labelDesc").text);
+        Assert.Equal("v2.0.0 Available!", Find<UILabel>("popupInfo/containerBG/labelTitle").text);
+        Assert.Equal("25% Bonus Sale on Now!", Find<UILabel>("popupSaleActive/containerBG/labelTitle").text);
         Assert.Equal(5, SaveDataManager.Settings.lastNotificationId);
         Assert.Equal(new List<E.AdNetworks> { E.AdNetworks.Admob, E.AdNetworks.Unity }, Game.Ads.interNetworks);
         Assert.True(Game.UI.hud.containerPromo.activeSelf);
@@ -155,14 +146,13 @@ public class ServerDebugTests
         Assert.Equal(122, Game.DailyDungeon.itemId);
 
         // the settings again (the next start): the news isn't shown twice
-        MethodInfo handle = typeof(Game).GetMethod("HandleServerSettings", BindingFlags.NonPublic | BindingFlags.Instance);
-        Game.Server.Init((Action<GameServerSettings, bool, DownloadFailureReason>)handle.CreateDelegate(typeof(Action<GameServerSettings, bool, DownloadFailureReason>), game));
-        TestGame.Step(3);
-        Assert.Equal(1, StartSaveTests.Popups("popupNews"));
-        Assert.Equal(2, StartSaveTests.Popups("popupInfo"));
+        Game.Server.Init((settings, ok, reason) => Send(game, "HandleServerSettings", settings, ok, reason));
+        Step(3);
+        Assert.Equal(1, Popups("News"));
+        Assert.Equal(2, Popups("Info"));
 
-        TestGame.Boot(() => RunKit.Place(StartSaveTests.InfoPopup));
-        TestGame.Step(3);
+        Boot(() => Place(InfoPopup));
+        Step(3);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.False(Game.UI.hud.containerPromo.activeSelf);
         Assert.Null(Game.DailyDungeon);
@@ -174,13 +164,13 @@ public class ServerDebugTests
     [Fact]
     public void CloudSaveStaysLocalAndCloudDataReplacesSaves()
     {
-        TestGame.Boot();
+        Boot();
         bool called = false;
         TinyGPS.OnLoadDataSuccess = data => called = true;
         TinyGPS.OnSaveFileOpenFail = () => called = true;
-        Game.PlayerM.CurPlayer.level = 4;
+        Player.level = 4;
         string cloud = Convert.ToBase64String(SaveDataManager.SaveToBytes());
-        Game.PlayerM.CurPlayer.level = 6;
+        Player.level = 6;
         SaveDataManager.SavePlayerData(true);
         TinyGPS.SaveToCloud("PlayerData");
         TinyGPS.LoadFromCloud("PlayerData");
@@ -188,29 +178,16 @@ public class ServerDebugTests
         Assert.Equal(6, StartSaveTests.Saved(0).level);
 
         SaveDataManager.LoadDataFromCloud(cloud);
-        Assert.Equal(4, Game.PlayerM.CurPlayer.level);
+        Assert.Equal(4, Player.level);
         Assert.Equal(4, StartSaveTests.Saved(0).level);
     }
 
-    // The cheats popup, the prestige tab with its test buttons, and the perk icon it lists.
+    // The cheats popup, and the perk icon that the prestige tab lists.
     const string K = "UI/Popups/|popupCheats";
-    static readonly string[] Cheats =
+    static readonly string[] Cheats = PrestigeTests.PerkIcon.Concat(new[]
     {
         K + ": PopupCheats", K + "/{containerXP,containerCurrency}/{buttonSm,buttonLg,buttonSub}: ButtonNGUI", K + "/containerSpecialUnlocks/button: ButtonNGUI",
-        "UI/Cmps/|cmpPerkIcon: ButtonNGUI CmpPerkIcon", "UI/Cmps/|cmpPerkIcon/{spriteIcon,spriteSelected,spriteLock}: UISprite", "UI/Cmps/|cmpPerkIcon/spriteLock/labelLevel: UILabel",
-    };
-    static readonly string[] PrestigeTab =
-    {
-        "{containerLevel,containerLegend,containerPerkInfo}", "containerPerks: UIScrollView", "containerPerks/panelGrid: UIGrid",
-        "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonTest,buttonTest1,buttonTest2}: ButtonNGUI", "containerLevel/spriteLevelFrame: UISprite",
-        "{containerLegend/labelCant,containerLegend/buttonLegend/labelLegend,containerLevel/labelLevel,containerLevel/labelPoints,containerPerkInfo/buttonPerk/label}: UILabel",
-        "containerPerkInfo/{labelDesc,labelLevel,labelName,labelReqLegend,labelMaxed}: UILabel", "containerPerkInfo/labelPoints: UILabel TweenAlpha",
-    };
-
-    static void Click(Transform root, string path)
-    {
-        MapKit.Click(root.Find(path).GetComponent<ButtonNGUI>());
-    }
+    }).ToArray();
 
     // Job 71: outside a debug build the cheats popup closes itself, the prestige tab's test buttons
     // and ClearAllKeys do nothing; in a debug build they change the currencies, xp, unlocks, legend
@@ -218,22 +195,16 @@ public class ServerDebugTests
     [Fact]
     public void CheatsRunOnlyInDebugBuilds()
     {
-        TestGame.Boot();
-        RunKit.Place(StartSaveTests.InfoPopup);
-        RunKit.Place(Cheats);
+        Boot();
+        Place(InfoPopup);
+        Place(Cheats);
         Transform prestige = Game.UI.panelPlayer.transform.Find("containerMain/containerActive/cmpPrestige");
-        RunKit.Attach(prestige, PrestigeTab);
-        StartSaveTests.AttachCharacterTab();
-        PlayerDef player = Game.PlayerM.CurPlayer;
-        using (Context ctx = Context.Get())
-        {
-            ctx["Tab"] = (int)E.PlayerTabs.Prestige;
-            MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.Player, ctx));
-        }
+        PlayerDef player = Player;
+        ShowTab(E.PlayerTabs.Prestige);
         Assert.True(prestige.gameObject.activeSelf);
 
         GameObject cheats = Game.PopupM.SetActivePopup(E.PopupList.Cheats);
-        TestGame.Step();
+        Step();
         Assert.True(cheats == null);
         Click(prestige, "buttonTest");
         Click(prestige, "buttonTest2");
@@ -241,11 +212,11 @@ public class ServerDebugTests
         Assert.Equal(0, player.LegendInfo.legendLevel);
         player.level = 5;
         SaveDataManager.ClearAllKeys();
-        Assert.Equal(5, Game.PlayerM.CurPlayer.level);
+        Assert.Equal(5, Player.level);
 
         GameDetails.isDebug = true;
         Transform popup = Game.PopupM.SetActivePopup(E.PopupList.Cheats).transform;
-        TestGame.Step();
+        Step();
         Click(popup, "containerCurrency/buttonSm");
         Assert.Equal(new[] { 5000, 500, 100, 100 }, new[] { player.CurrencyGold, player.CurrencyEpicCoins, player.CurrencyChallengeTickets, player.PetInfo.PetOrbs });
         Click(popup, "containerCurrency/buttonSub");
@@ -263,14 +234,14 @@ public class ServerDebugTests
 
         player.PetInfo.petLevels[0] = 2;
         player.KeyItemInfo.keyItemLevels[2] = 1;
-        MapKit.Click(new GameObject("testPets").AddComponent<testPets>());
-        MapKit.Click(new GameObject("testKeyItems1").AddComponent<testKeyItems1>());
+        Click(new GameObject("testPets").AddComponent<testPets>());
+        Click(new GameObject("testKeyItems1").AddComponent<testKeyItems1>());
         Assert.Equal(0, player.PetInfo.petLevels[0]);
         Assert.Equal(0, player.KeyItemInfo.keyItemLevels[2]);
         Assert.Equal(UIManager.Panels.Player, Game.UI.curPanel);
 
         SaveDataManager.ClearAllKeys();
-        Assert.Equal(1, Game.PlayerM.CurPlayer.level);
+        Assert.Equal(1, Player.level);
     }
 
     // Job 71: the level's debug damage hits every enemy only in a debug build.
@@ -279,13 +250,13 @@ public class ServerDebugTests
     {
         RunKit.Start();
         Enemy enemy = Game.LevelM.SpawnSpecific(5).enemy;
-        MapKit.Do(() => Game.LevelM.DEBUGDamageAll(100000));
-        TestGame.Step(2);
+        Do(() => Game.LevelM.DEBUGDamageAll(100000));
+        Step(2);
         Assert.True(enemy.isAlive);
 
         GameDetails.isDebug = true;
-        MapKit.Do(() => Game.LevelM.DEBUGDamageAll(100000));
-        TestGame.Step(2);
+        Do(() => Game.LevelM.DEBUGDamageAll(100000));
+        Step(2);
         Assert.False(enemy.isAlive);
     }
 }

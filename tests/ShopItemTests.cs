@@ -1,106 +1,24 @@
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
-/// The screens the shop, pet and legend buttons act through, built in TestGame's table style: popup
-/// and cell prefabs placed where the code loads them, and children added to the scene's panels.
+/// The screens the shop, item and attribute buttons act through: popup and cell prefabs placed
+/// where the code loads them, and children added to the scene's panels, in TestGame's table style.
 /// </summary>
-public static class ScreenKit
-{
-    /// <summary>The info popup that tips and found items open.</summary>
-    public static readonly string[] InfoPopup =
-    {
-        "UI/Popups/|popupInfo: PopupInfo", "UI/Popups/|popupInfo/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupInfo/containerBG/spriteIcon: UISprite",
-    };
-
-    // TestGame's table builder (private there): roots by Resources folder.
-    static readonly MethodInfo build = typeof(TestGame).GetMethod("Build", BindingFlags.NonPublic | BindingFlags.Static);
-
-    static Dictionary<string, List<GameObject>> Build(string[] table)
-    {
-        return (Dictionary<string, List<GameObject>>)build.Invoke(null, new object[] { table });
-    }
-
-    /// <summary>Builds prefabs ("folder/|root/child: ...") and places each root.</summary>
-    public static void Place(params string[] table)
-    {
-        foreach (KeyValuePair<string, List<GameObject>> folder in Build(table))
-        {
-            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
-        }
-    }
-
-    /// <summary>Builds rows under a scene object (path below "UI Root/Camera/") and returns it.</summary>
-    public static GameObject Under(string path, params string[] rows)
-    {
-        Transform parent = GameObject.Find("UI Root").transform.Find("Camera/" + path);
-        foreach (GameObject root in Build(rows)[""])
-        {
-            root.transform.SetParent(parent, false);
-            root.SetActive(true);
-        }
-        return parent.gameObject;
-    }
-
-    /// <summary>The newest open confirmation (confirmations aren't stacked as the active popup), or null.</summary>
-    public static PopupConfirmation Confirmation()
-    {
-        PopupConfirmation[] open = Object.FindObjectsOfType<PopupConfirmation>();
-        return open.Length > 0 ? open[open.Length - 1] : null;
-    }
-
-    /// <summary>The newest confirmation's title, or null when none is open.</summary>
-    public static string ConfirmationTitle()
-    {
-        PopupConfirmation popup = Confirmation();
-        return popup == null ? null : popup.transform.Find("containerBG/labelTitle").GetComponent<UILabel>().text;
-    }
-
-    /// <summary>A label's text under a component's object.</summary>
-    public static string Text(Component root, string path)
-    {
-        return root.transform.Find(path).GetComponent<UILabel>().text;
-    }
-
-    /// <summary>The player's yes on the newest confirmation.</summary>
-    public static void Confirm()
-    {
-        Confirmation().transform.Find("containerBG/buttonYes").GetComponent<ButtonConfirm>().OnClick();
-    }
-}
-
 public class ShopItemTests
 {
-    static PlayerDef Player
-    {
-        get { return Game.PlayerM.CurPlayer; }
-    }
-
-    static T Child<T>(Component root, string path)
-    {
-        return root.transform.Find(path).GetComponent<T>();
-    }
 
     // Opens a popup as its shop button does and runs a frame so it fills itself (Start).
     static T Open<T>(E.PopupList popup)
     {
         T shop = Game.PopupM.SetActivePopup(popup).GetComponent<T>();
-        TestGame.Step();
+        Step();
         return shop;
     }
 
     // ---- Use items (HUD) ----
-
-    // The HUD's item slot 0 and the dungeon's special item slot, and the pet button beside them.
-    static readonly string[] HudButtons =
-    {
-        "containerUse/{buttonItem0,buttonSpecial,buttonPet}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite",
-        "containerUse/{buttonItem0,buttonSpecial}/labelQuantity: UILabel", "containerUse/buttonItem0: UISprite ButtonHUDUseItem",
-        "containerUse/buttonSpecial: UISprite ButtonHUDUseItem(isSpecialItem=true)", "containerUse/buttonPet: UISprite ButtonHUDUsePet",
-    };
 
     // Job 36: the item button uses the slot's item (one taken from the stock, its effect, the use
     // counted) and starts the slot's cooldown, during which it does nothing; the special item
@@ -108,31 +26,29 @@ public class ShopItemTests
     [Fact]
     public void HudItemButtonsUseItemsAndStartCooldowns()
     {
-        TestGame.Boot();
-        Transform hud = ScreenKit.Under("panelHUD", HudButtons).transform;
-        Game.UI.hud.Awake(); // the HUD collects its use buttons when it wakes; these came later
+        Boot();
         Player.curUseItems[0] = 21; // Skill Point Potion: +1 skill point
         Player.ownedUseItems[21] = 2;
-        Game.PlayerM.specialItemId = 33; // Magic Ticket: +1 challenge ticket
+        PM.specialItemId = 33; // Magic Ticket: +1 challenge ticket
         Player.ownedUseItems[33] = 1;
         Game.UI.ShowPanel(UIManager.Panels.HUD);
-        Game.PlayerM.isAlive = true; // out in a run
-        ButtonHUDUseItem slot = Child<ButtonHUDUseItem>(hud, "containerUse/buttonItem0");
-        ButtonHUDUseItem special = Child<ButtonHUDUseItem>(hud, "containerUse/buttonSpecial");
+        PM.isAlive = true; // out in a run
+        ButtonHUDUseItem slot = Find<ButtonHUDUseItem>("panelHUD/buttonItem0");
+        ButtonHUDUseItem special = Find<ButtonHUDUseItem>("panelHUD/buttonSpecial");
         int points = Player.skillPoints, tickets = Player.CurrencyChallengeTickets;
 
         slot.OnClick();
         Assert.Equal(1, Player.ownedUseItems[21]);
         Assert.Equal(points + 1, Player.skillPoints);
-        Assert.Equal("1", ScreenKit.Text(slot, "labelQuantity"));
-        Assert.Equal(Game.UseItemM.GetItemCooldown(21), Game.PlayerM.GetCooldown(E.PlayerHUDActions.Item, 0));
+        Assert.Equal("1", Text(slot, "labelQuantity"));
+        Assert.Equal(Game.UseItemM.GetItemCooldown(21), PM.GetCooldown(E.PlayerHUDActions.Item, 0));
         slot.OnClick(); // cooling down
         Assert.Equal(1, Player.ownedUseItems[21]);
 
         special.OnClick();
         Assert.Equal(tickets + 1, Player.CurrencyChallengeTickets);
         Assert.Equal(1, Player.ownedUseItems[33]);
-        Assert.Equal(Game.UseItemM.GetItemCooldown(33), Game.PlayerM.specialItemCooldown);
+        Assert.Equal(Game.UseItemM.GetItemCooldown(33), PM.specialItemCooldown);
         Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.ItemsUsed]);
     }
 
@@ -140,9 +56,9 @@ public class ShopItemTests
     [Fact]
     public void BoughtItemAddsOneAndChargesOnlyPurchases()
     {
-        TestGame.Boot();
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 100);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 15);
+        Boot();
+        PM.IncreaseCurrency(E.Currency.Gold, 100);
+        PM.IncreaseCurrency(E.Currency.Epic, 15);
         UseItemDef potion = Game.UseItemM.GetItemById(0), ticket = Game.UseItemM.GetItemById(33); // 50 gold; 10 epic coins
 
         Game.UseItemM.BoughtItem(potion);
@@ -174,10 +90,10 @@ public class ShopItemTests
 
     static PopupShopGear OpenGearShop(int gold)
     {
-        TestGame.Boot();
-        ScreenKit.Place(GearShop);
-        ScreenKit.Place(ScreenKit.InfoPopup);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        Boot();
+        Place(GearShop);
+        Place(InfoPopup);
+        PM.IncreaseCurrency(E.Currency.Gold, gold);
         return Open<PopupShopGear>(E.PopupList.GearShop);
     }
 
@@ -188,8 +104,8 @@ public class ShopItemTests
 
     static void SwitchTab(PopupShopGear shop, int tab)
     {
-        Child<ButtonSelectTab>(shop, "containerTabs/buttonTab" + tab).OnClick();
-        TestGame.Step(); // the tab clears the grid, waits for the frame's end and fills it
+        Find<ButtonSelectTab>("containerTabs/buttonTab" + tab, shop).OnClick();
+        Step(); // the tab clears the grid, waits for the frame's end and fills it
     }
 
     static void SelectGear(PopupShopGear shop, int id)
@@ -205,27 +121,27 @@ public class ShopItemTests
     {
         PopupShopGear shop = OpenGearShop(0);
         Assert.Equal(new[] { 0, 1, 2, 4, 3, 5, 6 }, Listed(shop));
-        Assert.Equal("Wooden Sword", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+        Assert.Equal("Wooden Sword", Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
 
         SwitchTab(shop, 1);
         Assert.Equal(new[] { 8, 9, 10, 12, 11 }, Listed(shop));
-        Assert.Equal("Cloth Tunic", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+        Assert.Equal("Cloth Tunic", Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
         SelectGear(shop, 11);
-        Assert.Equal("Plate Armor", ScreenKit.Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
-        Assert.True(shop.gridIcons[shop.selectedID].transform.Find("spriteSelected").gameObject.activeSelf);
+        Assert.Equal("Plate Armor", Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
+        Assert.True(Active(shop.gridIcons[shop.selectedID], "spriteSelected"));
         Assert.Equal(11, shop.gridIcons[shop.selectedID].GetComponent<CmpShopGearIcon>().id);
 
         SwitchTab(shop, 2);
         Assert.Equal(new[] { 24, 14, 15, 16, 19, 17, 18 }, Listed(shop));
         SwitchTab(shop, 3);
         Assert.Equal(new[] { 7, 13, 20 }, Listed(shop));
-        Assert.Equal("Epic Shop", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "containerBG/labelTitle"));
+        Assert.Equal("Epic Shop", Text(Game.PopupM.GetActivePopup(), "containerBG/labelTitle"));
         Assert.Equal(1, Player.achievementProgress[32]);
         Game.PopupM.RemoveActivePopup();
 
         SwitchTab(shop, 4);
         Assert.Equal(Enumerable.Range(120, 10).ToArray(), Listed(shop));
-        Assert.False(shop.transform.Find("containerInfo/cmpShopGearInfo/buttonBuy").gameObject.activeSelf);
+        Assert.False(Active(shop, "containerInfo/cmpShopGearInfo/buttonBuy"));
     }
 
     // Job 43: buying takes the gold, owns the gear and wears it in its slot; the same button then
@@ -236,13 +152,13 @@ public class ShopItemTests
         PopupShopGear shop = OpenGearShop(1000);
         SwitchTab(shop, 1);
         SelectGear(shop, 9); // Leather Armor: 600 gold
-        ButtonBuyGear buy = Child<ButtonBuyGear>(shop, "containerInfo/cmpShopGearInfo/buttonBuy");
+        ButtonBuyGear buy = Find<ButtonBuyGear>("containerInfo/cmpShopGearInfo/buttonBuy", shop);
 
         buy.OnClick();
         Assert.True(Player.ownedGear[9]);
         Assert.Equal(400, Player.CurrencyGold);
         Assert.Equal(9, Player.curGear[2].id);
-        Assert.Equal("Unequip", ScreenKit.Text(buy, "labelEquip"));
+        Assert.Equal("Unequip", Text(buy, "labelEquip"));
         buy.OnClick();
         Assert.Null(Player.curGear[2]);
         buy.OnClick();
@@ -252,11 +168,11 @@ public class ShopItemTests
         buy.OnClick();
         Assert.False(Player.ownedGear[10]);
         Assert.Equal(400, Player.CurrencyGold);
-        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+        Assert.Equal("Need Gold", Title("Confirmation"));
 
-        Child<ButtonShopGearClose>(shop, "buttonClose").OnClick();
+        Find<ButtonShopGearClose>("buttonClose", shop).OnClick();
         Assert.Null(Game.PopupM.GetActivePopup());
-        Assert.Equal(Game.PlayerM.GetAttribValue(E.Attribs.MaxHP), Player.staticAttribs[(int)E.Attribs.MaxHP]);
+        Assert.Equal(PM.GetAttribValue(E.Attribs.MaxHP), Player.staticAttribs[(int)E.Attribs.MaxHP]);
     }
 
     // Accessories fill slots 3 and 4, then replace slot 3. A legendary is equipped only after the
@@ -277,14 +193,14 @@ public class ShopItemTests
         GearManager.UpgradeLegendaryGear(124);
         gear.EquipGear(gear.GetGearByID(122));
         Assert.Equal(8, Player.curGear[2].id);
-        ScreenKit.Confirm();
+        Confirm();
         Assert.Equal(122, Player.curGear[2].id);
 
         SwitchTab(shop, 4);
         Game.PopupM.RemoveActivePopup(); // the legendary tab's tip
         SelectGear(shop, 124);
-        Child<ButtonBuyGear>(shop, "containerInfo/cmpShopGearInfo/buttonBuy").OnClick();
-        ScreenKit.Confirm();
+        Find<ButtonBuyGear>("containerInfo/cmpShopGearInfo/buttonBuy", shop).OnClick();
+        Confirm();
         Assert.Equal(124, Player.curGear[0].id);
         Assert.Null(Player.curGear[2]);
         Assert.Same(shop.gameObject, Game.PopupM.GetActivePopup());
@@ -311,9 +227,9 @@ public class ShopItemTests
 
     static PopupSpells OpenSpellShop(int gold)
     {
-        TestGame.Boot();
-        ScreenKit.Place(SpellShop);
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        Boot();
+        Place(SpellShop);
+        PM.IncreaseCurrency(E.Currency.Gold, gold);
         return Open<PopupSpells>(E.PopupList.Spells);
     }
 
@@ -328,7 +244,7 @@ public class ShopItemTests
     public void BuySpellButtonChargesEachLevelAndEquipsTheFirst()
     {
         PopupSpells shop = OpenSpellShop(1250);
-        ButtonBuySpell buy = Child<ButtonBuySpell>(shop, "containerInfo/cmpShopSpellInfo/buttonBuy");
+        ButtonBuySpell buy = Find<ButtonBuySpell>("containerInfo/cmpShopSpellInfo/buttonBuy", shop);
 
         buy.OnClick(); // Barrier: 300, then 600
         buy.OnClick();
@@ -343,7 +259,7 @@ public class ShopItemTests
         buy.OnClick();
         Assert.Equal(1, Player.ownedSpells[1]);
         Assert.Equal(100, Player.CurrencyGold);
-        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+        Assert.Equal("Need Gold", Title("Confirmation"));
     }
 
     // Job 45: a slot holding the selected spell unequips it, an empty or other slot equips it; an
@@ -356,8 +272,8 @@ public class ShopItemTests
         Player.ownedSpells[0] = 1;
         Player.ownedSpells[1] = 1;
         Player.curSpells[0] = 0;
-        ButtonEquipSpell slot0 = Child<ButtonEquipSpell>(shop, "containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell0");
-        ButtonEquipSpell slot1 = Child<ButtonEquipSpell>(shop, "containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell1");
+        ButtonEquipSpell slot0 = Find<ButtonEquipSpell>("containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell0", shop);
+        ButtonEquipSpell slot1 = Find<ButtonEquipSpell>("containerInfo/cmpShopSpellInfo/containerEquippedSpells/buttonSpell1", shop);
         SelectSpell(shop, 0);
 
         slot0.OnClick();
@@ -371,8 +287,8 @@ public class ShopItemTests
         SelectSpell(shop, 2); // Recover, not learned: 400 gold
         slot1.OnClick();
         Assert.Equal(-1, Player.curSpells[1]);
-        Assert.Equal("Confirm", ScreenKit.ConfirmationTitle());
-        ScreenKit.Confirm();
+        Assert.Equal("Confirm", Title("Confirmation"));
+        Confirm();
         Assert.Equal(1, Player.ownedSpells[2]);
         Assert.Equal(0, Player.CurrencyGold);
     }
@@ -392,11 +308,11 @@ public class ShopItemTests
 
     static PopupSkills OpenSkills(int level, int gold)
     {
-        TestGame.Boot();
-        ScreenKit.Place(SkillsPopup);
+        Boot();
+        Place(SkillsPopup);
         Player.level = level;
-        Player.skillPoints = (level - 1) * Game.PlayerM.skillPointsLevel;
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, gold);
+        Player.skillPoints = (level - 1) * PM.skillPointsLevel;
+        PM.IncreaseCurrency(E.Currency.Gold, gold);
         return Open<PopupSkills>(E.PopupList.Skills);
     }
 
@@ -407,7 +323,7 @@ public class ShopItemTests
     public void UpgradeSkillSpendsPointsAndRespecRefundsThemForGold()
     {
         PopupSkills popup = OpenSkills(3, 1000);
-        ButtonUpgradeSkill upgrade = Child<ButtonUpgradeSkill>(popup, "containerInfo/cmpSkillInfo/buttonBuy");
+        ButtonUpgradeSkill upgrade = Find<ButtonUpgradeSkill>("containerInfo/cmpSkillInfo/buttonBuy", popup);
         Player.curSpells[1] = 4;
         Player.curUseItems[2] = 0;
 
@@ -415,39 +331,39 @@ public class ShopItemTests
         upgrade.OnClick();
         Assert.Equal(2, Player.ownedSkills[0]);
         Assert.Equal(4, Player.skillPoints);
-        Assert.Equal("4", ScreenKit.Text(popup, "containerSkillPoints/labelSkillPoints"));
-        Assert.Equal((2 * GameDetails.respecCost).ToString(), ScreenKit.Text(popup, "containerSkillPoints/buttonRespec/labelButton"));
+        Assert.Equal("4", Text(popup, "containerSkillPoints/labelSkillPoints"));
+        Assert.Equal((2 * GameDetails.respecCost).ToString(), Text(popup, "containerSkillPoints/buttonRespec/labelButton"));
 
-        Child<ButtonRespec>(popup, "containerSkillPoints/buttonRespec").OnClick();
-        ScreenKit.Confirm();
+        Find<ButtonRespec>("containerSkillPoints/buttonRespec", popup).OnClick();
+        Confirm();
         Assert.Equal(1000 - 2 * GameDetails.respecCost, Player.CurrencyGold);
         Assert.Equal(0, Player.ownedSkills[0]);
         Assert.Equal(6, Player.skillPoints);
         Assert.Equal(-1, Player.curSpells[1]);
         Assert.Equal(-1, Player.curUseItems[2]);
-        Assert.Equal("RESPECT!", ScreenKit.ConfirmationTitle());
-        TestGame.Step(); // the popup refills a frame later
-        Assert.Equal("6", ScreenKit.Text(popup, "containerSkillPoints/labelSkillPoints"));
+        Assert.Equal("RESPECT!", Title("Confirmation"));
+        Step(); // the popup refills a frame later
+        Assert.Equal("6", Text(popup, "containerSkillPoints/labelSkillPoints"));
 
         Player.skillPoints = 0;
         upgrade.OnClick();
         Assert.Equal(0, Player.ownedSkills[0]);
-        Assert.Equal("OUT OF POINTS", ScreenKit.ConfirmationTitle());
+        Assert.Equal("OUT OF POINTS", Title("Confirmation"));
     }
 
     // A skill above its max (a lowered level) is reset for free when the skill popup opens.
     [Fact]
     public void SkillsPopupResetsExceededSkillsForFree()
     {
-        TestGame.Boot();
-        ScreenKit.Place(SkillsPopup);
+        Boot();
+        Place(SkillsPopup);
         Player.level = 3;
         Player.ownedSkills[1] = 6; // Strength has 5 points at most
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 1000);
+        PM.IncreaseCurrency(E.Currency.Gold, 1000);
         Open<PopupSkills>(E.PopupList.Skills);
 
-        Assert.Equal("Error", ScreenKit.ConfirmationTitle());
-        ScreenKit.Confirm();
+        Assert.Equal("Error", Title("Confirmation"));
+        Confirm();
         Assert.Equal(0, Player.ownedSkills[1]);
         Assert.Equal(6, Player.skillPoints);
         Assert.Equal(1000, Player.CurrencyGold);
@@ -478,48 +394,44 @@ public class ShopItemTests
     [Fact]
     public void KeyItemsUpgradeToggleAndEarnedOnesAreGranted()
     {
-        TestGame.Boot();
-        ScreenKit.Place(KeyItemCell);
-        ScreenKit.Place(ScreenKit.InfoPopup);
-        CmpInventory tab = ScreenKit.Under("panelPlayer/containerMain/containerActive/cmpInventory", InventoryTab).GetComponent<CmpInventory>();
+        Boot();
+        Place(KeyItemCell);
+        Place(InfoPopup);
+        CmpInventory tab = Attach("panelPlayer/containerMain/containerActive/cmpInventory", InventoryTab).GetComponent<CmpInventory>();
         KeyItemInfo keys = Player.KeyItemInfo;
         keys.keyItemLevels[0] = keys.keyItems[0] = 1; // Epic Wallet: 5000 gold to level 2, then 15000
         keys.keyItemLevels[13] = keys.keyItems[13] = 1; // Lucky Clover: +10 luck while on
-        Game.PlayerM.IncreaseCurrency(E.Currency.Gold, 10000);
-        using (Context ctx = Context.Get())
-        {
-            ctx["Tab"] = (int)E.PlayerTabs.Inventory;
-            Game.UI.ShowPanel(UIManager.Panels.Player, ctx);
-        }
+        PM.IncreaseCurrency(E.Currency.Gold, 10000);
+        ShowTab(E.PlayerTabs.Inventory);
         Game.PopupM.RemoveActivePopup(); // the inventory's tip
-        ButtonUpgradeKeyItem upgrade = Child<ButtonUpgradeKeyItem>(tab, "containerUpgrade/buttonUpgrade");
-        ButtonToggleKeyItem toggle = Child<ButtonToggleKeyItem>(tab, "containerInfo/buttonToggle");
+        ButtonUpgradeKeyItem upgrade = Find<ButtonUpgradeKeyItem>("containerUpgrade/buttonUpgrade", tab);
+        ButtonToggleKeyItem toggle = Find<ButtonToggleKeyItem>("containerInfo/buttonToggle", tab);
 
         tab.gridItems.First(cell => cell.keyItemDef.id == 0).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
         upgrade.OnClick();
         Assert.Equal(2, keys.keyItemLevels[0]);
         Assert.Equal(5000, Player.CurrencyGold);
-        Assert.Equal("2", ScreenKit.Text(tab, "containerInfo/labelLevel"));
+        Assert.Equal("2", Text(tab, "containerInfo/labelLevel"));
         Assert.Equal(250, Game.KeyItemM.GetKeyItemValue(0));
         upgrade.OnClick();
         Assert.Equal(2, keys.keyItemLevels[0]);
-        Assert.Equal("Need Gold", ScreenKit.ConfirmationTitle());
+        Assert.Equal("Need Gold", Title("Confirmation"));
 
         tab.gridItems.First(cell => cell.keyItemDef.id == 13).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
-        float luck = Game.PlayerM.GetAttribValue(E.Attribs.Luck);
+        float luck = PM.GetAttribValue(E.Attribs.Luck);
         toggle.OnClick();
         Assert.Equal(2, keys.keyItems[13]);
-        Assert.Equal("off", ScreenKit.Text(toggle, "label"));
-        Assert.Equal(luck - 10, Game.PlayerM.GetAttribValue(E.Attribs.Luck));
+        Assert.Equal("off", Text(toggle, "label"));
+        Assert.Equal(luck - 10, PM.GetAttribValue(E.Attribs.Luck));
         toggle.OnClick();
         Assert.Equal(1, keys.keyItems[13]);
 
         Player.level = GameDetails.legendMinLevel;
-        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 1);
+        PM.IncreaseCurrency(E.Currency.Epic, 1);
         Game.CheckKeyItems();
         Assert.Equal(new[] { 1, 1 }, new[] { keys.keyItemLevels[2], keys.keyItems[2] }); // Merchant's Seal
         Assert.Equal(1, keys.keyItems[19]); // Legend's Crown
-        Assert.Equal("Legend's Crown Found!", ScreenKit.Text(Game.PopupM.GetActivePopup().transform, "containerBG/labelTitle"));
+        Assert.Equal("Legend's Crown Found!", Text(Game.PopupM.GetActivePopup(), "containerBG/labelTitle"));
         Assert.True(Game.Clock.isPaused);
     }
 
@@ -530,7 +442,7 @@ public class ShopItemTests
     [Fact]
     public void AttributeAddsEverySourceAndIsCached()
     {
-        TestGame.Boot();
+        Boot();
         PlayerManager pm = Game.PlayerM;
         float hp = pm.GetAttribValue(E.Attribs.MaxHP);
         Game.GearM.EquipGear(Game.GearM.GetGearByID(9)); // Leather Armor: +5 (the Cloth Tunic gave 0)
@@ -568,14 +480,14 @@ public class ShopItemTests
     [Fact]
     public void StatsAndAttributesPopupsListTheValues()
     {
-        TestGame.Boot();
-        ScreenKit.Place(StatsPopups);
+        Boot();
+        Place(StatsPopups);
         Player.statsOverall[(int)E.StatsOverall.ItemsUsed] = 12.6f;
         Player.statsOverall[(int)E.StatsOverall.FurthestLevel] = 1;
 
         PopupStats stats = Open<PopupStats>(E.PopupList.Stats);
-        string[] names = ScreenKit.Text(stats, "containerStats/labelStatsOverall").Split('\n');
-        string[] values = ScreenKit.Text(stats, "containerStats/labelStatsOverallValues").Split('\n');
+        string[] names = Text(stats, "containerStats/labelStatsOverall").Split('\n');
+        string[] values = Text(stats, "containerStats/labelStatsOverallValues").Split('\n');
         Assert.Equal(GameDetails.statsOverallText[(int)E.StatsOverall.ItemsUsed], names[(int)E.StatsOverall.ItemsUsed]);
         Assert.Equal("13", values[(int)E.StatsOverall.ItemsUsed]);
         Assert.Equal(GameDetails.areaText[1], values[(int)E.StatsOverall.FurthestLevel]);
@@ -584,7 +496,7 @@ public class ShopItemTests
         CmpAttribute[] rows = all.GetComponentsInChildren<CmpAttribute>();
         AttributeDef[] shown = Game.Data.attributes.sortedAttribs.Where(a => a.showInAttributes).ToArray();
         Assert.Equal(shown.Length, rows.Length);
-        Assert.Equal(shown[0].name, ScreenKit.Text(rows[0], "labelName"));
-        Assert.Equal(Game.UI.GetAttribDisplayValue(shown[0].attrib).ToString(), ScreenKit.Text(rows[0], "labelValue"));
+        Assert.Equal(shown[0].name, Text(rows[0], "labelName"));
+        Assert.Equal(Game.UI.GetAttribDisplayValue(shown[0].attrib).ToString(), Text(rows[0], "labelValue"));
     }
 }

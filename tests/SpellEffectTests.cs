@@ -2,12 +2,12 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
 /// A run (RunKit's) with the prefabs of the spells, battle effects, pets and the bat boss, in
 /// TestGame's table style, placed before Game.Awake registers the spell, effect and projectile
-/// prefabs. The test scene has no HUD spell or pet button: they are attached as RunKit attaches the
-/// pet button, and the HUD woken again to collect them.
+/// prefabs.
 /// </summary>
 public static class BattleKit
 {
@@ -39,30 +39,15 @@ public static class BattleKit
         "UI/Popups/|popupDialog: PopupInfo", "UI/Popups/|popupDialog/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupDialog/containerBG/spriteIcon: UISprite",
     };
 
+    /// <summary>A run (RunKit's) with these prefabs too.</summary>
     public static void Start(Action<PlayerDef> player = null)
     {
-        TestGame.Boot(() =>
+        RunKit.Start(0, player, true, () =>
         {
-            RunKit.Place(RunKit.Prefabs);
-            RunKit.Frames("Sprites/FX/fxCoinGold");
-            RunKit.Frames("Sprites/weapon0");
-            RunKit.Frames("Sprites/FX/fxBurst");
-            RunKit.Place(Prefabs);
-            // the player's body, which RunKit's player lacks, and the boomerang's path: prefab settings
-            Resources.Load<GameObject>("Prefabs/Player").AddComponent<BoxCollider2D>();
+            Place(Prefabs);
+            // the boomerang's path: a prefab setting
             Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
         });
-        RunKit.Attach(Game.UI.hud.transform, "buttonPet: UISprite ButtonHUDUsePet", "buttonSpell0: UISprite ButtonHUDUseSpell",
-            "{buttonPet,buttonSpell0}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite", "buttonSpell0/labelCost: UILabel");
-        Game.UI.hud.Awake();
-        PlayerDef pd = Game.PlayerM.CurPlayer;
-        pd.sawTutorial = true;
-        if (player != null)
-        {
-            player(pd);
-        }
-        Game.StartGame(Game.Data.gameModes.gameModeData[0]);
-        TestGame.Step();
     }
 
     /// <summary>The live objects of type T under one of Game's pool parents.</summary>
@@ -77,27 +62,15 @@ public static class BattleKit
     {
         Enemy bat = RunKit.Spawn((int)E.Enemies.Bat);
         float life = bat.GetLife();
-        RunKit.Send(hitter, "OnTriggerEnter2D", bat.GetComponent<Collider2D>());
-        TestGame.Step();
+        Send(hitter, "OnTriggerEnter2D", bat.GetComponent<Collider2D>());
+        Step();
         Assert.True(bat.GetLife() < life, hitter.name + " didn't hurt");
         return bat;
-    }
-
-    /// <summary>Whether the animator was given that trigger (the animator stand-in keeps it).</summary>
-    public static bool Triggered(Animator animator, string trigger)
-    {
-        var parameters = (System.Collections.Generic.Dictionary<string, object>)typeof(Animator)
-            .GetField("parameters", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(animator);
-        return parameters.ContainsKey(trigger);
     }
 }
 
 public class SpellEffectTests
 {
-    static PlayerManager PM
-    {
-        get { return Game.PlayerM; }
-    }
 
     // Job 32: the HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
     // the loadout's cast at the start is still up) set to the spell's level, stats and cooldown.
@@ -108,12 +81,12 @@ public class SpellEffectTests
         ButtonHUDUseSpell button = Game.UI.hud.transform.Find("buttonSpell0").GetComponent<ButtonHUDUseSpell>();
         SpellDef barrier = Game.SpellM.GetSpellById(0);
         float magic = PM.GetMagic(), defense = PM.GetAttribValue(E.Attribs.Defense);
-        float casts = PM.CurPlayer.statsOverall[6];
+        float casts = Player.statsOverall[6];
 
         button.OnClick();
 
         Assert.Equal(magic - Game.SpellM.GetSpellCost(0), PM.GetMagic());
-        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[6]);
         Assert.Equal(Game.SpellM.GetSpellCooldown(0), PM.GetCooldown(E.PlayerHUDActions.Spell, 0));
         Assert.Equal(2, PM.goPlayer.GetComponentsInChildren<Spell_0>().Length);
         Assert.Equal(2, PM.curStatusEffects.Count(fx => fx.name == "Barrier"));
@@ -133,23 +106,23 @@ public class SpellEffectTests
     {
         BattleKit.Start(pd => pd.ownedSpells[0] = 1);
         Func<Spell_0[]> barriers = () => PM.goPlayer.GetComponentsInChildren<Spell_0>(true);
-        float casts = PM.CurPlayer.statsOverall[6];
+        float casts = Player.statsOverall[6];
         PM.ModifyMagic(-PM.GetMagic());
         Game.SpellM.UseSpell(0);
         Assert.Empty(barriers());
         Game.SpellM.UseSpell(0, true);
         Assert.Single(barriers());
-        Assert.Equal(casts, PM.CurPlayer.statsOverall[6]);
+        Assert.Equal(casts, Player.statsOverall[6]);
 
         PM.StatusEffectBuff(E.Attribs.FreeCast, 100, false);
         PM.StatusEffectBuff(E.Attribs.CopySpellChance, 200, false);
         PM.ModifyMagic(10);
         Game.SpellM.UseSpell(0);
         Assert.Equal(10, PM.GetMagic());
-        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
-        TestGame.Step(20);
+        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Step(20);
         Assert.Equal(3, barriers().Count(b => b.gameObject.activeSelf));
-        Assert.Equal(casts + 1, PM.CurPlayer.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[6]);
 
         Game.ActiveGameMode.modeRules[(int)ModeRules.PainfulMagic] = 1;
         float stamina = PM.GetStamina();
@@ -158,7 +131,7 @@ public class SpellEffectTests
         Assert.Equal(Game.SpellM.GetSpellById(0).value1[4], PM.curStatusEffects.Last().values[0]);
 
         PM.Controller.StopMoving(); // the level holds while the time passes
-        TestGame.Step(120, 0.1f); // past every barrier's time
+        Step(120, 0.1f); // past every barrier's time
         Assert.DoesNotContain(barriers(), b => b.gameObject.activeSelf);
         Game.SpellM.UseSpell(0, true);
         Assert.Equal(4, barriers().Length);
@@ -193,7 +166,7 @@ public class SpellEffectTests
         Assert.True(PM.Controller.IsDodge);
 
         PM.Controller.StopMoving();
-        TestGame.Step(150, 0.1f);
+        Step(150, 0.1f);
         Assert.Empty(PM.curStatusEffects);
         Assert.False(PM.Controller.IsHaste);
         Assert.False(PM.Controller.IsDodge);
@@ -261,7 +234,7 @@ public class SpellEffectTests
         Assert.Equal(10, values[1]);
         Assert.Equal(2, BattleKit.Live<Projectile>("ProjectilePool").Count(p => p.name == "Snowball"));
         PM.Controller.StopMoving();
-        TestGame.Step(25, 0.1f);
+        Step(25, 0.1f);
         Assert.False(first.gameObject.activeSelf);
         Assert.True(second.gameObject.activeSelf);
         Assert.Same(first, Game.BattleEffectM.CreateBattleEffect("Snowball", values));
@@ -281,17 +254,17 @@ public class SpellEffectTests
         BattleEffect smash = Game.BattleEffectM.CreateBattleEffect("Smash", new float[] { 2, 50 });
         Assert.Equal(2, smash.transform.localScale.x);
         BattleKit.Hurts(smash);
-        TestGame.Step(20);
+        Step(20);
         Assert.False(smash.gameObject.activeSelf);
 
         Game.UseItemM.UseItem(11, true);
-        TestGame.Step(10);
+        Step(10);
         Starburst[] stars = BattleKit.Live<Starburst>("GenericsParent");
         Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Length);
         BattleKit.Hurts(stars[0]);
 
         Game.SpellM.UseSpell(9, true);
-        TestGame.Step(55);
+        Step(55);
         BattleKit.Hurts(BattleKit.Live<LightningStrike>("GenericsParent").Single());
 
         Game.UseItemM.UseItem((int)E.UseItemTypes.BombBrigade, true);
@@ -299,7 +272,7 @@ public class SpellEffectTests
         Assert.Equal(Game.UseItemM.GetItemById(44).values[0], bombs.Length);
         GameObject ground = new GameObject("ground");
         ground.tag = "Ground";
-        RunKit.Send(bombs[0], "OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
+        Send(bombs[0], "OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
         Assert.False(bombs[0].gameObject.activeSelf);
         BattleKit.Hurts(BattleKit.Live<Explosion>("GenericsParent").Single());
 
@@ -307,7 +280,7 @@ public class SpellEffectTests
         {
             Game.UseItemM.UseItem(weapon, true);
         }
-        TestGame.Step(30);
+        Step(30);
         Assert.Equal(2 * 5, BattleKit.Live<FlameStaffLauncher>("GenericsParent").Length);
         Assert.Equal(5, BattleKit.Live<HerosBowLauncher>("GenericsParent").Length);
         BattleKit.Hurts(BattleKit.Live<SlingShotLauncher>("GenericsParent").Single());
@@ -315,7 +288,7 @@ public class SpellEffectTests
         Game.UseItemM.UseItem(51, true);
         BoomerangLauncher boomerang = BattleKit.Live<BoomerangLauncher>("GenericsParent").Single();
         BattleKit.Hurts(boomerang);
-        TestGame.Step(200);
+        Step(200);
         Assert.False(boomerang.gameObject.activeSelf);
     }
 
@@ -336,7 +309,7 @@ public class SpellEffectTests
         Assert.Equal(damage + 2, PM.GetAttribValue(E.Attribs.Damage));
         Assert.Equal(10, strength.timeRemaining);
 
-        PM.StatusEffectBuff(E.Attribs.ResistAilment, 100, false);
+        PM.StatusEffectBuff(E.Attribs.ResistAilment, 200, false); // the roll is 0..100 inclusive
         effects.AddPlayerEffect(1);
         Assert.Single(PM.curStatusEffects);
         effects.AddPlayerEffect(1, false);
@@ -357,14 +330,14 @@ public class SpellEffectTests
         PM.Controller.StopMoving();
         PM.StatusEffectBuff(E.Attribs.PoisonDamage, 1, false);
         float stamina = PM.GetStamina(), life = bat.GetLife();
-        TestGame.Step(420); // 7 s
+        Step(420); // 7 s
         Assert.True(PM.GetStamina() < stamina);
         Assert.True(bat.GetLife() < life);
         Assert.Equal(new[] { 4 }, PM.curStatusEffects.Select(fx => fx.id));
         Assert.Empty(bat.curStatusEffects);
         Assert.Equal(0, bat.statusAttribs[(int)E.StatusEffects.DoT]);
         Assert.Equal(0, bat.statusAttribs[(int)E.StatusEffects.Slow], 4);
-        TestGame.Step(240);
+        Step(240);
         Assert.Empty(PM.curStatusEffects);
         Assert.Equal(damage, PM.GetAttribValue(E.Attribs.Damage));
     }

@@ -1,37 +1,14 @@
-using System;
-using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>
-/// Start, save slots, saves and the character hub (jobs 2-7). The scene rows and popups here are
-/// also used by ServerDebugTests.
+/// Start, save slots, saves and the character hub (jobs 2-7). The options popup and Saved are also
+/// used by ServerDebugTests.
 /// </summary>
 public class StartSaveTests
 {
-    // Children of the character tab (panelPlayer/.../cmpPlayer) that CmpCharacter looks up.
-    internal static readonly string[] CharacterTab =
-    {
-        "buttonDailyD/spriteIndicator", "{containerDetails,containerShops,containerGear,containerMoreButtons,containerDailyDLock}: UIWidget",
-        "containerDetails/{containerPlayerIcon,containerStats}: UIWidget", "containerDetails/containerPlayerIcon/spritePlayer: PlayerAnimation",
-        "containerDetails/containerPlayerIcon/{spriteAreaBG,spriteLoop,spriteDoubleXP,spriteBarFill,spriteBarFill/spriteBarFrame,spriteAreaFrame,spriteIcon,spriteBonus{0..2}}: UISprite",
-        "containerDetails/containerPlayerIcon/{labelLevel,spriteBarFill/labelXP}: UILabel",
-        "containerDetails/containerStats/{labelStats,labelStatValues,labelStatValuesTwo,labelHP,labelMP}: UILabel",
-        "containerMoreButtons/buttonSkills/{spritePoints,spriteFlash}: UISprite", "containerMoreButtons/buttonSkills/spritePoints/labelPoints: UILabel",
-        "containerShops/buttonGoldShop/spriteSale: UISprite", "containerShops/{buttonGear,buttonItems,buttonSpells}: ButtonNGUI",
-        "containerShops/{buttonGear,buttonItems,buttonSpells}/lock", "containerDailyDLock/button: ButtonNGUI",
-        "containerGear/cmpGear{0..3}: UISprite CmpGearIcon", "containerGear/cmpGear{0..3}/{spriteIcon,spriteBG}: UISprite",
-        "containerGear/cmpGear1: CmpGearIcon(gearIndex=1)", "containerGear/cmpGear2: CmpGearIcon(gearIndex=2)", "containerGear/cmpGear3: CmpGearIcon(gearIndex=3)",
-    };
-
-    // The info popup (tips, news of an update).
-    internal static readonly string[] InfoPopup =
-    {
-        "UI/Popups/|popupInfo: PopupInfo", "UI/Popups/|popupInfo/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupInfo/containerBG/spriteIcon: UISprite",
-    };
-
     // The options popup: option toggles, the story toggle, okay and the erase button.
     const string O = "UI/Popups/|popupOptions";
     internal static readonly string[] OptionsPopup =
@@ -45,39 +22,33 @@ public class StartSaveTests
         return Game.UI.mainMenu.transform.Find("containerButtons/button" + (i + 1)).GetComponent<ButtonSelectPlayer>();
     }
 
-    internal static void AttachCharacterTab()
-    {
-        RunKit.Attach(Game.UI.panelPlayer.transform.Find("containerMain/containerActive/cmpPlayer"), CharacterTab);
-    }
-
     // Job 2: the main menu shows each slot's progress; a new slot opens the intro, a played one the
     // player panel; each press saves.
     [Fact]
     public void SelectSlotOpensIntroOrPlayerPanelAndSaves()
     {
-        TestGame.Boot();
-        RunKit.Place(InfoPopup);
-        AttachCharacterTab();
+        Boot();
+        Place(InfoPopup);
         SaveDataManager.SaveData.Players[2].level = 7;
         SaveDataManager.SaveData.Players[2].LegendInfo.legendLevel = 1;
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.MainMenu));
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.MainMenu));
 
-        Assert.True(Slot(0).transform.Find("labelNewGame").gameObject.activeSelf);
-        Assert.Equal("Lv. 7", Slot(2).transform.Find("labelProgress").GetComponent<UILabel>().text);
+        Assert.True(Active(Slot(0), "labelNewGame"));
+        Assert.Equal("Lv. 7", Text(Slot(2), "labelProgress"));
         Assert.Equal("buttonMainGame_orange", Slot(2).transform.Find("spriteActive").GetComponent<UISprite>().spriteName); // a legend
 
         File.Delete(SaveDataManager.GetPlayerSavePath());
-        MapKit.Do(Slot(1).OnClick);
-        Assert.Equal(1, Game.PlayerM.CurPlayerIndex);
+        Do(Slot(1).OnClick);
+        Assert.Equal(1, PM.CurPlayerIndex);
         Assert.Equal(UIManager.Panels.Intro, Game.UI.curPanel);
         Assert.True(File.Exists(SaveDataManager.GetPlayerSavePath()));
 
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.MainMenu));
-        MapKit.Do(Slot(2).OnClick);
-        Assert.Equal(2, Game.PlayerM.CurPlayerIndex);
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.MainMenu));
+        Do(Slot(2).OnClick);
+        Assert.Equal(2, PM.CurPlayerIndex);
         Assert.Equal(UIManager.Panels.Player, Game.UI.curPanel);
-        Assert.Equal("7", Game.UI.panelPlayer.transform.Find("containerMain/containerActive/cmpPlayer/containerDetails/containerPlayerIcon/labelLevel").GetComponent<UILabel>().text);
-        TestGame.Step();
+        Assert.Equal("7", Text(Game.UI.panelPlayer, "containerMain/containerActive/cmpPlayer/containerDetails/containerPlayerIcon/labelLevel"));
+        Step();
     }
 
     internal static PlayerDef Saved(int slot)
@@ -90,7 +61,7 @@ public class StartSaveTests
     [Fact]
     public void InitLoadsFileThenPlayerPrefsThenNewPlayers()
     {
-        TestGame.Boot();
+        Boot();
         string guid = SaveDataManager.Settings.guid;
         Assert.All(SaveDataManager.SaveData.Players, p => Assert.Equal(guid, p.guid));
         PlayerDef player = SaveDataManager.SaveData.Players[0];
@@ -122,8 +93,8 @@ public class StartSaveTests
     [Fact]
     public void SetKeySavesSettingsAndPlayerToFileAndPlayerPrefs()
     {
-        TestGame.Boot();
-        Game.PlayerM.SetCurrentPlayer(1);
+        Boot();
+        PM.SetCurrentPlayer(1);
         SaveDataManager.SetKey(SaveDataManager.DataKey.purchaseDoubleXP, true);
         SaveDataManager.SetKey(SaveDataManager.DataKey.ratingCountdown, 2);
         SaveDataManager.SetKey(SaveDataManager.DataKey.goldCollected, 40);
@@ -147,41 +118,29 @@ public class StartSaveTests
     [Fact]
     public void EraseCharacterAfterTwoConfirmations()
     {
-        TestGame.Boot();
-        RunKit.Place(OptionsPopup);
-        Game.PlayerM.SetCurrentPlayer(1);
-        Game.PlayerM.CurPlayer.level = 9;
+        Boot();
+        Place(OptionsPopup);
+        PM.SetCurrentPlayer(1);
+        Player.level = 9;
         SaveDataManager.SavePlayerData();
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
         ButtonCharacterClearData clear = options.GetComponentInChildren<ButtonCharacterClearData>();
 
-        MapKit.Do(clear.OnClick);
-        MapKit.Do(Confirmation(false).OnClick);
+        Do(clear.OnClick);
+        Click(Popup("Confirmation"), "containerBG/buttonNo");
         Assert.Equal(9, Saved(1).level);
         Assert.Same(options, Game.PopupM.GetActivePopup());
 
-        MapKit.Do(clear.OnClick);
-        MapKit.Do(Confirmation(true).OnClick);
+        Do(clear.OnClick);
+        Confirm();
         Assert.Equal(9, Saved(1).level);
-        MapKit.Do(Confirmation(true).OnClick);
-        TestGame.Step();
+        Confirm();
+        Step();
         Assert.Equal(1, Saved(1).level);
-        Assert.Equal(1, Game.PlayerM.CurPlayer.level);
+        Assert.Equal(1, Player.level);
         Assert.Equal(UIManager.Panels.MainMenu, Game.UI.curPanel);
-        Assert.True(Slot(1).transform.Find("labelNewGame").gameObject.activeSelf);
+        Assert.True(Active(Slot(1), "labelNewGame"));
         Assert.Null(Game.PopupM.GetActivePopup());
-    }
-
-    // The newest confirmation's yes or no button.
-    static ButtonNGUI Confirmation(bool yes)
-    {
-        PopupConfirmation popup = UnityEngine.Object.FindObjectsOfType<PopupConfirmation>().Last();
-        return popup.transform.Find(yes ? "containerBG/buttonYes" : "containerBG/buttonNo").GetComponent<ButtonNGUI>();
-    }
-
-    internal static int Popups(string name)
-    {
-        return Game.UI.uiCamera.transform.Cast<Transform>().Count(t => t.name == name && t);
     }
 
     // Job 6: the character tab shows the player and, once each, the shop-unlock tips and the quest
@@ -189,43 +148,38 @@ public class StartSaveTests
     [Fact]
     public void CharacterHubShowsPlayerTipsOnceAndLockedTabs()
     {
-        TestGame.Boot();
-        RunKit.Place(InfoPopup);
-        AttachCharacterTab();
+        Boot();
+        Place(InfoPopup);
         Transform tabs = Game.UI.panelPlayer.transform.Find("containerMain/containerTabs");
-        RunKit.Attach(tabs.Find("containerLocked"), "spriteIcon: UISprite", "labelDesc: UILabel");
+        Attach("panelPlayer/containerMain/containerTabs/containerLocked", "spriteIcon: UISprite", "labelDesc: UILabel");
         tabs.Find("buttonTab4").GetComponent<ButtonPlayerTab>().requireKeyItem = 7;
-        PlayerDef player = Game.PlayerM.CurPlayer;
+        PlayerDef player = Player;
         player.level = 3;
 
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.Player));
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.Player));
         Transform tab = Game.UI.panelPlayer.transform.Find("containerMain/containerActive/cmpPlayer");
         Assert.True(tab.gameObject.activeSelf);
-        Assert.Equal("3", tab.Find("containerDetails/containerPlayerIcon/labelLevel").GetComponent<UILabel>().text);
-        Assert.False(tab.Find("containerShops/buttonItems/lock").gameObject.activeSelf);
-        Assert.True(tab.Find("containerShops/buttonSpells/lock").gameObject.activeSelf);
-        Assert.Equal(3, Popups("popupInfo")); // quest tip, gear and item shop tips
+        Assert.Equal("3", Text(tab, "containerDetails/containerPlayerIcon/labelLevel"));
+        Assert.False(Active(tab, "containerShops/buttonItems/lock"));
+        Assert.True(Active(tab, "containerShops/buttonSpells/lock"));
+        Assert.Equal(3, Popups("Info")); // quest tip, gear and item shop tips
         Assert.Null(player.curQuest);
         while (Game.PopupM.GetActivePopup() != null)
         {
-            MapKit.Do(() => Game.PopupM.RemoveActivePopup());
+            Do(() => Game.PopupM.RemoveActivePopup());
         }
         Assert.NotNull(player.curQuest);
 
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.Player));
-        Assert.Equal(0, Popups("popupInfo"));
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.Player));
+        Assert.Equal(0, Popups("Info"));
 
-        MapKit.Do(() => Game.UI.panelPlayer.SetActiveTab(4));
+        Do(() => Game.UI.panelPlayer.SetActiveTab(4));
         Assert.False(tab.gameObject.activeSelf);
-        Assert.True(tabs.Find("containerLocked").gameObject.activeSelf);
+        Assert.True(Active(tabs, "containerLocked"));
         Assert.Equal("keyItemIcon_7", tabs.Find("containerLocked/spriteIcon").GetComponent<UISprite>().spriteName);
-        using (Context context = Context.Get())
-        {
-            context["Tab"] = 0;
-            MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.Player, context));
-        }
+        ShowTab(E.PlayerTabs.Character);
         Assert.True(tab.gameObject.activeSelf);
-        Assert.False(tabs.Find("containerLocked").gameObject.activeSelf);
+        Assert.False(Active(tabs, "containerLocked"));
     }
 
     // Job 7: the mode panel shows the bests, the hero lock, the world progress and the full-wallet
@@ -233,30 +187,30 @@ public class StartSaveTests
     [Fact]
     public void GameModePanelShowsBestsProgressAndWalletWarning()
     {
-        TestGame.Boot();
-        RunKit.Place(InfoPopup);
-        RunKit.Attach(Game.UI.panelGameMode.transform.Find("containerHeroMode"), "containerLocked", "containerActive");
-        PlayerDef player = Game.PlayerM.CurPlayer;
+        Boot();
+        Place(InfoPopup);
+        Attach("panelGameMode/containerHeroMode", "containerLocked", "containerActive");
+        PlayerDef player = Player;
         player.highScore = 120;
         for (int i = 0; i < player.MapInfo.nodeStatus.Count; i++)
         {
             player.MapInfo.nodeStatus[i] = i < 2 ? 1 : 0;
         }
 
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.GameMode));
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.GameMode));
         Transform panel = Game.UI.panelGameMode.transform;
-        Assert.Equal("120", panel.Find("containerClassic/labelBest").GetComponent<UILabel>().text);
-        Assert.False(panel.Find("containerHeroMode/labelBest").gameObject.activeSelf);
-        Assert.True(panel.Find("containerHeroMode/containerLocked").gameObject.activeSelf);
-        Assert.Equal("28.6", panel.Find("containerAdventure/labelProgress").GetComponent<UILabel>().text); // 2 of 7 nodes
-        Assert.Equal(0, Popups("popupInfo"));
+        Assert.Equal("120", Text(panel, "containerClassic/labelBest"));
+        Assert.False(Active(panel, "containerHeroMode/labelBest"));
+        Assert.True(Active(panel, "containerHeroMode/containerLocked"));
+        Assert.Equal("28.6", Text(panel, "containerAdventure/labelProgress")); // 2 of 7 nodes
+        Assert.Equal(0, Popups("Info"));
 
-        Game.PlayerM.IncreaseCurrency(E.Currency.Epic, 100000);
+        PM.IncreaseCurrency(E.Currency.Epic, 100000);
         Game.CheckKeyItems(); // epic coins unlock hero mode
-        int popups = Popups("popupInfo");
-        MapKit.Do(() => Game.UI.ShowPanel(UIManager.Panels.GameMode));
-        Assert.True(panel.Find("containerHeroMode/containerActive").gameObject.activeSelf);
-        Assert.Equal(popups + 2, Popups("popupInfo")); // the hero mode tip and the wallet warning
+        int popups = Popups("Info");
+        Do(() => Game.UI.ShowPanel(UIManager.Panels.GameMode));
+        Assert.True(Active(panel, "containerHeroMode/containerActive"));
+        Assert.Equal(popups + 2, Popups("Info")); // the hero mode tip and the wallet warning
         Assert.Equal(1, player.tipsSeen[5]);
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,13 +19,14 @@ using Xunit;
 /// </summary>
 public static class TestGame
 {
-    // The scene: "path[#tag]: Component(field=value) ...". {a,b} and {0..2} expand; a name starting with
-    // '!' is saved inactive. Roots are built inactive and activated when complete, so Awake finds children.
-    const string M = "UI Root/Camera/";
-    static readonly string[] Scene =
+    // The scene: "path[#tag][@x,y]: Component(field=value) ...". {a,b} and {0..2} expand; a name starting
+    // with '!' is saved inactive; @x,y is the local position (the death line sits below the screen).
+    // Roots are built inactive and activated when complete, so Awake finds children.
+    const string M = "UI Root/Camera/", T = M + "panelPlayer/containerMain/containerActive/cmpPlayer/", R = M + "panelPlayer/containerMain/containerActive/cmpPrestige/";
+    static readonly string[] Scene = new[]
     {
         "Main Camera#MainCamera: Camera CameraFollow", "Main Camera/cmpScreenWipe: MeshRenderer UVShrinker",
-        "{prefabBounds,prefabSpellBounds}: BoxCollider2D", "Death#Death", "_spawners/spawner{0..2}: BoxCollider2D",
+        "{prefabBounds,prefabSpellBounds}: BoxCollider2D", "Death#Death@0,-5", "_spawners/spawner{0..2}: BoxCollider2D",
         "_background/enviroDDHub: Enviro", "_background/enviroDDHub/staticSection/Fountain", "_background/fxPlayerFog: SpriteRenderer",
         "UI Root/Camera#UICamera: Camera", M + "cmpFade: UISprite RetroFade",
         M + "panelComponents/{cmpAchievementUnlocked,cmpItemFound,cmpTip}: UIWidget",
@@ -41,11 +43,11 @@ public static class TestGame
         M + "panelMainMenu/containerButtons/button{1..3}/{spriteIcon,spriteArea,spriteActive}: UISprite",
         M + "panelMainMenu/containerButtons/button{1..3}/!spritePlayer: PlayerAnimation",
         M + "panelInstructions: Instructions", M + "panelInstructions/containerStep{0..2}",
-        M + "panelGameOver: GameOver", M + "panelGameOver/containerStats/{containerGold,containerKills,containerTime}: UIWidget",
+        M + "panelGameOver: GameOver", M + "panelGameOver/{containerWatchAd,containerTips,containerButtons,containerStats/containerGold,containerStats/containerKills,containerStats/containerTime}: UIWidget",
         M + "panelGameOver/containerStats/{labelTitle,containerKills/labelKills,containerTime/labelTime,containerGold/labelGold,containerGold/labelMultiplier}: UILabel",
         M + "panelGameOver/containerStats/{containerTime/spriteLoop,containerGold/spriteIcon}: UISprite",
         M + "panelGameOver/containerWatchAd/buttonWatchAd: UISprite ButtonGetItem", M + "panelGameOver/containerWatchAd/buttonWatchAd/labelRareChance: UILabel",
-        M + "panelGameOver/{containerTips/labelTip,containerQuest/labelDesc,labelNewBest}: UILabel",
+        M + "panelGameOver/{containerTips/labelTip,containerQuest/labelTitle,containerQuest/labelDesc,labelNewBest}: UILabel",
         M + "panelGameOver/containerQuest/{spriteQuest,spriteCollect,spriteFill}: UISprite",
         M + "panelGameOver/containerButtons/buttonOkay: UISprite ButtonNGUI", M + "panelGameOver/containerButtons/{buttonTweet,buttonLeaderboard}",
         M + "panelHUD: HUD", M + "panelHUD/containerLoot: UIWidget", M + "panelHUD/containerLoot/labelLoot: UILabel",
@@ -56,11 +58,15 @@ public static class TestGame
         M + "panelHUD/containerProgress/{spriteEndIcon,spriteLoop,spriteBossNear}: UISprite",
         M + "panelHUD/{containerStamina/labelStamina,containerMagic/labelMagic,containerGold/labelGold,containerScore/labelScore}: UILabel",
         M + "panelHUD/{containerDistance/labelDistance,containerDailyDungeon/labelLevel,labelLevel,labelWave,labelEffect,labelAreaComplete,labelDebug}: UILabel",
+        // the use buttons, which HUD.Awake collects: item slot 0, the dungeon's special item, spell slot 0, the pet
+        M + "panelHUD/{buttonItem0,buttonSpecial,buttonSpell0,buttonPet}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite",
+        M + "panelHUD/{buttonItem0/labelQuantity,buttonSpecial/labelQuantity,buttonSpell0/labelCost}: UILabel", M + "panelHUD/buttonItem0: UISprite ButtonHUDUseItem",
+        M + "panelHUD/buttonSpecial: UISprite ButtonHUDUseItem(isSpecialItem=true)", M + "panelHUD/buttonSpell0: UISprite ButtonHUDUseSpell", M + "panelHUD/buttonPet: UISprite ButtonHUDUsePet",
         M + "panelLevelEnd: PanelLevelEnd", M + "panelLevelEnd/{containerStats/containerGold,containerStats/containerKills,containerStats/containerTime,containerLoop}: UIWidget",
         M + "panelLevelEnd/{containerStats/containerGold/labelGold,containerStats/containerKills/labelKills,containerStats/containerTime/labelTime}: UILabel",
         M + "panelLevelEnd/{containerStats/labelRate,containerLoop/labelLoops,labelTap}: UILabel",
         M + "panelLevelEnd/containerProgress/{spriteLichHead,spriteAreaComplete{0..5},spriteAreaCheck{0..5},spritePath{1..5}}: UISprite",
-        M + "panelLevelEnd/labelTap/{spriteLoopLeft,spriteLoopRight}: UISprite",
+        M + "panelLevelEnd/{labelTap/spriteLoopLeft,labelTap/spriteLoopRight,containerStats/containerGold/spriteIcon}: UISprite",
         M + "panelIntro: PanelIntro", M + "panelIntro/buttonStart: UISprite ButtonNGUI",
         M + "panelPlayer: PanelPlayer", M + "panelPlayer/containerMain{,/containerTabs,/containerActive}: UIWidget",
         M + "panelPlayer/containerMain/containerTabs/containerLocked: UIPanel", M + "panelPlayer/containerMain/containerTabs/buttonPromo",
@@ -69,6 +75,22 @@ public static class TestGame
         M + "panelPlayer/containerMain/containerActive/cmpRelics: CmpRelics",
         M + "panelPlayer/containerMain/containerTabs/buttonTab{0..4}: UISprite ButtonPlayerTab",
         M + "panelPlayer/containerMain/containerTabs/{buttonTab{0..4}/spriteTabSelected,buttonTab3/spritePoints}: UISprite",
+        // the character and prestige tabs' children
+        T + "{containerDetails,containerShops,containerGear,containerMoreButtons,containerDailyDLock}: UIWidget", T + "buttonDailyD/spriteIndicator",
+        T + "containerDetails/{containerPlayerIcon,containerStats}: UIWidget", T + "containerDetails/containerPlayerIcon/spritePlayer: PlayerAnimation",
+        T + "containerDetails/containerPlayerIcon/{spriteAreaBG,spriteLoop,spriteDoubleXP,spriteBarFill,spriteBarFill/spriteBarFrame,spriteAreaFrame,spriteIcon,spriteBonus{0..2}}: UISprite",
+        T + "containerDetails/containerPlayerIcon/{labelLevel,spriteBarFill/labelXP}: UILabel",
+        T + "containerDetails/containerStats/{labelStats,labelStatValues,labelStatValuesTwo,labelHP,labelMP}: UILabel",
+        T + "containerMoreButtons/buttonSkills/{spritePoints,spriteFlash}: UISprite", T + "containerMoreButtons/buttonSkills/spritePoints/labelPoints: UILabel",
+        T + "containerShops/buttonGoldShop/spriteSale: UISprite", T + "containerShops/{buttonGear,buttonItems,buttonSpells}: ButtonNGUI",
+        T + "containerShops/{buttonGear,buttonItems,buttonSpells}/lock", T + "containerDailyDLock/button: ButtonNGUI",
+        T + "containerGear/cmpGear{0..3}: UISprite CmpGearIcon", T + "containerGear/cmpGear{0..3}/{spriteIcon,spriteBG}: UISprite",
+        T + "containerGear/cmpGear1: CmpGearIcon(gearIndex=1)", T + "containerGear/cmpGear2: CmpGearIcon(gearIndex=2)", T + "containerGear/cmpGear3: CmpGearIcon(gearIndex=3)",
+        R + "containerPerks: UIScrollView", R + "containerPerks/panelGrid: UIGrid", R + "{containerLegend,containerPerkInfo/buttonPerk/label}",
+        R + "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonTest,buttonTest1,buttonTest2}: UISprite ButtonNGUI",
+        R + "{containerLegend/labelCant,containerLegend/buttonLegend/labelLegend,containerLevel/labelLevel,containerLevel/labelPoints}: UILabel",
+        R + "containerPerkInfo/{labelDesc,labelLevel,labelName,buttonPerk/label,labelReqLegend,labelMaxed}: UILabel",
+        R + "containerPerkInfo/labelPoints: UILabel TweenAlpha", R + "containerLevel/spriteLevelFrame: UISprite",
         M + "panelPlayer/cmpHeader: CmpHeader", M + "panelPlayer/cmpHeader/{containerGold,containerQuest,containerEpicCoins}: UIWidget",
         M + "panelPlayer/cmpHeader/{containerGold/labelGold,containerEpicCoins/labelAmount,containerQuest/spriteQuest/labelProgress}: UILabel",
         M + "panelPlayer/cmpHeader/containerQuest/spriteQuest: UISprite ButtonCharQuest", M + "panelPlayer/cmpHeader/containerQuest/spriteQuest/spriteNotif: UISprite",
@@ -78,9 +100,11 @@ public static class TestGame
         M + "panelWorldMap/{cmpHeader/buttonTickets/label,cmpHeader/containerGold/labelGold,cmpHeader/containerEpicCoins/labelAmount}: UILabel",
         M + "panelWorldMap/containerFooter/{labelComplete,containerUpgrade/spritePoints/labelPoints}: UILabel",
         M + "panelWorldMap/containerFooter/{spriteComplete,containerShop/spriteSale}: UISprite", M + "panelWorldMap/containerFooter/spriteComplete/spriteGlass: UISprite ButtonNGUI",
-        M + "panelWorldMap/containerMap: UIPanel", M + "panelWorldMap/containerMap/PrefabMapNodes/spriteArrow: UISprite", M + "panelWorldMap/spriteFade: TweenAlpha",
+        M + "panelWorldMap/containerMap: UIPanel", M + "panelWorldMap/containerMap/PrefabMapNodes/spriteArrow: UISprite TweenPosition", M + "panelWorldMap/spriteFade: TweenAlpha",
+        M + "panelWorldMap/containerFooter/containerUpgrade/buttonUpgrade: UISprite ButtonNGUI", M + "panelWorldMap/containerMap/PrefabMapNodes/node{0..6}/labelStatus: UILabel",
         M + "panelMinigame: PanelMinigame", M + "panelMinigame/cmpMinigame0: CmpArrowGame",
-    };
+    }.Concat(Enumerable.Range(0, 7).Select(i => // the map's nodes, down the map
+        M + "panelWorldMap/containerMap/PrefabMapNodes/node" + i + "@" + 10 * i + "," + -100 * i + ": UISprite BoxCollider ButtonNode(nodeID=" + i + ")")).ToArray();
 
     // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
     // Each root is placed (Resources.Place) at folder + root name; a member set to a name of art
@@ -96,6 +120,32 @@ public static class TestGame
         C + "/{spriteBG,buttonYes,buttonNo}: UISprite", C + "/buttonYes: ButtonConfirm", C + "/buttonNo: ButtonClose",
     };
 
+    /// <summary>The info popups that tips, news and purchases open.</summary>
+    public static readonly string[] InfoPopup =
+    {
+        "UI/Popups/|popup{Info,PurchaseComplete}: PopupInfo", "UI/Popups/|popup{Info,PurchaseComplete}/containerBG/{labelTitle,labelDesc}: UILabel",
+        "UI/Popups/|popup{Info,PurchaseComplete}/containerBG/spriteIcon: UISprite",
+    };
+
+    /// <summary>The prize popup of finished nodes, daily logins and the dungeon.</summary>
+    const string Z = "UI/Popups/|popupPrize";
+    public static readonly string[] PrizePopup =
+    {
+        Z + ": PopupPrize", Z + "/containerBG{,/containerCurrency,/containerItem}: UIWidget",
+        Z + "/containerBG/{labelTitle,labelDesc,containerItem/labelName,containerItem/labelDesc,containerItem/labelItemQuantity,containerCurrency/labelAmount}: UILabel",
+        Z + "/containerBG/{containerCurrency/spriteIcon,containerItem/spriteIcon{0..4}}: UISprite",
+    };
+
+    /// <summary>The prize chests of each tier, which prize popups show.</summary>
+    public static readonly string[] Chests =
+    {
+        "UI/WorldMap/|cmpContainerChestTier{0..4}/chestClosed: TweenRotation", "UI/WorldMap/|cmpContainerChestTier{0..4}/{chestSparkle,chestBottom,chestMid,chestTop}",
+        "UI/WorldMap/|cmpContainerChestTier{0..4}/spriteShine: TweenScale",
+    };
+
+    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst).
+    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst" };
+
     public static string Folder { get; private set; }
 
     /// <summary>Where ServerManager reads time.txt and settings.xml (GAME_SERVER_ADDRESS points here).</summary>
@@ -105,10 +155,11 @@ public static class TestGame
     }
 
     /// <summary>
-    /// Fresh engine, statics and folders; setup (e.g. WriteServer, save files) runs before the scene
-    /// is built; then the scene, the Game component (Awake) and one frame (Start).
+    /// Fresh engine, statics and folders; the prefabs (the table's and the test's), then setup (e.g.
+    /// WriteServer, save files, prefab settings); then the scene, the Game component (Awake) and one
+    /// frame (Start).
     /// </summary>
-    public static Game Boot(Action setup = null)
+    public static Game Boot(Action setup = null, params string[] prefabs)
     {
         EngineLoop.Reset();
         ResetStatics();
@@ -121,19 +172,23 @@ public static class TestGame
         Application.persistentDataPath = Folder;
         Application.dataPath = Folder;
         Environment.SetEnvironmentVariable("GAME_SERVER_ADDRESS", ServerFolder);
+        Place(Prefabs);
+        Place(prefabs);
+        foreach (string art in Frames)
+        {
+            for (int i = 0; i < 4; i++)
+            {
+                Resources.Place(art + "/" + i, Resources.Load<Sprite>(art + "_" + i));
+            }
+        }
         if (setup != null)
         {
             setup();
         }
-
-        foreach (KeyValuePair<string, List<GameObject>> folder in Build(Prefabs))
-        {
-            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
-        }
         Build(Scene)[""].ForEach(root => root.SetActive(true));
 
         Game game = null;
-        Guard(() => game = new GameObject("Game").AddComponent<Game>());
+        Do(() => game = new GameObject("Game").AddComponent<Game>());
         Step();
         return game;
     }
@@ -142,27 +197,124 @@ public static class TestGame
     {
         for (int i = 0; i < frames; i++)
         {
-            Guard(() => EngineLoop.Step(dt));
+            Do(() => EngineLoop.Step(dt));
         }
     }
 
-    // Runs engine work with the console's error stream captured (and still shown): an exception that
-    // the engine caught and logged (in Awake, Start, Update, a coroutine...) fails the test.
-    static void Guard(Action run)
+    /// <summary>
+    /// Runs engine work or a host's call (a tap...) with the console's error stream captured (and
+    /// still shown): an exception that the engine caught and logged (in Awake, Start, Update, a
+    /// coroutine...) fails the test.
+    /// </summary>
+    public static void Do(Action run)
     {
-        TextWriter stderr = Console.Error;
+        string log = Capture(run, true);
+        Assert.False(log.Contains("Exception: "), log);
+    }
+
+    /// <summary>What the game logs (Debug.Log, Application.OpenURL...) while run runs.</summary>
+    public static string Logged(Action run)
+    {
+        return Capture(run, false);
+    }
+
+    // What run writes to the console's error or output stream, which still shows it.
+    static string Capture(Action run, bool error)
+    {
+        TextWriter was = error ? Console.Error : Console.Out;
         StringWriter log = new StringWriter();
-        Console.SetError(log);
+        if (error) Console.SetError(log); else Console.SetOut(log);
         try
         {
             run();
         }
         finally
         {
-            Console.SetError(stderr);
-            stderr.Write(log);
+            if (error) Console.SetError(was); else Console.SetOut(was);
+            was.Write(log);
         }
-        Assert.False(log.ToString().Contains("Exception: "), log.ToString());
+        return log.ToString();
+    }
+
+    public static PlayerManager PM
+    {
+        get { return Game.PlayerM; }
+    }
+
+    public static PlayerDef Player
+    {
+        get { return Game.PlayerM.CurPlayer; }
+    }
+
+    /// <summary>Opens the player panel on a tab, as the tab buttons do.</summary>
+    public static void ShowTab(E.PlayerTabs tab)
+    {
+        using (Context ctx = Context.Get())
+        {
+            ctx["Tab"] = (int)tab;
+            Do(() => Game.UI.ShowPanel(UIManager.Panels.Player, ctx));
+        }
+    }
+
+    /// <summary>A tap on the button at path under root (or on root itself), as Do runs it.</summary>
+    public static void Click(UnityEngine.Object root, string path = null)
+    {
+        Do((path == null && root is ButtonNGUI button ? button : Find<ButtonNGUI>(path, root)).OnClick);
+    }
+
+    /// <summary>The player's yes on the newest confirmation.</summary>
+    public static void Confirm()
+    {
+        Click(Popup("Confirmation"), "containerBG/buttonYes");
+    }
+
+    /// <summary>A Unity message the physics stand-in never sends (OnTriggerEnter2D...), or another private method.</summary>
+    public static void Send(Component to, string message, params object[] args)
+    {
+        to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(to, args);
+    }
+
+    // The object at path under root (a component's or a game object's; the UI camera when null), or root.
+    static Transform At(UnityEngine.Object root, string path)
+    {
+        Transform t = root == null ? Game.UI.uiCamera.transform : root is GameObject go ? go.transform : ((Component)root).transform;
+        return path == null ? t : t.Find(path);
+    }
+
+    /// <summary>The component at path under root (root itself when path is null; the UI camera when root is null).</summary>
+    public static T Find<T>(string path, UnityEngine.Object root = null)
+    {
+        return At(root, path).GetComponent<T>();
+    }
+
+    /// <summary>A label's text under root.</summary>
+    public static string Text(UnityEngine.Object root, string path)
+    {
+        return Find<UILabel>(path, root).text;
+    }
+
+    /// <summary>Whether the object at path under root is active itself.</summary>
+    public static bool Active(UnityEngine.Object root, string path)
+    {
+        return At(root, path).gameObject.activeSelf;
+    }
+
+    /// <summary>The popup of that E.PopupList name (a child of the UI camera) opened last, or null.</summary>
+    public static GameObject Popup(string name)
+    {
+        return Game.UI.uiCamera.transform.Cast<Transform>().LastOrDefault(t => t.name == "popup" + name)?.gameObject;
+    }
+
+    /// <summary>How many popups of that E.PopupList name are open.</summary>
+    public static int Popups(string name)
+    {
+        return Game.UI.uiCamera.transform.Cast<Transform>().Count(t => t.name == "popup" + name);
+    }
+
+    /// <summary>The title of the popup of that name opened last.</summary>
+    public static string Title(string popup)
+    {
+        return Text(Popup(popup), "containerBG/labelTitle");
     }
 
     /// <summary>Puts the server's files (time.txt, settings.xml) in ServerFolder.</summary>
@@ -174,6 +326,27 @@ public static class TestGame
         {
             new XmlSerializer(typeof(GameServerSettings)).Serialize(w, settings);
         }
+    }
+
+    /// <summary>Builds prefabs ("folder/|root/child: ...") and places each root where the code loads it.</summary>
+    public static void Place(params string[] rows)
+    {
+        foreach (KeyValuePair<string, List<GameObject>> folder in Build(rows))
+        {
+            folder.Value.ForEach(root => Resources.Place(folder.Key + root.name, root));
+        }
+    }
+
+    /// <summary>Builds rows (the scene's style) under a live object (path under the UI camera) and returns it.</summary>
+    public static Transform Attach(string path, params string[] rows)
+    {
+        Transform parent = Find<Transform>(path);
+        foreach (GameObject root in Build(rows)[""])
+        {
+            root.transform.SetParent(parent, false);
+            root.SetActive(true);
+        }
+        return parent;
     }
 
     // Builds a table's objects; the roots (inactive) by the text before '|' (the Resources folder; "" if none).
@@ -206,7 +379,7 @@ public static class TestGame
         Transform parent = null;
         foreach (string raw in path.Split('/'))
         {
-            string[] nameTag = raw.TrimStart('!').Split('#');
+            string[] nameTag = raw.TrimStart('!').Split('@')[0].Split('#');
             Transform t = parent == null ? roots.Select(r => r.transform).FirstOrDefault(r => r.name == nameTag[0]) : parent.Find(nameTag[0]);
             if (t == null)
             {
@@ -226,6 +399,11 @@ public static class TestGame
             if (nameTag.Length > 1)
             {
                 t.gameObject.tag = nameTag[1];
+            }
+            if (raw.Contains('@'))
+            {
+                float[] xy = raw.Split('@')[1].Split(',').Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray();
+                t.localPosition = new Vector3(xy[0], xy[1], 0);
             }
             parent = t;
         }
