@@ -86,28 +86,28 @@ public class MapManager
         {
             case E.NodeType.Battle:
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeBattle);
-                if (popup != null) popup.GetComponent<PopupNodeBattle>().SetValue(node);
+                popup.GetComponent<PopupNodeBattle>().SetValue(node);
                 break;
             case E.NodeType.Challenge:
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeChallenge);
-                if (popup != null) popup.GetComponent<PopupNodeChallenge>().SetValue(node);
+                popup.GetComponent<PopupNodeChallenge>().SetValue(node);
                 break;
             case E.NodeType.Minigame:
                 // The minigame popup is the challenge popup without the rule list.
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeMinigame);
-                if (popup != null) popup.GetComponent<PopupNodeChallenge>().SetValue(node);
+                popup.GetComponent<PopupNodeChallenge>().SetValue(node);
                 break;
             case E.NodeType.Endless:
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeEndless);
-                if (popup != null) popup.GetComponent<PopupNodeEndless>().SetValue(node);
+                popup.GetComponent<PopupNodeEndless>().SetValue(node);
                 break;
             case E.NodeType.Story:
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeStory);
-                if (popup != null) popup.GetComponent<PopupNodeStory>().SetValue(node);
+                popup.GetComponent<PopupNodeStory>().SetValue(node);
                 break;
             case E.NodeType.Shop:
                 popup = Game.PopupM.SetActivePopup(E.PopupList.NodeMerchant);
-                if (popup != null) popup.GetComponent<PopupNodeMerchant>().SetValue(node);
+                popup.GetComponent<PopupNodeMerchant>().SetValue(node);
                 break;
             case E.NodeType.Gamemode:
                 // A game mode node has no popup: its mode starts at once.
@@ -228,11 +228,6 @@ public class MapManager
         }
 
         GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.ConsolationPrize);
-        if (popup == null)
-        {
-            return false;
-        }
-
         popup.GetComponent<PopupConsolationPrize>().SetValue(prize, tier);
         return true;
     }
@@ -310,10 +305,7 @@ public class MapManager
         if (fromPresent)
         {
             GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.Prize);
-            if (popup != null)
-            {
-                popup.GetComponent<PopupPrize>().SetValue(prize);
-            }
+            popup.GetComponent<PopupPrize>().SetValue(prize);
         }
 
         return true;

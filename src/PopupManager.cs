@@ -6,7 +6,7 @@ using UnityEngine;
 /// Opens the NGUI popups and keeps them stacked: the last one opened is the active popup, and
 /// removing it makes the one beneath active again. Popups are prefabs under
 /// Resources "UI/Popups/", named "popup" + the E.PopupList name (popupInfo, popupPrize...), and are
-/// made children of the UI camera. A missing prefab is logged and gives null, like the other pools.
+/// made children of the UI camera.
 /// </summary>
 public class PopupManager
 {
@@ -43,11 +43,6 @@ public class PopupManager
     public GameObject SetActivePopup(E.PopupList popup, bool isModal = true, bool hidePrevious = false, Action callback = null)
     {
         GameObject go = CreatePopup(popup);
-        if (go == null)
-        {
-            return null;
-        }
-
         OpenPopup entry = new OpenPopup();
         entry.popup = go;
         entry.callback = callback;
@@ -62,12 +57,6 @@ public class PopupManager
     private GameObject CreatePopup(E.PopupList popup)
     {
         GameObject prefab = Resources.Load<GameObject>(kPopupPath + popup.ToString());
-        if (prefab == null)
-        {
-            Game.LogError("[PopupManager] Popup prefab not found: " + kPopupPath + popup.ToString());
-            return null;
-        }
-
         GameObject go = NGUITools.AddChild(Game.UI.uiCamera.gameObject, prefab);
         go.name = "popup" + popup.ToString();
         return go;
@@ -128,11 +117,6 @@ public class PopupManager
     public void CreateConfirmation(object[] parms, bool isDialog = false, Action callBackYes = null, Action callBackNo = null, string spriteBgName = null)
     {
         GameObject go = CreatePopup(E.PopupList.Confirmation);
-        if (go == null)
-        {
-            return;
-        }
-
         go.GetComponent<PopupConfirmation>().SetContents(parms, isDialog, callBackYes, callBackNo, spriteBgName);
     }
 
@@ -152,12 +136,6 @@ public class PopupManager
 
         Game.Clock.Pause();
         GameObject go = SetActivePopup(E.PopupList.Dialog, true, false, Game.Clock.Resume);
-        if (go == null)
-        {
-            Game.Clock.Resume();
-            return;
-        }
-
         go.GetComponent<PopupInfo>().SetValues(string.Empty, string.Join("\n", dialog.text), dialog.iconName);
     }
 
@@ -168,10 +146,7 @@ public class PopupManager
     public static void ShowDungeonConfirmation(string text, Action callback)
     {
         GameObject go = Game.PopupM.SetActivePopup(E.PopupList.Confirmation);
-        if (go != null)
-        {
-            go.GetComponent<PopupConfirmation>().SetContents(new object[] { "Confirm", text }, false, callback);
-        }
+        go.GetComponent<PopupConfirmation>().SetContents(new object[] { "Confirm", text }, false, callback);
     }
 
     /// <summary>
@@ -185,31 +160,22 @@ public class PopupManager
         {
             case DungeonPopupType.Main:
                 go = Game.PopupM.SetActivePopup(E.PopupList.DungeonMain);
-                if (go != null)
-                {
-                    PopupDungeonMain popupMain = go.GetComponent<PopupDungeonMain>();
-                    popupMain.Initialize();
-                    popupMain.SetContent(dungeon);
-                }
+                PopupDungeonMain popupMain = go.GetComponent<PopupDungeonMain>();
+                popupMain.Initialize();
+                popupMain.SetContent(dungeon);
                 break;
             case DungeonPopupType.Teaser:
             case DungeonPopupType.Final:
                 go = Game.PopupM.SetActivePopup(E.PopupList.DungeonReward);
-                if (go != null)
-                {
-                    PopupDungeonReward popupReward = go.GetComponent<PopupDungeonReward>();
-                    popupReward.Initialize();
-                    popupReward.ShowFinalPrize(dungeon, type == DungeonPopupType.Teaser);
-                }
+                PopupDungeonReward popupReward = go.GetComponent<PopupDungeonReward>();
+                popupReward.Initialize();
+                popupReward.ShowFinalPrize(dungeon, type == DungeonPopupType.Teaser);
                 break;
             case DungeonPopupType.Mod:
                 go = Game.PopupM.SetActivePopup(E.PopupList.DungeonMod);
-                if (go != null)
-                {
-                    PopupDungeonMod popupMod = go.GetComponent<PopupDungeonMod>();
-                    popupMod.Initialize();
-                    popupMod.SetContent(dungeon);
-                }
+                PopupDungeonMod popupMod = go.GetComponent<PopupDungeonMod>();
+                popupMod.Initialize();
+                popupMod.SetContent(dungeon);
                 break;
             case DungeonPopupType.LevelSetDesc:
                 // Fills itself in Awake from the current level set.
@@ -217,10 +183,7 @@ public class PopupManager
                 break;
             case DungeonPopupType.Fountain:
                 go = Game.PopupM.SetActivePopup(E.PopupList.DungeonFountain);
-                if (go != null)
-                {
-                    go.GetComponent<PopupFountain>().Init();
-                }
+                go.GetComponent<PopupFountain>().Init();
                 break;
         }
     }
@@ -231,11 +194,6 @@ public class PopupManager
     public static void ShowDungeonPrizePopup(int prizeId, bool firstPrize)
     {
         GameObject go = Game.PopupM.SetActivePopup(E.PopupList.DungeonReward);
-        if (go == null)
-        {
-            return;
-        }
-
         PopupDungeonReward popup = go.GetComponent<PopupDungeonReward>();
         popup.Initialize();
         popup.ShowNonFinalPrize(Game.MapM.GetPrizeDefByID(prizeId), firstPrize);
@@ -244,11 +202,6 @@ public class PopupManager
     public static void ShowDungeonShop(DailyDungeonShop shop)
     {
         GameObject go = Game.PopupM.SetActivePopup(E.PopupList.DungeonShop);
-        if (go == null)
-        {
-            return;
-        }
-
         PopupDungeonShop popup = go.GetComponent<PopupDungeonShop>();
         popup.Initialize();
         popup.SetContent(shop);
@@ -266,9 +219,6 @@ public class PopupManager
         }
 
         GameObject go = Game.PopupM.SetActivePopup(E.PopupList.Promo);
-        if (go != null)
-        {
-            go.GetComponent<PopupPromo>().SetContent(promo);
-        }
+        go.GetComponent<PopupPromo>().SetContent(promo);
     }
 }

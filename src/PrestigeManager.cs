@@ -85,7 +85,7 @@ public class PrestigeManager
 
     /// <summary>
     /// Perk points a Legend now would give: none below legendMinLevel, then one for every
-    /// kLevelsPerPerkPoint player levels, at least one (level 50 gives 5).
+    /// kLevelsPerPerkPoint player levels (level 50 gives 5).
     /// </summary>
     public int GetPotentialPerkPoints()
     {
@@ -95,7 +95,7 @@ public class PrestigeManager
             return 0;
         }
 
-        return Mathf.Max(level / kLevelsPerPerkPoint, 1);
+        return level / kLevelsPerPerkPoint;
     }
 
     /// <summary>
@@ -107,11 +107,6 @@ public class PrestigeManager
     public void Prestige()
     {
         int points = GetPotentialPerkPoints();
-        if (points <= 0)
-        {
-            return;
-        }
-
         PlayerDef player = Game.PlayerM.CurPlayer;
         LegendInfo legendInfo = player.LegendInfo;
 
@@ -146,10 +141,7 @@ public class PrestigeManager
         Game.UI.UpdatePlayerHeader();
 
         GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.LegendComplete);
-        if (popup != null)
-        {
-            popup.GetComponent<PopupLegendComplete>().SetContents(legendInfo.legendLevel, points);
-        }
+        popup.GetComponent<PopupLegendComplete>().SetContents(legendInfo.legendLevel, points);
     }
 
     /// <summary>

@@ -4,13 +4,12 @@ using System.Globalization;
 using System.IO;
 using System.Net.Http;
 using System.Threading.Tasks;
-using System.Xml;
 using System.Xml.Serialization;
 using UnityEngine;
 
 /// <summary>
 /// Client of the game's server. The server address is the setting GAME_SERVER_ADDRESS (an
-/// environment variable): an http(s) base URL or a folder (path or file:// URL); unset, it is the
+/// environment variable): an http(s) base URL or a folder; unset, it is the
 /// folder "Server" under Application.persistentDataPath. The server holds "time.txt", the current
 /// UTC time (ISO 8601), and "settings.xml", a GameServerSettings written with XmlSerializer.
 /// Metrics, logins and purchases are reported to the log.
@@ -129,10 +128,7 @@ public class ServerManager : MonoBehaviour
         try
         {
             XmlSerializer serializer = new XmlSerializer(typeof(GameServerSettings));
-            XmlReaderSettings readerSettings = new XmlReaderSettings();
-            readerSettings.XmlResolver = null;
-            using (StringReader stringReader = new StringReader(text))
-            using (XmlReader reader = XmlReader.Create(stringReader, readerSettings))
+            using (StringReader reader = new StringReader(text))
             {
                 downloaded = (GameServerSettings)serializer.Deserialize(reader);
             }
@@ -208,7 +204,6 @@ public class ServerManager : MonoBehaviour
             if (httpClient == null)
             {
                 httpClient = new HttpClient();
-                httpClient.Timeout = TimeSpan.FromSeconds(10);
             }
             Task<string> request = httpClient.GetStringAsync(address.TrimEnd('/') + "/" + file);
             while (!request.IsCompleted)
@@ -219,8 +214,7 @@ public class ServerManager : MonoBehaviour
         }
         else
         {
-            string folder = uri != null && uri.IsFile ? uri.LocalPath : address;
-            string path = Path.Combine(folder, file);
+            string path = Path.Combine(address, file);
             result(File.Exists(path) ? File.ReadAllText(path) : null);
         }
     }

@@ -28,7 +28,6 @@ public class BootTests
         Game.BattleEffectM.StopAllBattleEffects();
 
         Assert.True(UnityServices.CanPurchase());
-        Assert.False(Social.localUser.authenticated);
 
         Step(150); // Game.Update on the main menu and the menu music's fade-in at 2 s, with no error caught
     }

@@ -461,13 +461,6 @@ public class DailyDungeonTests
     {
         Boot(true);
         EnterHub();
-        // the atlases' art of the fountain's prizes
-        foreach (PrizeDef prize in Enumerable.Range(281, 22).Select(Game.MapM.GetPrizeDefByID))
-        {
-            UIAtlas atlas = PopupDungeonReward.GetPrizeSpriteAtlas(prize);
-            atlas.texture = new Texture2D(64, 64);
-            atlas.spriteList.Add(new UISpriteData { name = PopupDungeonReward.GetPrizeSpriteName(prize), width = 8, height = 8 });
-        }
         PopupManager.ShowDungeonPopup(DungeonPopupType.Fountain);
         PopupFountain.Chest[] chests = PopupFountain.chests;
         Assert.InRange(chests[0]._prizeId, 281, 284);

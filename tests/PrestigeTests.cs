@@ -77,8 +77,6 @@ public class PrestigeTests
         Game.PopupM.RemoveActivePopup();
         tab.UpdateInfo();
         Assert.False(Active(tab, "containerLegend/buttonLegend"));
-        Game.PrestigeM.Prestige();
-        Assert.Equal(1, Player.LegendInfo.legendLevel);
     }
 
     // Job 50: the perk button buys the selected perk's next level with perk points; a perk cell

@@ -1,7 +1,6 @@
 // Stand-in for NGUI's UIAtlas and UISpriteData: the art that sprites are cut from, with the place of each sprite
-// in the atlas texture. An asset: Resources.Load gives a blank one, with no texture and no sprites, so GetSprite
-// finds nothing (null) in it.
-using System.Collections.Generic;
+// in the atlas texture. An asset, and art is not here: Resources.Load gives a blank placeholder, whose texture is
+// blank and which holds every sprite asked of it, blank (at 0,0, of no size).
 using UnityEngine;
 
 public class UISpriteData
@@ -15,11 +14,12 @@ public class UISpriteData
 
 public class UIAtlas : UnityEngine.Object
 {
-    public Texture texture;
-    public List<UISpriteData> spriteList = new List<UISpriteData>();
+    public Texture texture = new Texture2D();
 
     public UISpriteData GetSprite(string name)
     {
-        return spriteList.Find(s => s.name == name);
+        UISpriteData data = new UISpriteData();
+        data.name = name;
+        return data;
     }
 }

@@ -11,7 +11,7 @@ public abstract class UITweener : MonoBehaviour
 {
     public float delay = 0f;
     public float duration = 1f;
-    public List<Action> onFinished = new List<Action>();
+    List<Action> onFinished = new List<Action>();
 
     float factor = 0f;
     bool forward = true;

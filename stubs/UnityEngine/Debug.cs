@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Debug (logging to the console) and UnityEngine.Assertions.Assert: a failed
-// check logs an error, or throws an AssertionException when Assert.raiseExceptions is true. Also the
-// UnityEngine.Events namespace (UnityAction).
+// check logs an error, or throws an AssertionException when Assert.raiseExceptions is true.
 using System;
 
 namespace UnityEngine
@@ -126,10 +125,4 @@ namespace UnityEngine.Assertions
             }
         }
     }
-}
-
-namespace UnityEngine.Events
-{
-    // TinyGPS.cs imports this namespace; this delegate is what makes it exist.
-    public delegate void UnityAction();
 }

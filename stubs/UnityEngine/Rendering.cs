@@ -249,12 +249,6 @@ namespace UnityEngine
         internal Texture2D()
         {
         }
-
-        public Texture2D(int width, int height)
-        {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public static class Gizmos
