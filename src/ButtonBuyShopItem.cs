@@ -53,10 +53,10 @@ public class ButtonBuyShopItem : ButtonNGUI
                         Game.GearM.EquipGear((GearDef)itemDef);
                         break;
                     case E.ShopItemTypes.Spell:
-                        Game.SpellM.AcquiredSpell((SpellDef)itemDef);
+                        Game.SpellM.AcquiredSpell((SpellDef)itemDef, true);
                         break;
                     case E.ShopItemTypes.Item:
-                        Game.UseItemM.BoughtItem((UseItemDef)itemDef);
+                        Game.UseItemM.BoughtItem((UseItemDef)itemDef, true);
                         break;
                     case E.ShopItemTypes.KeyItem:
                         Game.KeyItemM.AddKeyItemLevel(itemDef.id);

@@ -198,7 +198,7 @@ public class WorldMapTests
     }
 
     // Job 12: the merchant's yes opens the shop of the node's wares; buying gives the selected item
-    // when the player can afford it, and asks for gold otherwise.
+    // for its cost when the player can afford it, and asks for gold otherwise.
     [Fact]
     public void MerchantShopSellsNodeWares()
     {
@@ -234,5 +234,6 @@ public class WorldMapTests
         PM.IncreaseCurrency(E.Currency.Gold, 1);
         Click(buy);
         Assert.Equal(owned + 1, pd.ownedUseItems[elixir.id]);
+        Assert.Equal(0, pd.CurrencyGold);
     }
 }
