@@ -159,7 +159,7 @@ public class PanelWorldMap : Panel
 		// Looked up on every refresh rather than cached in Awake.
 		containerUpgrade.transform.FindChild("buttonUpgrade").GetComponent<ButtonNGUI>().ClickCallback = GoChar;
 		
-		spriteSale.gameObject.SetActive(Game.Server.Settings.CurrentSale != null);
+		spriteSale.gameObject.SetActive(Game.Server.IsSaleActive());
 	}
 
 	void GoChar()

@@ -57,8 +57,9 @@ public static class MapKit
 
 public class WorldMapTests
 {
-    // Job 8: the map shows its tip, each node's state, the completion, the currencies and the arrow
-    // at the furthest open node, and scrolls to the player's node; the orb's popup tells the progress.
+    // Job 8: the map shows its tip, each node's state, the completion, the currencies, no sale badge
+    // with no sale on, the arrow at the furthest open node, and scrolls to the player's node; the
+    // orb's popup tells the progress.
     [Fact]
     public void WorldMapShowsProgress()
     {
@@ -74,6 +75,7 @@ public class WorldMapTests
         Assert.Equal(1, pd.tipsSeen[(int)E.Tips.DuelSky]);
         Assert.Equal("28.6%", Find<UILabel>("panelWorldMap/containerFooter/labelComplete").text);
         Assert.Equal("1234", Find<UILabel>("panelWorldMap/cmpHeader/containerGold/labelGold").text);
+        Assert.False(Active(null, "panelWorldMap/containerFooter/containerShop/spriteSale"));
         const string N = "panelWorldMap/containerMap/PrefabMapNodes/";
         Assert.Equal("nodeBattle_6", Find<UISprite>(N + "node2").spriteName);
         Assert.Equal(Color.white, Find<UISprite>(N + "node4").color);
