@@ -82,7 +82,7 @@ public class BonusManager
         }
         break;
       case E.PlayerBonuses.Logins:
-        reqValue = Game.PlayerM.CurPlayer.TimeInfo.loginStreak;
+        reqValue = Game.PlayerM.CurPlayer.LoginInfo.LoginStreak;
         break;
     }
 

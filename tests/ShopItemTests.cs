@@ -450,7 +450,7 @@ public class ShopItemTests
         Player.KeyItemInfo.keyItemLevels[15] = Player.KeyItemInfo.keyItems[15] = 1; // Iron Heart: +10 while on
         Player.LegendInfo.perkLevels[0] = 1; // Toughness: +5
         Player.LegendInfo.legendLevel = 1; // legend bonus 1: +10
-        Player.TimeInfo.loginStreak = 2; // Stamina Bonus tier 2 (needs key item 9): +20
+        Player.LoginInfo.LoginStreak = 2; // Stamina Bonus tier 2 (needs key item 9): +20
         Player.KeyItemInfo.keyItemLevels[9] = 1;
         Game.BonusM.CacheBonusStatus();
         Assert.Equal(hp + 5 + 6 + 10 + 5 + 10 + 20, pm.GetAttribValue(E.Attribs.MaxHP));
@@ -458,7 +458,7 @@ public class ShopItemTests
         pm.CacheStaticAttribs();
         Assert.Equal(pm.GetAttribValue(E.Attribs.MaxHP), Player.staticAttribs[(int)E.Attribs.MaxHP]);
         Player.KeyItemInfo.keyItems[15] = 2; // off
-        Player.TimeInfo.loginStreak = 0;
+        Player.LoginInfo.LoginStreak = 0;
         Assert.Equal(hp + 5 + 6 + 5 + 10 + 20, pm.GetAttribValue(E.Attribs.MaxHP)); // the tiers stay cached
 
         float intel = pm.GetAttribValue(E.Attribs.Int);
