@@ -30,8 +30,8 @@ public static class DailyLoginManager
 	};
 
 	/// <summary>
-	/// Runs on every login check but acts only once at least two minutes have passed since the
-	/// stored login time. A gap of more than four minutes restarts the streak at 0, otherwise the
+	/// Runs on every login check but acts only once at least kDayHours have passed since the
+	/// stored login time. A gap of more than kTotalHours restarts the streak at 0, otherwise the
 	/// streak grows by one.
 	/// </summary>
 	public static void CheckLoginStreak(PlayerDef Player, DateTime CurrentTimeUTC)
@@ -43,17 +43,17 @@ public static class DailyLoginManager
 		if (DateTime.TryParse(Info.LastLoginTime, out LoginTime) == false)
 		{
 			Debug.Log("[Daily login] Couldn't parse login time: " + Info.LastLoginTime);
-			// An unparsable stored time is treated as exactly two minutes old, so the player still
+			// An unparsable stored time is treated as exactly kDayHours old, so the player still
 			// gets a reward and a fresh time is written.
-			LoginTime = CurrentTimeUTC - TimeSpan.FromMinutes(2);
+			LoginTime = CurrentTimeUTC - TimeSpan.FromHours(kDayHours);
 		}
 		// calculate time since last login
 		TimeSpan LoginTimeSince = CurrentTimeUTC - LoginTime;
-		if (LoginTimeSince.TotalMinutes >= 2.0)
+		if (LoginTimeSince.TotalHours >= kDayHours)
 		{
 			// update login streak stats
 			Info.LastLoginTime = CurrentTimeUTC.ToString();
-			if (LoginTimeSince.TotalMinutes > 4.0)
+			if (LoginTimeSince.TotalHours > kTotalHours)
 			{
 				// Set to -1 so that the increment below leaves a new streak at 0.
 				Info.LoginStreak = -1; // new login streak

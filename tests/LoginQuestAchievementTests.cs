@@ -50,20 +50,20 @@ public class LoginQuestAchievementTests
         return new GameObject(typeof(T).Name).AddComponent<T>();
     }
 
-    // Sets the last login some minutes before the server time, with the streak so far.
-    static void LastLogin(double minutesAgo, int streak)
+    // Sets the last login some hours before the server time, with the streak so far.
+    static void LastLogin(double hoursAgo, int streak)
     {
-        Player.LoginInfo.LastLoginTime = Now.AddMinutes(-minutesAgo).ToString();
+        Player.LoginInfo.LastLoginTime = Now.AddHours(-hoursAgo).ToString();
         Player.LoginInfo.LoginStreak = streak;
     }
 
-    // Job 55: with the server's time known, a login 2-4 minutes after the last one continues the streak
+    // Job 55: with the server's time known, a login 22-48 hours after the last one continues the streak
     // and awards the cycle's prize (streak 3: the Elixir), saves, and shows the track, then the prize.
     [Fact]
     public void DailyLoginAwardsTheCyclesPrizeSavesAndShowsIt()
     {
         Boot();
-        LastLogin(3, 2);
+        LastLogin(24, 2);
         int elixirs = Player.ownedUseItems[(int)E.UseItemTypes.Elixir];
 
         Assert.True(DailyLoginManager.LoginCheck(Player));
@@ -85,20 +85,20 @@ public class LoginQuestAchievementTests
         Assert.Equal("dailyLogin_checkmark", track.transform.Find("parentItems/item3/state").GetComponent<UISprite>().spriteName);
     }
 
-    // The timing rules: under 2 minutes nothing happens; over 4 restarts the streak (cycle 0: 500 gold);
-    // a never-parsed time counts as 2 minutes ago; cycle 0 of a running streak adds the streak's gold
+    // The timing rules: under 22 hours nothing happens; over 48 restarts the streak (cycle 0: 500 gold);
+    // a never-parsed time counts as 22 hours ago; cycle 0 of a running streak adds the streak's gold
     // plus 500; cycle 4 is the chest, opened by taps, then the prize.
     [Fact]
     public void DailyLoginStreakTimingAndRewards()
     {
         Boot();
         int gold = Player.CurrencyGold;
-        LastLogin(1, 2);
+        LastLogin(21, 2);
         Assert.True(DailyLoginManager.LoginCheck(Player));
         Assert.Equal(2, Player.LoginInfo.LoginStreak);
         Assert.Null(Game.PopupM.GetActivePopup());
 
-        LastLogin(5, 7);
+        LastLogin(49, 7);
         DailyLoginManager.LoginCheck(Player);
         Assert.Equal(0, Player.LoginInfo.LoginStreak);
         Assert.Equal(gold + 500, Player.CurrencyGold);
@@ -109,13 +109,13 @@ public class LoginQuestAchievementTests
         Assert.Equal(1, Player.LoginInfo.LoginStreak);
         Assert.Equal(drinks + 3, Player.ownedUseItems[(int)E.UseItemTypes.WarriorsDrink]);
 
-        LastLogin(3, 9);
+        LastLogin(24, 9);
         gold = Player.CurrencyGold;
         DailyLoginManager.LoginCheck(Player);
         Assert.Equal(gold + 500 + 1000 + 500, Player.CurrencyGold);
 
         Step(60); // the earlier tracks show their prizes
-        LastLogin(3, 3);
+        LastLogin(24, 3);
         int potions = Player.ownedUseItems[21];
         DailyLoginManager.LoginCheck(Player);
         Assert.Equal(potions + 1, Player.ownedUseItems[21]);
@@ -139,7 +139,7 @@ public class LoginQuestAchievementTests
     {
         Boot(false);
         WriteServer(Now, new GameServerSettings());
-        LastLogin(3, 0);
+        LastLogin(24, 0);
 
         Assert.False(DailyLoginManager.LoginCheck(Player));
         Assert.Equal(0, Player.LoginInfo.LoginStreak);
