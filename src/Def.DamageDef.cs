@@ -34,6 +34,14 @@ public class DamageDef{
         spawnLevel = 1;
 	}
 
+	/// <summary>
+	/// A copy of its own, for a definition copied per spawned enemy.
+	/// </summary>
+	public DamageDef Copy()
+	{
+		return (DamageDef)MemberwiseClone();
+	}
+
 
 	public float GetEffectChance(E.DamageAbilities ability)
 	{

@@ -60,13 +60,15 @@ public class EnemyLootTests
     }
 
     // Job 25: an enemy at the player slows the run and attacks: the first blow after a quarter of
-    // its attack rate, through PlayerManager.TakeDamage; ReturnDamage strikes back.
+    // its attack rate, through PlayerManager.TakeDamage, at its own level's damage (not that of a
+    // higher one of its kind spawned after it); ReturnDamage strikes back.
     [Fact]
     public void EnemyAtThePlayerAttacks()
     {
         QuietRun();
         PM.StatusEffectBuff(E.Attribs.ReturnDamage, 2, false);
         Enemy goblin = Game.LevelM.SpawnSpecific((int)E.Enemies.Goblin, 1, PM.goPlayer.transform.position).enemy;
+        Game.LevelM.SpawnSpecific((int)E.Enemies.Goblin, 11, PM.goPlayer.transform.position + new Vector3(100, 0, 0));
         float stamina = PM.stamina, hp = goblin.GetLife();
 
         Step(20);
