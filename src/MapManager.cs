@@ -34,7 +34,8 @@ public class MapManager
     }
 
     /// <summary>
-    /// {enabled nodes, enabled nodes done (status 1 or more)}.
+    /// {enabled nodes, enabled nodes done (status 1 or more)}, less the dungeon's node, which no
+    /// run on the map finishes.
     /// </summary>
     public int[] GetCompleteCount()
     {
@@ -43,7 +44,7 @@ public class MapManager
         MapNodeDef[] nodes = Game.Data.mapNodeData.mapData;
         for (int i = 0; i < nodes.Length; i++)
         {
-            if (nodes[i] == null || !nodes[i].enabled)
+            if (nodes[i] == null || !nodes[i].enabled || nodes[i].nodeType == E.NodeType.Dungeon)
             {
                 continue;
             }

@@ -6,7 +6,7 @@ public class MapNodeData
 	/// Indexed by node id (ButtonNode.nodeID, MapInfo.nodeStatus). GameDetails.mapNodePath lists
 	/// the nodes in the order the map path runs.
 	/// </summary>
-	public MapNodeDef[] mapData = new MapNodeDef[7];
+	public MapNodeDef[] mapData = new MapNodeDef[8];
 
 	public MapNodeData()
 	{
@@ -67,5 +67,9 @@ public class MapNodeData
 		mapData[6].challengeTicketCost = 1;
 		mapData[6].mapNodePrizes = new int[] {8, 9, 10};
 		mapData[6].scoreNeeded = new int[,] { {2, 11}, {4, 12}, {6, 13}, {8, 14}, {0, 15} };
+
+		// The daily dungeon, off the map path (GameDetails.mapNodePath).
+		mapData[7] = new MapNodeDef(7, "Daily Dungeon", E.NodeType.Dungeon, "nodeDungeon", 4);
+		mapData[7].lockedText = new string[] {"Locked", "Defeat the Goblin King first."};
 	}
 }

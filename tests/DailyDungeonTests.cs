@@ -213,13 +213,16 @@ public class DailyDungeonTests
         Step(30);
     }
 
-    // Job 61: play with no cooldown goes through the climate warning of the first level; a finished
-    // dungeon locks play and hands out the gear if the player lacks it.
+    // Job 61: the map's dungeon node opens the popup; play with no cooldown goes through the climate
+    // warning of the first level; a finished dungeon locks play and hands out the gear if the player lacks it.
     [Fact]
     public void PlayWarnsOfTheClimateThenStartsAndFinishedDungeonIsLocked()
     {
         Boot(true);
-        PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
+        Game.MapM.SetNodeStatus(4, 1);
+        MapKit.Show();
+        MapKit.Tap(7);
+        Assert.Equal("popupDungeonMain", PopupManager.activePopup.name);
         Assert.False(Child("containerBG/parentRefresh").gameObject.activeSelf);
         Click(Child("containerBG/buttonPlay"));
         Assert.Equal("Warning!", Title("Confirmation"));

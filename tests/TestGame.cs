@@ -101,9 +101,9 @@ public static class TestGame
         M + "panelWorldMap/containerFooter/{labelComplete,containerUpgrade/spritePoints/labelPoints}: UILabel",
         M + "panelWorldMap/containerFooter/{spriteComplete,containerShop/spriteSale}: UISprite", M + "panelWorldMap/containerFooter/spriteComplete/spriteGlass: UISprite ButtonNGUI",
         M + "panelWorldMap/containerMap: UIPanel", M + "panelWorldMap/containerMap/PrefabMapNodes/spriteArrow: UISprite TweenPosition", M + "panelWorldMap/spriteFade: TweenAlpha",
-        M + "panelWorldMap/containerFooter/containerUpgrade/buttonUpgrade: UISprite ButtonNGUI", M + "panelWorldMap/containerMap/PrefabMapNodes/node{0..6}/labelStatus: UILabel",
+        M + "panelWorldMap/containerFooter/containerUpgrade/buttonUpgrade: UISprite ButtonNGUI", M + "panelWorldMap/containerMap/PrefabMapNodes/node{0..7}/labelStatus: UILabel",
         M + "panelMinigame: PanelMinigame", M + "panelMinigame/cmpMinigame0: CmpArrowGame",
-    }.Concat(Enumerable.Range(0, 7).Select(i => // the map's nodes, down the map
+    }.Concat(Enumerable.Range(0, 8).Select(i => // the map's nodes, down the map
         M + "panelWorldMap/containerMap/PrefabMapNodes/node" + i + "@" + 10 * i + "," + -100 * i + ": UISprite BoxCollider ButtonNode(nodeID=" + i + ")")).ToArray();
 
     // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
