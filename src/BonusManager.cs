@@ -82,7 +82,9 @@ public class BonusManager
         }
         break;
       case E.PlayerBonuses.Logins:
-        reqValue = Game.PlayerM.CurPlayer.LoginInfo.LoginStreak;
+        // A player just made by the constructor (an erased slot, saved before InitAll) has no
+        // login info yet.
+        reqValue = Game.PlayerM.CurPlayer.LoginInfo == null ? 0 : Game.PlayerM.CurPlayer.LoginInfo.LoginStreak;
         break;
     }
 
