@@ -227,7 +227,7 @@ public class Game : MonoBehaviour
 
         SaveDataManager.Init();
 
-        SaveDataManager.Settings.timesPlayed++;
+        SaveDataManager.SetKey(SaveDataManager.DataKey.timesPlayed, 1);
 
         GameObject soundRoot = new GameObject("Sounds");
         soundRoot.transform.SetParent(transform);

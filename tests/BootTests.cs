@@ -1,11 +1,14 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 public class BootTests
 {
-    // Job 1: Game.Awake builds the managers and the save data; Game.Start starts the services.
+    // Job 1: Game.Awake builds the managers and the save data and counts the start; Game.Start starts
+    // the services.
     [Fact]
     public void BootCreatesManagersSaveDataAndServices()
     {
@@ -31,5 +34,12 @@ public class BootTests
         Assert.False(Social.localUser.authenticated);
 
         Step(150); // Game.Update on the main menu and the menu music's fade-in at 2 s, with no error caught
+
+        // A second start on the same saves keeps the install's guid and counts the start.
+        string guid = SaveDataManager.Settings.guid;
+        Dictionary<string, byte[]> saves = Directory.GetFiles(Folder).ToDictionary(Path.GetFileName, File.ReadAllBytes);
+        Boot(() => saves.ToList().ForEach(f => File.WriteAllBytes(Path.Combine(Folder, f.Key), f.Value)));
+        Assert.Equal(guid, SaveDataManager.Settings.guid);
+        Assert.Equal(2, SaveDataManager.Settings.timesPlayed);
     }
 }

@@ -69,7 +69,6 @@ public class StartSaveTests
         int tips = player.tipsSeen.Count;
         player.tipsSeen.RemoveAt(tips - 1);
         SaveDataManager.SavePlayerData();
-        SaveDataManager.SaveSettings(); // the new guid is kept from the next settings save on
 
         SaveDataManager.Init();
         Assert.Equal(123, SaveDataManager.SaveData.Players[0].CurrencyGold);
