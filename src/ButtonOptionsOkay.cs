@@ -4,8 +4,10 @@ public class ButtonOptionsOkay : ButtonNGUI {
 
 	public override void OnClick() {
 		base.OnClick();
-		// Saves settings, then applies the debug toggle to the HUD if the HUD is showing.
+		// Saves the settings and the player data (which holds the toggles), then applies the debug
+		// toggle to the HUD if the HUD is showing.
 		SaveDataManager.SaveSettings();
+		SaveDataManager.SavePlayerData();
 		Game.PopupM.RemoveActivePopup(false);
 		
 		if (Game.UI.curPanel == UIManager.Panels.HUD) {

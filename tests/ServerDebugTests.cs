@@ -71,7 +71,8 @@ public class ServerDebugTests
     }
 
     // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
-    // (volumes set through SetKey), closes the popup and applies the debug toggle to the HUD of a run.
+    // (volumes set through SetKey) and the player's flags, closes the popup and applies the debug
+    // toggle to the HUD of a run.
     [Fact]
     public void OptionTogglesAndOkay()
     {
@@ -81,18 +82,20 @@ public class ServerDebugTests
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
         Step();
 
+        SaveDataManager.SetKey(SaveDataManager.DataKey.musicVolume, 0.1f);
+        SaveDataManager.SetKey(SaveDataManager.DataKey.sfxVolume, 0.2f);
+        Assert.Equal(0.1f, Game.SoundM.MusicVolume);
+        Assert.Equal(0.2f, AudioListener.volume);
         Do(options.GetComponentInChildren<ButtonOptionToggles>().OnClick);
         Do(options.GetComponentInChildren<ButtonShowStory>().OnClick);
         Assert.True(PM.GetSettingsValue(E.MoreOptions.ShowDebugInfo));
         Assert.True(Player.showStory);
         Assert.True(Active(options, "story/spriteChecked"));
 
-        SaveDataManager.SetKey(SaveDataManager.DataKey.musicVolume, 0.1f);
-        SaveDataManager.SetKey(SaveDataManager.DataKey.sfxVolume, 0.2f);
-        Assert.Equal(0.1f, Game.SoundM.MusicVolume);
-        Assert.Equal(0.2f, AudioListener.volume);
         Do(options.GetComponentInChildren<ButtonOptionsOkay>().OnClick);
         Assert.Equal(0.1f, SaveDataManager.LoadSettings().musicVolume);
+        PlayerDef saved = StartSaveTests.Saved(PM.CurPlayerIndex);
+        Assert.True(saved.optionToggles[(int)E.MoreOptions.ShowDebugInfo] && saved.showStory);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.True(Active(Game.UI.hud, "labelDebug"));
     }
