@@ -143,10 +143,16 @@ public class PopupManager
 
     /// <summary>
     /// A character's lines with their portrait. The game waits while it is shown and goes on when
-    /// it is closed; the dialog counts as seen.
+    /// it is closed; the dialog counts as seen. A dialog already seen shows again only with the
+    /// story option (PlayerDef.showStory) on.
     /// </summary>
     public void CreateCharDialog(DialogDef dialog)
     {
+        if (Game.PlayerM.HasSeenDialog(dialog.id) && !Game.PlayerM.CurPlayer.showStory)
+        {
+            return;
+        }
+
         Game.SoundM.Play2DSound(E.SoundList.UIDialog);
         Game.PlayerM.SawDialog(dialog.id);
 

@@ -70,13 +70,23 @@ public class ServerDebugTests
         Assert.Equal(2, Player.MapInfo.modeCompleted[7]);
     }
 
+    // A story item touched: the number of dialogs open.
+    static int Story()
+    {
+        Send(UnityEngine.Object.Instantiate(Resources.Load<EventItem>("Prefabs/EventItem_Mage")), "OnTriggerEnter2D", PM.goPlayer.GetComponent<Collider2D>());
+        return Popups("Dialog");
+    }
+
     // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
     // (volumes set through SetKey) and the player's flags, closes the popup and applies the debug
-    // toggle to the HUD of a run.
+    // toggle to the HUD of a run. A dialog once seen shows again only with the story toggle on.
     [Fact]
     public void OptionTogglesAndOkay()
     {
-        RunKit.Start();
+        BattleKit.Start();
+        Assert.Equal(1, Story());
+        Game.PopupM.RemoveActivePopup();
+        Assert.Equal(0, Story());
         Place(StartSaveTests.OptionsPopup);
         Resources.Load<GameObject>("UI/Popups/popupOptions").GetComponentInChildren<ButtonOptionToggles>(true).option = E.MoreOptions.ShowDebugInfo;
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
@@ -98,6 +108,7 @@ public class ServerDebugTests
         Assert.True(saved.optionToggles[(int)E.MoreOptions.ShowDebugInfo] && saved.showStory);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.True(Active(Game.UI.hud, "labelDebug"));
+        Assert.Equal(1, Story());
     }
 
     // The popups that the server's settings open.
