@@ -70,31 +70,45 @@ public class ServerDebugTests
         Assert.Equal(2, Player.MapInfo.modeCompleted[7]);
     }
 
+    // A story item touched: the number of dialogs open.
+    static int Story()
+    {
+        Send(UnityEngine.Object.Instantiate(Resources.Load<EventItem>("Prefabs/EventItem_Mage")), "OnTriggerEnter2D", PM.goPlayer.GetComponent<Collider2D>());
+        return Popups("Dialog");
+    }
+
     // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
-    // (volumes set through SetKey), closes the popup and applies the debug toggle to the HUD of a run.
+    // (volumes set through SetKey) and the player's flags, closes the popup and applies the debug
+    // toggle to the HUD of a run. A dialog once seen shows again only with the story toggle on.
     [Fact]
     public void OptionTogglesAndOkay()
     {
-        RunKit.Start();
+        BattleKit.Start();
+        Assert.Equal(1, Story());
+        Game.PopupM.RemoveActivePopup();
+        Assert.Equal(0, Story());
         Place(StartSaveTests.OptionsPopup);
         Resources.Load<GameObject>("UI/Popups/popupOptions").GetComponentInChildren<ButtonOptionToggles>(true).option = E.MoreOptions.ShowDebugInfo;
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
         Step();
 
+        SaveDataManager.SetKey(SaveDataManager.DataKey.musicVolume, 0.1f);
+        SaveDataManager.SetKey(SaveDataManager.DataKey.sfxVolume, 0.2f);
+        Assert.Equal(0.1f, Game.SoundM.MusicVolume);
+        Assert.Equal(0.2f, AudioListener.volume);
         Do(options.GetComponentInChildren<ButtonOptionToggles>().OnClick);
         Do(options.GetComponentInChildren<ButtonShowStory>().OnClick);
         Assert.True(PM.GetSettingsValue(E.MoreOptions.ShowDebugInfo));
         Assert.True(Player.showStory);
         Assert.True(Active(options, "story/spriteChecked"));
 
-        SaveDataManager.SetKey(SaveDataManager.DataKey.musicVolume, 0.1f);
-        SaveDataManager.SetKey(SaveDataManager.DataKey.sfxVolume, 0.2f);
-        Assert.Equal(0.1f, Game.SoundM.MusicVolume);
-        Assert.Equal(0.2f, AudioListener.volume);
         Do(options.GetComponentInChildren<ButtonOptionsOkay>().OnClick);
         Assert.Equal(0.1f, SaveDataManager.LoadSettings().musicVolume);
+        PlayerDef saved = StartSaveTests.Saved(PM.CurPlayerIndex);
+        Assert.True(saved.optionToggles[(int)E.MoreOptions.ShowDebugInfo] && saved.showStory);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.True(Active(Game.UI.hud, "labelDebug"));
+        Assert.Equal(1, Story());
     }
 
     // The popups that the server's settings open.
