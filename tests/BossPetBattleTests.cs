@@ -23,7 +23,7 @@ public class BossPetBattleTests
     [Fact]
     public void PetActsOnItsTimerThroughItsAnimationEvent()
     {
-        BattleKit.Start(pd => { pd.PetInfo.petLevels[0] = 1; pd.PetInfo.curPet = 0; });
+        RunKit.Start(0, pd => { pd.PetInfo.petLevels[0] = 1; pd.PetInfo.curPet = 0; });
         Pet fairy = Spawned();
         Assert.IsType<PetFairy>(fairy);
         PM.Controller.StopMoving();
@@ -46,7 +46,7 @@ public class BossPetBattleTests
     [Fact]
     public void HudPetButtonMakesThePlayerUsedPetAct()
     {
-        BattleKit.Start(pd => { pd.PetInfo.petLevels[0] = 1; pd.PetInfo.curPet = 0; pd.KeyItemInfo.keyItems[(int)E.KeyItems.CaveOfTrial_Pet] = 1; });
+        RunKit.Start(0, pd => { pd.PetInfo.petLevels[0] = 1; pd.PetInfo.curPet = 0; pd.KeyItemInfo.keyItems[(int)E.KeyItems.CaveOfTrial_Pet] = 1; });
         Pet fairy = Spawned();
         ButtonHUDUsePet button = Game.UI.hud.transform.Find("buttonPet").GetComponent<ButtonHUDUsePet>();
         Assert.True(button.gameObject.activeSelf);
@@ -71,7 +71,7 @@ public class BossPetBattleTests
     [Fact]
     public void EachPetDoesItsOwnAction()
     {
-        BattleKit.Start(pd => { for (int i = 0; i < 5; i++) pd.PetInfo.petLevels[i] = 1; pd.ownedSpells[0] = 1; });
+        RunKit.Start(0, pd => { for (int i = 0; i < 5; i++) pd.PetInfo.petLevels[i] = 1; pd.ownedSpells[0] = 1; });
         PM.Controller.StopMoving();
         System.Action<int> act = id =>
         {
@@ -109,7 +109,7 @@ public class BossPetBattleTests
     [Fact]
     public void BatBossFightRunsItsStatesAndEndsTheLevel()
     {
-        BattleKit.Start(pd => { for (int i = 0; i < pd.eventsTriggered.Count; i++) pd.eventsTriggered[i] = 1; }); // story items found
+        RunKit.Start(0, pd => { for (int i = 0; i < pd.eventsTriggered.Count; i++) pd.eventsTriggered[i] = 1; }); // story items found
         LevelManager level = Game.LevelM;
         level.SetLevel(); // on to the Dark Forest
         Enemy other = RunKit.Spawn((int)E.Enemies.Bat);

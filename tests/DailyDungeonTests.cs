@@ -13,38 +13,7 @@ public class DailyDungeonTests
 {
     const int Wednesday = 3; // the server's day (2024-05-01), the index into the settings' arrays
 
-    // Popups the dungeon chains open, in TestGame's table style.
-    const string D = "UI/Popups/|popupDungeonMain/containerBG", R = "UI/Popups/|popupDungeonReward/container";
-    const string S = "UI/Popups/|popupDungeonShop/container", F = "UI/Popups/|popupDungeonFountain";
-    static readonly string[] Popups = PrizePopup.Concat(new[]
-    {
-        "UI/Popups/|popupDungeonMain: PopupDungeonMain", D + "/buttonPlay: UISprite BoxCollider ButtonNGUI", D + "/buttonPlay/{spriteLock,labelPlay}",
-        D + "/parentRefresh/buttonRefresh: UISprite ButtonNGUI", D + "/parentDesc/parentMod/mod{0..3}/spriteBullet: UISprite",
-        D + "/{parentRefresh/buttonRefresh/labelGold,parentRefresh/labelReady,labelNext,parentDesc/labelName,parentDesc/labelDesc}: UILabel",
-        D + "/{parentDesc/parentMod/mod{0..3}/labelAttribute,parentTargetDistance/labelTargetDistance,parentItem/parentProgressBar/labelProgress}: UILabel",
-        D + "/parentItem/parentProgressBar/spriteBar{,/spriteChest0,/spriteChest1}: UISprite",
-        D + "/parentItem/buttonItem: ButtonNGUI", D + "/parentItem/buttonItem/{spriteItem,spriteCheckmark}: UISprite",
-        "UI/Popups/|popupDungeonReward: PopupDungeonReward", R + "/buttonOkay: UISprite ButtonNGUI",
-        R + "/{labelItemStatus,labelItemName,buttonOkay/labelOkay,header/labelHeader,parentProgressBar/labelProgress}: UILabel",
-        R + "/parentItem/{labelAccessoryDesc,labelLevel,labelReward,parentStats/labelStats{0..2},parentAttribs/attrib{0..2}/labelAttribute}: UILabel",
-        R + "/{parentProgressBar/spriteBar,parentItem/spriteItem,parentItem/spriteBGInnerBorder}: UISprite",
-        "UI/Popups/|popupDungeonShop: PopupDungeonShop", S + "/parentShop/buttonBuy: UISprite BoxCollider ButtonNGUI",
-        S + "/{labelGold,labelEpic,parentShop/labelItemName,parentShop/labelItemDesc,parentShop/buttonBuy/labelGold}: UILabel",
-        S + "/parentShop/{spriteIcon,buttonBuy/spriteLock,buttonBuy/spriteGold}: UISprite",
-        S + "/parentShop/parentItems/item{0..3}: UISprite ButtonNGUI", S + "/parentShop/parentItems/item{0..3}/spriteBorder: UISprite",
-        S + "/parentRefill/refill{0..2}/buttonRefill: UISprite BoxCollider ButtonNGUI", S + "/parentRefill/refill2/spriteItem: UISprite",
-        S + "/parentRefill/refill{0..2}/{labelRefill,buttonRefill/labelGold}: UILabel", S + "/parentRefill/refill{0..2}/buttonRefill/{spriteCoin,spriteLock}: UISprite",
-        "UI/Popups/|popupDungeonMod: PopupDungeonMod", "UI/Popups/|popupDungeonMod/container/parentMod/mod{0..3}/labelDesc: UILabel",
-        F + ": PopupFountain", F + "/{spawnPos,centerPos,container/buttonClose}", F + "/container/ChooseTitle/labelsub: UILabel",
-        F + "/container/parentChests/spriteGirl: SpriteRenderer", F + "/container/parentChests/chest{0..2}: BoxCollider2D",
-        F + "/container/parentChests/chest{0..2}/{price,spritePrize/amount}: UILabel",
-        F + "/container/parentChests/chest{0..2}/{spritePrize,spritePrize/Shine/glow}: SpriteRenderer",
-        F + "/container/parentChests/chest{0..2}/spriteBG: SpriteRenderer Animator",
-        "UI/Popups/|popupDungeonLevSetDesc: PopupDungeonLevSetDesc", "UI/Popups/|popupDungeonLevSetDesc/containerBG/labelDesc: UILabel",
-        "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
-    }).ToArray();
-
-    // Boots with the server's settings and the popups (and a run's prefabs when run).
+    // Boots with the server's settings (the tutorial seen when run).
     static Game Boot(bool run = false)
     {
         Game game = TestGame.Boot(() =>
@@ -56,14 +25,7 @@ public class DailyDungeonTests
             s.Dungeon.StartTime = "2024-01-01T00:00:00Z";
             s.Dungeon.EndTime = "2025-01-01T00:00:00Z";
             WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), s);
-            // the fountain's serialized curves, and its chests apart
-            PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
-            fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-            for (int i = 0; i < 3; i++)
-            {
-                fountain.transform.Find("container/parentChests/chest" + i).localPosition = new Vector3(100 * i, 0, 0);
-            }
-        }, run ? Popups.Concat(RunKit.Prefabs).ToArray() : Popups);
+        });
         Player.sawTutorial |= run;
         Step(3); // the server answers: Game.HandleServerSettings → AllocateDungeonFromSettings
         return game;
@@ -426,7 +388,6 @@ public class DailyDungeonTests
     public void ModButtonListsRulesAndRunEndSetsTheCooldown()
     {
         Boot(true);
-        Attach("panelHUD", "buttonDungeonMod: UISprite ButtonDungeonMod");
         Game.StartDailyD();
         Game.DailyDungeon.CheckModButton();
         Assert.True(ButtonDungeonMod.Instance.gameObject.activeSelf);

@@ -1,34 +1,17 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 /// <summary>
 /// The end of a run (jobs 13, 14, 29, 30) and the climate of a run (31): a node's run started as its
-/// popup starts it, with the prize, result and chest popups' prefabs in TestGame's table style.
+/// popup starts it.
 /// </summary>
 public class GameOverTests
 {
-    const string O = "UI/Popups/|popupChallengeOver", K = "UI/Popups/|popupConsolationPrize";
-    internal static readonly string[] Popups = PrizePopup.Concat(Chests).Concat(new[]
-    {
-        O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
-        O + "/containerBG/buttonPlay: ButtonPopupNodeChallenge", O + "/containerBG/buttonLeaderboard: ButtonPopupNodeLeaderboard",
-        O + "/containerBG/buttonClose: ButtonClose", O + "/containerBG/buttonTweet: ButtonTweet",
-        O + "/containerBG/{labelTitle,labelScore,labelNewBest,containerPrize/labelNextScore}: UILabel",
-        O + "/containerBG/{spriteHeader,containerChests/spriteBurst,containerChests/spritePrize{0..4}}: UISprite",
-        K + ": PopupConsolationPrize", K + "/{containerBG,containerBG/containerNextChest,containerPrizeAwarded}: UIWidget",
-        K + "/{spriteFlash,containerBG/spritePrize,containerPrizeAwarded/spriteItem}: UISprite", K + "/containerBG/spritePrize: TweenPosition",
-        K + "/containerBG/{labelScore,labelClaimPrize}: UILabel",
-        "Prefabs/FX/|{fxFreezeBreak,fxAppearRear}",
-    }).ToArray();
-
-    // Boots with a run's prefabs and the end-of-run popups, and starts the node's mode as its popup
-    // does (player is set up before).
+    // Boots (the tutorial seen) and starts the node's mode as its popup does (player is set up before).
     static void StartNode(int modeId, int nodeId, System.Action<PlayerDef> player = null)
     {
         MapKit.Boot(true);
-        Place(Popups);
         if (player != null)
         {
             player(Player);

@@ -9,21 +9,6 @@ using static TestGame;
 /// </summary>
 public class LoginQuestAchievementTests
 {
-    const string D = "UI/Popups/|popupDailyLogin", C = "UI/Popups/|popupDailyPrize";
-
-    // The popups these chains open, with the children their Awake and setters use.
-    static readonly string[] Prefabs = InfoPopup.Concat(PrizePopup).Concat(Chests).Concat(new[]
-    {
-        D + ": PopupDailyLogin", D + "/spriteFlash: UISprite", D + "/parentStreak/{labelNextStreak,labelStreak}: UILabel",
-        D + "/parentStreak/{spriteProgress,spriteGoldLeft,spriteGoldRight}: UISprite",
-        D + "/parentStreak/{spriteGoldLeft/labelGoldLeft,spriteGoldRight/labelGoldRight}: UILabel",
-        D + "/parentItems/item{0..4}: UISprite ButtonDailyReward", D + "/parentItems/item{0..4}/state: UISprite",
-        C + ": PopupDailyPrize", C + "/containerBG: UIWidget", C + "/{spriteFlash,containerBG/spritePrize}: UISprite",
-        C + "/containerBG/{labelPrize,labelClaimPrize}: UILabel",
-        "UI/Popups/|popupQuest: PopupQuest", "UI/Popups/|popupQuest/containerBG/{labelTitle,labelDesc}: UILabel",
-        "UI/Popups/|popupQuest/containerBG/spriteIcon: UISprite",
-    }).ToArray();
-
     static readonly DateTime Now = new DateTime(2026, 3, 2, 12, 0, 0, DateTimeKind.Utc);
 
 
@@ -32,12 +17,11 @@ public class LoginQuestAchievementTests
         get { return SaveDataManager.LoadPlayerData().Players[PM.CurPlayerIndex]; }
     }
 
-    // Boots (with the server's time when given) and places the popups.
+    // Boots (with the server's time when given).
     static void Boot(bool server = true)
     {
         TestGame.Boot(server ? () => WriteServer(Now, new GameServerSettings()) : (Action)null);
         Step();
-        Place(Prefabs);
     }
 
     static string Title(GameObject popup)

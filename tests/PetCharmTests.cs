@@ -5,40 +5,14 @@ using static TestGame;
 
 public class PetCharmTests
 {
-    // The pets tab of the player panel: the children CmpPets and its buttons look up.
-    static readonly string[] PetsTab =
-    {
-        "{containerCharms,containerUpgrade,containerPetInfo,containerOrbs,containerPetSelect,containerFind}: UIWidget",
-        "containerPetInfo/{labelName,labelDesc,labelLevel,spriteBarFill/labelXP}: UILabel",
-        "containerPetInfo/{spriteBarFill,spritePetIcon,spritePetFrame,labelLevel/spriteFrame}: UISprite",
-        "{labelUpgrade,containerUpgrade/labelUpgrade,containerUpgrade/buttonUpgrade/labelOkay,containerOrbs/labelOrbs,containerFind/labelFind}: UILabel",
-        "containerUpgrade/buttonUpgrade: UISprite ButtonUpgradePet", "containerOrbs/buttonOrbs: UISprite ButtonGetOrbs",
-        "buttonEquip: UISprite ButtonEquipPet", "buttonEquip/{labelEquip,labelCost}: UILabel", "buttonEquip/spriteFlash: UISprite",
-        "containerPetSelect/cmpPetIcon{0..7}/{spriteIcon,spriteSelected,spriteEquipped,spriteLock}: UISprite",
-        "containerPetSelect/cmpPetIcon0: CmpPetIcon(petID=0) ButtonSelectPet", "containerPetSelect/cmpPetIcon1: CmpPetIcon(petID=1) ButtonSelectPet",
-        "containerPetSelect/cmpPetIcon2: CmpPetIcon(petID=2) ButtonSelectPet", "containerPetSelect/cmpPetIcon{3..7}: CmpPetIcon ButtonSelectPet",
-        "containerCharms/cmpPetCharmIcon{0..4}: CmpPetCharmIcon", "containerCharms/cmpPetCharmIcon{0..4}/spriteIcon: UISprite ButtonSelectCharm",
-        "containerCharms/cmpPetCharmIcon{0..4}/spriteSelect: UISprite TweenAlpha", "containerCharms/cmpPetCharmIcon{0..4}/spriteLock: UISprite",
-    };
-
-    const string C = "UI/Popups/|popupPetCharm/containerBG/";
-    static readonly string[] CharmPopup =
-    {
-        "UI/Popups/|popupPetCharm: PopupPetCharm", C + "{labelTitle,labelDesc,container0/buttonBuy/labelCost,container1/labelStatus,container2/label}: UILabel",
-        C + "spriteIcon: UISprite", C + "container0/buttonBuy: UISprite ButtonBuyCharm", C + "container1/buttonOkay: UISprite ButtonToggleCharm",
-    };
-
     // Boots, sets the player up and opens the player panel on the pets tab, as its tab button does.
     static CmpPets OpenPetsTab(Action<PlayerDef> player)
     {
         Boot();
-        Place(CharmPopup);
-        Place(PurchaseAdTests.PremiumShop);
-        Transform tab = Attach("panelPlayer/containerMain/containerActive/cmpPets", PetsTab);
         player(Player);
         ShowTab(E.PlayerTabs.Pets);
         Step();
-        return tab.GetComponent<CmpPets>();
+        return Find<CmpPets>("panelPlayer/containerMain/containerActive/cmpPets");
     }
 
     // Job 38: the equip button buys an unowned pet with gold, then equips it, then unequips it; a pet

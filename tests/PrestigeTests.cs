@@ -1,29 +1,14 @@
 using System;
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 public class PrestigeTests
 {
-    const string PC = "UI/Cmps/|cmpPerkIcon", L = "UI/Popups/|popupLegend/containerBG", LB = "UI/Popups/|popupLegendBonus/parentItems/item{0..4}";
-    // The perk cell the prestige tab lists (also used by ServerDebugTests), and the legend popups.
-    internal static readonly string[] PerkIcon =
-    {
-        PC + ": CmpPerkIcon ButtonNGUI", PC + "/{spriteIcon,spriteSelected,spriteLock}: UISprite", PC + "/spriteLock/labelLevel: UILabel",
-    };
-    static readonly string[] Prefabs = PerkIcon.Concat(PurchaseAdTests.LegendComplete).Concat(new[]
-    {
-        "UI/Popups/|popupLegend: PopupLegend", L + "/labelDesc: UILabel(text=[value1]:[value])", L + "/buttonYes: UISprite ButtonNGUI",
-        "UI/Popups/|popupLegendBonus: PopupLegendBonus", LB + "/{labelDesc,spriteItem/labelItem}: UILabel", LB + "/spriteItem: UISprite",
-    }).ToArray();
-
-
     // Boots, sets the player up and opens the player panel on the prestige tab.
     static CmpPrestige OpenPrestigeTab(Action<PlayerDef> player)
     {
         Boot();
-        Place(Prefabs);
         player(Player);
         ShowTab(E.PlayerTabs.Prestige);
         return Game.UI.panelPlayer.GetComponentInChildren<CmpPrestige>();
@@ -117,7 +102,6 @@ public class PrestigeTests
     public void LegendBonusPopupShowsWonNextAndHiddenBonuses()
     {
         Boot();
-        Place(Prefabs);
         Player.LegendInfo.legendLevel = 2;
         PopupLegendBonus popup = Game.PopupM.SetActivePopup(E.PopupList.LegendBonus).GetComponent<PopupLegendBonus>();
         popup.Initialize();

@@ -12,42 +12,17 @@ using static TestGame;
 /// </summary>
 public class PurchaseAdTests
 {
-    const string P = "UI/Popups/|popupPremiumShop", R = "UI/Cmps/|cmpPremiumShopItem", L = "UI/Popups/|popupLegendComplete";
-
-    // The popups the purchase chains open, with the children their Awake and setters use (the
-    // legend popup's also used by PrestigeTests, the shop's by PetCharmTests).
-    internal static readonly string[] LegendComplete =
-    {
-        L + ": PopupLegendComplete UIPanel", L + "/containerBG: UIWidget", L + "/{ClickShieldActive,containerBG/containerNoSpecial}",
-        L + "/{containerBG/labelDesc,containerBG/labelLevel,containerBG/containerSpecial/labelBonusDesc}: UILabel",
-        L + "/{spriteFlash,containerBG/spriteIcon}: UISprite", L + "/containerBG/containerSpecial/buttonYes: UISprite ButtonPurchasePerks",
-        L + "/containerBG/containerSpecial/buttonYes/label: UILabel",
-    };
-    internal static readonly string[] PremiumShop =
-    {
-        P + ": PopupPremiumShop", P + "/{containerSale,containerTabs}: UIWidget", P + "/{containerClickShield,containerWatchAd}",
-        P + "/containerItems: UIScrollView", P + "/containerItems/panelGrid: UIGrid",
-        P + "/{labelDesc,labelSubtitle,containerSale/labelTitle,containerSale/labelTimeLeft}: UILabel",
-        P + "/containerTabs/buttonTab{0..2}: ButtonNGUI", P + "/containerTabs/buttonTab{0..2}/spriteOn",
-        R + ": CmpPremiumShopItem", R + "/{containerSale,containerBestValue}", R + "/{labelCost,labelAmount,labelOld,labelSoldOut,labelDesc}: UILabel",
-        R + "/{spriteIcon,spriteShadow,labelAmount/spriteCurrencyIcon}: UISprite", R + "/buttonSelect: ButtonPremiumShopItem",
-    };
-
-
     /// <summary>The event the store would deliver for a paid purchase of the bundle.</summary>
     static PurchaseEventArgs Paid(string bundle)
     {
         return new PurchaseEventArgs(new Product(new ProductDefinition(bundle, ProductType.Consumable), new ProductMetadata("")));
     }
 
-    // Boots with the store ready (it answers a frame after Game.Start) and the popups placed.
+    // Boots with the store ready (it answers a frame after Game.Start).
     static void BootWithStore()
     {
         Boot();
         Step();
-        Place(InfoPopup);
-        Place(LegendComplete);
-        Place(PremiumShop);
     }
 
     static GameObject OpenShop(int tab)

@@ -5,28 +5,14 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// A run: the prefabs that the run's chains load (the player, the placeholder enemy, effects,
-/// popups), placed in TestGame's table style, and a run started as a map node starts one.
+/// A run started as a map node starts one.
 /// </summary>
 public static class RunKit
 {
-    const string P = "Prefabs/|Player";
-    public static readonly string[] Prefabs = InfoPopup.Concat(new[]
-    {
-        P + "#Player: BoxCollider2D PlayerController", P + "/{airstream,shield,fxStunned,fxPoison,fxSlow,fxGooed,fxHaste,fxDodge,dummyFXRunSmoke}",
-        P + "/charge: AudioSource", P + "/weaponPivot/weaponCol: BoxCollider2D Weapon", P + "/fxFreeze: SpriteRenderer",
-        P + "/!weaponSprite: SpriteRenderer(sprite=weapon0_0) AnimatedSprite(resourcePath=Sprites/)",
-        P + "/playerAnimCont: SpriteRenderer Animator PlayerAnimation",
-        "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_Mage: EventItem", "Prefabs/Spells/|PlayerBlast",
-        // Every battle object whose own prefab isn't there falls back on the placeholder enemy.
-        "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
-        "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/Spells/|Spell_4: Spell_4", "Prefabs/FX/|fxDustBurst", "Enviros/|enviro_1: Enviro",
-    }).ToArray();
-
-    /// <summary>Boots with the run's prefabs (setup may place more) and starts the mode as a map node would.</summary>
+    /// <summary>Boots (setup runs before the scene) and starts the mode as a map node would.</summary>
     public static void Start(int modeId = 0, Action<PlayerDef> player = null, bool sawTutorial = true, Action setup = null)
     {
-        Boot(setup, Prefabs);
+        Boot(setup);
         PlayerDef pd = Player;
         pd.sawTutorial = sawTutorial;
         if (player != null)
@@ -312,8 +298,6 @@ public class RunTests
     public void LevelUpPopupPausesAndOpensSkills()
     {
         RunKit.Start();
-        Place("UI/Popups/|popupLevelUp: PopupLevelUp", "UI/Popups/|popupLevelUp/buttonSkills: UISprite ButtonLevelUpSkills",
-            "UI/Popups/|popupLevelUp/buttonClose: UISprite ButtonLevelUpClose", "UI/Popups/|popupSkills");
         GameObject popup = Game.PopupM.SetActivePopup(E.PopupList.LevelUp);
         Step();
         Assert.True(Game.Clock.isPaused);
@@ -363,7 +347,6 @@ public class RunTests
     public void QuitEndsTheRunAndPauseHoldsTheClock()
     {
         RunKit.Start();
-        Place("UI/Popups/|popupPause: PopupPause");
         Game.PopupM.SetActivePopup(E.PopupList.Pause);
         Step();
         Assert.True(Game.Clock.isPaused);
@@ -373,11 +356,30 @@ public class RunTests
         Assert.Null(Game.PopupM.GetActivePopup());
 
         PM.StatusEffectBuff(E.Attribs.ReviveChance, 100, false);
-        Attach("panelHUD", "buttonQuit: UISprite ButtonQuit").Find("buttonQuit").GetComponent<ButtonQuit>().OnClick();
+        Find<ButtonQuit>("panelHUD/buttonQuit").OnClick();
         Confirm();
         Assert.True(PM.quitLast && PM.isDying);
         Step(300);
         Assert.Equal(0, PM.reviveCount);
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
+    }
+
+    // Job 31: past an event distance of the meadow the next section is swapped for one of its event
+    // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen.
+    [Fact]
+    public void MeadowSwapsInAnEventSectionThatFiresItsEvent()
+    {
+        RunKit.Start();
+        RunKit.Quiet();
+        Enviro meadow = Game.EnviroM.CurEnviro;
+        meadow.CheckForEvent(11);
+        int flock = 0; // birds or bunnies
+        for (int i = 0; i < 60 && flock == 0; i++)
+        {
+            Step(10);
+            flock = UnityEngine.Object.FindObjectsOfType<SpriteAnimMoveTo>().Length;
+        }
+        Assert.Contains(flock, new[] { 10, 6 });
+        Assert.Equal(SectionType.Event, meadow.currentSection.settings.type);
     }
 }

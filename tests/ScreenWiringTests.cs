@@ -7,10 +7,9 @@ using static TestGame;
 /// </summary>
 public class ScreenWiringTests
 {
-    // A popup to sit beneath a confirmation: any prefab at its path will do.
+    // A popup to sit beneath a confirmation.
     static GameObject OpenPopupBeneath()
     {
-        Place("UI/Popups/|popupPause");
         return Game.PopupM.SetActivePopup(E.PopupList.Pause);
     }
 

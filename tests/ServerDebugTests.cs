@@ -10,18 +10,6 @@ using static TestGame;
 /// </summary>
 public class ServerDebugTests
 {
-    // The target range: an arrow prefab, enviro 7 with the target, and the arrow game's labels.
-    static readonly string[] Arrow = { "Prefabs/|TargetArrow: BoxCollider2D TargetRangeArrow" };
-    static readonly string[] Range =
-    {
-        "Enviros/|enviro_7: Enviro", "Enviros/|enviro_7/target: BoxCollider2D TargetRange(arrowPrefab=Prefabs/TargetArrow,totalArrows=2)",
-    };
-    static readonly string[] ArrowGame =
-    {
-        "{containerArrows,containerTime,containerScore,containerText}: UIWidget UIObject", "containerTime/spriteTimeFill: UISprite",
-        "{containerArrows/labelArrows,containerTime/labelTime,containerScore/labelScore,containerText/label,containerText/label/labelShadow}: UILabel",
-    };
-
     // Job 67: the target range minigame, started from its map node: taps shoot arrows, a hit on the
     // target scores; the round ends when the arrows are spent or the time runs out, with the
     // challenge's result popups (job 14: a score below the first tier earns the lowest chest).
@@ -29,10 +17,7 @@ public class ServerDebugTests
     public void TargetRangeShootsScoresAndEnds()
     {
         MapKit.Boot(true);
-        Place(GameOverTests.Popups);
-        Place(Arrow);
-        Place(Range);
-        Transform game = Attach("panelMinigame/cmpMinigame0", ArrowGame);
+        Transform game = Find<Transform>("panelMinigame/cmpMinigame0");
         MapNodeDef node = Game.MapM.GetMapNodeByID(6);
         Do(() => Game.StartGame(Game.Data.gameModes.gameModeData[7], node));
         Step();
@@ -76,8 +61,6 @@ public class ServerDebugTests
     public void OptionTogglesAndOkay()
     {
         RunKit.Start();
-        Place(StartSaveTests.OptionsPopup);
-        Resources.Load<GameObject>("UI/Popups/popupOptions").GetComponentInChildren<ButtonOptionToggles>(true).option = E.MoreOptions.ShowDebugInfo;
         GameObject options = Game.PopupM.SetActivePopup(E.PopupList.Options);
         Step();
 
@@ -96,14 +79,6 @@ public class ServerDebugTests
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.True(Active(Game.UI.hud, "labelDebug"));
     }
-
-    // The popups that the server's settings open.
-    const string B = "/containerBG";
-    static readonly string[] ServerPopups =
-    {
-        "UI/Popups/|popupNews: PopupNews", "UI/Popups/|popupNews" + B + "/{labelDate,labelTitle,scrollView/labelDesc}: UILabel",
-        "UI/Popups/|popupSaleActive: PopupSaleActive", "UI/Popups/|popupSaleActive" + B + "/{labelTitle,labelDesc}: UILabel",
-    };
 
     static GameServerSettings ServerSettings()
     {
@@ -129,8 +104,6 @@ public class ServerDebugTests
         Game game = Boot(() =>
         {
             WriteServer(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc), ServerSettings());
-            Place(InfoPopup);
-            Place(ServerPopups);
         });
         SaveDataManager.SaveData.Players[1].DungeonInfo.AccumulatedDistance = 50;
         Step(3);
@@ -151,7 +124,7 @@ public class ServerDebugTests
         Assert.Equal(1, Popups("News"));
         Assert.Equal(2, Popups("Info"));
 
-        Boot(() => Place(InfoPopup));
+        Boot();
         Step(3);
         Assert.Null(Game.PopupM.GetActivePopup());
         Assert.False(Game.UI.hud.containerPromo.activeSelf);
@@ -182,13 +155,6 @@ public class ServerDebugTests
         Assert.Equal(4, StartSaveTests.Saved(0).level);
     }
 
-    // The cheats popup, and the perk icon that the prestige tab lists.
-    const string K = "UI/Popups/|popupCheats";
-    static readonly string[] Cheats = PrestigeTests.PerkIcon.Concat(new[]
-    {
-        K + ": PopupCheats", K + "/{containerXP,containerCurrency}/{buttonSm,buttonLg,buttonSub}: ButtonNGUI", K + "/containerSpecialUnlocks/button: ButtonNGUI",
-    }).ToArray();
-
     // Job 71: outside a debug build the cheats popup closes itself, the prestige tab's test buttons
     // and ClearAllKeys do nothing; in a debug build they change the currencies, xp, unlocks, legend
     // and perk points, and clear the saves. The debug buttons reset pets and key items.
@@ -196,8 +162,6 @@ public class ServerDebugTests
     public void CheatsRunOnlyInDebugBuilds()
     {
         Boot();
-        Place(InfoPopup);
-        Place(Cheats);
         Transform prestige = Game.UI.panelPlayer.transform.Find("containerMain/containerActive/cmpPrestige");
         PlayerDef player = Player;
         ShowTab(E.PlayerTabs.Prestige);

@@ -4,8 +4,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The screens the shop, item and attribute buttons act through: popup and cell prefabs placed
-/// where the code loads them, and children added to the scene's panels, in TestGame's table style.
+/// The screens the shop, item and attribute buttons act through.
 /// </summary>
 public class ShopItemTests
 {
@@ -72,27 +71,9 @@ public class ShopItemTests
 
     // ---- Gear shop ----
 
-    const string G = "UI/Popups/|popupGearShop", GI = G + "/containerInfo/cmpShopGearInfo", GC = "UI/Cmps/|cmpShopGearIcon";
-    static readonly string[] GearShop =
-    {
-        G + ": PopupShopGear", G + "/containerGear: UIScrollView", G + "/containerGear/panelGrid: UIGrid", G + "/spriteGoldIcon: UISprite",
-        G + "/spriteGoldIcon/labelGold: UILabel", G + "/containerTabs/buttonTab{0..4}/{spriteTabIcon,spriteHighlight}: UISprite",
-        G + "/containerTabs/buttonTab0: UISprite ButtonSelectTab", G + "/containerTabs/buttonTab1: UISprite ButtonSelectTab(tabIndex=1)",
-        G + "/containerTabs/buttonTab2: UISprite ButtonSelectTab(tabIndex=2)", G + "/containerTabs/buttonTab3: UISprite ButtonSelectTab(tabIndex=3,isEpicShopTab=true)",
-        G + "/containerTabs/buttonTab4: UISprite ButtonSelectTab(tabIndex=4)",
-        GI + ": CmpShopGearInfo", GI + "/{labelName,labelDesc,labelLevel,labelNext,containerValue{0..2}/{labelStat,labelValue},containerSpecial{0..2}/labelSpecial}: UILabel",
-        GI + "/{containerValue0/spriteMagicDamage,containerSpecial{0..2}/spriteSpecialIcon,spriteIconType}: UISprite",
-        GI + "/buttonBuy: UISprite ButtonBuyGear", GI + "/buttonBuy/{labelCost,labelEquip}: UILabel", GI + "/buttonBuy/{spriteGoldIcon,spriteFlash}: UISprite",
-        GC + ": CmpShopGearIcon", GC + "/{spriteGearIcon,spriteLock,spriteLegendLock,spriteSelected,spriteEquipped,spriteFrame,spriteFlash}: UISprite",
-        GC + "/{spriteLegendLock/labelLevel,labelLegendaryLevel}: UILabel", GC + "/buttonSelect: UISprite ButtonSelectGear",
-        G + "/buttonClose: UISprite ButtonShopGearClose",
-    };
-
     static PopupShopGear OpenGearShop(int gold)
     {
         Boot();
-        Place(GearShop);
-        Place(InfoPopup);
         PM.IncreaseCurrency(E.Currency.Gold, gold);
         return Open<PopupShopGear>(E.PopupList.GearShop);
     }
@@ -210,25 +191,9 @@ public class ShopItemTests
 
     // ---- Spells ----
 
-    const string S = "UI/Popups/|popupSpells", SI = S + "/containerInfo/cmpShopSpellInfo", SC = "UI/Cmps/|cmpShopSpellIcon";
-    static readonly string[] SpellShop =
-    {
-        S + ": PopupSpells", S + "/spriteGold: UISprite", S + "/spriteGold/labelGold: UILabel", S + "/containerGear: UIScrollView",
-        S + "/containerGear/panelGrid: UIGrid", SI + ": CmpShopSpellInfo",
-        SI + "/{labelName,labelDesc,labelLevel,labelNext,labelNextTitle,containerManaCost/labelManaCost,buttonBuy/labelCost}: UILabel",
-        SI + "/buttonBuy: UISprite ButtonBuySpell", SI + "/buttonBuy/spriteGoldIcon: UISprite",
-        SI + "/containerEquippedSpells/buttonSpell{0..2}/{spriteSelect,spriteRemove,spriteLock}: UISprite",
-        SI + "/containerEquippedSpells/buttonSpell0: UISprite ButtonEquipSpell", SI + "/containerEquippedSpells/buttonSpell1: UISprite ButtonEquipSpell(index=1)",
-        SI + "/containerEquippedSpells/buttonSpell2: UISprite ButtonEquipSpell(index=2)",
-        SC + ": CmpShopSpellIcon", SC + "/{spriteIcon,spriteLock,spriteSelected,spriteEquipped,spriteMysteryLock,spriteFlash}: UISprite",
-        SC + "/containerLevel/spriteFillBG/spriteFill: UISprite", SC + "/containerLevel/spriteFillBG: UISprite", SC + "/containerLevel/spriteFillBG/spriteDivider",
-        SC + "/buttonSelect: UISprite ButtonSelectSpell",
-    };
-
     static PopupSpells OpenSpellShop(int gold)
     {
         Boot();
-        Place(SpellShop);
         PM.IncreaseCurrency(E.Currency.Gold, gold);
         return Open<PopupSpells>(E.PopupList.Spells);
     }
@@ -295,21 +260,9 @@ public class ShopItemTests
 
     // ---- Skills ----
 
-    const string K = "UI/Popups/|popupSkills", KI = K + "/containerInfo/cmpSkillInfo", KC = "UI/Cmps/|cmpSkillIcon";
-    static readonly string[] SkillsPopup =
-    {
-        K + ": PopupSkills", K + "/containerSkills: UIScrollView", K + "/containerSkills/panelGrid: UIGrid",
-        K + "/containerSkillPoints/{labelSkillPoints,buttonRespec/labelButton}: UILabel", K + "/containerSkillPoints/buttonRespec: UISprite ButtonRespec",
-        KI + ": CmpSkillInfo", KI + "/{labelName,labelDesc,labelLevel,labelNext,labelNextTitle,buttonBuy/labelButton,labelReqSkill}: UILabel",
-        KI + "/spriteArrow: UISprite", KI + "/buttonBuy: UISprite ButtonUpgradeSkill",
-        KC + ": CmpSkillIcon", KC + "/{spriteSkillIcon,spriteLock,spriteSelected,spriteFlash,containerLevel/spriteFillBG,containerLevel/spriteFillBG/spriteFill}: UISprite",
-        KC + "/containerLevel/spriteFillBG/spriteDivider", KC + "/buttonSelect: UISprite ButtonSelectSkill",
-    };
-
     static PopupSkills OpenSkills(int level, int gold)
     {
         Boot();
-        Place(SkillsPopup);
         Player.level = level;
         Player.skillPoints = (level - 1) * PM.skillPointsLevel;
         PM.IncreaseCurrency(E.Currency.Gold, gold);
@@ -356,7 +309,6 @@ public class ShopItemTests
     public void SkillsPopupResetsExceededSkillsForFree()
     {
         Boot();
-        Place(SkillsPopup);
         Player.level = 3;
         Player.ownedSkills[1] = 6; // Strength has 5 points at most
         PM.IncreaseCurrency(E.Currency.Gold, 1000);
@@ -372,22 +324,6 @@ public class ShopItemTests
 
     // ---- Key items ----
 
-    // The inventory tab of the player panel and its key item cell.
-    static readonly string[] InventoryTab =
-    {
-        "{containerInfo,containerUpgrade,containerFind}: UIWidget", "containerSelect: UIPanel UIScrollView", "containerSelect/panelGrid: UIGrid",
-        "{labelCollected,containerInfo/labelName,containerInfo/labelDesc,containerInfo/labelLevel,containerInfo/buttonToggle/label}: UILabel",
-        "{containerUpgrade/labelUpgrade,containerUpgrade/buttonUpgrade/labelOkay,containerFind/labelFind}: UILabel",
-        "{containerInfo/spriteIcon,containerInfo/spriteFrame/Sprite,containerUpgrade/buttonUpgrade/spriteIcon}: UISprite",
-        "containerInfo/buttonToggle: UISprite ButtonToggleKeyItem", "containerUpgrade/buttonUpgrade: UISprite ButtonUpgradeKeyItem",
-    };
-    const string KeyCell = "UI/Cmps/|cmpKeyItemIcon";
-    static readonly string[] KeyItemCell =
-    {
-        KeyCell + ": CmpKeyItemIcon", KeyCell + "/labelOff: UILabel", KeyCell + "/{spriteIcon,spriteSelected,spriteFrame}: UISprite",
-        KeyCell + "/buttonSelect: UISprite ButtonSelectKeyItem",
-    };
-
     // Job 47: an upgrade charges the next level's cost and raises the level, short of gold nothing
     // changes; the toggle turns a key item off and on (its bonus counts only while on);
     // Game.CheckKeyItems grants the key items earned (first epic coin, legend level) with their tip.
@@ -395,9 +331,7 @@ public class ShopItemTests
     public void KeyItemsUpgradeToggleAndEarnedOnesAreGranted()
     {
         Boot();
-        Place(KeyItemCell);
-        Place(InfoPopup);
-        CmpInventory tab = Attach("panelPlayer/containerMain/containerActive/cmpInventory", InventoryTab).GetComponent<CmpInventory>();
+        CmpInventory tab = Find<CmpInventory>("panelPlayer/containerMain/containerActive/cmpInventory");
         KeyItemInfo keys = Player.KeyItemInfo;
         keys.keyItemLevels[0] = keys.keyItems[0] = 1; // Epic Wallet: 5000 gold to level 2, then 15000
         keys.keyItemLevels[13] = keys.keyItems[13] = 1; // Lucky Clover: +10 luck while on
@@ -467,21 +401,12 @@ public class ShopItemTests
         Assert.Equal(intel + 5, pm.GetAttribValue(E.Attribs.Int));
     }
 
-    const string ST = "UI/Popups/|popupStats/containerStats/", AA = "UI/Popups/|popupAllAttributes", AC = "UI/Cmps/|cmpAttribute";
-    static readonly string[] StatsPopups =
-    {
-        "UI/Popups/|popupStats: PopupStats", ST + "{labelStatsOverall,labelStatsOverallValues}: UILabel",
-        AA + ": PopupAllAttributes", AA + "/containerGrid: UIScrollView", AA + "/containerGrid/panelGrid: UIGrid",
-        AC + ": CmpAttribute", AC + "/{labelName,labelDesc,labelValue}: UILabel",
-    };
-
     // The stats popup lists each lifetime stat with its value (the furthest level by its area's
     // name); the attributes popup lists each attribute shown there with its current value.
     [Fact]
     public void StatsAndAttributesPopupsListTheValues()
     {
         Boot();
-        Place(StatsPopups);
         Player.statsOverall[(int)E.StatsOverall.ItemsUsed] = 12.6f;
         Player.statsOverall[(int)E.StatsOverall.FurthestLevel] = 1;
 

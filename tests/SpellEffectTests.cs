@@ -5,51 +5,10 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// A run (RunKit's) with the prefabs of the spells, battle effects, pets and the bat boss, in
-/// TestGame's table style, placed before Game.Awake registers the spell, effect and projectile
-/// prefabs.
+/// What a run's spells, battle effects and pets make, as the tests look it up and hurt with it.
 /// </summary>
 public static class BattleKit
 {
-    const string S = "Prefabs/Spells/|", B = "Prefabs/BattleEffects/|", P = "Prefabs/Pets/|";
-
-    // Each Spell_N with the children its Awake looks up; what spells and effects fire.
-    public static readonly string[] Prefabs =
-    {
-        S + "Spell_0: Spell_0", S + "Spell_0/vfx", S + "Spell_1: Spell_1", S + "Spell_2: Spell_2", S + "Spell_2/vfx",
-        S + "Spell_3: Spell_3", S + "Spell_5: Spell_5", S + "Spell_5/spriteGround: SpriteRenderer", S + "Spell_7: Spell_7", S + "Spell_7/vfx: Spell_Blades", S + "Spell_7/vfx/2DGameFix", S + "Spell_9: Spell_9",
-        S + "Spell_11: Spell_11", S + "Spell_12: Spell_12", S + "Spell_13: Spell_13", S + "Spell_14: Spell_14", S + "Spell_17: Spell_17",
-        S + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball}: Projectile", S + "LightningStrike: LightningStrike",
-        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater}", "Prefabs/FX/|Explosion: Explosion",
-        B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
-        B + "BattleEffectNinjitsu: BattleEffectNinjitsu", B + "BattleEffectHydra: BattleEffectHydra", B + "BattleEffectHydra/sprite: Animator",
-        B + "BattleEffectGhostKnight#Ghost Knight: BattleEffectGhostKnight", B + "BattleEffectGhostKnight/{sprite,spriteShadow}: Animator",
-        B + "BattleEffectGhostKnight/sprite: BattleEffect_AnimController", B + "DamageAoE: DamageAoE",
-        B + "BattleEffectSnowball: BattleEffectSnowBall", B + "BattleEffectSmash: BattleEffectSmash", B + "BattleEffectMeteor: BattleEffectMeteor",
-        B + "BattleEffectFlameStaff: BattleEffectFlameStaff(numBalls=5,waitBetweenBalls=0.1)", B + "BattleEffectHerosBow: BattleEffectHerosBow(numArrows=5)",
-        B + "BattleEffectSlingShot: BattleEffectSlingShot", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
-        "Prefabs/UseItems/|SlingShot: SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
-        "Prefabs/UseItems/|BoomerangBasic: BoomerangLauncher",
-        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss
-        P + "PetFairy: PetFairy(petDefID=0)", P + "PetOwl: PetOwl(petDefID=1)", P + "PetBear: PetBear(petDefID=2)", P + "PetDragon: PetDragon(petDefID=3)",
-        P + "PetGhost: PetGhost(petDefID=4)", P + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
-        P + "PetActionBear: PetActionBear", P + "PetActionOwl", P + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}",
-        "Prefabs/Enemy/|Enemy_MoBat#Enemy: BoxCollider2D Enemy BossBat", "Prefabs/Enemy/|Enemy_MoBat/sprite: SpriteRenderer Animator BossAnimEvent",
-        "Prefabs/Enemy/|Proj_BatSpit: EnemyProjectile",
-        "UI/Popups/|popupDialog: PopupInfo", "UI/Popups/|popupDialog/containerBG/{labelTitle,labelDesc}: UILabel", "UI/Popups/|popupDialog/containerBG/spriteIcon: UISprite",
-    };
-
-    /// <summary>A run (RunKit's) with these prefabs too.</summary>
-    public static void Start(Action<PlayerDef> player = null)
-    {
-        RunKit.Start(0, player, true, () =>
-        {
-            Place(Prefabs);
-            // the boomerang's path: a prefab setting
-            Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
-        });
-    }
-
     /// <summary>The live objects of type T under one of Game's pool parents.</summary>
     public static T[] Live<T>(string parent) where T : Component
     {
@@ -77,7 +36,7 @@ public class SpellEffectTests
     [Fact]
     public void SpellButtonCastsThePooledSpell()
     {
-        BattleKit.Start(pd => { pd.ownedSpells[0] = 2; pd.curSpells[0] = 0; });
+        RunKit.Start(0, pd => { pd.ownedSpells[0] = 2; pd.curSpells[0] = 0; });
         ButtonHUDUseSpell button = Game.UI.hud.transform.Find("buttonSpell0").GetComponent<ButtonHUDUseSpell>();
         SpellDef barrier = Game.SpellM.GetSpellById(0);
         float magic = PM.GetMagic(), defense = PM.GetAttribValue(E.Attribs.Defense);
@@ -104,7 +63,7 @@ public class SpellEffectTests
     [Fact]
     public void UseSpellPaysOrRefusesRepeatsHurtsAndReusesThePool()
     {
-        BattleKit.Start(pd => pd.ownedSpells[0] = 1);
+        RunKit.Start(0, pd => pd.ownedSpells[0] = 1);
         Func<Spell_0[]> barriers = () => PM.goPlayer.GetComponentsInChildren<Spell_0>(true);
         float casts = Player.statsOverall[6];
         PM.ModifyMagic(-PM.GetMagic());
@@ -144,7 +103,7 @@ public class SpellEffectTests
     [Fact]
     public void BuffSpellsAddTheirEffectsUntilTheirTimeIsUp()
     {
-        BattleKit.Start(pd => pd.ownedSpells[2] = pd.ownedSpells[4] = pd.ownedSpells[14] = 1);
+        RunKit.Start(0, pd => pd.ownedSpells[2] = pd.ownedSpells[4] = pd.ownedSpells[14] = 1);
         Func<string, StatusEffectDef[]> named = n => PM.curStatusEffects.Where(fx => fx.name == n).ToArray();
         Game.StatusEffectM.AddPlayerEffect(0, false);
         PM.ModifyStamina(-10);
@@ -181,7 +140,7 @@ public class SpellEffectTests
     [Fact]
     public void AttackSpellsFireProjectilesSummonAndHit()
     {
-        BattleKit.Start(pd => { foreach (int id in new[] { 1, 3, 5, 7, 11, 12, 13, 17 }) pd.ownedSpells[id] = 1; });
+        RunKit.Start(0, pd => { foreach (int id in new[] { 1, 3, 5, 7, 11, 12, 13, 17 }) pd.ownedSpells[id] = 1; });
         PM.StatusEffectBuff(E.Attribs.MissileCount, 2, false);
         PM.StatusEffectBuff(E.Attribs.HydraFireSummon, 100, false);
 
@@ -221,7 +180,7 @@ public class SpellEffectTests
     [Fact]
     public void CreateBattleEffectPoolsCopiesValuesAndTimesEffects()
     {
-        BattleKit.Start();
+        RunKit.Start();
         PM.StatusEffectBuff(E.Attribs.IceDamage, 0.5f, false);
         float[] values = { 3, 10 };
 
@@ -249,7 +208,7 @@ public class SpellEffectTests
     [Fact]
     public void BattleEffectsAndLaunchersHitMonsters()
     {
-        BattleKit.Start(pd => pd.ownedSpells[9] = 1);
+        RunKit.Start(0, pd => pd.ownedSpells[9] = 1);
         PM.Controller.StopMoving();
         BattleEffect smash = Game.BattleEffectM.CreateBattleEffect("Smash", new float[] { 2, 50 });
         Assert.Equal(2, smash.transform.localScale.x);
@@ -300,7 +259,7 @@ public class SpellEffectTests
     [Fact]
     public void StatusEffectsStackResistCureTickAndExpire()
     {
-        BattleKit.Start();
+        RunKit.Start();
         StatusEffectManager effects = Game.StatusEffectM;
         float damage = PM.GetAttribValue(E.Attribs.Damage);
         effects.AddPlayerEffect(4);

@@ -4,19 +4,10 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Start, save slots, saves and the character hub (jobs 2-7). The options popup and Saved are also
-/// used by ServerDebugTests.
+/// Start, save slots, saves and the character hub (jobs 2-7). Saved is also used by ServerDebugTests.
 /// </summary>
 public class StartSaveTests
 {
-    // The options popup: option toggles, the story toggle, okay and the erase button.
-    const string O = "UI/Popups/|popupOptions";
-    internal static readonly string[] OptionsPopup =
-    {
-        O + ": NGUIPopup", O + "/{debug,story}/spriteChecked: UISprite", O + "/debug/button: ButtonOptionToggles", O + "/story/button: ButtonShowStory",
-        O + "/buttonOkay: ButtonOptionsOkay", O + "/buttonClear: ButtonCharacterClearData",
-    };
-
     static ButtonSelectPlayer Slot(int i)
     {
         return Game.UI.mainMenu.transform.Find("containerButtons/button" + (i + 1)).GetComponent<ButtonSelectPlayer>();
@@ -28,7 +19,6 @@ public class StartSaveTests
     public void SelectSlotOpensIntroOrPlayerPanelAndSaves()
     {
         Boot();
-        Place(InfoPopup);
         SaveDataManager.SaveData.Players[2].level = 7;
         SaveDataManager.SaveData.Players[2].LegendInfo.legendLevel = 1;
         Do(() => Game.UI.ShowPanel(UIManager.Panels.MainMenu));
@@ -119,7 +109,6 @@ public class StartSaveTests
     public void EraseCharacterAfterTwoConfirmations()
     {
         Boot();
-        Place(OptionsPopup);
         PM.SetCurrentPlayer(1);
         Player.level = 9;
         SaveDataManager.SavePlayerData();
@@ -149,9 +138,7 @@ public class StartSaveTests
     public void CharacterHubShowsPlayerTipsOnceAndLockedTabs()
     {
         Boot();
-        Place(InfoPopup);
         Transform tabs = Game.UI.panelPlayer.transform.Find("containerMain/containerTabs");
-        Attach("panelPlayer/containerMain/containerTabs/containerLocked", "spriteIcon: UISprite", "labelDesc: UILabel");
         tabs.Find("buttonTab4").GetComponent<ButtonPlayerTab>().requireKeyItem = 7;
         PlayerDef player = Player;
         player.level = 3;
@@ -188,8 +175,6 @@ public class StartSaveTests
     public void GameModePanelShowsBestsProgressAndWalletWarning()
     {
         Boot();
-        Place(InfoPopup);
-        Attach("panelGameMode/containerHeroMode", "containerLocked", "containerActive");
         PlayerDef player = Player;
         player.highScore = 120;
         for (int i = 0; i < player.MapInfo.nodeStatus.Count; i++)

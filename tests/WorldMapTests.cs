@@ -1,45 +1,18 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The world map (jobs 8-12): the map's nodes and the node popups' prefabs, in TestGame's table style.
+/// The world map (jobs 8-12).
 /// </summary>
 public static class MapKit
 {
-    const string P = "UI/Popups/|popup";
-    static readonly string[] Popups = InfoPopup.Concat(new[]
-    {
-        P + "NodeStory: PopupNodeStory", P + "NodeStory/buttonClose: ButtonClose", P + "NodeStory/containerBG: UIWidget",
-        P + "NodeStory/containerBG/labelDesc: UILabel", P + "NodeStory/containerBG/labelDesc/buttonText",
-        P + "NodeBattle: PopupNodeBattle", P + "NodeBattle/buttonClose: ButtonClose", P + "NodeBattle/containerBG{,/containerMastery}: UIWidget",
-        P + "NodeBattle/containerBG/{labelTitle,labelArea,labelDesc,containerMastery/label}: UILabel",
-        P + "NodeBattle/containerBG/{spriteHeader,spriteArea,containerMastery/spriteFill,button{Normal,Master}/spriteFrame/spriteLocked}: UISprite",
-        P + "NodeBattle/containerBG/buttonNormal: ButtonPopupNodeBattle", P + "NodeBattle/containerBG/buttonMaster: ButtonPopupNodeBattle(isMaster=True)",
-        P + "NodeEndless: PopupNodeEndless", P + "NodeEndless/containerBG{,/containerClassic,/containerHeroMode}: UIWidget",
-        P + "NodeEndless/containerBG/containerHeroMode/containerLocked", P + "NodeEndless/containerBG/buttonClose: ButtonClose",
-        P + "NodeEndless/containerBG/containerClassic/buttonNormal: ButtonPopupNodeBattle",
-        P + "NodeEndless/containerBG/containerHeroMode/containerActive/buttonHeromode: ButtonPopupNodeBattle(isMaster=True)",
-        P + "NodeMerchant: PopupNodeMerchant", P + "NodeMerchant/buttonClose: ButtonClose", P + "NodeMerchant/containerBG: UIWidget",
-        P + "NodeMerchant/containerBG/labelDesc: UILabel", P + "NodeMerchant/containerBG/labelDesc/buttonText", P + "NodeMerchant/containerBG/{buttonYes,buttonNo}: UISprite ButtonNGUI",
-        P + "ItemShop: PopupItemShop", P + "ItemShop/containerItems: UIScrollView", P + "ItemShop/containerItems/panelGrid: UIGrid",
-        P + "ItemShop/spriteGoldIcon: UISprite", P + "ItemShop/{spriteGoldIcon/labelGold,containerInfo/labelName,containerInfo/labelDesc}: UILabel",
-        P + "ItemShop/containerInfo/{spriteIcon,buttonBuy,buttonBuy/spriteGoldIcon,buttonBuy/spriteFlash}: UISprite",
-        P + "ItemShop/containerInfo/buttonBuy: ButtonBuyShopItem", P + "ItemShop/containerInfo/buttonBuy/{labelCost,labelEquip}: UILabel",
-        "UI/Cmps/|cmpShopIcon: CmpShopIcon", "UI/Cmps/|cmpShopIcon/{spriteIcon,spriteSelected}: UISprite", "UI/Cmps/|cmpShopIcon/buttonSelect: ButtonSelectShopIcon",
-    }).ToArray();
-
-    /// <summary>Boots with the node popups (and a run's prefabs when run).</summary>
+    /// <summary>Boots (the tutorial seen when run).</summary>
     public static PanelWorldMap Boot(bool run = false)
     {
-        TestGame.Boot(null, run ? Popups.Concat(RunKit.Prefabs).ToArray() : Popups);
+        TestGame.Boot();
         Player.sawTutorial |= run;
-        PanelWorldMap map = Game.UI.panelWorldMap;
-        // The scene's values for the intro sweep: a steady 100 a frame.
-        map.maxSpeed = 100;
-        map.animCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
-        return map;
+        return Game.UI.panelWorldMap;
     }
 
     /// <summary>Opens the map as the host's panels do and lets the nodes start.</summary>
