@@ -9,11 +9,15 @@ using UnityEngine;
 /// panelMainMenu/containerButtons/button1), delivered as NGUI delivers it: the touch reaches the screen
 /// (Input) and the object's scripts get OnClick; then three seconds of frames pass. After the start and
 /// after each tap it prints what the screen shows: the text of each active label under the UI camera,
-/// with its path. A path that names no button is reported, and the run goes on.
+/// with its path. A path that names no button is reported, and the run goes on. On this desktop host the
+/// run's controls are keys (D attacks, and charges while held; A blocks): an argument key:D holds that key
+/// for most of the frames after it.
 /// </summary>
 public static class Program
 {
     const int FramesAfter = 180;
+    // A key is held for two and a half of those three seconds: long enough for a swing and then a charge.
+    const int HoldFrames = 150;
 
     public static void Main(string[] taps)
     {
@@ -23,6 +27,13 @@ public static class Program
         Show("start");
         foreach (string path in taps)
         {
+            KeyCode key;
+            if (path.StartsWith("key:") && Enum.TryParse(path.Substring(4), out key))
+            {
+                Input.Press(key, HoldFrames);
+                Show(path);
+                continue;
+            }
             Transform target = Game.UI.uiCamera.transform.Find(path);
             if (target == null || !target.gameObject.activeInHierarchy)
             {

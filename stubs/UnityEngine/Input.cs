@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine's Input: there is no keyboard, mouse or touch screen here, so no key is
-// ever down, the mouse stays at (0, 0) and there are no touches. Also KeyCode and Touch. A mouse button is
-// down only when a test clicks: Input.Click is the stand-in's own test hook, not a Unity API; the button
-// goes down (and up) during the next frame that EngineLoop.Step runs, as a tap on the screen.
+// Stand-in for the Unity engine's Input: there is no keyboard, mouse or touch screen here, so the mouse stays
+// at (0, 0) and there are no touches. Also KeyCode and Touch. A mouse button is down only when a test clicks:
+// Input.Click is the stand-in's own test hook, not a Unity API; the button goes down (and up) during the next
+// frame that EngineLoop.Step runs, as a tap on the screen. Likewise a key is down only when Input.Press, the
+// stand-in's own hook for the example's host, presses it: down from the next frame, held for that many frames.
 using System;
 
 namespace UnityEngine
@@ -10,6 +11,9 @@ namespace UnityEngine
     {
         static int clickButton = -1;
         static int clickFrame = -1;
+        static KeyCode pressedKey;
+        static int pressFrame = -1;
+        static int releaseFrame = -1;
 
         public static void Click(int button = 0)
         {
@@ -17,20 +21,29 @@ namespace UnityEngine
             clickFrame = Time.frameCount + 1;
         }
 
+        public static void Press(KeyCode key, int frames)
+        {
+            pressedKey = key;
+            pressFrame = Time.frameCount + 1;
+            releaseFrame = pressFrame + frames;
+        }
+
         internal static void ResetClick()
         {
             clickButton = -1;
             clickFrame = -1;
+            pressFrame = -1;
+            releaseFrame = -1;
         }
 
         public static bool GetKey(KeyCode key)
         {
-            return false;
+            return key == pressedKey && Time.frameCount >= pressFrame && Time.frameCount < releaseFrame;
         }
 
         public static bool GetKeyDown(KeyCode key)
         {
-            return false;
+            return key == pressedKey && Time.frameCount == pressFrame;
         }
 
         public static bool GetMouseButton(int button)
