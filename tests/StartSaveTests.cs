@@ -132,7 +132,8 @@ public class StartSaveTests
     }
 
     // Job 6: the character tab shows the player and, once each, the shop-unlock tips and the quest
-    // tip (closing it makes the quest); a tab whose key item is locked shows the lock.
+    // tip (closing it makes the quest); a tab whose key item is locked shows the lock; a tab button
+    // opens its tab.
     [Fact]
     public void CharacterHubShowsPlayerTipsOnceAndLockedTabs()
     {
@@ -166,6 +167,10 @@ public class StartSaveTests
         ShowTab(E.PlayerTabs.Character);
         Assert.True(tab.gameObject.activeSelf);
         Assert.False(Active(tabs, "containerLocked"));
+
+        Click(tabs, "buttonTab2"); // a tab button opens its own tab
+        Assert.False(tab.gameObject.activeSelf);
+        Assert.True(Active(Game.UI.panelPlayer, "containerMain/containerActive/cmpPets"));
     }
 
     // Job 7: the mode panel shows the bests, the hero lock, the world progress and the full-wallet
