@@ -12,8 +12,8 @@ namespace UnityEngine
         internal static bool inEndOfFrame;
 
         // One frame: advances Time by deltaTime, destroys what was due, calls Start on enabled scripts of
-        // active objects that haven't started, then Update, then LateUpdate, then continues coroutines
-        // (those waiting for the end of the frame last).
+        // active objects that haven't started, then sends the 2D contacts' messages (Contacts2D), then
+        // Update, then LateUpdate, then continues coroutines (those waiting for the end of the frame last).
         public static void Step(float deltaTime = 1f / 60f)
         {
             Time.Advance(deltaTime);
@@ -36,6 +36,7 @@ namespace UnityEngine
                     Messages.Send(mb, "Start");
                 }
             }
+            Contacts2D.Step();
             foreach (MonoBehaviour mb in scripts)
             {
                 if (mb.live && mb.started)

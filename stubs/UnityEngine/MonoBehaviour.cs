@@ -167,18 +167,19 @@ namespace UnityEngine
             return found;
         }
 
-        // Calls the message if the script has it; an exception is logged and doesn't stop the caller, as in
-        // the engine. A message written as a coroutine (returning IEnumerator) is started as one.
-        internal static void Send(MonoBehaviour target, string name)
+        // Calls the message if the script has it (with args: the form that takes them); an exception is
+        // logged and doesn't stop the caller, as in the engine. A message written as a coroutine (returning
+        // IEnumerator) is started as one.
+        internal static void Send(MonoBehaviour target, string name, params object[] args)
         {
-            MethodInfo m = Find(target.GetType(), name, 0);
+            MethodInfo m = Find(target.GetType(), name, args.Length);
             if (m == null)
             {
                 return;
             }
             try
             {
-                object result = m.Invoke(target, null);
+                object result = m.Invoke(target, args);
                 IEnumerator routine = result as IEnumerator;
                 if (routine != null)
                 {
