@@ -136,7 +136,7 @@ public class RunTests
         Assert.Equal(PlayerState.Cheer, PM.Controller.CurrentState);
     }
 
-    // Job 19: a swing's hitbox hurts the enemy it touches (damage applied on the enemy's tick), a
+    // Job 19: a swing's hitbox hurts the enemy it touches (once a swing; damage applied on the enemy's tick), a
     // charge attack at 1 is a quarter of ChargeDamage, the charge's area ticks ChargeAOE every 0.5 s,
     // and a hit taken while the shield is up is blocked and struck back with BlockDamage.
     [Fact]
@@ -147,15 +147,16 @@ public class RunTests
         Enemy ogre = RunKit.Spawn((int)E.Enemies.Ogre);
         float hp = ogre.GetLife();
 
+        ogre.transform.position = PM.goPlayer.transform.position + new Vector3(0, 1.4f, 0); // in the swing's reach
         PM.Controller.ArenaAttack();
-        Send(PM.Controller.weaponScripts, "OnTriggerEnter2D", ogre.collider);
         Step();
         Assert.InRange(hp - ogre.GetLife(), 6 * 0.9f, 6 * 1.1f);
 
         hp = ogre.GetLife();
+        Step(40);
+        Assert.Equal(hp, ogre.GetLife()); // one hit a swing
         PM.Controller.ChargeAttack(1);
-        Send(UnityEngine.Object.FindObjectOfType<ChargeAttack>(), "OnTriggerEnter2D", ogre.collider);
-        Step();
+        Step(20); // the charge flies up into the ogre
         Assert.Equal(hp - 10 * 0.25f, ogre.GetLife(), 3);
 
         hp = ogre.GetLife();

@@ -15,8 +15,8 @@ public static class BattleKit
         return Game.Instance.transform.Find(parent).GetComponentsInChildren<T>();
     }
 
-    /// <summary>Touches a fresh monster with the hitter (the physics stand-in sends no triggers) and
-    /// checks the hit took life off it a frame later.</summary>
+    /// <summary>Touches a fresh monster with the hitter (the test's own trigger message, wherever the two
+    /// stand) and checks the hit took life off it a frame later.</summary>
     public static Enemy Hurts(Component hitter)
     {
         Enemy bat = RunKit.Spawn((int)E.Enemies.Bat);

@@ -130,7 +130,7 @@ public static class TestGame
         Click(Popup("Confirmation"), "containerBG/buttonYes");
     }
 
-    /// <summary>A Unity message the physics stand-in never sends (OnTriggerEnter2D...), or another private method.</summary>
+    /// <summary>A Unity message sent by the test itself (OnTriggerEnter2D... where it places no overlap), or another private method.</summary>
     public static void Send(Component to, string message, params object[] args)
     {
         to.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(to, args);
