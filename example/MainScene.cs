@@ -59,14 +59,14 @@ public static class MainScene
         M + "panelHUD/{buttonItem0,buttonSpecial,buttonSpell0,buttonPet}/{spriteIcon,spriteCooldown,spriteFlash,spriteMudGoop,spriteFrozen}: UISprite",
         M + "panelHUD/{buttonItem0/labelQuantity,buttonSpecial/labelQuantity,buttonSpell0/labelCost}: UILabel", M + "panelHUD/buttonItem0: UISprite ButtonHUDUseItem",
         M + "panelHUD/buttonSpecial: UISprite ButtonHUDUseItem(isSpecialItem=true)", M + "panelHUD/buttonSpell0: UISprite ButtonHUDUseSpell", M + "panelHUD/buttonPet: UISprite ButtonHUDUsePet",
-        M + "panelHUD/buttonQuit: UISprite ButtonQuit", M + "panelHUD/buttonDungeonMod: UISprite ButtonDungeonMod",
+        M + "panelHUD/buttonQuit: UISprite ButtonQuit", M + "panelHUD/buttonPause: UISprite ButtonNGUI", M + "panelHUD/buttonDungeonMod: UISprite ButtonDungeonMod",
         M + "panelLevelEnd: PanelLevelEnd", M + "panelLevelEnd/{containerStats/containerGold,containerStats/containerKills,containerStats/containerTime,containerLoop}: UIWidget",
         M + "panelLevelEnd/{containerStats/containerGold/labelGold,containerStats/containerKills/labelKills,containerStats/containerTime/labelTime}: UILabel",
         M + "panelLevelEnd/{containerStats/labelRate,containerLoop/labelLoops,labelTap}: UILabel",
         M + "panelLevelEnd/containerProgress/{spriteLichHead,spriteAreaComplete{0..5},spriteAreaCheck{0..5},spritePath{1..5}}: UISprite",
         M + "panelLevelEnd/{labelTap/spriteLoopLeft,labelTap/spriteLoopRight,containerStats/containerGold/spriteIcon}: UISprite",
         M + "panelIntro: PanelIntro", M + "panelIntro/buttonStart: UISprite ButtonNGUI", M + "panelIntro/buttonStart/label: UILabel(text=Start)",
-        M + "panelPlayer: PanelPlayer", M + "panelPlayer/containerMain{,/containerTabs,/containerActive}: UIWidget",
+        M + "panelPlayer: PanelPlayer", M + "panelPlayer/containerMain{,/containerTabs,/containerActive}: UIWidget", M + "panelPlayer/buttonWorldMap: UISprite ButtonNGUI",
         Tab + "containerLocked: UIPanel", Tab + "containerLocked/spriteIcon: UISprite", Tab + "containerLocked/labelDesc: UILabel", Tab + "buttonPromo",
         A + "cmpPlayer: CmpCharacter", A + "cmpInventory: CmpInventory", A + "cmpPets: CmpPets", A + "cmpPrestige: CmpPrestige", A + "cmpRelics: CmpRelics",
         // the tab buttons, each opening its tab (E.PlayerTabs)
@@ -79,7 +79,7 @@ public static class MainScene
         T + "containerDetails/containerPlayerIcon/{spriteAreaBG,spriteLoop,spriteDoubleXP,spriteBarFill,spriteBarFill/spriteBarFrame,spriteAreaFrame,spriteIcon,spriteBonus{0..2}}: UISprite",
         T + "containerDetails/containerPlayerIcon/{labelLevel,spriteBarFill/labelXP}: UILabel",
         T + "containerDetails/containerStats/{labelStats,labelStatValues,labelStatValuesTwo,labelHP,labelMP}: UILabel",
-        T + "containerMoreButtons/buttonSkills/{spritePoints,spriteFlash}: UISprite", T + "containerMoreButtons/buttonSkills/spritePoints/labelPoints: UILabel",
+        T + "containerMoreButtons/{buttonSkills,buttonStats,buttonAttributes}: UISprite ButtonNGUI", T + "containerMoreButtons/buttonSkills/{spritePoints,spriteFlash}: UISprite", T + "containerMoreButtons/buttonSkills/spritePoints/labelPoints: UILabel",
         T + "containerShops/buttonGoldShop: UISprite ButtonGoPremiumShop", T + "containerShops/buttonGoldShop/spriteSale: UISprite", T + "containerShops/{buttonGear,buttonItems,buttonSpells}: ButtonNGUI",
         T + "containerShops/{buttonGear,buttonItems,buttonSpells}/lock", T + "containerDailyDLock/button: ButtonNGUI",
         T + "containerGear/cmpGear{0..3}: UISprite CmpGearIcon", T + "containerGear/cmpGear{0..3}/{spriteIcon,spriteBG}: UISprite",
@@ -101,7 +101,7 @@ public static class MainScene
         Pet + "containerCharms/cmpPetCharmIcon{0..4}: CmpPetCharmIcon", Pet + "containerCharms/cmpPetCharmIcon{0..4}/spriteIcon: UISprite ButtonSelectCharm",
         Pet + "containerCharms/cmpPetCharmIcon{0..4}/spriteSelect: UISprite TweenAlpha", Pet + "containerCharms/cmpPetCharmIcon{0..4}/spriteLock: UISprite",
         R + "containerPerks: UIScrollView", R + "containerPerks/panelGrid: UIGrid", R + "{containerLegend,containerPerkInfo/buttonPerk/label}",
-        R + "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonTest,buttonTest1,buttonTest2}: UISprite ButtonNGUI",
+        R + "{containerLegend/buttonLegend,containerPerkInfo/buttonPerk,buttonLegendBonus,buttonTest,buttonTest1,buttonTest2}: UISprite ButtonNGUI",
         R + "{containerLegend/labelCant,containerLegend/buttonLegend/labelLegend,containerLevel/labelLevel,containerLevel/labelPoints}: UILabel",
         R + "containerPerkInfo/{labelDesc,labelLevel,labelName,buttonPerk/label,labelReqLegend,labelMaxed}: UILabel",
         R + "containerPerkInfo/labelPoints: UILabel TweenAlpha", R + "containerLevel/spriteLevelFrame: UISprite",
@@ -122,6 +122,27 @@ public static class MainScene
         Arrow + "{containerArrows/labelArrows,containerTime/labelTime,containerScore/labelScore,containerText/label,containerText/label/labelShadow}: UILabel",
     }.Concat(Enumerable.Range(0, 8).Select(i => // the map's nodes, down the map
         M + "panelWorldMap/containerMap/PrefabMapNodes/node" + i + "@" + 10 * i + "," + -100 * i + ": UISprite BoxCollider ButtonNode(nodeID=" + i + ")")).ToArray();
+
+    // What the scene's buttons call on a click (their NGUI click events), by the scene's path; a button
+    // whose lock child shows does nothing (the lock's collider takes the tap). The item shop button is left
+    // out: E.PopupList.Items has no script or prefab, and PopupItemShop is the merchant's (its node fills it).
+    // The legend bonus popup fills itself only when told (Initialize, SetContent).
+    static readonly Dictionary<string, Action> Clicks = new Dictionary<string, Action>
+    {
+        { M + "panelPlayer/buttonWorldMap", () => Game.UI.ShowPanel(UIManager.Panels.WorldMap) },
+        { M + "panelHUD/buttonPause", () => Game.PopupM.SetActivePopup(E.PopupList.Pause) },
+        { T + "containerShops/buttonGear", () => Game.PopupM.SetActivePopup(E.PopupList.GearShop) },
+        { T + "containerShops/buttonSpells", () => Game.PopupM.SetActivePopup(E.PopupList.Spells) },
+        { T + "containerMoreButtons/buttonSkills", () => Game.PopupM.SetActivePopup(E.PopupList.Skills) },
+        { T + "containerMoreButtons/buttonStats", () => Game.PopupM.SetActivePopup(E.PopupList.Stats) },
+        { T + "containerMoreButtons/buttonAttributes", () => Game.PopupM.SetActivePopup(E.PopupList.AllAttributes) },
+        { R + "buttonLegendBonus", () =>
+            {
+                PopupLegendBonus popup = Game.PopupM.SetActivePopup(E.PopupList.LegendBonus).GetComponent<PopupLegendBonus>();
+                popup.Initialize();
+                popup.SetContent();
+            } },
+    };
 
     // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
     // Each root is placed (Resources.Place) at folder + root name; a member set to a name of art
@@ -348,6 +369,12 @@ public static class MainScene
         // The world map's intro sweep: a steady maxSpeed a frame.
         roots.First(r => r.name == "UI Root").GetComponentInChildren<PanelWorldMap>(true).animCurve = new AnimationCurve(new Keyframe(0, 1), new Keyframe(1, 1));
         roots.ForEach(root => root.SetActive(true));
+        Transform camera = roots.First(r => r.name == "UI Root").transform.Find("Camera");
+        foreach (KeyValuePair<string, Action> click in Clicks)
+        {
+            Transform button = camera.Find(click.Key.Substring(M.Length)), shut = button.Find("lock");
+            button.GetComponent<ButtonNGUI>().ClickCallback = () => { if (shut == null || !shut.gameObject.activeSelf) click.Value(); };
+        }
     }
 
     // Builds a table's objects; the roots (inactive) by the text before '|' (the Resources folder; "" if none).
