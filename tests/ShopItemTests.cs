@@ -100,7 +100,11 @@ public class ShopItemTests
     [Fact]
     public void GearShopTabsListTheirGearAndShowTheSelected()
     {
-        PopupShopGear shop = OpenGearShop(0);
+        Boot();
+        ShowTab(E.PlayerTabs.Character);
+        Click(null, "panelPlayer/containerMain/containerActive/cmpPlayer/containerShops/buttonGear");
+        Step();
+        PopupShopGear shop = Popup("GearShop").GetComponent<PopupShopGear>();
         Assert.Equal(new[] { 0, 1, 2, 4, 3, 5, 6 }, Listed(shop));
         Assert.Equal("Wooden Sword", Text(shop, "containerInfo/cmpShopGearInfo/labelName"));
 

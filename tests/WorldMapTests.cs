@@ -42,7 +42,9 @@ public class WorldMapTests
         pd.MapInfo.SetNodeStatus(2, 6);
         pd.MapInfo.curNode = 2;
         PM.IncreaseCurrency(E.Currency.Gold, 1234 - pd.CurrencyGold);
-        MapKit.Show();
+        ShowTab(E.PlayerTabs.Character);
+        Click(null, "panelPlayer/buttonWorldMap"); // the player panel's map button
+        Step();
 
         Assert.Equal("World Map", Title("Info"));
         Assert.Equal(1, pd.tipsSeen[(int)E.Tips.DuelSky]);
