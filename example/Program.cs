@@ -7,7 +7,7 @@ using UnityEngine;
 /// adds the Game component (Game.Awake, then Start in the first frame) and steps frames with the engine
 /// stand-in's frame driver. Each argument is a tap on the object at that path under the UI camera (e.g.
 /// panelMainMenu/containerButtons/button1), delivered as NGUI delivers it: the touch reaches the screen
-/// (Input) and the object's scripts get OnClick; then three seconds of frames pass. After the start and
+/// (Input), and on its release the object's scripts get OnClick; then three seconds of frames pass. After the start and
 /// after each tap it prints what the screen shows: the text of each active label under the UI camera,
 /// with its path. A path that names no button is reported, and the run goes on. On this desktop host the
 /// run's controls are keys (D attacks, and charges while held; A blocks): an argument key:D holds that key
@@ -48,11 +48,12 @@ public static class Program
         }
     }
 
-    // The touch for the next frame's Input, and OnClick sent to the object's scripts that have it; true
-    // if any has. An exception is logged, as the engine logs it.
+    // The touch, down and up in the next frame's Input; then, as NGUI sends it on the release, OnClick to
+    // the object's scripts that have it; true if any has. An exception is logged, as the engine logs it.
     static bool Tap(GameObject target)
     {
         Input.Click();
+        EngineLoop.Step();
         bool button = false;
         foreach (MonoBehaviour script in target.GetComponents<MonoBehaviour>())
         {
