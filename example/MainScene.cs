@@ -51,7 +51,7 @@ public static class MainScene
         M + "panelHUD/{containerPromo,containerFirstEntryArrows,containerGuideBlock,containerUseArrows,containerSplat,buttonSkills}",
         M + "panelHUD/{containerStamina,containerMagic,containerGold}: UIObject",
         M + "panelHUD/{containerFrozen,containerDehydrate,containerStamina,containerMagic,containerProgress,containerBossHP}/spriteFill: UISprite",
-        M + "panelHUD/{containerStamina/spriteHeart,containerMagic/spriteMana,containerGold/spriteIcon,spriteFlash}: UISprite",
+        M + "panelHUD/{containerStamina/spriteHeart,containerMagic/spriteMana,containerGold/spriteIcon,spriteFlash,containerSplat/splat{0..2}}: UISprite",
         M + "panelHUD/containerProgress/{spriteEndIcon,spriteLoop,spriteBossNear}: UISprite",
         M + "panelHUD/{containerStamina/labelStamina,containerMagic/labelMagic,containerGold/labelGold,containerScore/labelScore}: UILabel",
         M + "panelHUD/{containerDistance/labelDistance,containerDailyDungeon/labelLevel,labelLevel,labelWave,labelEffect,labelAreaComplete,labelDebug}: UILabel",
