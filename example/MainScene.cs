@@ -183,10 +183,11 @@ public static class MainScene
         "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_{Hero,Knight,Mage,Note,KeyItem{EpicWallet,GladiatorsCoin,Leash,SorcerersMark,WanderersTrinket,Whistle,WorldMap}}: EventItem", "Prefabs/Spells/|PlayerBlast",
         "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
         "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/FX/|{fxDustBurst,fxFreezeBreak,fxBurstShort,fxKeyItem,fxChakra}",
-        // the places: the meadow (0) with two loop sections and the event sections of its birds and rabbits, the
-        // dark forest (1), the target range (7); a section is a 10 x 10 background
-        "Enviros/|enviro_{0,1}: Enviro", E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", E0 + "{event_0,event_1}: EnviroSection(settings.type=Event)",
-        E0 + "{loop_0,loop_1,event_0,event_1}/Entities", E0 + "{loop_0,loop_1,event_0,event_1}/background/solidBG: Plane",
+        // the places: the meadow (0) with its start, end and two loop sections and the event sections of its birds
+        // and rabbits, the dark forest (1), the target range (7); a section is a 10 x 10 background
+        "Enviros/|enviro_{0,1}: Enviro", E0 + "start: EnviroSection(settings.type=Start)", E0 + "end: EnviroSection(settings.type=End)",
+        E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", E0 + "{event_0,event_1}: EnviroSection(settings.type=Event)",
+        E0 + "{start,end,loop_0,loop_1,event_0,event_1}/Entities", E0 + "{start,end,loop_0,loop_1,event_0,event_1}/background/solidBG: Plane",
         "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny}: SpriteRenderer SpriteAnimMoveTo",
         E7 + ": Enviro", E7 + "/target: BoxCollider2D TargetRange(arrowPrefab=Prefabs/TargetArrow,totalArrows=2)",
         // each Spell_N with the children its Awake looks up; what spells and effects fire
