@@ -210,7 +210,7 @@ public static class MainScene
         Pets + "PetGhost: PetGhost(petDefID=4)", Pets + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
         Pets + "PetActionBear: PetActionBear", Pets + "PetActionOwl", Pets + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}", "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
         "Prefabs/Enemy/|Enemy_MoBat#Enemy: BoxCollider2D Enemy BossBat", "Prefabs/Enemy/|Enemy_MoBat/sprite: SpriteRenderer Animator BossAnimEvent",
-        "Prefabs/Enemy/|Proj_BatSpit: EnemyProjectile",
+        "Prefabs/Enemy/|Proj_{BatSpit,SonicWave}: EnemyProjectile",
         // a run's popups: level up, pause, the end of a node's challenge and its consolation chest
         P + "LevelUp: PopupLevelUp", P + "LevelUp/buttonSkills: UISprite ButtonLevelUpSkills", P + "LevelUp/buttonClose: UISprite ButtonLevelUpClose", P + "Pause: PopupPause",
         O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
