@@ -205,11 +205,13 @@ public static class MainScene
         B + "BattleEffectSlingShot: BattleEffectSlingShot", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
         "Prefabs/UseItems/|SlingShot: SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
         "Prefabs/UseItems/|BoomerangBasic: BoomerangLauncher",
-        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss
+        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss, and the other bosses,
+        // whose own scripts aren't in src/, as placeholders with its script
         Pets + "PetFairy: PetFairy(petDefID=0)", Pets + "PetOwl: PetOwl(petDefID=1)", Pets + "PetBear: PetBear(petDefID=2)", Pets + "PetDragon: PetDragon(petDefID=3)",
         Pets + "PetGhost: PetGhost(petDefID=4)", Pets + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
         Pets + "PetActionBear: PetActionBear", Pets + "PetActionOwl", Pets + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}", "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
-        "Prefabs/Enemy/|Enemy_MoBat#Enemy: BoxCollider2D Enemy BossBat", "Prefabs/Enemy/|Enemy_MoBat/sprite: SpriteRenderer Animator BossAnimEvent",
+        "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}#Enemy: BoxCollider2D Enemy BossBat",
+        "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}/sprite: SpriteRenderer Animator BossAnimEvent",
         "Prefabs/Enemy/|Proj_{BatSpit,SonicWave}: EnemyProjectile",
         // a run's popups: level up, pause, the end of a node's challenge and its consolation chest
         P + "LevelUp: PopupLevelUp", P + "LevelUp/buttonSkills: UISprite ButtonLevelUpSkills", P + "LevelUp/buttonClose: UISprite ButtonLevelUpClose", P + "Pause: PopupPause",
