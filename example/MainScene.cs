@@ -188,7 +188,9 @@ public static class MainScene
         "Enviros/|enviro_{0,1}: Enviro", E0 + "start: EnviroSection(settings.type=Start)", E0 + "end: EnviroSection(settings.type=End)",
         E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", E0 + "{event_0,event_1}: EnviroSection(settings.type=Event)",
         E0 + "{start,end,loop_0,loop_1,event_0,event_1}/Entities", E0 + "{start,end,loop_0,loop_1,event_0,event_1}/background/solidBG: Plane",
-        "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny}: SpriteRenderer SpriteAnimMoveTo",
+        // what the places' events (Game's *CR) fly or drop: birds, bunnies, fish, bats, bugs; the globe, broken by attacks
+        "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny,JumpingFish,BatFlying,BugFlying}: SpriteRenderer SpriteAnimMoveTo",
+        "Prefabs/Enviro/Breakables/|BreakableGlobe: SpriteRenderer ClickBreakable(MaxHealth=3,AttackToBreak=true)",
         E7 + ": Enviro", E7 + "/target: BoxCollider2D TargetRange(arrowPrefab=Prefabs/TargetArrow,totalArrows=2)",
         // each Spell_N with the children its Awake looks up; what spells and effects fire
         Sp + "Spell_0: Spell_0", Sp + "Spell_0/vfx", Sp + "Spell_1: Spell_1", Sp + "Spell_2: Spell_2", Sp + "Spell_2/vfx",
@@ -338,10 +340,14 @@ public static class MainScene
                 Resources.Place(art + "/" + i, Resources.Load<Sprite>(art + "_" + i));
             }
         }
-        // The prefabs' values that a row can't hold: the fountain's curves, the boomerang's path.
+        // The prefabs' values that a row can't hold: the fountain's curves, the boomerang's path, the globe's
+        // art (a sprite for its health, no break frames).
         PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
         fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
+        ClickBreakable globe = Resources.Load<ClickBreakable>("Prefabs/Enviro/Breakables/BreakableGlobe");
+        globe.healthSprites = new[] { Resources.Load<Sprite>("breakableGlobe_0") };
+        globe.breakAnimation = new Sprite[0];
     }
 
     /// <summary>Builds the scene's objects and activates its roots (Awake runs).</summary>
