@@ -126,10 +126,11 @@ public static class MainScene
     // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
     // Each root is placed (Resources.Place) at folder + root name; a member set to a name of art
     // (e.g. sprite=fxCoinGold_0) gets the blank placeholder of that name.
-    const string P = "UI/Popups/|popup", C = P + "Confirmation/containerBG", Z = P + "Prize", Pl = "Prefabs/|Player", E0 = "Enviros/|enviro_0/";
+    const string P = "UI/Popups/|popup", C = P + "Confirmation/containerBG", Z = P + "Prize", Pl = "Prefabs/|Player", E0 = "Enviros/|enviro_{0,2,3,4,5}/";
     const string D = P + "DungeonMain/containerBG", DR = P + "DungeonReward/container", DS = P + "DungeonShop/container", F = P + "DungeonFountain";
     const string O = P + "ChallengeOver", K = P + "ConsolationPrize", DL = P + "DailyLogin", DP = P + "DailyPrize", Ch = P + "PetCharm/containerBG/";
     const string PC = "UI/Cmps/|cmpPerkIcon", L = P + "Legend/containerBG", LB = P + "LegendBonus/parentItems/item{0..4}", LC = P + "LegendComplete";
+    const string Ev = "Enviros/|{enviro_{0,2,3,4}/event_0,enviro_0/event_1}", Sec = "Enviros/|{enviro_{0,2,3,4,5}/{start,end,loop_0,loop_1},enviro_{0,2,3,4}/event_0,enviro_0/event_1}";
     const string PS = P + "PremiumShop", PI = "UI/Cmps/|cmpPremiumShopItem", E7 = "Enviros/|enviro_7", Op = P + "Options";
     const string G = P + "GearShop", GI = G + "/containerInfo/cmpShopGearInfo", GC = "UI/Cmps/|cmpShopGearIcon";
     const string S = P + "Spells", SI = S + "/containerInfo/cmpShopSpellInfo", SC = "UI/Cmps/|cmpShopSpellIcon";
@@ -183,11 +184,13 @@ public static class MainScene
         "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_{Hero,Knight,Mage,Note,KeyItem{EpicWallet,GladiatorsCoin,Leash,SorcerersMark,WanderersTrinket,Whistle,WorldMap}}: EventItem", "Prefabs/Spells/|PlayerBlast",
         "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
         "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/FX/|{fxDustBurst,fxFreezeBreak,fxBurstShort,fxKeyItem,fxChakra}",
-        // the places: the meadow (0) with its start, end and two loop sections and the event sections of its birds
-        // and rabbits, the dark forest (1), the target range (7); a section is a 10 x 10 background
-        "Enviros/|enviro_{0,1}: Enviro", E0 + "start: EnviroSection(settings.type=Start)", E0 + "end: EnviroSection(settings.type=End)",
-        E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", E0 + "{event_0,event_1}: EnviroSection(settings.type=Event)",
-        E0 + "{start,end,loop_0,loop_1,event_0,event_1}/Entities", E0 + "{start,end,loop_0,loop_1,event_0,event_1}/background/solidBG: Plane",
+        // the places: the endless run's areas, the meadow (0), Gloom Caverns (2), Deadly Marsh (3), Castle (4) and Dark
+        // Castle (5), each with its start, end and two loop sections, and the event sections their EnviroDef picks
+        // (the meadow's birds and rabbits, the caverns' oozes, the marsh's bugs, the castle's globe); the dark forest
+        // (1); the target range (7); a section is a 10 x 10 background
+        "Enviros/|enviro_{0..5}: Enviro", E0 + "start: EnviroSection(settings.type=Start)", E0 + "end: EnviroSection(settings.type=End)",
+        E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", Ev + ": EnviroSection(settings.type=Event)",
+        Sec + "/Entities", Sec + "/background/solidBG: Plane",
         // what the places' events (Game's *CR) fly or drop: birds, bunnies, fish, bats, bugs; the globe, broken by attacks
         "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny,JumpingFish,BatFlying,BugFlying}: SpriteRenderer SpriteAnimMoveTo",
         "Prefabs/Enviro/Breakables/|BreakableGlobe: SpriteRenderer ClickBreakable(MaxHealth=3,AttackToBreak=true)",
