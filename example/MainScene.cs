@@ -200,7 +200,7 @@ public static class MainScene
         Sp + "Spell_3: Spell_3", Sp + "Spell_4: Spell_4", Sp + "Spell_5: Spell_5", Sp + "Spell_5/spriteGround: SpriteRenderer", Sp + "Spell_7: Spell_7", Sp + "Spell_7/vfx: Spell_Blades",
         Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_9: Spell_9", Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_17: Spell_17",
         Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball}: Projectile", Sp + "LightningStrike: LightningStrike",
-        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater}", "Prefabs/FX/|Explosion: Explosion",
+        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
         B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
         B + "BattleEffectNinjitsu: BattleEffectNinjitsu", B + "BattleEffectHydra: BattleEffectHydra", B + "BattleEffectHydra/sprite: Animator",
         B + "BattleEffectGhostKnight#Ghost Knight: BattleEffectGhostKnight", B + "BattleEffectGhostKnight/{sprite,spriteShadow}: Animator",
