@@ -198,7 +198,9 @@ public static class MainScene
         // each Spell_N with the children its Awake looks up; what spells and effects fire
         Sp + "Spell_0: Spell_0", Sp + "Spell_0/vfx", Sp + "Spell_1: Spell_1", Sp + "Spell_2: Spell_2", Sp + "Spell_2/vfx",
         Sp + "Spell_3: Spell_3", Sp + "Spell_4: Spell_4", Sp + "Spell_5: Spell_5", Sp + "Spell_5/spriteGround: SpriteRenderer", Sp + "Spell_6: Spell_6", Sp + "Spell_7: Spell_7", Sp + "Spell_7/vfx: Spell_Blades",
-        Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
+        Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_8: BoxCollider2D Projectile Spell_8",
+        Sp + "Spell_8/{spriteParticles/leftSide,spriteParticles/rightSide,spriteBlast,spriteBeam/spriteBottom}",
+        Sp + "Spell_8/spriteBeam/spriteCenter: SpriteRenderer(sprite=fxHolyBeam_0) AnimatedSprite(resourcePath=Sprites/FX/)", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
         Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_17: Spell_17",
         Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe}: Projectile", Sp + "LightningStrike: LightningStrike",
         "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
@@ -324,8 +326,8 @@ public static class MainScene
     // The prefabs that other prefabs' rows name, placed first.
     static readonly string[] Named = { "Prefabs/|TargetArrow: BoxCollider2D TargetRangeArrow" };
 
-    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst).
-    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst" };
+    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst, the holy beam).
+    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam" };
 
     /// <summary>Places the prefabs and the art frames where the code loads them.</summary>
     public static void LoadAssets()
