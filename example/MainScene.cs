@@ -201,10 +201,14 @@ public static class MainScene
         Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_8: BoxCollider2D Projectile Spell_8",
         Sp + "Spell_8/{spriteParticles/leftSide,spriteParticles/rightSide,spriteBlast,spriteBeam/spriteBottom}",
         Sp + "Spell_8/spriteBeam/spriteCenter: SpriteRenderer(sprite=fxHolyBeam_0) AnimatedSprite(resourcePath=Sprites/FX/)", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
-        Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_15: Spell_15", Sp + "Spell_17: Spell_17",
-        Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe}: Projectile", Sp + "LightningStrike: LightningStrike",
+        Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_15: Spell_15", Sp + "Spell_16: Spell_16", Sp + "Spell_17: Spell_17",
+        Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris}: Projectile", Sp + "LightningStrike: LightningStrike",
         "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
         B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain,BattleEffectChakra}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
+        // the tornado's animations in turn: start, loop (until its time is up, then it throws its debris), end
+        B + "BattleEffectTornado: BattleEffectTornado", B + "BattleEffectTornado/sprite{0..2}: SpriteRenderer(sprite=fxTornado_0) AnimatedSprite(resourcePath=Sprites/FX/,destroyOnFinished=false,hideWhenFinished=true)",
+        B + "BattleEffectTornado/sprite0: AnimatedSprite(repeatTimes=0,playAnimSpriteWhenFinished=sprite1)", B + "BattleEffectTornado/sprite1: AnimatedSprite(playAnimSpriteWhenFinished=sprite2)",
+        B + "BattleEffectTornado/sprite2: AnimatedSprite(repeatTimes=0)",
         B + "BattleEffectNinjitsu: BattleEffectNinjitsu", B + "BattleEffectHydra: BattleEffectHydra", B + "BattleEffectHydra/sprite: Animator",
         B + "BattleEffectGhostKnight#Ghost Knight: BattleEffectGhostKnight", B + "BattleEffectGhostKnight/{sprite,spriteShadow}: Animator",
         B + "BattleEffectGhostKnight/sprite: BattleEffect_AnimController", B + "DamageAoE: DamageAoE",
@@ -326,8 +330,8 @@ public static class MainScene
     // The prefabs that other prefabs' rows name, placed first.
     static readonly string[] Named = { "Prefabs/|TargetArrow: BoxCollider2D TargetRangeArrow" };
 
-    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst, the holy beam).
-    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam" };
+    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst, the holy beam, the tornado).
+    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam", "Sprites/FX/fxTornado" };
 
     /// <summary>Places the prefabs and the art frames where the code loads them.</summary>
     public static void LoadAssets()
