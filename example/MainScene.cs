@@ -287,7 +287,8 @@ public static class MainScene
         // the server's news and sale, the options, the cheats
         P + "News: PopupNews", P + "News/containerBG/{labelDate,labelTitle,scrollView/labelDesc}: UILabel",
         P + "SaleActive: PopupSaleActive", P + "SaleActive/containerBG/{labelTitle,labelDesc}: UILabel",
-        Op + ": NGUIPopup", Op + "/{debug,story}/spriteChecked: UISprite", Op + "/debug/button: ButtonOptionToggles(option=ShowDebugInfo)",
+        Op + ": NGUIPopup", Op + "/{debug,story,damage}/spriteChecked: UISprite", Op + "/debug/button: ButtonOptionToggles(option=ShowDebugInfo)",
+        Op + "/damage/button: ButtonOptionToggles(option=HideDamageNumbers)",
         Op + "/story/button: ButtonShowStory", Op + "/buttonOkay: ButtonOptionsOkay", Op + "/buttonClear: ButtonCharacterClearData",
         P + "Cheats: PopupCheats", P + "Cheats/{containerXP,containerCurrency}/{buttonSm,buttonLg,buttonSub}: ButtonNGUI", P + "Cheats/containerSpecialUnlocks/button: ButtonNGUI",
         // the gear, spell and skill shops, the key item cell, the stats
