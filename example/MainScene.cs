@@ -51,7 +51,7 @@ public static class MainScene
         M + "panelHUD/{containerPromo,containerFirstEntryArrows,containerGuideBlock,containerUseArrows,containerSplat,buttonSkills}",
         M + "panelHUD/{containerStamina,containerMagic,containerGold}: UIObject",
         M + "panelHUD/{containerFrozen,containerDehydrate,containerStamina,containerMagic,containerProgress,containerBossHP}/spriteFill: UISprite",
-        M + "panelHUD/{containerStamina/spriteHeart,containerMagic/spriteMana,containerGold/spriteIcon,spriteFlash}: UISprite",
+        M + "panelHUD/{containerStamina/spriteHeart,containerMagic/spriteMana,containerGold/spriteIcon,spriteFlash,containerSplat/splat{0..2}}: UISprite",
         M + "panelHUD/containerProgress/{spriteEndIcon,spriteLoop,spriteBossNear}: UISprite",
         M + "panelHUD/{containerStamina/labelStamina,containerMagic/labelMagic,containerGold/labelGold,containerScore/labelScore}: UILabel",
         M + "panelHUD/{containerDistance/labelDistance,containerDailyDungeon/labelLevel,labelLevel,labelWave,labelEffect,labelAreaComplete,labelDebug}: UILabel",
@@ -147,10 +147,11 @@ public static class MainScene
     // The engine's assets (prefabs) that the code loads, in the scene's style: "folder/|root/child: ...".
     // Each root is placed (Resources.Place) at folder + root name; a member set to a name of art
     // (e.g. sprite=fxCoinGold_0) gets the blank placeholder of that name.
-    const string P = "UI/Popups/|popup", C = P + "Confirmation/containerBG", Z = P + "Prize", Pl = "Prefabs/|Player", E0 = "Enviros/|enviro_0/";
+    const string P = "UI/Popups/|popup", C = P + "Confirmation/containerBG", Z = P + "Prize", Pl = "Prefabs/|Player", E0 = "Enviros/|enviro_{0,2,3,4,5}/";
     const string D = P + "DungeonMain/containerBG", DR = P + "DungeonReward/container", DS = P + "DungeonShop/container", F = P + "DungeonFountain";
     const string O = P + "ChallengeOver", K = P + "ConsolationPrize", DL = P + "DailyLogin", DP = P + "DailyPrize", Ch = P + "PetCharm/containerBG/";
     const string PC = "UI/Cmps/|cmpPerkIcon", L = P + "Legend/containerBG", LB = P + "LegendBonus/parentItems/item{0..4}", LC = P + "LegendComplete";
+    const string Ev = "Enviros/|{enviro_{0,2,3,4}/event_0,enviro_0/event_1}", Sec = "Enviros/|{enviro_{0,2,3,4,5}/{start,end,loop_0,loop_1},enviro_{0,2,3,4}/event_0,enviro_0/event_1}";
     const string PS = P + "PremiumShop", PI = "UI/Cmps/|cmpPremiumShopItem", E7 = "Enviros/|enviro_7", Op = P + "Options";
     const string G = P + "GearShop", GI = G + "/containerInfo/cmpShopGearInfo", GC = "UI/Cmps/|cmpShopGearIcon";
     const string S = P + "Spells", SI = S + "/containerInfo/cmpShopSpellInfo", SC = "UI/Cmps/|cmpShopSpellIcon";
@@ -204,33 +205,47 @@ public static class MainScene
         "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_{Hero,Knight,Mage,Note,KeyItem{EpicWallet,GladiatorsCoin,Leash,SorcerersMark,WanderersTrinket,Whistle,WorldMap}}: EventItem", "Prefabs/Spells/|PlayerBlast",
         "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
         "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/FX/|{fxDustBurst,fxFreezeBreak,fxBurstShort,fxKeyItem,fxChakra}",
-        // the places: the meadow (0) with two loop sections and the event sections of its birds and rabbits, the
-        // dark forest (1), the target range (7); a section is a 10 x 10 background
-        "Enviros/|enviro_{0,1}: Enviro", E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", E0 + "{event_0,event_1}: EnviroSection(settings.type=Event)",
-        E0 + "{loop_0,loop_1,event_0,event_1}/Entities", E0 + "{loop_0,loop_1,event_0,event_1}/background/solidBG: Plane",
-        "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny}: SpriteRenderer SpriteAnimMoveTo",
+        // the places: the endless run's areas, the meadow (0), Gloom Caverns (2), Deadly Marsh (3), Castle (4) and Dark
+        // Castle (5), each with its start, end and two loop sections, and the event sections their EnviroDef picks
+        // (the meadow's birds and rabbits, the caverns' oozes, the marsh's bugs, the castle's globe); the dark forest
+        // (1); the target range (7); a section is a 10 x 10 background
+        "Enviros/|enviro_{0..5}: Enviro", E0 + "start: EnviroSection(settings.type=Start)", E0 + "end: EnviroSection(settings.type=End)",
+        E0 + "{loop_0,loop_1}: EnviroSection(settings.type=Loop)", Ev + ": EnviroSection(settings.type=Event)",
+        Sec + "/Entities", Sec + "/background/solidBG: Plane",
+        // what the places' events (Game's *CR) fly or drop: birds, bunnies, fish, bats, bugs; the globe, broken by attacks
+        "Prefabs/Enviro/Event/|{FlyingBird,FollowingBunny,JumpingFish,BatFlying,BugFlying}: SpriteRenderer SpriteAnimMoveTo",
+        "Prefabs/Enviro/Breakables/|BreakableGlobe: SpriteRenderer ClickBreakable(MaxHealth=3,AttackToBreak=true)",
         E7 + ": Enviro", E7 + "/target: BoxCollider2D TargetRange(arrowPrefab=Prefabs/TargetArrow,totalArrows=2)",
         // each Spell_N with the children its Awake looks up; what spells and effects fire
         Sp + "Spell_0: Spell_0", Sp + "Spell_0/vfx", Sp + "Spell_1: Spell_1", Sp + "Spell_2: Spell_2", Sp + "Spell_2/vfx",
-        Sp + "Spell_3: Spell_3", Sp + "Spell_4: Spell_4", Sp + "Spell_5: Spell_5", Sp + "Spell_5/spriteGround: SpriteRenderer", Sp + "Spell_7: Spell_7", Sp + "Spell_7/vfx: Spell_Blades",
-        Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_9: Spell_9", Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_17: Spell_17",
-        Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball}: Projectile", Sp + "LightningStrike: LightningStrike",
-        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater}", "Prefabs/FX/|Explosion: Explosion",
-        B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
+        Sp + "Spell_3: Spell_3", Sp + "Spell_4: Spell_4", Sp + "Spell_5: Spell_5", Sp + "Spell_5/spriteGround: SpriteRenderer", Sp + "Spell_6: Spell_6", Sp + "Spell_7: Spell_7", Sp + "Spell_7/vfx: Spell_Blades",
+        Sp + "Spell_7/vfx/2DGameFix", Sp + "Spell_8: BoxCollider2D Projectile Spell_8",
+        Sp + "Spell_8/{spriteParticles/leftSide,spriteParticles/rightSide,spriteBlast,spriteBeam/spriteBottom}",
+        Sp + "Spell_8/spriteBeam/spriteCenter: SpriteRenderer(sprite=fxHolyBeam_0) AnimatedSprite(resourcePath=Sprites/FX/)", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
+        Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_15: Spell_15", Sp + "Spell_16: Spell_16", Sp + "Spell_17: Spell_17",
+        Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris}: Projectile", Sp + "LightningStrike: LightningStrike",
+        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
+        B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain,BattleEffectChakra}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
+        // the tornado's animations in turn: start, loop (until its time is up, then it throws its debris), end
+        B + "BattleEffectTornado: BattleEffectTornado", B + "BattleEffectTornado/sprite{0..2}: SpriteRenderer(sprite=fxTornado_0) AnimatedSprite(resourcePath=Sprites/FX/,destroyOnFinished=false,hideWhenFinished=true)",
+        B + "BattleEffectTornado/sprite0: AnimatedSprite(repeatTimes=0,playAnimSpriteWhenFinished=sprite1)", B + "BattleEffectTornado/sprite1: AnimatedSprite(playAnimSpriteWhenFinished=sprite2)",
+        B + "BattleEffectTornado/sprite2: AnimatedSprite(repeatTimes=0)",
         B + "BattleEffectNinjitsu: BattleEffectNinjitsu", B + "BattleEffectHydra: BattleEffectHydra", B + "BattleEffectHydra/sprite: Animator",
         B + "BattleEffectGhostKnight#Ghost Knight: BattleEffectGhostKnight", B + "BattleEffectGhostKnight/{sprite,spriteShadow}: Animator",
         B + "BattleEffectGhostKnight/sprite: BattleEffect_AnimController", B + "DamageAoE: DamageAoE",
         B + "BattleEffectSnowball: BattleEffectSnowBall", B + "BattleEffectSmash: BattleEffectSmash", B + "BattleEffectMeteor: BattleEffectMeteor",
         B + "BattleEffectFlameStaff: BattleEffectFlameStaff(numBalls=5,waitBetweenBalls=0.1)", B + "BattleEffectHerosBow: BattleEffectHerosBow(numArrows=5)",
-        B + "BattleEffectSlingShot: BattleEffectSlingShot", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
+        B + "BattleEffectSlingShot: BattleEffectSlingShot", B + "BattleEffectThrowingAxe: BattleEffectThrowingAxe", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
         "Prefabs/UseItems/|SlingShot: SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
         "Prefabs/UseItems/|BoomerangBasic: BoomerangLauncher",
-        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss
+        // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss, and the other bosses,
+        // whose own scripts aren't in src/, as placeholders with its script
         Pets + "PetFairy: PetFairy(petDefID=0)", Pets + "PetOwl: PetOwl(petDefID=1)", Pets + "PetBear: PetBear(petDefID=2)", Pets + "PetDragon: PetDragon(petDefID=3)",
         Pets + "PetGhost: PetGhost(petDefID=4)", Pets + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
         Pets + "PetActionBear: PetActionBear", Pets + "PetActionOwl", Pets + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}", "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
-        "Prefabs/Enemy/|Enemy_MoBat#Enemy: BoxCollider2D Enemy BossBat", "Prefabs/Enemy/|Enemy_MoBat/sprite: SpriteRenderer Animator BossAnimEvent",
-        "Prefabs/Enemy/|Proj_BatSpit: EnemyProjectile",
+        "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}#Enemy: BoxCollider2D Enemy BossBat",
+        "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}/sprite: SpriteRenderer Animator BossAnimEvent",
+        "Prefabs/Enemy/|Proj_{BatSpit,SonicWave}: EnemyProjectile",
         // a run's popups: level up, pause, the end of a node's challenge and its consolation chest
         P + "LevelUp: PopupLevelUp", P + "LevelUp/buttonSkills: UISprite ButtonLevelUpSkills", P + "LevelUp/buttonClose: UISprite ButtonLevelUpClose", P + "Pause: PopupPause",
         O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
@@ -293,7 +308,8 @@ public static class MainScene
         // the server's news and sale, the options, the cheats
         P + "News: PopupNews", P + "News/containerBG/{labelDate,labelTitle,scrollView/labelDesc}: UILabel",
         P + "SaleActive: PopupSaleActive", P + "SaleActive/containerBG/{labelTitle,labelDesc}: UILabel",
-        Op + ": NGUIPopup", Op + "/{debug,story}/spriteChecked: UISprite", Op + "/debug/button: ButtonOptionToggles(option=ShowDebugInfo)",
+        Op + ": NGUIPopup", Op + "/{debug,story,damage}/spriteChecked: UISprite", Op + "/debug/button: ButtonOptionToggles(option=ShowDebugInfo)",
+        Op + "/damage/button: ButtonOptionToggles(option=HideDamageNumbers)",
         Op + "/story/button: ButtonShowStory", Op + "/buttonOkay: ButtonOptionsOkay", Op + "/buttonClear: ButtonCharacterClearData",
         P + "Cheats: PopupCheats", P + "Cheats/{containerXP,containerCurrency}/{buttonSm,buttonLg,buttonSub}: ButtonNGUI", P + "Cheats/containerSpecialUnlocks/button: ButtonNGUI",
         // the gear, spell and skill shops, the key item cell, the stats
@@ -336,8 +352,8 @@ public static class MainScene
     // The prefabs that other prefabs' rows name, placed first.
     static readonly string[] Named = { "Prefabs/|TargetArrow: BoxCollider2D TargetRangeArrow" };
 
-    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst).
-    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst" };
+    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst, the holy beam, the tornado).
+    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam", "Sprites/FX/fxTornado" };
 
     /// <summary>Places the prefabs and the art frames where the code loads them.</summary>
     public static void LoadAssets()
@@ -356,10 +372,14 @@ public static class MainScene
                 Resources.Place(art + "/" + i, Resources.Load<Sprite>(art + "_" + i));
             }
         }
-        // The prefabs' values that a row can't hold: the fountain's curves, the boomerang's path.
+        // The prefabs' values that a row can't hold: the fountain's curves, the boomerang's path, the globe's
+        // art (a sprite for its health, no break frames).
         PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
         fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
         Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
+        ClickBreakable globe = Resources.Load<ClickBreakable>("Prefabs/Enviro/Breakables/BreakableGlobe");
+        globe.healthSprites = new[] { Resources.Load<Sprite>("breakableGlobe_0") };
+        globe.breakAnimation = new Sprite[0];
     }
 
     /// <summary>Builds the scene's objects and activates its roots (Awake runs).</summary>
