@@ -22,7 +22,7 @@ public static class MainScene
     static readonly string[] Scene = new[]
     {
         "Main Camera#MainCamera: Camera CameraFollow", "Main Camera/cmpScreenWipe: MeshRenderer UVShrinker",
-        "{prefabBounds,prefabSpellBounds}: BoxCollider2D", "Death#Death@0,-5", "_spawners/spawner{0..2}: BoxCollider2D",
+        "{prefabBounds,prefabSpellBounds}: BoxCollider2D", "Death#Death@0,-5: BoxCollider2D", "_spawners/spawner{0..2}: BoxCollider2D",
         "_background/enviroDDHub: Enviro", "_background/enviroDDHub/staticSection/Fountain", "_background/fxPlayerFog: SpriteRenderer",
         "UI Root/Camera#UICamera: Camera", M + "cmpFade: UISprite RetroFade",
         M + "panelComponents/{cmpAchievementUnlocked,cmpItemFound,cmpTip}: UIWidget",
@@ -202,7 +202,7 @@ public static class MainScene
         Pl + "/charge: AudioSource", Pl + "/weaponPivot/weaponCol: BoxCollider2D Weapon", Pl + "/fxFreeze: SpriteRenderer",
         Pl + "/!weaponSprite: SpriteRenderer(sprite=weapon0_0) AnimatedSprite(resourcePath=Sprites/)",
         Pl + "/playerAnimCont: SpriteRenderer Animator PlayerAnimation",
-        "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_{Hero,Knight,Mage,Note,KeyItem{EpicWallet,GladiatorsCoin,Leash,SorcerersMark,WanderersTrinket,Whistle,WorldMap}}: EventItem", "Prefabs/Spells/|PlayerBlast",
+        "Prefabs/|ChargeAttack: BoxCollider2D ChargeAttack", "Prefabs/|{prefabLevelUp,prefabBestDistance}", "Prefabs/|EventItem_{Hero,Knight,Mage,Note,KeyItem{EpicWallet,GladiatorsCoin,Leash,SorcerersMark,WanderersTrinket,Whistle,WorldMap}}: BoxCollider2D EventItem", "Prefabs/Spells/|PlayerBlast",
         "Prefabs/Enemy/|Enemy_PH#Enemy: BoxCollider2D Enemy", "Prefabs/Enemy/|Enemy_PH/sprite: SpriteRenderer Animator",
         "UI/Cmps/|cmpHPBar: cmpEnemyHPBar", "UI/Cmps/|cmpHPBar/spriteFill: UISprite", "Prefabs/FX/|{fxDustBurst,fxFreezeBreak,fxBurstShort,fxKeyItem,fxChakra}",
         // the places: the endless run's areas, the meadow (0), Gloom Caverns (2), Deadly Marsh (3), Castle (4) and Dark
@@ -223,7 +223,7 @@ public static class MainScene
         Sp + "Spell_8/{spriteParticles/leftSide,spriteParticles/rightSide,spriteBlast,spriteBeam/spriteBottom}",
         Sp + "Spell_8/spriteBeam/spriteCenter: SpriteRenderer(sprite=fxHolyBeam_0) AnimatedSprite(resourcePath=Sprites/FX/)", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
         Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_15: Spell_15", Sp + "Spell_16: Spell_16", Sp + "Spell_17: Spell_17",
-        Sp + "MagicMissile: Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris}: Projectile", Sp + "LightningStrike: LightningStrike",
+        Sp + "MagicMissile: BoxCollider2D Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris}: BoxCollider2D Projectile", Sp + "LightningStrike: LightningStrike",
         "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
         B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain,BattleEffectChakra}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
         // the tornado's animations in turn: start, loop (until its time is up, then it throws its debris), end
@@ -242,10 +242,10 @@ public static class MainScene
         // whose own scripts aren't in src/, as placeholders with its script
         Pets + "PetFairy: PetFairy(petDefID=0)", Pets + "PetOwl: PetOwl(petDefID=1)", Pets + "PetBear: PetBear(petDefID=2)", Pets + "PetDragon: PetDragon(petDefID=3)",
         Pets + "PetGhost: PetGhost(petDefID=4)", Pets + "{PetFairy,PetOwl,PetBear,PetDragon,PetGhost}/sprite: Animator PetAnimController",
-        Pets + "PetActionBear: PetActionBear", Pets + "PetActionOwl", Pets + "PetActionDragon: Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}", "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
+        Pets + "PetActionBear: PetActionBear", Pets + "PetActionOwl", Pets + "PetActionDragon: BoxCollider2D Projectile", "Prefabs/FX/|{fxPetAppear,fxFairySpark,fxReap}", "Prefabs/FX/|fxPetAppear/sprite: SpriteRenderer",
         "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}#Enemy: BoxCollider2D Enemy BossBat",
         "Prefabs/Enemy/|Enemy_{MoBat,GoblinKingBoss,OozeQueen,SwampMonster,DemonKnight,Lich}/sprite: SpriteRenderer Animator BossAnimEvent",
-        "Prefabs/Enemy/|Proj_{BatSpit,SonicWave}: EnemyProjectile",
+        "Prefabs/Enemy/|Proj_{BatSpit,SonicWave}: BoxCollider2D EnemyProjectile",
         // a run's popups: level up, pause, the end of a node's challenge and its consolation chest
         P + "LevelUp: PopupLevelUp", P + "LevelUp/buttonSkills: UISprite ButtonLevelUpSkills", P + "LevelUp/buttonClose: UISprite ButtonLevelUpClose", P + "Pause: PopupPause",
         O + ": PopupChallengeOver", O + "/containerBG{,/containerPrize,/containerChests}: UIWidget", O + "/containerBG/buttonPlay/label: UILabel",
