@@ -223,8 +223,9 @@ public static class MainScene
         Sp + "Spell_8/{spriteParticles/leftSide,spriteParticles/rightSide,spriteBlast,spriteBeam/spriteBottom}",
         Sp + "Spell_8/spriteBeam/spriteCenter: SpriteRenderer(sprite=fxHolyBeam_0) AnimatedSprite(resourcePath=Sprites/FX/)", Sp + "Spell_9: Spell_9", Sp + "Spell_10: Spell_10",
         Sp + "Spell_11: Spell_11", Sp + "Spell_12: Spell_12", Sp + "Spell_13: Spell_13", Sp + "Spell_14: Spell_14", Sp + "Spell_15: Spell_15", Sp + "Spell_16: Spell_16", Sp + "Spell_17: Spell_17",
-        Sp + "MagicMissile: BoxCollider2D Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris}: BoxCollider2D Projectile", Sp + "LightningStrike: LightningStrike",
-        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: Explosion",
+        Sp + "MagicMissile: BoxCollider2D Projectile", "Prefabs/Projectiles/|{Fireball,Iceblast,LightningBall,Snowball,ThrowingAxe,Debris,DaggerFan,Poison}: BoxCollider2D Projectile",
+        "Prefabs/UseItems/|{NinjaStar,Death}: BoxCollider2D Projectile", Sp + "LightningStrike: LightningStrike",
+        "Prefabs/FX/|{fxBeamsGold,fxLightningScorch,fxAppearRear,fxAppear,fxDustCircle,fxCometCrater,fxBeamsPurple,fxMagicMissileHit,fxSnowballHit,fxLightningballHit,HitEffect_Poison}", "Prefabs/FX/|Explosion: BoxCollider2D Explosion",
         B + "{BattleEffectAcidRain,BattleEffectMegaAcidRain,BattleEffectChakra}: BattleEffect", B + "BattleEffectLightningBall: BattleEffectLightningBall",
         // the tornado's animations in turn: start, loop (until its time is up, then it throws its debris), end
         B + "BattleEffectTornado: BattleEffectTornado", B + "BattleEffectTornado/sprite{0..2}: SpriteRenderer(sprite=fxTornado_0) AnimatedSprite(resourcePath=Sprites/FX/,destroyOnFinished=false,hideWhenFinished=true)",
@@ -235,9 +236,13 @@ public static class MainScene
         B + "BattleEffectGhostKnight/sprite: BattleEffect_AnimController", B + "DamageAoE: DamageAoE",
         B + "BattleEffectSnowball: BattleEffectSnowBall", B + "BattleEffectSmash: BattleEffectSmash", B + "BattleEffectMeteor: BattleEffectMeteor",
         B + "BattleEffectFlameStaff: BattleEffectFlameStaff(numBalls=5,waitBetweenBalls=0.1)", B + "BattleEffectHerosBow: BattleEffectHerosBow(numArrows=5)",
-        B + "BattleEffectSlingShot: BattleEffectSlingShot", B + "BattleEffectThrowingAxe: BattleEffectThrowingAxe", "Prefabs/UseItems/|FlameStaff: FlameStaffLauncher", "Prefabs/UseItems/|HerosBow: HerosBowLauncher",
-        "Prefabs/UseItems/|SlingShot: SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
-        "Prefabs/UseItems/|BoomerangBasic: BoomerangLauncher",
+        B + "BattleEffectSlingShot: BattleEffectSlingShot", B + "BattleEffectThrowingAxe: BattleEffectThrowingAxe", "Prefabs/UseItems/|FlameStaff: BoxCollider2D FlameStaffLauncher", "Prefabs/UseItems/|{HerosBow,HerosBowEpic}: BoxCollider2D HerosBowLauncher",
+        // the epic items' effects (ids 58, 59, 65), the staff's poison
+        B + "BattleEffectHerosBowEpic: BattleEffectHerosBow(numArrows=5,isEpic=true)", B + "BattleEffectSlingShotEpic: BattleEffectSlingShotEpic", B + "BattleEffectPoison: BattleEffectPoison",
+        B + "BattleEffectFlameStaffHero: BattleEffectFlameStaff(numBalls=5,waitBetweenBalls=0.1,heroVersion=true)", "Prefabs/UseItems/|SlingShotEpic: BoxCollider2D SlingShotLauncher(isEpic=true)",
+        "Prefabs/UseItems/|SlingShot: BoxCollider2D SlingShotLauncher", "Prefabs/UseItems/|Starburst: Starburst", "Prefabs/UseItems/|BombBrigade: BoxCollider2D BombBrigade",
+        "Prefabs/UseItems/|{BoomerangBasic,Boomerang}: BoxCollider2D BoomerangLauncher", "Prefabs/UseItems/|Boomerang: BoomerangLauncher(isEpic=true)", "Prefabs/UseItems/|Bomb: ObjectLauncher",
+        "Prefabs/UseItems/|MegaBomb: ObjectLauncher(useItemId=23)", "Prefabs/UseItems/|HolyBomb: ObjectLauncher(useItemId=29,isHoly=true)",
         // pets (PetManager.SpawnPet finds them by petDefID) and what they make; the bat boss, and the other bosses,
         // whose own scripts aren't in src/, as placeholders with its script
         Pets + "PetFairy: PetFairy(petDefID=0)", Pets + "PetOwl: PetOwl(petDefID=1)", Pets + "PetBear: PetBear(petDefID=2)", Pets + "PetDragon: PetDragon(petDefID=3)",
@@ -352,8 +357,8 @@ public static class MainScene
     // The prefabs that other prefabs' rows name, placed first.
     static readonly string[] Named = { "Prefabs/|TargetArrow: BoxCollider2D TargetRangeArrow" };
 
-    // Art loaded by LoadAll as animation frames (the coin, the weapon, the burst, the holy beam, the tornado).
-    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam", "Sprites/FX/fxTornado" };
+    // Art loaded by LoadAll as animation frames (the coins, the weapon, the burst, the holy beam, the tornado).
+    static readonly string[] Frames = { "Sprites/FX/fxCoinGold", "Sprites/FX/fxCoinEpic", "Sprites/weapon0", "Sprites/FX/fxBurst", "Sprites/FX/fxHolyBeam", "Sprites/FX/fxTornado" };
 
     /// <summary>Places the prefabs and the art frames where the code loads them.</summary>
     public static void LoadAssets()
@@ -372,11 +377,14 @@ public static class MainScene
                 Resources.Place(art + "/" + i, Resources.Load<Sprite>(art + "_" + i));
             }
         }
-        // The prefabs' values that a row can't hold: the fountain's curves, the boomerang's path, the globe's
+        // The prefabs' values that a row can't hold: the fountain's curves, the boomerangs' path, the globe's
         // art (a sprite for its health, no break frames).
         PopupFountain fountain = Resources.Load<PopupFountain>("UI/Popups/popupDungeonFountain");
         fountain.animCurve = fountain.prizeAnimCurve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
-        Resources.Load<BoomerangLauncher>("Prefabs/UseItems/BoomerangBasic").destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
+        foreach (string boomerang in new[] { "BoomerangBasic", "Boomerang" })
+        {
+            Resources.Load<BoomerangLauncher>("Prefabs/UseItems/" + boomerang).destinationsBig = new[] { new Vector3(0, 3, 0), new Vector3(0, 6, 0) };
+        }
         ClickBreakable globe = Resources.Load<ClickBreakable>("Prefabs/Enviro/Breakables/BreakableGlobe");
         globe.healthSprites = new[] { Resources.Load<Sprite>("breakableGlobe_0") };
         globe.breakAnimation = new Sprite[0];

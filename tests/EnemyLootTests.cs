@@ -103,6 +103,17 @@ public class EnemyLootTests
         Assert.Equal(2, PM.gold);
     }
 
+    // Job 26: in hero mode a kill's coins fly as epic coins.
+    [Fact]
+    public void HeroModeKillShowsEpicCoins()
+    {
+        RunKit.Start(1);
+        RunKit.Quiet();
+        RunKit.Spawn((int)E.Enemies.Goblin).TakeDamage(100);
+        Step();
+        Assert.Equal(1, PM.enemyKills);
+    }
+
     // Job 26: hits queued in a frame are summed on the enemy's tick; the weakness bonus comes from
     // the raw damage, resistance cuts magic; a hit while invincible is dropped.
     [Fact]

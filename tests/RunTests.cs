@@ -138,7 +138,8 @@ public class RunTests
 
     // Job 19: a swing's hitbox hurts the enemy it touches (once a swing; damage applied on the enemy's tick), a
     // charge attack at 1 is a quarter of ChargeDamage, the charge's area ticks ChargeAOE every 0.5 s,
-    // and a hit taken while the shield is up is blocked and struck back with BlockDamage.
+    // a hit taken while the shield is up is blocked and struck back with BlockDamage, and a swing's
+    // procs fire (NinjaStar throws a star).
     [Fact]
     public void AttackChargeAndBlockHurtTheEnemy()
     {
@@ -181,6 +182,11 @@ public class RunTests
         Assert.Equal(hp - PM.GetAttribValue(E.Attribs.BlockDamage), ogre.GetLife(), 3);
         Step(40);
         Assert.False(PM.Controller.isBlocking);
+
+        PM.StatusEffectBuff(E.Attribs.NinjaStar, 100, false); // Ninjitsu's: every swing throws a star (item 19)
+        PM.Controller.ArenaAttack();
+        Step();
+        Assert.Single(Game.Instance.transform.Find("ProjectilePool").GetComponentsInChildren<Projectile>(true), star => star.name == "NinjaStar"); // thrown, maybe spent on the ogre
     }
 
     // Jobs 19, 20: a challenge mode's rules: no shield, and the player takes double damage.

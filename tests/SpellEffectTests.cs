@@ -235,6 +235,7 @@ public class SpellEffectTests
         Assert.False(bombs[0].gameObject.activeSelf);
         BattleKit.Hurts(BattleKit.Live<Explosion>("GenericsParent").Single());
 
+        RunKit.Quiet(); // no monster in the shots' way while they are counted
         foreach (int weapon in new[] { 55, 56, 57 }) // flame staff, hero's bow, sling shot
         {
             Game.UseItemM.UseItem(weapon, true);
