@@ -18,6 +18,7 @@ public class AdsManager
 	public int optionalTicketAdsWatched;
 
 	private Action curCall;
+	private bool videoCompleted;
 	
 	private InterstitialAd admobInterstitial;
 	public List<E.AdNetworks> interNetworks;
@@ -74,8 +75,7 @@ public class AdsManager
 					break;
 					
 				case E.AdNetworks.Unity:
-					ShowUnityVideoAd(true);
-					if (UnityServices.IsAuthenticated())
+					if (ShowUnityVideoAd(true) && UnityServices.IsAuthenticated())
 					{
 						RewardGoldForWatchingAds();
 					}
@@ -129,14 +129,10 @@ public class AdsManager
 			{
 				case E.AdNetworks.Unity:
 					// The Unity result callback fires later, so this return reflects only whether
-					// an ad was ready, and the callback runs straight away.
-					if (ShowUnityVideoAd(allowSkip))
+					// an ad was ready; the callback runs once the ad is finished.
+					if (ShowUnityVideoAd(allowSkip, callback))
 					{
 						Debug.Log("[AdsManager] Played Unity Ad");
-						if (callback != null)
-						{
-							callback();
-						}
 					}
 					break;
 					
@@ -146,12 +142,13 @@ public class AdsManager
 						Debug.Log("[AdsManager] Playing Chartboost Ad");
 						musicVol = Game.SoundM.MusicVolume;
 						Game.SoundM.MusicVolume = 0f;
-						Chartboost.showRewardedVideo(CBLocation.HomeScreen);
+						videoCompleted = false;
+						Chartboost.showRewardedVideo(CBLocation.GameScreen);
 						// Handlers are attached per showing and each detaches itself after firing
 						// so repeated showings do not stack them.
 						Chartboost.didCompleteRewardedVideo += VideoReward;
 						Chartboost.didCloseRewardedVideo += HandleDidCloseRewardedVideo;
-						// Held until the video closes, then run once by DoCallback.
+						// Held until the video closes, then run once by DoCallback if it completed.
 						curCall = callback;
 					}
 					else
@@ -197,13 +194,17 @@ public class AdsManager
 		{
 			Game.SoundM.MusicVolume = musicVol;
 		}
-		DoCallback();
+		if (videoCompleted)
+			DoCallback();
+		else
+			curCall = null;
+		videoCompleted = false;
 		// Caches the next video right after closing so another is ready without waiting.
 		Chartboost.cacheRewardedVideo(obj);
 		Chartboost.didCloseRewardedVideo -= HandleDidCloseRewardedVideo;
 	}
 
-	private static bool ShowUnityVideoAd(bool allowSkip = false)
+	private static bool ShowUnityVideoAd(bool allowSkip = false, Action onFinished = null)
 	{
 		bool result = true;
 
@@ -229,6 +230,10 @@ public class AdsManager
 					{
 						case ShowResult.Finished:
 							result = true;
+							if (onFinished != null)
+							{
+								onFinished();
+							}
 							break;
 						case ShowResult.Failed:
 						case ShowResult.Skipped:
@@ -245,6 +250,7 @@ public class AdsManager
 	private void VideoReward(CBLocation location, int reward)
 	{
 		Debug.Log("[AdsManager] Video reward. Location: " + location.ToString());
+		videoCompleted = true;
 		Chartboost.cacheRewardedVideo(location);
 		Chartboost.didCompleteRewardedVideo -= VideoReward;
 	}
