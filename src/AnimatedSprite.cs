@@ -136,8 +136,7 @@ public class AnimatedSprite : MonoBehaviour {
                             else
                             {
                                 holdSprite = true; // Ran out of repeats
-                                // When out of repeats this is overwritten by repeatIndex just
-                                // below, so the held frame is repeatIndex and not the last one.
+                                // When out of repeats the held frame is the last one.
                                 spriteIndex = spriteCount - 1; // set to end
                             }
                             // This check runs even after a destroy branch above, so PlayNext and
@@ -150,7 +149,8 @@ public class AnimatedSprite : MonoBehaviour {
                     }
                     // Later passes restart at repeatIndex, not startSprite, so loops can skip an
                     // intro.
-                    spriteIndex = repeatIndex;
+                    if (!holdSprite)
+                        spriteIndex = repeatIndex;
                 }
                 spriteRenderer.sprite = sprites[spriteIndex];
             }
