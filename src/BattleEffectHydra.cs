@@ -30,11 +30,11 @@ public class BattleEffectHydra : BattleEffect {
     public override void Update() {
         base.Update();
         canAttack = attackTimer >= attackRate;
-        // While paused the timer stops and an attack fires every frame, so with the clock paused
-        // DoAttack runs each Update.
+        // While paused the timer stops and no attack fires; DoAttack runs only once the timer has
+        // reached the attack rate with the clock running.
         if (!canAttack && !Game.Clock.isPaused) {
             attackTimer += Game.Clock.deltaTime;
-        } else {
+        } else if (!Game.Clock.isPaused) {
             DoAttack();
         }
 
