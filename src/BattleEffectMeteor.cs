@@ -18,9 +18,9 @@ public class BattleEffectMeteor : BattleEffect {
 
     private IEnumerator SpawnStar() {
         float delay = destroyTime / starCount;
-        // Overwrites the spread-over-five-seconds delay with a fixed 0.002, so every wait between
-        // stars is 0.002 seconds, and the wait stalls while paused.
-        delay = Mathf.Max(0, 0.002f);
+        // Keeps the spread-over-five-seconds delay at no less than 0.002, so every wait between
+        // stars is between 0.002 seconds and that delay, and the wait stalls while paused.
+        delay = Mathf.Max(0.002f, delay);
 
         for (int i = 0; i < starCount; i++) {
             float x = UnityEngine.Random.Range(Game.boundsSpells.min.x, Game.boundsSpells.max.x);

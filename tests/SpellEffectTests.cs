@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -202,7 +203,7 @@ public class SpellEffectTests
     }
 
     // Job 34, what they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
-    // Meteor drops values[0] stars; the Lightning spell strikes every value3 s; the Bomb Brigade's
+    // Meteor drops values[0] stars over 5 s; the Lightning spell strikes every value3 s; the Bomb Brigade's
     // bombs land and explode; the flame staff fires its balls in two passes, the bow its arrows and
     // the sling shot a stone; the boomerang flies its path and back. Each of them hurts a monster.
     [Fact]
@@ -217,10 +218,14 @@ public class SpellEffectTests
         Assert.False(smash.gameObject.activeSelf);
 
         Game.UseItemM.UseItem(11, true);
-        Step(10);
-        Starburst[] stars = BattleKit.Live<Starburst>("GenericsParent");
-        Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Length);
-        BattleKit.Hurts(stars[0]);
+        BattleKit.Hurts(BattleKit.Live<Starburst>("GenericsParent").Single());
+        HashSet<Vector3> stars = new HashSet<Vector3>();
+        for (int i = 0; i < 310; i++) // the stars fall over the meteor's 5 s
+        {
+            Step();
+            stars.UnionWith(BattleKit.Live<Starburst>("GenericsParent").Select(s => s.transform.position));
+        }
+        Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Count);
 
         Game.SpellM.UseSpell(9, true);
         Step(55);
