@@ -78,8 +78,7 @@ public class BattleObject : MonoBehaviour
 			Game.HandleLootDrop(definition);
 		if(OnDeathEvent != null)
 			OnDeathEvent(definition.GetID());
-		// Cleared after firing so a second OnDeath call, as happens when a death-sprite object is
-		// hit again, does not notify listeners twice.
+		// Cleared after firing so a second OnDeath call does not notify listeners twice.
 		OnDeathEvent = null;
 	}
 
@@ -333,9 +332,9 @@ public class BattleObject : MonoBehaviour
 	{
 		if(Game.PlayerM.isAlive)
 		{
-			// Objects with a death sprite may run this again after dying, so each later hit on
-			// them repeats rewards and effects.
-			if(isAlive || definition.hasDeathSprite)
+			// Runs only once per life; later hits on an object that has already died, including
+			// death-sprite objects, do nothing.
+			if(isAlive)
 			{
 				OnDeath();	// Trigger any "OnDeath" events.
 				isAlive = false;
