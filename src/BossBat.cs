@@ -161,6 +161,12 @@ public class StateBat_AttackMultiBite : StateBat
 
 		stateSpeedMod = 1.5f;
 	}
+
+	public override void EnterState ()
+	{
+		base.EnterState ();
+		attackCount = 0;
+	}
 	
 	public override void Update ()
 	{
