@@ -17,7 +17,7 @@ public class ButtonSkillTab : ButtonNGUI {
 		base.OnClick();
 		// Clicking the tab that is already selected does nothing.
 		if (!isSelected) {
-			SetSelected();
+			SetSelected(true);
 			popup.SetContents();
 		}
 		
