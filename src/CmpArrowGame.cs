@@ -55,18 +55,22 @@ public class CmpArrowGame : UIObject {
 	
 	
 	public void PopTextLabel() {
+		Initialize();
 		PopContainer(containerText, labelText[0], 0.05f, 0.2f);
 	}
 	
 	public void PopArrowLabel() {
+		Initialize();
 		PopContainer(containerArrows, labelArrows, 0.05f, 0.1f);
 	}
 	
 	public void PopScoreLabel() {
+		Initialize();
 		PopContainer(containerScore, labelScore, 0.05f, 0.2f);	
 	}
 	
 	public void PopTimeLabel() {
+		Initialize();
 		PopContainer(containerTime, labelTime, 0.1f, 0.5f);
 	}
 	
