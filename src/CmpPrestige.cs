@@ -182,8 +182,8 @@ public class CmpPrestige : CmpActiveTab {
         labelPerkLevel.text = "Lv. " + selectedPerk.GetLevel().ToString() + "/" + selectedPerk.MaxLevel;
         labelRequireLegend.text = "Requires\nLegend " + selectedPerk.reqLegendLevel.ToString();
         labelRequireLegend.gameObject.SetActive(!selectedPerk.IsUnlocked);
-        // The label shows the cost field, but the colour is set by comparing against GetCost().
-        labelPerkCost.text = selectedPerk.cost.ToString();
+        // The label shows GetCost(), and the colour is set by comparing against it.
+        labelPerkCost.text = selectedPerk.GetCost().ToString();
         // If player has enought points color it white, else red
         labelPerkCost.color = Game.PlayerM.CurPlayer.LegendInfo.perkPoints >= selectedPerk.GetCost() ? Color.white : GameDetails.GetColor(E.Colors.DamageRed);
         // set the banner
