@@ -68,9 +68,9 @@ public class CmpShopGearIcon : MonoBehaviour
             spriteLock.gameObject.SetActive(Game.PlayerM.GetSpecialLocked(gear.specialUnlockID));
         }
 
-        // Note the <= here against < just below: at exactly the required legend level the ordinary
-        // lock is hidden while the legend lock badge is not shown.
-        bool lock_legend_val = (Game.PlayerM.CurPlayer.LegendInfo.legendLevel <= gear.reqLegendLevel);
+        // Same < test as just below: the ordinary lock is hidden only while the legend lock badge
+        // is shown.
+        bool lock_legend_val = (Game.PlayerM.CurPlayer.LegendInfo.legendLevel < gear.reqLegendLevel);
         labelLegendLevel.text = gear.reqLegendLevel.ToString();
         spriteLegendLock.gameObject.SetActive((Game.PlayerM.CurPlayer.LegendInfo.legendLevel < gear.reqLegendLevel));
         // Runs last so the legend check wins over both the level lock and the special unlock.
