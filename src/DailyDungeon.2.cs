@@ -213,9 +213,6 @@ public class DailyDungeonEditorDef
                 {
                     var arr = new ModeRules[currentSet.gameModeRules.Length + 1];
                     arr[currentSet.gameModeRules.Length] = ModeRules.NoBlock;
-                    // The new slot ends up holding END, and the assignment above it has no lasting
-                    // effect.
-                    arr[currentSet.gameModeRules.Length] = ModeRules.END;
                     for (int i = 0; i < currentSet.gameModeRules.Length; i++)
                         arr[i] = currentSet.gameModeRules[i];
                     currentSet.gameModeRules = arr;
@@ -755,6 +752,8 @@ public class DailyDungeonDef
             stat.enemyType = wave.waveStats[0].enemyType;
             stat.spawnChance = wave.waveStats[0].spawnChance;
             stat.spawnCount = wave.waveStats[0].spawnCount;
+            stat.minLevel = wave.waveStats[0].minLevel;
+            stat.maxLevel = wave.waveStats[0].maxLevel;
             wave.waveStats.Add(stat);
         }
 
