@@ -824,10 +824,11 @@ public class Enemy : BattleObject
         float totalDamageFromStack = 0f;
 
         bool doShowHitAnim = false;
+        bool anyLanded = false;
 
-        // The stack is drained newest-first. A dodge on any request returns from the whole method,
-        // so requests popped earlier in this pass are discarded and the ones still below it stay
-        // queued for the next Tick.
+        // The stack is drained newest-first. A dodge on any request skips only that request,
+        // and the rest of the batch is still applied in this pass; a batch that is all dodged
+        // does nothing.
         while(damageStack.Count != 0)
         {
             var request = damageStack.Pop();
@@ -845,13 +846,15 @@ public class Enemy : BattleObject
 
             bool incrementCounter = attackType == -1;
 
-            // Unlike TakeDamage, the weakness bonus goes straight into the total and is computed
-            // from the unmodified damage, so resistances and crits applied below do not scale it.
+            // Unlike TakeDamage, the weakness bonus goes into the total beside the damage and is
+            // computed from the unmodified damage, so resistances and crits applied below do not
+            // scale it.
             // Example: 10 damage with VsWeakness 0.5 adds 5 here regardless of a later crit.
+            float weaknessDamage = 0f;
             if(attackType == definition.weakness)
             {
                 // add elemental damage
-                totalDamageFromStack += damage * PlayerM.GetAttribValue(E.Attribs.VsWeakness);
+                weaknessDamage = damage * PlayerM.GetAttribValue(E.Attribs.VsWeakness);
             }
 
             float chance = 0f;
@@ -864,7 +867,7 @@ public class Enemy : BattleObject
                     { //missed
                         Game.SoundM.Play2DSound(E.SoundList.EnemyDodge, 1f, 1f);
                         Game.UI.CreateScrollLabel(transform.position, "Miss!", Color.white);
-                        return;
+                        continue;
                     }
                 }
 
@@ -988,8 +991,12 @@ public class Enemy : BattleObject
             // Each request's damage is summed after its own modifiers; the full-health bonus, the
             // half-damage rule and knockback are applied once to the batch total below, not per
             // request.
-            totalDamageFromStack += damage;
+            totalDamageFromStack += damage + weaknessDamage;
+            anyLanded = true;
         }
+
+        if(!anyLanded)
+            return;
 
         // OnTakeDamage and knockback run once per batch, even when every request came to zero
         // damage.

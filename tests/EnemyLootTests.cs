@@ -115,7 +115,8 @@ public class EnemyLootTests
     }
 
     // Job 26: hits queued in a frame are summed on the enemy's tick; the weakness bonus comes from
-    // the raw damage, resistance cuts magic; a hit while invincible is dropped.
+    // the raw damage, resistance cuts magic; a hit while invincible is dropped; a dodged blow drops
+    // only itself.
     [Fact]
     public void QueuedHitsWeaknessResistanceAndInvincibility()
     {
@@ -139,6 +140,13 @@ public class EnemyLootTests
         hp = ogre.GetLife();
         ogre.definition.abilities[1] = 0.5f;
         ogre.TakeDamage(4, 2);
+        Step();
+        Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);
+
+        hp = ogre.GetLife();
+        ogre.definition.abilities[7] = 100; // dodges every blow, but not magic
+        ogre.TakeDamage(4, 2);
+        ogre.TakeDamage(4, 0);
         Step();
         Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);
     }
