@@ -122,6 +122,8 @@ public class Enviro : MonoBehaviour, IComparable
 		loopIndex = 0;
 		eventIndex = 0;
 		exitSet = false;
+		showEventSection = false;
+		showEndSection = false;
 		// The stack is set up only when there are at least two loop sections. Otherwise
 		// currentSection keeps its earlier value.
 		if (loopSections.Count > 1)
