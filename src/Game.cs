@@ -311,6 +311,14 @@ public class Game : MonoBehaviour
         for (int i = 0; i < eventCoroutines.Length; ++i)
         {
             eventCoroutines[i] += "CR";
+            if (eventCoroutines[i] == "SpawnItemCR")
+            {
+                eventCoroutines[i] = "SpawnItemEventCR";
+            }
+            else if (eventCoroutines[i] == "EnemySpawnCR")
+            {
+                eventCoroutines[i] = "SpawnEnemyEventCR";
+            }
         }
 
         DelayedFunction(2f,() => { // Fade music in after a bit

@@ -372,7 +372,8 @@ public class RunTests
     }
 
     // Job 31: past an event distance of the meadow the next section is swapped for one of its event
-    // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen.
+    // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen. A new
+    // area stops the events that run.
     [Fact]
     public void MeadowSwapsInAnEventSectionThatFiresItsEvent()
     {
@@ -388,5 +389,13 @@ public class RunTests
         }
         Assert.Contains(flock, new[] { 10, 6 });
         Assert.Equal(SectionType.Event, meadow.currentSection.settings.type);
+
+        Game.Instance.FireEnviroEvent(EnviroEventType.EnemySpawn); // a monster a second for 30 s
+        Step(70);
+        Func<int> monsters = () => UnityEngine.Object.FindObjectsOfType<Enemy>().Length;
+        int spawned = monsters();
+        Game.Instance.StopAllEventCoroutines(); // as the next area does
+        Step(130);
+        Assert.Equal(spawned, monsters());
     }
 }
