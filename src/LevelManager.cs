@@ -881,7 +881,7 @@ public class LevelManager : MonoBehaviour
 
 	public void EndBossSequence(BattleObjectDef spawnItem)
 	{
-		StartCoroutine(this.EndBossSequenceCR(spawnItem));
+		StartCoroutine("EndBossSequenceCR", spawnItem);
 	}
 
 	public void EndLevelSequence()
@@ -947,7 +947,7 @@ public class LevelManager : MonoBehaviour
 		
 		if (gameMode.gameType == E.GameModes.DailyDungeon)
 		{
-			StartCoroutine(NextDailyDungeonLevel());
+			StartCoroutine("NextDailyDungeonLevel");
 		}
 		else
 		{
@@ -1264,7 +1264,7 @@ public class LevelManager : MonoBehaviour
 		
 		// Leaving the hub goes through the same level loader as a normal daily dungeon level
 		// change.
-		StartCoroutine(NextDailyDungeonLevel());
+		StartCoroutine("NextDailyDungeonLevel");
 
 		Game.DailyDungeon.CheckDamageModifier();
 	}
