@@ -119,7 +119,7 @@ public class GameOver : Panel
             containerQuest.gameObject.SetActive(statsFinished);
             float curValue = Game.QuestM.GetQuestProgress();
             // The fill keeps animating while this value is below the current quest progress.
-            float targetValue = spriteQuestFill.cachedTransform.localScale.x;
+            float targetValue = spriteQuestFill.fillAmount;
             if (targetValue < curValue)
             {
                 // Speed is half the progress gained this run, clamped to 1..25. For example, going
