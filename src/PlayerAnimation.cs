@@ -47,7 +47,7 @@ public class PlayerAnimation : MonoBehaviour {
 	
 	void LateUpdate ()
     {
-        if (armorSwapOn)
+        if (armorSwapOn && subSprites != null)
         {
             SpriteRenderer[] rends = GetComponentsInChildren<SpriteRenderer>();
             foreach (SpriteRenderer rend in rends)
