@@ -158,17 +158,18 @@ public class PlayerController : MonoBehaviour {
 	private Material flashMaterial;
 
 	/// <summary>
-	/// The setter runs every Tick from stunTimer. While stunned, each frame repeats the knockback,
-	/// the camera shake, the charge release and the attack stop.
+	/// The setter runs every Tick from stunTimer. The knockback, the camera shake, the charge
+	/// release and the attack stop happen once, when the stun starts.
 	/// </summary>
 	public bool IsStunned
 	{
 		get { return isStunned; }
 		set 
 		{ 
+			bool wasStunned = isStunned;
 			isStunned = value;
 			fxStunned.SetActive(isStunned);
-			if(isStunned)
+			if(isStunned && !wasStunned)
 			{
 				HitSomething(null, 0f);
 				StopAttack();
@@ -1166,8 +1167,8 @@ public class PlayerController : MonoBehaviour {
 	
 	public void AnimHit()
 	{
-		// Only interrupts a timed state once its timer has passed its duration.
-		if(CurrentStateTimer > CurrentStateDuration)
+		// Only interrupts a timed state once its timer has expired or passed its duration.
+		if(CurrentStateTimer == kStateTimerDone || CurrentStateTimer > CurrentStateDuration)
 			SetState(PlayerState.Hit, kAnimIgnoredDuration);
 	}
 	

@@ -232,7 +232,7 @@ public class RunTests
     }
 
     // Job 20: a hit's ailments land on their chance (here certain) unless the ailment is resisted:
-    // slow, poison, stun, mana burn, blind and goo.
+    // slow, poison, stun (a knock back at its start), mana burn, blind and goo.
     [Fact]
     public void TakeDamageAilmentsAndResist()
     {
@@ -254,6 +254,10 @@ public class RunTests
         PM.TakeDamage(new DamageDef(null, 1, -1, chances, false, 4, values));
         Assert.Equal(4, PM.curStatusEffects.Count);
         Assert.Equal(2, PM.Controller.stunTimer, 3);
+        Step();
+        float stunnedAt = PM.goPlayer.transform.position.y;
+        Step(10);
+        Assert.True(PM.goPlayer.transform.position.y > stunnedAt); // not knocked back again
     }
 
     // Job 21: a pickup flies to the player and is collected; gold waits for the next UI tick.
