@@ -108,11 +108,11 @@ public class PopupChallengeOver : NGUIPopup
 			// initialize chests in the chests container
 			for (int i = 0; i < spriteChests.Length; i++)
 			{
-				// Uses mapNodePrizes without a null check, unlike the label above, so a node
-				// without a prize array throws here.
-				spriteChests[i].gameObject.SetActive(i < nodeDef.mapNodePrizes.Length);
+				// Checks mapNodePrizes for null, like the label above, so a node without a prize
+				// array shows no chests.
+				spriteChests[i].gameObject.SetActive(nodeDef.mapNodePrizes != null && i < nodeDef.mapNodePrizes.Length);
 
-				if (i > nodeDef.mapNodePrizes.Length - 1)
+				if (nodeDef.mapNodePrizes == null || i > nodeDef.mapNodePrizes.Length - 1)
 					break;
 
 				spriteChests[i].spriteName = Game.MapM.GetPrizeCollected(nodeDef.mapNodePrizes[i]) ? spriteChests[i].spriteName + "_open" : spriteChests[i].spriteName;
@@ -123,7 +123,7 @@ public class PopupChallengeOver : NGUIPopup
 			int closestChest = Game.MapM.GetNextPrizeIndex(nodeDef.id);
 			// -1 means all collected, so the burst sits on the fifth slot even when fewer chests
 			// are shown.
-			closestChest = closestChest == -1 ? spriteChests.Length - 1 : closestChest;
+			closestChest = closestChest == -1 ? spriteChests.Length - 1 : Mathf.Min(closestChest, spriteChests.Length - 1);
 
 			spriteBurst.transform.localPosition = spriteChests[closestChest].transform.localPosition;
 		}
