@@ -74,6 +74,7 @@ public class PopupDailyLogin : MonoBehaviour
             var spriteGoldRight = labelGoldRight.parent.GetComponent<UISprite>();
             spriteGoldRight.spriteName = "Bonus_Gold_Icon";
             labelGoldRight.text = targetGold.ToString();
+            labelGoldLeft.transform.parent.gameObject.SetActive(true);
             labelGoldLeft.text = currentGold.ToString();
         }
         // The streak is measured out of five days; for example, a streak of 3 fills 0.6 of the
