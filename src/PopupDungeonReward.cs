@@ -99,6 +99,7 @@ public class PopupDungeonReward : MonoBehaviour {
 		
 		labelItemName.text = gearDef.name;
 		spriteItem.spriteName = "gearIcon_" + gearId;
+		spriteItem.atlas = Game.UI.gearAtlas;
 		UpdateDistanceProgress(dungeon);
 		
 		PlayerDef playerDef = Game.PlayerM.CurPlayer;
