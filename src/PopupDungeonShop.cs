@@ -318,11 +318,12 @@ public class PopupDungeonShop : MonoBehaviour {
 					
 					int realFillAmount;
 					int realCost;
-					// This check always uses gold, even for items priced in epic coins.
-					if (gold < totalCostNeeded) {
+					// This check uses the currency the item is priced in.
+					int funds = itemToFill.costType == (int) E.Currency.Gold ? gold : player.CurrencyEpicCoins;
+					if (funds < totalCostNeeded) {
 						// With too little gold it fills what is affordable, e.g. 23 gold at cost 5
 						// fills 4 for 20.
-						realFillAmount = gold / itemToFill.cost;
+						realFillAmount = funds / itemToFill.cost;
 						realCost = cost * realFillAmount;
 					} else {
 						realFillAmount = (int) valueToFillFloat;
