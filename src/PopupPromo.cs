@@ -24,9 +24,9 @@ public class PopupPromo : MonoBehaviour {
 			// is zero.
 			System.TimeSpan tTimeSpan = System.TimeSpan.FromSeconds((float)promo.TimeRemaining.TotalSeconds - Time.realtimeSinceStartup);
 			if (tTimeSpan.TotalSeconds > 0) {
-				// Hours are rounded from the total rather than taken from the Hours field, so
+				// Hours are rounded down from the total rather than taken from the Hours field, so
 				// spans over a day still show in one field, e.g. 26:05:10.
-				tTime += string.Format("[FF0B15]{0:D2}:{1:D2}:{2:D2}[-]",Mathf.RoundToInt((float)tTimeSpan.TotalHours),tTimeSpan.Minutes,tTimeSpan.Seconds);
+				tTime += string.Format("[FF0B15]{0:D2}:{1:D2}:{2:D2}[-]",Mathf.FloorToInt((float)tTimeSpan.TotalHours),tTimeSpan.Minutes,tTimeSpan.Seconds);
 			} else {
 				// Once the span is zero or below, the countdown stays pinned at 00:00:00 instead
 				// of showing a negative time.

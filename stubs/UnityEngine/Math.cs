@@ -476,6 +476,7 @@ namespace UnityEngine
         public static int RoundToInt(float f) { return (int)Math.Round(f); }
 
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
+        public static int FloorToInt(float f) { return (int)Math.Floor(f); }
 
         // 1 for zero and positive numbers, -1 for negative ones.
         public static float Sign(float f) { return f >= 0f ? 1f : -1f; }
