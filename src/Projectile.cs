@@ -73,6 +73,7 @@ public class Projectile : MonoBehaviour
         GameObject _target = null, bool _persistDamage = false, int _destroyAfterHit = -1, string _targetType = "Enemy",
         float _destroyTime = 5, CreateFX[] _hitFX = null, bool _ignoreStationary = false)
     {
+        hitCount = 0;
         speed = _speed;
         damage = _damage;
         damageType = _damType;

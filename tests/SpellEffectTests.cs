@@ -203,9 +203,10 @@ public class SpellEffectTests
     }
 
     // Job 34, what they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
-    // Meteor drops values[0] stars over 5 s; the Lightning spell strikes every value3 s; the Bomb Brigade's
-    // bombs land and explode; the flame staff fires its balls in two passes, the bow its arrows and
-    // the sling shot a stone; the boomerang flies its path and back. Each of them hurts a monster.
+    // Meteor drops values[0] stars over 5 s; the Lightning spell strikes every value3 s; the Bomb
+    // Brigade's bombs land and explode; the flame staff fires its balls in two passes, the bow its
+    // arrows and the sling shot a stone; the boomerang flies its path and back; the poison passes
+    // through three monsters, and so again from the pool. Each of them hurts a monster.
     [Fact]
     public void BattleEffectsAndLaunchersHitMonsters()
     {
@@ -255,6 +256,17 @@ public class SpellEffectTests
         BattleKit.Hurts(boomerang);
         Step(200);
         Assert.False(boomerang.gameObject.activeSelf);
+
+        for (int shot = 0; shot < 2; shot++) // the second poison is the first one from the pool
+        {
+            Game.BattleEffectM.CreateBattleEffect("Poison", new float[] { 0, 1, 0 });
+            Projectile poison = BattleKit.Live<Projectile>("ProjectilePool").Single(p => p.name == "Poison");
+            BattleKit.Hurts(poison);
+            BattleKit.Hurts(poison);
+            Assert.True(poison.gameObject.activeSelf);
+            BattleKit.Hurts(poison);
+            Assert.False(poison.gameObject.activeSelf);
+        }
     }
 
     // Job 35: a player effect adds its values to its attributes, and again only gains time; a
