@@ -289,7 +289,8 @@ public static class SaveDataManager
 
     public static GameSaveData LoadPlayerData(string AlternateData = null)
 	{
-        return new GameSaveData() { Players = LoadPlayerData_Legacy(AlternateData) };
+        PlayerDef[] LoadedPlayers = LoadPlayerData_Legacy(AlternateData);
+        return LoadedPlayers == null ? null : new GameSaveData() { Players = LoadedPlayers };
     }
 
     #region Legacy Functions Part 0 (save & load from file system)
@@ -353,6 +354,11 @@ public static class SaveDataManager
 
         if (LoadedContent == null)
         {
+            if (!string.IsNullOrEmpty(AlternateData))
+            {
+                Debug.LogError("[SaveDataManager] Couldn't grab player data from alternate data");
+                return null;
+            }
             LoadedContent = new PlayerDef[3];
             Debug.LogError("[SaveDataManager] Couldn't grab player data from Prefs nor Disk");
         }
@@ -372,12 +378,20 @@ public static class SaveDataManager
     private static PlayerDef[] DeserializeDataString_Legacy(string DataString)
     {
         PlayerDef[] LoadedContent;
-        byte[] loadedBytes = Convert.FromBase64String(DataString);
-
-        using (MemoryStream stream = new MemoryStream(loadedBytes))
+        try
         {
-            BinaryFormatter bf = new BinaryFormatter();
-            LoadedContent = bf.Deserialize(stream) as PlayerDef[];
+            byte[] loadedBytes = Convert.FromBase64String(DataString);
+
+            using (MemoryStream stream = new MemoryStream(loadedBytes))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                LoadedContent = bf.Deserialize(stream) as PlayerDef[];
+            }
+        }
+        catch (Exception LoadException)
+        {
+            Debug.LogError("[SaveDataManager] Failed to deserialize player data string. Message: " + LoadException.Message);
+            LoadedContent = null;
         }
 
         return LoadedContent;

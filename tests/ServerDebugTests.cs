@@ -147,7 +147,8 @@ public class ServerDebugTests
     }
 
     // Job 70: no cloud here (a desktop player, nobody signed in): a cloud save saves locally, the
-    // Play Games calls do nothing; cloud data handed to LoadDataFromCloud replaces the saves.
+    // Play Games calls do nothing; cloud data handed to LoadDataFromCloud replaces the saves, and
+    // cloud data that can't be read leaves them.
     [Fact]
     public void CloudSaveStaysLocalAndCloudDataReplacesSaves()
     {
@@ -165,6 +166,10 @@ public class ServerDebugTests
         Assert.Equal(6, StartSaveTests.Saved(0).level);
 
         SaveDataManager.LoadDataFromCloud(cloud);
+        Assert.Equal(4, Player.level);
+        Assert.Equal(4, StartSaveTests.Saved(0).level);
+
+        SaveDataManager.LoadDataFromCloud(cloud.Substring(0, cloud.Length / 8 * 4)); // cut off
         Assert.Equal(4, Player.level);
         Assert.Equal(4, StartSaveTests.Saved(0).level);
     }
