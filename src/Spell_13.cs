@@ -29,14 +29,14 @@ public class Spell_13 : Spell
             for (int i = 0; i < amount; i++)
             {
                 float size = 1;
+                float[] ballValues = (float[])spellValues.Clone();
 
                 if (Utils.RollChance(Game.SpellM.GetSpellValue(id, 4)))
                 {
                     Game.UI.hud.ShowEffectText("MEGA LIGHTNING BALL!", GameDetails.GetColor(E.Colors.DarkPurple));
-                    // The boost builds up in the shared array, so each mega roll raises the damage
-                    // for this and every later ball in the cast; two mega rolls give 1.5 times
-                    // 1.5.
-                    spellValues[2] += spellValues[2] * 0.5f;
+                    // The boost goes into this ball's own copy of the values, so a mega roll raises
+                    // the damage of this ball only.
+                    ballValues[2] += ballValues[2] * 0.5f;
                     size = 1.5f;
                 }
 
@@ -45,7 +45,7 @@ public class Spell_13 : Spell
                 float xPos = xSpread * (amount - 1) / 2 * -1 + xSpread * i;
                 xPos = (amount == 1) ? 0 : xPos;
 
-                BattleEffect be = Game.BattleEffectM.CreateBattleEffect("LightningBall", spellValues, new Vector3(xPos, Game.PlayerM.goPlayer.transform.position.y + 0.25f, 0), -1);
+                BattleEffect be = Game.BattleEffectM.CreateBattleEffect("LightningBall", ballValues, new Vector3(xPos, Game.PlayerM.goPlayer.transform.position.y + 0.25f, 0), -1);
                 be.transform.localScale = new Vector3(size, 1, size);
             }
 
