@@ -71,7 +71,12 @@ public static class TinyGPS
         try
         {
             ISavedGameClient SavedGame = GooglePlatform.SavedGame;
-            SavedGame.OpenWithAutomaticConflictResolution(FileName, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, OnSavedGameOpened);
+            SaveLoadState RequestState = State;
+            SavedGame.OpenWithAutomaticConflictResolution(FileName, DataSource.ReadNetworkOnly, ConflictResolutionStrategy.UseLongestPlaytime, (OpenStatus, OpenedGame) =>
+            {
+                State = RequestState;
+                OnSavedGameOpened(OpenStatus, OpenedGame);
+            });
         }
         catch (System.Exception e)
         {
@@ -85,6 +90,10 @@ public static class TinyGPS
         if (Status != SavedGameRequestStatus.Success)
         {
             Debug.LogError("[GOOGLE] Error opening game file. Status: " + Status);
+            if (State == SaveLoadState.Loading)
+            {
+                OnLoadDataFail(Status);
+            }
             return;
         }
 
