@@ -625,7 +625,7 @@ public class WaveData{
 		waveData[44].staticChances =  new int[] { 10}; ;
 
 		waveData[44].staticIDS =  new int[] { 47,48}; 
-		waveData[44].staticChances =  new int[] { 3 , 1, 2}; 
+		waveData[44].staticChances =  new int[] { 3 , 1}; 
 
 
 
@@ -644,8 +644,8 @@ public class WaveData{
 		waveData[46].SetSpawnControl(50,2.5f,0.25f, 2f);
 		
 		waveData[46].spawnIDS = new int[] {7,10,12,40,8,9 };
-		waveData[46].spawnMinLevel = new int[] {17,16,14,18,18 };
-		waveData[46].spawnMaxLevel = new int[] {19,18,16,20,20 };
+		waveData[46].spawnMinLevel = new int[] {17,16,16,14,18,18 };
+		waveData[46].spawnMaxLevel = new int[] {19,18,18,16,20,20 };
 		waveData[46].spawnChances = new int[] {2,2,2,2,2,2};
 		waveData[46].spawnCounts = new int[] {1, 3 }; 
 		waveData[46].staticIDS =  new int[] { 45,43,46}; 
