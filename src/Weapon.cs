@@ -45,9 +45,9 @@ public class Weapon : MonoBehaviour
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		float damage = Game.PlayerM.GetAttribValue(E.Attribs.Damage,true,false); //the players total damage with buffs
-		// Any active WeaponDamageMagic buff turns hits into damage type 2; otherwise the type read
-		// from the first gear slot at Start is kept.
-		damageType = Game.PlayerM.GetAttribValue(E.Attribs.WeaponDamageMagic,true,false) > 0? 2: damageType;
+		// Any active WeaponDamageMagic buff turns hits into damage type 2; otherwise the type of
+		// the first gear slot is used.
+		damageType = Game.PlayerM.GetAttribValue(E.Attribs.WeaponDamageMagic,true,false) > 0? 2: Game.PlayerM.CurPlayer.curGear[0].damageType;
 
 		//make sure we have a damage modifier cached
 		if(Game.PlayerM.damageModifier > float.Epsilon)
