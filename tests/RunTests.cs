@@ -232,7 +232,7 @@ public class RunTests
     }
 
     // Job 20: a hit's ailments land on their chance (here certain) unless the ailment is resisted:
-    // slow, poison, stun, mana burn, blind and goo.
+    // slow, poison, stun (a knock back at its start), mana burn, blind and goo.
     [Fact]
     public void TakeDamageAilmentsAndResist()
     {
@@ -254,6 +254,10 @@ public class RunTests
         PM.TakeDamage(new DamageDef(null, 1, -1, chances, false, 4, values));
         Assert.Equal(4, PM.curStatusEffects.Count);
         Assert.Equal(2, PM.Controller.stunTimer, 3);
+        Step();
+        float stunnedAt = PM.goPlayer.transform.position.y;
+        Step(10);
+        Assert.True(PM.goPlayer.transform.position.y > stunnedAt); // not knocked back again
     }
 
     // Job 21: a pickup flies to the player and is collected; gold waits for the next UI tick.
@@ -372,7 +376,8 @@ public class RunTests
     }
 
     // Job 31: past an event distance of the meadow the next section is swapped for one of its event
-    // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen.
+    // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen. A new
+    // area stops the events that run.
     [Fact]
     public void MeadowSwapsInAnEventSectionThatFiresItsEvent()
     {
@@ -388,5 +393,13 @@ public class RunTests
         }
         Assert.Contains(flock, new[] { 10, 6 });
         Assert.Equal(SectionType.Event, meadow.currentSection.settings.type);
+
+        Game.Instance.FireEnviroEvent(EnviroEventType.EnemySpawn); // a monster a second for 30 s
+        Step(70);
+        Func<int> monsters = () => UnityEngine.Object.FindObjectsOfType<Enemy>().Length;
+        int spawned = monsters();
+        Game.Instance.StopAllEventCoroutines(); // as the next area does
+        Step(130);
+        Assert.Equal(spawned, monsters());
     }
 }
