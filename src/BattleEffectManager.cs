@@ -47,18 +47,18 @@ public class BattleEffectManager
 
     // Pool keys and prefab keys both carry the "BattleEffect" prefix, so prefabs must be named
     // that way to be found.
-    string outVar = "BattleEffect" + prefabName;
+    string poolKey = "BattleEffect" + prefabName;
     List<BattleEffect> poolList;
-    if (!effectPool.TryGetValue(outVar, out poolList))
+    if (!effectPool.TryGetValue(poolKey, out poolList))
     {
       // The pool list is made before the prefab lookup, so an unknown name still leaves an empty
       // entry and later calls take the search path.
-      effectPool[outVar] = poolList = new List<BattleEffect>();
+      effectPool[poolKey] = poolList = new List<BattleEffect>();
       BattleEffect prefab1;
       //first time getting this battle effect, it's not in the pool
-      if (battleEffectPrefabs.TryGetValue(outVar, out prefab1))
+      if (battleEffectPrefabs.TryGetValue(poolKey, out prefab1))
       {
-        battleEffect = MakeEffect(prefab1, _pos, outVar);
+        battleEffect = MakeEffect(prefab1, _pos, poolKey);
       }
     }
     else
@@ -79,9 +79,9 @@ public class BattleEffectManager
 
 
       BattleEffect prefab2;
-      if (!battleEffect && battleEffectPrefabs.TryGetValue(outVar, out prefab2))
+      if (!battleEffect && battleEffectPrefabs.TryGetValue(poolKey, out prefab2))
       {
-        battleEffect = MakeEffect(prefab2, _pos, outVar);
+        battleEffect = MakeEffect(prefab2, _pos, poolKey);
       }
     }
 

@@ -138,14 +138,14 @@ public class EnvironmentManager
         if (DailyDungeonHub != null && DailyDungeonHub.gameObject.activeSelf)
             DailyDungeonHub.gameObject.SetActive(false);
 
-        string eviroName = "enviro_" + index;
+        string enviroName = "enviro_" + index;
         if (index == -2)
         {
-            eviroName = "enviro_Arena";
+            enviroName = "enviro_Arena";
         }
         // TryGetValue sets CurEnviro directly, and LoadEnviro sets it when the name is not cached
         // yet.
-        if (Enviros.TryGetValue(eviroName, out CurEnviro) == false)
+        if (Enviros.TryGetValue(enviroName, out CurEnviro) == false)
             LoadEnviro(index);
 			
 

@@ -82,7 +82,7 @@ public class Game : MonoBehaviour
     public static GameObject GenericsParent;
     public static List<GenericCleanupEntry> genericCleanupList = new List<GenericCleanupEntry>();
     public static Dictionary<string, Component> genericPoolPrefabs = new Dictionary<string, Component>();
-    public static Dictionary<string, Queue<Component>> genericPoolInctive = new Dictionary<string, Queue<Component>>();
+    public static Dictionary<string, Queue<Component>> genericPoolNotActive = new Dictionary<string, Queue<Component>>();
 
     const int kDungeonSecondsPerMeter = 4;
 
@@ -584,7 +584,7 @@ public class Game : MonoBehaviour
         // parents destroyed below.
         projectilePoolNotActive.Clear();
         effectPoolNotActive.Clear();
-        genericPoolInctive.Clear();
+        genericPoolNotActive.Clear();
         Object.Destroy(EffectsParent.gameObject);
         Object.Destroy(GenericsParent.gameObject);
         Object.Destroy(projectilePoolT.gameObject);
@@ -1929,11 +1929,11 @@ public class Game : MonoBehaviour
 
     static BattleObject InstantiateEnemy(BattleObjectDef Def)
     {
-        BattleObject Object = GameResources.InstantiateRaw(Def.GetPrefab()) as BattleObject;
+        BattleObject enemy = GameResources.InstantiateRaw(Def.GetPrefab()) as BattleObject;
 
-        Object.transform.SetParent(EnemiesParent);
+        enemy.transform.SetParent(EnemiesParent);
 
-        return Object;
+        return enemy;
     }
 
     static void NewEnemyParent()
@@ -2005,7 +2005,7 @@ public class Game : MonoBehaviour
 
     public static BattleObject GetOrInstantiateEnemy(BattleObjectDef Def, Vector3 Position, int Level = 1)
     {
-        BattleObject Object;
+        BattleObject enemy;
         int ID = Def.GetID();
         Queue<BattleObject> InactiveEnemyList;
         // The first request for an id creates its inactive queue, so PoolEnemy can later find one.
@@ -2013,26 +2013,26 @@ public class Game : MonoBehaviour
         {
             InactiveEnemyList = new Queue<BattleObject>();
             InactiveEnemies[ID] = InactiveEnemyList;
-            Object = InstantiateEnemy(Def);
+            enemy = InstantiateEnemy(Def);
         }
         else if (InactiveEnemyList.Count > 0)
         {
-            Object = InactiveEnemyList.Dequeue();
+            enemy = InactiveEnemyList.Dequeue();
             // A queued enemy that was destroyed elsewhere is replaced by a new instance, so the
             // caller always gets a live object.
-            if (Object)
+            if (enemy)
             {
-                Object.gameObject.SetActive(true);
+                enemy.gameObject.SetActive(true);
             }
             else
             {
-                Object = InstantiateEnemy(Def);
+                enemy = InstantiateEnemy(Def);
                 LogError("Pooled enemy has been destroyed somehow. This should not have happened. Name: " + Def.GetName());
             }
         }
         else
         {
-            Object = InstantiateEnemy(Def);
+            enemy = InstantiateEnemy(Def);
         }
 
         List<BattleObject> ActiveList;
@@ -2042,15 +2042,15 @@ public class Game : MonoBehaviour
             ActiveEnemies[ID] = ActiveList;
         }
 
-        ActiveList.Add(Object);
+        ActiveList.Add(enemy);
 
-        ActiveEnemyMap[Object.gameObject] = Object;
+        ActiveEnemyMap[enemy.gameObject] = enemy;
 
         // Init runs before positioning, so each reused enemy is set up fresh for this definition
         // and level.
-        Object.Init(Def, Level);
-        Object.transform.position = Position;
-        return Object;
+        enemy.Init(Def, Level);
+        enemy.transform.position = Position;
+        return enemy;
     }
 
     static List<BattleObject> RandomEnemyFilter = new List<BattleObject>();
@@ -2200,11 +2200,11 @@ public class Game : MonoBehaviour
 
         // Collected into a separate list first, so if DeathEffect returns enemies to the pool,
         // changes to the active lists don't disturb this loop.
-        BattleObject Object;
+        BattleObject enemy;
         for (int i = 0; i < TempEnemyList.Count; ++i)
         {
-            Object = TempEnemyList[i];
-            Object.DeathEffect(-1, !reward);
+            enemy = TempEnemyList[i];
+            enemy.DeathEffect(-1, !reward);
         }
         TempEnemyList.Clear();
     }
@@ -2429,17 +2429,17 @@ public class Game : MonoBehaviour
         }
     }
 
-    public static T GetGeneric<T>(string projName, Vector3 pos, Quaternion rot) where T : Component
+    public static T GetGeneric<T>(string name, Vector3 pos, Quaternion rot) where T : Component
     {
         Component Instance = null;
         Queue<Component> PoolList;
-        if (!genericPoolInctive.TryGetValue(projName, out PoolList))
+        if (!genericPoolNotActive.TryGetValue(name, out PoolList))
         {
-            genericPoolInctive[projName] = PoolList = new Queue<Component>();
+            genericPoolNotActive[name] = PoolList = new Queue<Component>();
             Component pref;
-            if (genericPoolPrefabs.TryGetValue(projName, out pref))
+            if (genericPoolPrefabs.TryGetValue(name, out pref))
             {
-                Instance = MakeGeneric<T>(pref, pos, rot, projName);
+                Instance = MakeGeneric<T>(pref, pos, rot, name);
             }
         }
         else if (PoolList.Count > 0)
@@ -2452,9 +2452,9 @@ public class Game : MonoBehaviour
         else
         {
             Component pref;
-            if (genericPoolPrefabs.TryGetValue(projName, out pref))
+            if (genericPoolPrefabs.TryGetValue(name, out pref))
             {
-                Instance = MakeGeneric<T>(pref, pos, rot, projName);
+                Instance = MakeGeneric<T>(pref, pos, rot, name);
             }
         }
         // Returns null if the prefab is missing or the pooled component isn't a T.
@@ -2468,7 +2468,7 @@ public class Game : MonoBehaviour
         Queue<Component> PoolList;
         // Without a queue for the name the object is only deactivated. It is neither pooled nor
         // destroyed.
-        if (genericPoolInctive.TryGetValue(name, out PoolList))
+        if (genericPoolNotActive.TryGetValue(name, out PoolList))
         {
             PoolList.Enqueue(component);
         }

@@ -243,7 +243,7 @@ public class PanelWorldMap : Panel
 		float startPoint = 0f;
 		// Destination is the third node in the array, so at least three nodes are required.
 		float dest = (nodes[2].transform.localPosition.y + mapNodes.transform.localPosition.y) * -1;
-		float newYPostion = 0f;
+		float newYPosition = 0f;
 		float currSpeed = 0f;
 		float distRatio = 0f;
 
@@ -273,9 +273,9 @@ public class PanelWorldMap : Panel
 			currDist = containerMap.transform.localPosition.y + startPoint;
 			distRatio = Mathf.Abs(currDist) / Mathf.Abs(maxDist);
 			currSpeed = maxSpeed * animCurve.Evaluate(distRatio);
-			newYPostion = containerMap.transform.localPosition.y - currSpeed;
-			Utils.SetLocalY(containerMap.transform, newYPostion);
-			containerMapUIPanel.clipOffset = new Vector2(0, (newYPostion * -1f));
+			newYPosition = containerMap.transform.localPosition.y - currSpeed;
+			Utils.SetLocalY(containerMap.transform, newYPosition);
+			containerMapUIPanel.clipOffset = new Vector2(0, (newYPosition * -1f));
 
 			yield return new WaitForEndOfFrame();
 		}

@@ -5,14 +5,14 @@ public class PopupPromo : MonoBehaviour {
 	UILabel labelTime;
 	UILabel labelDesc;
 	UILabel labelName;
-	UISprite spriteBannner;
+	UISprite spriteBanner;
 
 	void Awake() {
 		Transform containerBG = this.transform.FindChild("containerBG");
 		this.labelTime = Utils.GetChildLabel(containerBG, "labelTime");
 		this.labelDesc = Utils.GetChildLabel(containerBG, "labelDesc");
 		this.labelName = Utils.GetChildLabel(containerBG, "labelName");
-		this.spriteBannner = Utils.GetChildSprite(containerBG, "spriteBanner");
+		this.spriteBanner = Utils.GetChildSprite(containerBG, "spriteBanner");
 	}
 
 	void Update() {
@@ -42,7 +42,7 @@ public class PopupPromo : MonoBehaviour {
 	public void SetContent(GamePromo promo) {
 		this.labelName.text = promo.Name;
 		this.labelDesc.text = promo.Desc;
-		this.spriteBannner.spriteName = promo.Icon;
+		this.spriteBanner.spriteName = promo.Icon;
 	}
 
 }

@@ -132,12 +132,12 @@ public class UIManager : UnityEngine.MonoBehaviour
         SetPromoState(false);
     }
 
-    public void UpdateLoot(string type)
+    public void UpdateLoot(string lootText)
     {
-        if (type != string.Empty)
+        if (lootText != string.Empty)
         {
             containerLoot.alpha = 1;
-            labelLoot.text = type;
+            labelLoot.text = lootText;
             StartCoroutine(Loot(1));
         }
     }
