@@ -64,8 +64,7 @@ public class ButtonSelectPlayer : ButtonNGUI {
 		
 		labelProgress.text = (isNew) ? string.Empty : "Lv. " + Game.PlayerM.GetPlayer(playerSlot).level.ToString();
 		
-		string tempButton = (isNew) ? "button_game_blue" : "buttonFancy";
-		SetButtonSprite(tempButton);
+		SetButtonSprite((isNew) ? "button_game_blue" : "buttonFancy");
 		// The HighestArea stat indexes levelData, so it must be a valid level index.
 		spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)p.statsOverall[(int)E.StatsOverall.FurthestLevel]].charScreenIconID;
 		if (!isNew) {

@@ -413,8 +413,7 @@ public class Game : MonoBehaviour
         {
             SaveDataManager.Settings.lastNotificationId = note.Id;
 
-            PopupManager popupManager = PopupM;
-            GameObject popup = popupManager.SetActivePopup(E.PopupList.News);
+            GameObject popup = PopupM.SetActivePopup(E.PopupList.News);
             PopupNews news = popup.GetComponent<PopupNews>();
             news.SetContents(note.Date, note.Title, note.Message);
         }
@@ -443,8 +442,7 @@ public class Game : MonoBehaviour
         if (shouldShowSale)
         {
             GameSale sale = Settings.CurrentSale;
-            PopupManager popupManager = PopupM;
-            GameObject popup = popupManager.SetActivePopup(E.PopupList.SaleActive);
+            GameObject popup = PopupM.SetActivePopup(E.PopupList.SaleActive);
             PopupSaleActive sale_popup = popup.GetComponent<PopupSaleActive>();
             sale_popup.Init(sale.Amount);
         }
@@ -691,8 +689,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            DailyDungeonInfo Data = PlayerM.CurPlayer.DungeonInfo;
-            return Data;
+            return PlayerM.CurPlayer.DungeonInfo;
         }
     }
 
@@ -1126,8 +1123,7 @@ public class Game : MonoBehaviour
                     int AchievedDistance = (int)(DailyDungeon.currentAccumulatedDist + 0.5f);
                     int Adjust = kDungeonSecondsPerMeter * AchievedDistance;
 
-                    DailyDungeonInfo Info = CurDungeonInfo;
-                    Info.SetLastExitTime(System.DateTime.Now.AddSeconds(Adjust));
+                    CurDungeonInfo.SetLastExitTime(System.DateTime.Now.AddSeconds(Adjust));
                 }
 
                 break;
@@ -2275,7 +2271,7 @@ public class Game : MonoBehaviour
     public static Projectile MakeProj(Projectile prefab, Vector3 _pos, Quaternion rot, string prefabName)
     {
         Projectile newProj;
-        newProj = Object.Instantiate(prefab, _pos, rot) as Projectile;
+        newProj = Object.Instantiate(prefab, _pos, rot);
         newProj.projName = prefabName;
         newProj.transform.name = prefabName;
         // Parenting to the pool transform means CleanUpPools destroys these projectiles too.
@@ -2372,7 +2368,7 @@ public class Game : MonoBehaviour
             LogError("[Avery MakeEffect] prefab is null: " + prefabName);
         }
         GameObject newEffect;
-        newEffect = Object.Instantiate(prefab, pos, rot) as GameObject;
+        newEffect = Object.Instantiate(prefab, pos, rot);
         newEffect.transform.name = prefabName;
         newEffect.transform.SetParent(EffectsParent.transform, false);
         return newEffect;

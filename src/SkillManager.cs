@@ -167,8 +167,7 @@ public class SkillManager
         if(Game.PlayerM.CurPlayer.ownedSkills[id] > 0)
         {
             // The value grows linearly with level. Example: 2 per point at level 3 gives 6.
-            float val = skillData.skillData[id].GetPropsValue() * Game.PlayerM.CurPlayer.ownedSkills[id];
-            return val;
+            return skillData.skillData[id].GetPropsValue() * Game.PlayerM.CurPlayer.ownedSkills[id];
         }
 
         return 0;
@@ -186,9 +185,7 @@ public class SkillManager
         int totalSkillsBought = (Game.PlayerM.CurPlayer.level - 1) * 3 +
                                 Game.PlayerM.CurPlayer.skillPointsBonus - Game.PlayerM.CurPlayer.skillPoints;
 
-        float cost = 500;
-        cost = (totalSkillsBought * GameDetails.respecCost);
-        return Mathf.RoundToInt(cost);
+        return Mathf.RoundToInt(totalSkillsBought * GameDetails.respecCost);
     }
 
     /// <summary>

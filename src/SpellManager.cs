@@ -370,7 +370,7 @@ public class SpellManager : MonoBehaviour
 
     private Spell MakeSpell(Spell prefab, Vector3 _pos, string prefabName)
     {
-        Spell spell = Instantiate(prefab, _pos, Quaternion.identity) as Spell;
+        Spell spell = Instantiate(prefab, _pos, Quaternion.identity);
         spell.transform.SetParent(transform);
 
         spellPool[prefabName].Add(spell);

@@ -31,12 +31,11 @@ public class Spell_1 : Spell
                 proj1.transform.Rotate(amount);
 
                 float dam = Game.SpellM.GetModifiedDamage(spellDef.value2[curLevel]);
-                int damType = 2;
 
                 GameObject target = Game.GetRandomEnemyGO();
 
                 // Destroyed after one hit and ignores stationary enemies.
-                proj1.SetValues(speed, dam, damType, null, target, false, 1, "Enemy", 5, new[] { new CreateFX("fxBurstShort", E.SoundList.MagicDamage, 0.25f), 
+                proj1.SetValues(speed, dam, (int)E.DamageType.Magic, null, target, false, 1, "Enemy", 5, new[] { new CreateFX("fxBurstShort", E.SoundList.MagicDamage, 0.25f), 
                     new CreateFX("fxMagicMissileHit", E.SoundList.None, 1) }, true);
             }
             Game.SoundM.Play2DSound(E.SoundList.PlayerSpellMagicMissile, 1, 1);

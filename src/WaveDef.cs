@@ -80,8 +80,7 @@ public class WaveDef {
     index = Mathf.Clamp(index, 0, spawnMinLevel.Length - 1);
     // Unity's integer Range excludes the max, so min 1 and max 3 yields 1 or 2. Equal bounds
     // return that value.
-    int level = UnityEngine.Random.Range(spawnMinLevel[index], spawnMaxLevel[index]);
-    return level;
+    return UnityEngine.Random.Range(spawnMinLevel[index], spawnMaxLevel[index]);
   }
   #endregion
 }//EOF
