@@ -10,7 +10,7 @@ public class BattleEffectMeteor : BattleEffect {
     public override void OnSpawn() {
         // Damage comes from item 11's fourth prop plus the meteor damage attribute, added flatly
         // rather than as a percentage.
-        damage = Game.UseItemM.GetItemById(11).props[3] + Game.PlayerM.GetAttribValue(E.Attribs.MeteorDamage);
+        damage = Game.UseItemM.GetItemById((int)E.UseItemTypes.StarChunk).props[3] + Game.PlayerM.GetAttribValue(E.Attribs.MeteorDamage);
         destroyTime = 5;
         starCount = (int)values[0];
         StartCoroutine(SpawnStar());

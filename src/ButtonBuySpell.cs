@@ -22,14 +22,14 @@ public class ButtonBuySpell : ButtonNGUI
 	{
 		if(spell.GetLevel() < spell.GetMaxLevel())
 		{
-			int currTotal = spell.costType == 1 ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
+			int currTotal = spell.costType == (int)E.CurrencyTypes.EpicCoins ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
 			// costLevels is indexed by current level, so it needs one entry per level below max.
 			float cost = spell.costLevels[spell.GetLevel()];
 			
 			if (cost <= currTotal)
 			{
 				// costType 0 is logged as gold spent and any other value as coins spent.
-				E.MetricType metricType = spell.costType == 0 ? E.MetricType.BoughtSpellGold : E.MetricType.BoughtSpellEpic;
+				E.MetricType metricType = spell.costType == (int)E.CurrencyTypes.Gold ? E.MetricType.BoughtSpellGold : E.MetricType.BoughtSpellEpic;
 				ServerManager.ReportMetric(metricType, cost);
 				ServerManager.ReportMetric(E.MetricType.BoughtSpellId, spell.id);
 
@@ -71,12 +71,12 @@ public class ButtonBuySpell : ButtonNGUI
 		popup = pop;
 
         labelButton.text = spell.GetLevel() < spell.GetMaxLevel() ? spell.costLevels[spell.GetLevel()].ToString() : "Maxed";
-		int currTotal = spell.costType == 1 ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
+		int currTotal = spell.costType == (int)E.CurrencyTypes.EpicCoins ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
 		labelButton.color = (spell.GetLevel() < spell.GetMaxLevel() && spell.costLevels[spell.GetLevel()] > currTotal) ? GameDetails.GetColor(E.Colors.DamageRed) : Color.white;
 		// The flash needs strictly more currency than the cost, while the red colour needs
 		// strictly less, so an exact balance gets neither.
 		SetFlash(spell.GetLevel() < spell.GetMaxLevel() && spell.costLevels[spell.GetLevel()] < currTotal);
-        spriteGoldIcon.spriteName = spellDef.costType == 1 ? "icon_epicCoin" : "icon_coin";
+        spriteGoldIcon.spriteName = spellDef.costType == (int)E.CurrencyTypes.EpicCoins ? "icon_epicCoin" : "icon_coin";
 		
         if (Game.SpellM.GetSpellLevel(spell.id) >= spell.GetMaxLevel())
         {

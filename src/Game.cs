@@ -468,9 +468,9 @@ public class Game : MonoBehaviour
         {
             KeyItemM.AddKeyItemLevel(10, false);
         }
-        if (KeyItemM.GetKeyItemStatus(2) == 0 && PlayerM.CurPlayer.CurrencyEpicCoins > 0)
+        if (KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) == 0 && PlayerM.CurPlayer.CurrencyEpicCoins > 0)
         {
-            KeyItemM.AddKeyItemLevel(2, false);
+            KeyItemM.AddKeyItemLevel((int)E.KeyItems.EpicShop, false);
         }
         if (KeyItemM.GetKeyItemStatus(19) == 0 && PlayerM.CurPlayer.level >= GameDetails.legendMinLevel)
         {
@@ -508,7 +508,7 @@ public class Game : MonoBehaviour
 
     public static bool GetHeroModeUnlocked()
     {
-        return KeyItemM.GetKeyItemStatus(2) > 0;
+        return KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) > 0;
     }
 
     public static bool GetRule(ModeRules modeRule)
@@ -1491,7 +1491,7 @@ public class Game : MonoBehaviour
     {
         PlayerM.Controller.IsFrozen = true;
         yield return new WaitForSeconds(2.0f);
-        UseItemM.HandleUseItemExecution(11);
+        UseItemM.HandleUseItemExecution((int)E.UseItemTypes.StarChunk);
         yield return new WaitForSeconds(2.0f);
     }
 
@@ -1508,7 +1508,7 @@ public class Game : MonoBehaviour
             LevelM.SpawnSpecific(Random.Range(30, 60), 1);
             yield return new WaitForSeconds(1f);
         }
-        UseItemM.HandleUseItemExecution(34);
+        UseItemM.HandleUseItemExecution((int)E.UseItemTypes.ThrowingAxes);
         PlayerM.relativeSpeed = previousSpeed;
     }
 
@@ -1696,7 +1696,7 @@ public class Game : MonoBehaviour
             {
                 pos = spawnPosRight;
             }
-            BattleObject newOoze = LevelM.SpawnSpecific(12, 1, DQUtils.RandX(pos, 1f), 0f);
+            BattleObject newOoze = LevelM.SpawnSpecific((int)E.Enemies.Ooze, 1, DQUtils.RandX(pos, 1f), 0f);
             newOoze.OnDeathEvent += (int id) => { --NumAlive; };
 
             yield return new WaitForSeconds(Random.Range(0.3f, 1f));

@@ -100,7 +100,7 @@ public class KeyItemManager
                 total++;
                 // Any nonzero status counts as collected; the result is {collected, enabled
                 // total}.
-                if (keyItem.GetStatus() != 0)
+                if (keyItem.GetStatus() != (int) Enums.ItemStatus.Locked)
                 {
                     count++;
                 }
@@ -119,7 +119,7 @@ public class KeyItemManager
         {
             var keyItem = Game.Data.keyItems.keyItemData[i];
             // Only status 1 counts here, and disabled items are not excluded.
-            if (keyItem.attribs != null && keyItem.GetStatus() == 1)
+            if (keyItem.attribs != null && keyItem.GetStatus() == (int) Enums.ItemStatus.Bought)
             {
                 value += keyItem.attribs[(int) attrib];
             }

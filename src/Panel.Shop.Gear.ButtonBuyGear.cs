@@ -32,14 +32,14 @@ public class ButtonBuyGear : ButtonNGUI
             {
                 base.OnClick();
                 // Cost types 2 and 4 open a page, and the purchase still goes through below.
-                if (gear.costType == 2)
+                if (gear.costType == (int)E.CurrencyTypes.LikeUs)
                     Application.OpenURL(GameDetails.GetZalriRelApps());
-                if (gear.costType == 4)
+                if (gear.costType == (int)E.CurrencyTypes.Twitter)
                     Application.OpenURL(GameDetails.GetZalriRelTwitter());
                 Game.SoundM.Play2DSound(E.SoundList.UIPurchase);
 
                 // A purchase is followed by an immediate equip, so the bought gear is always worn.
-                Game.GearM.BoughtGear(gear, gear.costType != 2 && gear.costType != 4);
+                Game.GearM.BoughtGear(gear, gear.costType != (int)E.CurrencyTypes.LikeUs && gear.costType != (int)E.CurrencyTypes.Twitter);
                 // equip it
                 Game.GearM.EquipGear(gear);
                 Game.SoundM.Play2DSound(E.SoundList.UIEquip);
@@ -63,7 +63,7 @@ public class ButtonBuyGear : ButtonNGUI
             popup.UpdateGearInformation(gear);
             Game.SoundM.Play2DSound(E.SoundList.UIEquip);
         }
-        else if (Game.GearM.IsGearEquipped(gear) && gear.gearType != 0)
+        else if (Game.GearM.IsGearEquipped(gear) && gear.gearType != E.GearTypes.Weapon)
         {
             base.OnClick();
             Game.GearM.UnEquipGear(Game.GearM.GetEquippedGearSlot(gear));
@@ -86,40 +86,40 @@ public class ButtonBuyGear : ButtonNGUI
         spriteGoldIcon.gameObject.SetActive(false);
         labelCost.gameObject.SetActive(false);
         // This is the default colour. The branches below override it.
-        SetButtonColor(GameDetails.UIColors[4]);
+        SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
         spriteFlasher.gameObject.SetActive(true);
 
         // Set even when the icon stays hidden, so it is correct if it is shown later.
-        spriteGoldIcon.spriteName = (gear.costType == 1) ? "icon_epicCoin" : "icon_coin";
+        spriteGoldIcon.spriteName = (gear.costType == (int)E.CurrencyTypes.EpicCoins) ? "icon_epicCoin" : "icon_coin";
         if (Game.GearM.OwnsGear(gear.id))
         {
             labelEquip.gameObject.SetActive(true);
             if (Game.GearM.IsGearEquipped(gearDef))
             {
                 labelEquip.text = "Unequip";
-                SetButtonColor(GameDetails.UIColors[2]);
+                SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Red]);
                 spriteFlasher.gameObject.SetActive(false);
             }
             else
             {
                 labelEquip.text = "Equip";
-                SetButtonColor(GameDetails.UIColors[1]);
+                SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Blue]);
             }
             // dont allow unequipping or interacting with this
-            if (Game.GearM.IsGearEquipped(gearDef) && gear.gearType == 0)
+            if (Game.GearM.IsGearEquipped(gearDef) && gear.gearType == E.GearTypes.Weapon)
             {
                 gameObject.SetActive(false);
             }
         }
         else
         {
-            SetButtonColor(GameDetails.UIColors[4]);
-            if (gear.costType == 2)
+            SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
+            if (gear.costType == (int)E.CurrencyTypes.LikeUs)
             {
                 labelEquip.gameObject.SetActive(true);
                 labelEquip.text = "Like Us";
             }
-            else if (gear.costType == 4)
+            else if (gear.costType == (int)E.CurrencyTypes.Twitter)
             {
                 labelEquip.gameObject.SetActive(true);
                 labelEquip.text = "Follow";

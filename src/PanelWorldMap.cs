@@ -94,7 +94,7 @@ public class PanelWorldMap : Panel
 			Game.CheckTip((int)E.Tips.DuelWorld);
 		}
 		
-		labelEpic.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyEpicCoins > 0 || Game.KeyItemM.GetKeyItemStatus(2) > 0);
+		labelEpic.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyEpicCoins > 0 || Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) > 0);
 		labelChallengeTickets.transform.parent.gameObject.SetActive(Game.PlayerM.CurPlayer.CurrencyChallengeTickets > 0 || Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.Tickets) > 0);
 
 		SetNodeStatuses();

@@ -54,7 +54,7 @@ public class Pet : MonoBehaviour {
         
         // When key item 3 has status 1 the pet is player-used, and its action timer does not
         // advance.
-        allowPlayerUse = (Game.KeyItemM.GetKeyItemStatus(3) == 1);
+        allowPlayerUse = (Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.CaveOfTrial_Pet) == (int)E.ItemStatus.Bought);
 
         Game.AddEffectPrefabToDic("fxPetAppear");
         Game.GetEffect("fxPetAppear", transform.position, Quaternion.identity);
@@ -156,7 +156,7 @@ public class Pet : MonoBehaviour {
                 PetCharmDef pcd;
                 pcd = Game.PetM.GetPetCharmByID(petDef.charmIds[i]);
 
-                if (pcd.GetStatus() == 1)
+                if (pcd.GetStatus() == (int)E.ItemStatus.Bought)
                 {
                     modValue += pcd.effectTimeModifier;
                 }
@@ -191,7 +191,7 @@ public class Pet : MonoBehaviour {
                 PetCharmDef pcd;
                 pcd = Game.PetM.GetPetCharmByID(petDef.charmIds[i]);
 
-                if (pcd.GetStatus() == 1)
+                if (pcd.GetStatus() == (int)E.ItemStatus.Bought)
                 {
                     // The charm value list is indexed by the same valueIndex, so it needs entries
                     // for indices 0 to 3.

@@ -57,7 +57,7 @@ public class PopupNodeEndless : NGUIPopup {
 
             // This warns when the Epic Coins held are above the value returned for key item 0,
             // which is used here as the wallet cap.
-            if ( Game.PlayerM.CurPlayer.CurrencyEpicCoins > Game.KeyItemM.GetKeyItemValue( 0, false ) ) {
+            if ( Game.PlayerM.CurPlayer.CurrencyEpicCoins > Game.KeyItemM.GetKeyItemValue( (int)E.KeyItems.WalletCapacity, false ) ) {
                 Game.PopupM.SetActivePopup( E.PopupList.Info ).GetComponent<PopupInfo>().SetValues(
                     "Epic Coins",
                     "You have more Epic Coins than your wallet can hold. Please spend your Epic Coins! They will be capped after your next dash.",
@@ -78,7 +78,7 @@ public class PopupNodeEndless : NGUIPopup {
             Game.MapM.CheckForFoundItem(nodeDef);
 
 
-            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == 1 ) {
+            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == (int)E.ItemStatus.Bought ) {
                 Game.UI.ShowTipText( nodeDef.mapNodeTipInfo[Random.Range(0, nodeDef.mapNodeTipInfo.Length)] );
             }
         }

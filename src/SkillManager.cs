@@ -182,7 +182,7 @@ public class SkillManager
         // Counts 3 points per level after the first, plus bonus points, minus unspent points.
         // Example: level 5, bonus 2, unspent 4 gives 12 + 2 - 4 = 10 bought, so the cost is 10 *
         // respecCost.
-        int totalSkillsBought = (Game.PlayerM.CurPlayer.level - 1) * 3 +
+        int totalSkillsBought = (Game.PlayerM.CurPlayer.level - 1) * Game.PlayerM.skillPointsLevel +
                                 Game.PlayerM.CurPlayer.skillPointsBonus - Game.PlayerM.CurPlayer.skillPoints;
 
         return Mathf.RoundToInt(totalSkillsBought * GameDetails.respecCost);

@@ -43,7 +43,7 @@ public class SpellDef : BaseItemDef {
     int bonus = 0;
 
     //misc items
-    if (Game.KeyItemM.GetKeyItemStatus(6) == 1) {
+    if (Game.KeyItemM.GetKeyItemStatus(6) == (int)E.ItemStatus.Bought) {
       // Only a key item 6 status of exactly 1 raises the cap by one; for example, 5 becomes 6.
       bonus++;
     }

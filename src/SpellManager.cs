@@ -104,7 +104,7 @@ public class SpellManager : MonoBehaviour
             if (deductGold)
             {
                 // pay for spell
-                if (spell.costType == 1)
+                if (spell.costType == (int)E.CurrencyTypes.EpicCoins)
                 {
                     Game.PlayerM.DecreaseCurrency(E.Currency.Epic, spell.costLevels[spell.GetLevel()]);
                 }
@@ -325,7 +325,7 @@ public class SpellManager : MonoBehaviour
                 {
                     // Free casts (random spells, double casts) don't count toward stats,
                     // achievements or quests.
-                    Game.PlayerM.CurPlayer.statsOverall[6]++;
+                    Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.SpellsUsed]++;
                     Game.AchievementM.UpdateProgress(2, 1, -1);
 
                     Game.QuestM.UpdateQuestProgress(1, (int)E.QuestType.SpellUse);

@@ -96,7 +96,7 @@ public class UIManager : UnityEngine.MonoBehaviour
         for (int i = 0; i < panelObjects.Length; i++)
             panelObjects[i] = UnityEngine.GameObject.Find("panel" + ((Panels)i).ToString());
 
-        labelLoot = panelObjects[3].transform.FindChild("containerLoot").FindChild("labelLoot").GetComponent<UILabel>();
+        labelLoot = panelObjects[(int)Panels.HUD].transform.FindChild("containerLoot").FindChild("labelLoot").GetComponent<UILabel>();
         mainMenu = panelObjects[(int)Panels.MainMenu].GetComponent<MainMenu>();
         instructions = panelObjects[(int)Panels.Instructions].GetComponent<Instructions>();
         gameOver = panelObjects[(int)Panels.GameOver].GetComponent<GameOver>();
