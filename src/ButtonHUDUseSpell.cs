@@ -109,7 +109,8 @@ public class ButtonHUDUseSpell : ButtonNGUI
 		
 		SetScaleEffect(0.1f, 0.25f);
 		
-		// Runs after the null branch too; with no spell, spell.id throws inside UpdateCooldown.
+		// Runs after the null branch too; UpdateCooldown skips spell.id for an empty slot (-1), so
+		// only an unknown non-empty spell id throws there.
 		UpdateCooldown();
 		
 		isActive = (Game.PlayerM.GetCooldown(E.PlayerHUDActions.Spell, itemIndex) == 0.0f);

@@ -65,7 +65,7 @@ public class ButtonSelectPlayer : ButtonNGUI {
 		labelProgress.text = (isNew) ? string.Empty : "Lv. " + Game.PlayerM.GetPlayer(playerSlot).level.ToString();
 		
 		SetButtonSprite((isNew) ? "button_game_blue" : "buttonFancy");
-		// The HighestArea stat indexes levelData, so it must be a valid level index.
+		// The FurthestLevel stat indexes levelData, so it must be a valid level index.
 		spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)p.statsOverall[(int)E.StatsOverall.FurthestLevel]].charScreenIconID;
 		if (!isNew) {
 			playerSprite.Init(playerSlot);
