@@ -82,7 +82,7 @@ public class Game : MonoBehaviour
     public static GameObject GenericsParent;
     public static List<GenericCleanupEntry> genericCleanupList = new List<GenericCleanupEntry>();
     public static Dictionary<string, Component> genericPoolPrefabs = new Dictionary<string, Component>();
-    public static Dictionary<string, Queue<Component>> genericPoolInctive = new Dictionary<string, Queue<Component>>();
+    public static Dictionary<string, Queue<Component>> genericPoolNotActive = new Dictionary<string, Queue<Component>>();
 
     const int kDungeonSecondsPerMeter = 4;
 
@@ -413,8 +413,7 @@ public class Game : MonoBehaviour
         {
             SaveDataManager.Settings.lastNotificationId = note.Id;
 
-            PopupManager popupManager = PopupM;
-            GameObject popup = popupManager.SetActivePopup(E.PopupList.News);
+            GameObject popup = PopupM.SetActivePopup(E.PopupList.News);
             PopupNews news = popup.GetComponent<PopupNews>();
             news.SetContents(note.Date, note.Title, note.Message);
         }
@@ -443,8 +442,7 @@ public class Game : MonoBehaviour
         if (shouldShowSale)
         {
             GameSale sale = Settings.CurrentSale;
-            PopupManager popupManager = PopupM;
-            GameObject popup = popupManager.SetActivePopup(E.PopupList.SaleActive);
+            GameObject popup = PopupM.SetActivePopup(E.PopupList.SaleActive);
             PopupSaleActive sale_popup = popup.GetComponent<PopupSaleActive>();
             sale_popup.Init(sale.Amount);
         }
@@ -470,9 +468,9 @@ public class Game : MonoBehaviour
         {
             KeyItemM.AddKeyItemLevel(10, false);
         }
-        if (KeyItemM.GetKeyItemStatus(2) == 0 && PlayerM.CurPlayer.CurrencyEpicCoins > 0)
+        if (KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) == 0 && PlayerM.CurPlayer.CurrencyEpicCoins > 0)
         {
-            KeyItemM.AddKeyItemLevel(2, false);
+            KeyItemM.AddKeyItemLevel((int)E.KeyItems.EpicShop, false);
         }
         if (KeyItemM.GetKeyItemStatus(19) == 0 && PlayerM.CurPlayer.level >= GameDetails.legendMinLevel)
         {
@@ -510,7 +508,7 @@ public class Game : MonoBehaviour
 
     public static bool GetHeroModeUnlocked()
     {
-        return KeyItemM.GetKeyItemStatus(2) > 0;
+        return KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) > 0;
     }
 
     public static bool GetRule(ModeRules modeRule)
@@ -584,7 +582,7 @@ public class Game : MonoBehaviour
         // parents destroyed below.
         projectilePoolNotActive.Clear();
         effectPoolNotActive.Clear();
-        genericPoolInctive.Clear();
+        genericPoolNotActive.Clear();
         Object.Destroy(EffectsParent.gameObject);
         Object.Destroy(GenericsParent.gameObject);
         Object.Destroy(projectilePoolT.gameObject);
@@ -691,8 +689,7 @@ public class Game : MonoBehaviour
     {
         get
         {
-            DailyDungeonInfo Data = PlayerM.CurPlayer.DungeonInfo;
-            return Data;
+            return PlayerM.CurPlayer.DungeonInfo;
         }
     }
 
@@ -1126,8 +1123,7 @@ public class Game : MonoBehaviour
                     int AchievedDistance = (int)(DailyDungeon.currentAccumulatedDist + 0.5f);
                     int Adjust = kDungeonSecondsPerMeter * AchievedDistance;
 
-                    DailyDungeonInfo Info = CurDungeonInfo;
-                    Info.SetLastExitTime(System.DateTime.Now.AddSeconds(Adjust));
+                    CurDungeonInfo.SetLastExitTime(System.DateTime.Now.AddSeconds(Adjust));
                 }
 
                 break;
@@ -1495,7 +1491,7 @@ public class Game : MonoBehaviour
     {
         PlayerM.Controller.IsFrozen = true;
         yield return new WaitForSeconds(2.0f);
-        UseItemM.HandleUseItemExecution(11);
+        UseItemM.HandleUseItemExecution((int)E.UseItemTypes.StarChunk);
         yield return new WaitForSeconds(2.0f);
     }
 
@@ -1512,7 +1508,7 @@ public class Game : MonoBehaviour
             LevelM.SpawnSpecific(Random.Range(30, 60), 1);
             yield return new WaitForSeconds(1f);
         }
-        UseItemM.HandleUseItemExecution(34);
+        UseItemM.HandleUseItemExecution((int)E.UseItemTypes.ThrowingAxes);
         PlayerM.relativeSpeed = previousSpeed;
     }
 
@@ -1700,7 +1696,7 @@ public class Game : MonoBehaviour
             {
                 pos = spawnPosRight;
             }
-            BattleObject newOoze = LevelM.SpawnSpecific(12, 1, DQUtils.RandX(pos, 1f), 0f);
+            BattleObject newOoze = LevelM.SpawnSpecific((int)E.Enemies.Ooze, 1, DQUtils.RandX(pos, 1f), 0f);
             newOoze.OnDeathEvent += (int id) => { --NumAlive; };
 
             yield return new WaitForSeconds(Random.Range(0.3f, 1f));
@@ -1929,11 +1925,11 @@ public class Game : MonoBehaviour
 
     static BattleObject InstantiateEnemy(BattleObjectDef Def)
     {
-        BattleObject Object = GameResources.InstantiateRaw(Def.GetPrefab()) as BattleObject;
+        BattleObject enemy = GameResources.InstantiateRaw(Def.GetPrefab()) as BattleObject;
 
-        Object.transform.SetParent(EnemiesParent);
+        enemy.transform.SetParent(EnemiesParent);
 
-        return Object;
+        return enemy;
     }
 
     static void NewEnemyParent()
@@ -2005,7 +2001,7 @@ public class Game : MonoBehaviour
 
     public static BattleObject GetOrInstantiateEnemy(BattleObjectDef Def, Vector3 Position, int Level = 1)
     {
-        BattleObject Object;
+        BattleObject enemy;
         int ID = Def.GetID();
         Queue<BattleObject> InactiveEnemyList;
         // The first request for an id creates its inactive queue, so PoolEnemy can later find one.
@@ -2013,26 +2009,26 @@ public class Game : MonoBehaviour
         {
             InactiveEnemyList = new Queue<BattleObject>();
             InactiveEnemies[ID] = InactiveEnemyList;
-            Object = InstantiateEnemy(Def);
+            enemy = InstantiateEnemy(Def);
         }
         else if (InactiveEnemyList.Count > 0)
         {
-            Object = InactiveEnemyList.Dequeue();
+            enemy = InactiveEnemyList.Dequeue();
             // A queued enemy that was destroyed elsewhere is replaced by a new instance, so the
             // caller always gets a live object.
-            if (Object)
+            if (enemy)
             {
-                Object.gameObject.SetActive(true);
+                enemy.gameObject.SetActive(true);
             }
             else
             {
-                Object = InstantiateEnemy(Def);
+                enemy = InstantiateEnemy(Def);
                 LogError("Pooled enemy has been destroyed somehow. This should not have happened. Name: " + Def.GetName());
             }
         }
         else
         {
-            Object = InstantiateEnemy(Def);
+            enemy = InstantiateEnemy(Def);
         }
 
         List<BattleObject> ActiveList;
@@ -2042,15 +2038,15 @@ public class Game : MonoBehaviour
             ActiveEnemies[ID] = ActiveList;
         }
 
-        ActiveList.Add(Object);
+        ActiveList.Add(enemy);
 
-        ActiveEnemyMap[Object.gameObject] = Object;
+        ActiveEnemyMap[enemy.gameObject] = enemy;
 
         // Init runs before positioning, so each reused enemy is set up fresh for this definition
         // and level.
-        Object.Init(Def, Level);
-        Object.transform.position = Position;
-        return Object;
+        enemy.Init(Def, Level);
+        enemy.transform.position = Position;
+        return enemy;
     }
 
     static List<BattleObject> RandomEnemyFilter = new List<BattleObject>();
@@ -2200,11 +2196,11 @@ public class Game : MonoBehaviour
 
         // Collected into a separate list first, so if DeathEffect returns enemies to the pool,
         // changes to the active lists don't disturb this loop.
-        BattleObject Object;
+        BattleObject enemy;
         for (int i = 0; i < TempEnemyList.Count; ++i)
         {
-            Object = TempEnemyList[i];
-            Object.DeathEffect(-1, !reward);
+            enemy = TempEnemyList[i];
+            enemy.DeathEffect(-1, !reward);
         }
         TempEnemyList.Clear();
     }
@@ -2275,7 +2271,7 @@ public class Game : MonoBehaviour
     public static Projectile MakeProj(Projectile prefab, Vector3 _pos, Quaternion rot, string prefabName)
     {
         Projectile newProj;
-        newProj = Object.Instantiate(prefab, _pos, rot) as Projectile;
+        newProj = Object.Instantiate(prefab, _pos, rot);
         newProj.projName = prefabName;
         newProj.transform.name = prefabName;
         // Parenting to the pool transform means CleanUpPools destroys these projectiles too.
@@ -2372,7 +2368,7 @@ public class Game : MonoBehaviour
             LogError("[Avery MakeEffect] prefab is null: " + prefabName);
         }
         GameObject newEffect;
-        newEffect = Object.Instantiate(prefab, pos, rot) as GameObject;
+        newEffect = Object.Instantiate(prefab, pos, rot);
         newEffect.transform.name = prefabName;
         newEffect.transform.SetParent(EffectsParent.transform, false);
         return newEffect;
@@ -2429,17 +2425,17 @@ public class Game : MonoBehaviour
         }
     }
 
-    public static T GetGeneric<T>(string projName, Vector3 pos, Quaternion rot) where T : Component
+    public static T GetGeneric<T>(string name, Vector3 pos, Quaternion rot) where T : Component
     {
         Component Instance = null;
         Queue<Component> PoolList;
-        if (!genericPoolInctive.TryGetValue(projName, out PoolList))
+        if (!genericPoolNotActive.TryGetValue(name, out PoolList))
         {
-            genericPoolInctive[projName] = PoolList = new Queue<Component>();
+            genericPoolNotActive[name] = PoolList = new Queue<Component>();
             Component pref;
-            if (genericPoolPrefabs.TryGetValue(projName, out pref))
+            if (genericPoolPrefabs.TryGetValue(name, out pref))
             {
-                Instance = MakeGeneric<T>(pref, pos, rot, projName);
+                Instance = MakeGeneric<T>(pref, pos, rot, name);
             }
         }
         else if (PoolList.Count > 0)
@@ -2452,9 +2448,9 @@ public class Game : MonoBehaviour
         else
         {
             Component pref;
-            if (genericPoolPrefabs.TryGetValue(projName, out pref))
+            if (genericPoolPrefabs.TryGetValue(name, out pref))
             {
-                Instance = MakeGeneric<T>(pref, pos, rot, projName);
+                Instance = MakeGeneric<T>(pref, pos, rot, name);
             }
         }
         // Returns null if the prefab is missing or the pooled component isn't a T.
@@ -2468,7 +2464,7 @@ public class Game : MonoBehaviour
         Queue<Component> PoolList;
         // Without a queue for the name the object is only deactivated. It is neither pooled nor
         // destroyed.
-        if (genericPoolInctive.TryGetValue(name, out PoolList))
+        if (genericPoolNotActive.TryGetValue(name, out PoolList))
         {
             PoolList.Enqueue(component);
         }

@@ -167,8 +167,7 @@ public class SkillManager
         if(Game.PlayerM.CurPlayer.ownedSkills[id] > 0)
         {
             // The value grows linearly with level. Example: 2 per point at level 3 gives 6.
-            float val = skillData.skillData[id].GetPropsValue() * Game.PlayerM.CurPlayer.ownedSkills[id];
-            return val;
+            return skillData.skillData[id].GetPropsValue() * Game.PlayerM.CurPlayer.ownedSkills[id];
         }
 
         return 0;
@@ -183,12 +182,10 @@ public class SkillManager
         // Counts 3 points per level after the first, plus bonus points, minus unspent points.
         // Example: level 5, bonus 2, unspent 4 gives 12 + 2 - 4 = 10 bought, so the cost is 10 *
         // respecCost.
-        int totalSkillsBought = (Game.PlayerM.CurPlayer.level - 1) * 3 +
+        int totalSkillsBought = (Game.PlayerM.CurPlayer.level - 1) * Game.PlayerM.skillPointsLevel +
                                 Game.PlayerM.CurPlayer.skillPointsBonus - Game.PlayerM.CurPlayer.skillPoints;
 
-        float cost = 500;
-        cost = (totalSkillsBought * GameDetails.respecCost);
-        return Mathf.RoundToInt(cost);
+        return Mathf.RoundToInt(totalSkillsBought * GameDetails.respecCost);
     }
 
     /// <summary>
