@@ -44,12 +44,12 @@ public class BattleEffectGhostKnight : BattleEffect {
         // A lone knight is left where it spawned.
         if (safeLst != null && safeLst.Count > 1) {
             int numTotal = safeLst.Count - 1;
-            float themDistances = 1.5f;
-            float totalLength = numTotal * themDistances;
+            float spacing = 1.5f;
+            float totalLength = numTotal * spacing;
             float stPos = ((totalLength / 2) * -1);
 
             for (int i = 0; i < safeLst.Count; i++) {
-                safeLst[i].transform.position = new Vector3(stPos + (i * themDistances), safeLst[i].transform.position.y, safeLst[i].transform.position.z);
+                safeLst[i].transform.position = new Vector3(stPos + (i * spacing), safeLst[i].transform.position.y, safeLst[i].transform.position.z);
             }
         }
     }

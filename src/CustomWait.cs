@@ -20,9 +20,7 @@ public class CustomWait : CustomYieldInstruction
         {
             // Timer only grows on frames where the predicate is true; false frames pause it
             // without resetting it.
-            bool Invoke = WaitPredicate();
-
-            if(Invoke)
+            if(WaitPredicate())
             {
                 Timer += Time.deltaTime;
             }

@@ -117,10 +117,10 @@ public class GameOver : Panel
         if (delayTimer > 1 && statsFinished && !questFinished && !showingQuestPopup)
         {
             containerQuest.gameObject.SetActive(statsFinished);
-            float curValue = Game.QuestM.GetQuestProgress();
-            // The fill keeps animating while this value is below the current quest progress.
-            float targetValue = spriteQuestFill.fillAmount;
-            if (targetValue < curValue)
+            float targetProgress = Game.QuestM.GetQuestProgress();
+            // The fill keeps animating while it is below the current quest progress.
+            float curFill = spriteQuestFill.fillAmount;
+            if (curFill < targetProgress)
             {
                 // Speed is half the progress gained this run, clamped to 1..25. For example, going
                 // from 0.3 to 0.9 gives 0.3, which is clamped up to 1, so the fill grows by one

@@ -817,17 +817,17 @@ public class PlayerManager : MonoBehaviour
                             {
                                 // Gold taken is capped at the gold gathered in this run, so it
                                 // never goes below zero through a steal.
-                                int goldThief = Mathf.Min(gold, (int)damageData.GetEffectValue(E.DamageAbilities.Steal));
-                                if (goldThief > 0)
+                                int goldStolen = Mathf.Min(gold, (int)damageData.GetEffectValue(E.DamageAbilities.Steal));
+                                if (goldStolen > 0)
                                 {
                                     if (GameDetails.UseAccumDamage)
                                     {
-                                        damageStack.Push(new DamageRequest(E.DamageAbilities.Steal, -goldThief));
+                                        damageStack.Push(new DamageRequest(E.DamageAbilities.Steal, -goldStolen));
                                     }
                                     else
                                     {
-                                        ModifyGold(-goldThief);
-                                        Game.UI.CreateDamageLabel(-goldThief, goPlayer.transform.position, Color.yellow);
+                                        ModifyGold(-goldStolen);
+                                        Game.UI.CreateDamageLabel(-goldStolen, goPlayer.transform.position, Color.yellow);
                                     }
                                 }
                             }

@@ -213,21 +213,21 @@ public class PopupDungeonShop : MonoBehaviour {
 			currentItemIndex = 0;
 		}
 		
-		bool newIsXP = index == 3;
-		bool curIsXP = currentItemIndex == 3;
+		bool newIsEpic = index == 3;
+		bool curIsEpic = currentItemIndex == 3;
 		
-		SetCurrencySprite(btnBuyItem.GetComponentInChild<UISprite>("spriteGold"), !newIsXP);
+		SetCurrencySprite(btnBuyItem.GetComponentInChild<UISprite>("spriteGold"), !newIsEpic);
 		
-		if (newIsXP) {
+		if (newIsEpic) {
 			// Slot 3 uses a different frame sprite, restored when the selection moves off it.
 			sprShopItemBorders[index].spriteName = "dailyLogin_frame_White";
 		}
-		if (curIsXP) {
+		if (curIsEpic) {
 			sprShopItemBorders[currentItemIndex].spriteName = "dungeonHub_Frame_Epic";
 		}
 		
 		// The previous selection must be restyled before currentItemIndex moves to the new one.
-		sprShopItemBorders[currentItemIndex].color = curIsXP ? Color.white : kColorNotSelected;
+		sprShopItemBorders[currentItemIndex].color = curIsEpic ? Color.white : kColorNotSelected;
 		sprShopItemBorders[index].color = kColorSelected;
 		
 		currentItemIndex = index;

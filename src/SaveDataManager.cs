@@ -251,9 +251,9 @@ public static class SaveDataManager
 
     public static string GetSettingsSavePath()
     {
-        string DirPath = GetSaveDirPath();
-        DirPath = System.IO.Path.Combine(DirPath, "dqs.dat");
-        return DirPath;
+        string path = GetSaveDirPath();
+        path = System.IO.Path.Combine(path, "dqs.dat");
+        return path;
     }
 	
 	public static PlayerDef GetPlayerData(int Index)
