@@ -124,7 +124,7 @@ public class BattleEffectGhostKnight : BattleEffect {
     {
         var damageAmount = values[0];
         damageAmount *= (1 + Game.PlayerM.GetAttribValue(E.Attribs.SummonDamageBonus));
-        DamageAoE damAOE = (DamageAoE)(UnityEngine.Object.Instantiate(damageAOEprefab));
+        DamageAoE damAOE = UnityEngine.Object.Instantiate(damageAOEprefab);
         // The damage area sits one unit above the knight and lasts 0.1 seconds.
         damAOE.SetValues(new DamageDef(null, damageAmount, 1), 0.1f, size, new Vector3(transform.position.x, transform.position.y + 1, transform.position.z));
 

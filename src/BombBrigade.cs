@@ -60,7 +60,7 @@ public class BombBrigade : MonoBehaviour {
     }
     void OnTriggerEnter2D(Collider2D other) {
         if (other.CompareTag("Ground")) {
-            Explosion asset = (Explosion)Game.GetGeneric<Explosion>("Explosion", transform.position, Quaternion.identity);
+            Explosion asset = Game.GetGeneric<Explosion>("Explosion", transform.position, Quaternion.identity);
             asset.SetValues(damage, size);
             Game.TimedGenericPoolDestroy(asset, 1f);
             // The bomb is returned to the pool after spawning an explosion that lasts 1 second.

@@ -7,7 +7,7 @@ public class ButtonGoPremiumShop : ButtonNGUI {
 		base.OnClick();
 		// The shop popup is opened first, then told which tab to show; tabIndex has to be 0, 1 or
 		// 2.
-		PopupPremiumShop popup = (PopupPremiumShop)Game.PopupM.SetActivePopup(E.PopupList.PremiumShop, false, false, null).GetComponent<PopupPremiumShop>();
+		PopupPremiumShop popup = Game.PopupM.SetActivePopup(E.PopupList.PremiumShop, false, false, null).GetComponent<PopupPremiumShop>();
 		popup.Init(this.tabIndex);
 	}
 }

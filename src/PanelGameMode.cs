@@ -41,9 +41,6 @@ public class PanelGameMode : Panel {
 			Game.PopupM.SetActivePopup(E.PopupList.Info).GetComponent<PopupInfo>().SetValues(d.title, d.desc, d.iconName);
 		}
 
-		// Save Data
-		PlayerDef pd = Game.PlayerM.CurPlayer;
-
 		// Labels
 		labelClassicBest.text = Game.PlayerM.CurPlayer.highScore.ToString();
 		labelHeroBest.text = Game.PlayerM.CurPlayer.highScoreHero.ToString();		

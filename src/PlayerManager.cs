@@ -625,7 +625,7 @@ public class PlayerManager : MonoBehaviour
         // players.
         Destroy(goPlayer);
         isAlive = true;
-        Controller = Instantiate(Resources.Load<PlayerController>("Prefabs/Player"), new Vector3(0, -2, 0), Quaternion.Euler(-90, 0, 0)) as PlayerController;
+        Controller = Instantiate(Resources.Load<PlayerController>("Prefabs/Player"), new Vector3(0, -2, 0), Quaternion.Euler(-90, 0, 0));
         Controller.Init();
         Controller.playerAnim.Init();
         goPlayer = Controller.gameObject;

@@ -162,7 +162,7 @@ public class PopupDailyLogin : MonoBehaviour
         {
             var prize = Game.MapM.GetPrizeDefByID(item.Id);
             PopupPrize popup = Game.PopupM.SetActivePopup(E.PopupList.Prize).GetComponent<PopupPrize>();
-            popup.SetValue((PrizeDef)prize, true);
+            popup.SetValue(prize, true);
         };
 
         if (itemIndex < 4)
@@ -224,7 +224,6 @@ public class PopupDailyLogin : MonoBehaviour
             Color color = dimItem ? new Color() : new Color(1f, 1f, 1f);
             color.a = 1;
             itemButton.sprite.color = color;
-            Transform state = itemButton.transform.FindChild("state");
             if (stateIconName == null)
             {
                 itemButton.stateIcon.cachedGameObject.SetActive(false);

@@ -67,7 +67,6 @@ public class PopupLegendBonus : MonoBehaviour
 			itemEntry.lblDesc.text = "[00FF00]Next:[-] " + LegendBonusData.BonusDefs[level].desc;
 			for(int i=level+1; i<itemEntries.Length; i++)
 			{
-				LegendBonusDef bonusDef = LegendBonusData.BonusDefs[i];
 				ItemEntry itemEntry2 = itemEntries[i];
 				itemEntry2.lblNumber.text = (i+1).ToString();
 				itemEntry2.SetState(false);

@@ -97,8 +97,7 @@ public static class SaveDataManager
 				Game.PlayerM.IncreaseCurrency(E.Currency.Gold, (int)Value);
 				break;
 			case DataKey.goldCollectedTotal:
-                PlayerDef p = Game.PlayerM.CurPlayer;
-                p.statsOverall[2] += (int)Value;
+                Game.PlayerM.CurPlayer.statsOverall[2] += (int)Value;
 				break;
             case DataKey.purchaseRemovedAds:
                 Settings.purchaseRemovedAds = (bool)Value;

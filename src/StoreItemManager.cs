@@ -112,8 +112,7 @@ public class StoreItemManager
         {
             GameSale sale = Game.Server.Settings.CurrentSale;
             System.TimeSpan t = System.TimeSpan.FromSeconds((float)sale.TimeRemaining.TotalSeconds - UnityEngine.Time.realtimeSinceStartup);
-            string sale_Timer = string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
-            return sale_Timer;
+            return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)t.TotalHours, t.Minutes, t.Seconds);
         }
         return "-";
     }
