@@ -25,7 +25,7 @@ public class ButtonGetItem : ButtonNGUI {
 	// Function called to give the player some reward
 	private void RewardItem() {
 		// Chance to get weighted item
-		int rewardId = Utils.GetWeightedChoice(new int[]{0, 2, 16}, new int[]{2, 2, 2});
+		int rewardId = Utils.GetWeightedChoice(new int[]{(int)E.UseItemTypes.HPPotion, (int)E.UseItemTypes.ManaPot, (int)E.UseItemTypes.Antidote}, new int[]{2, 2, 2});
 		bool rare = false;
 
 		// Roll for treasure hunt bonus
@@ -38,7 +38,7 @@ public class ButtonGetItem : ButtonNGUI {
 
 		// The first watched video always gives the same item
 		if(Game.PlayerM.GetMetricCount((int)E.Metrics.VideoAdsWatched) == 0) {
-			rewardId = 4;
+			rewardId = (int)E.UseItemTypes.Elixir;
 		}
 
 		// Buy, unforunately there is no def for this single time purchase

@@ -68,11 +68,11 @@ public class ButtonToggleKeyItem : ButtonNGUI
         gameObject.SetActive(keyItemDef.canToggle && keyItemDef.GetStatus() != 0);
         if ( _keyItemDef.GetStatus() == 2 )
         {
-            SetButtonColor(GameDetails.UIColors[2]);
+            SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Red]);
         }
         else
         {
-            SetButtonColor(GameDetails.UIColors[4]);
+            SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
         }
     }
 }
@@ -103,7 +103,7 @@ public class ButtonUpgradeKeyItem : ButtonNGUI
 
         // costType 1 is paid in epic coins, every other value in gold, matching the balance chosen
         // in OnClick.
-        spriteCoinIcon.spriteName = keyItemDef.costType == 1 ? "icon_epicCoin" : "icon_coin";
+        spriteCoinIcon.spriteName = keyItemDef.costType == (int)E.CurrencyTypes.EpicCoins ? "icon_epicCoin" : "icon_coin";
 
         if ( keyItemDef.GetLevel() > 0 && keyItemDef.GetLevel() < keyItemDef.costLevels.Length )
         {
@@ -120,7 +120,7 @@ public class ButtonUpgradeKeyItem : ButtonNGUI
             // Level 0 and max level skip the purchase, but the selection still refreshes below.
             if ( keyItemDef.GetLevel() > 0 && !keyItemDef.GetIsMaxLevel() )
             {
-                int goldAmt = ( keyItemDef.costType == 1 ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold );
+                int goldAmt = ( keyItemDef.costType == (int)E.CurrencyTypes.EpicCoins ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold );
 
                 if ( goldAmt >= keyItemDef.costLevels[keyItemDef.GetLevel()] )
                 {

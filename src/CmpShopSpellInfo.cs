@@ -50,7 +50,7 @@ public class CmpShopSpellInfo : MonoBehaviour
 		
 		labelName.text = spell.name;
 		// Epic-coin spells use name colour 5 and gold spells colour 3.
-		labelName.color = spell.costType == 1 ? Utils.HexToColor(GameDetails.UIColors[5]) : Utils.HexToColor(GameDetails.UIColors[3]);
+		labelName.color = spell.costType == (int)E.CurrencyTypes.EpicCoins ? Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Purple]) : Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Yellow]);
 		labelDesc.color = Color.white;
 		labelDesc.text = spell.desc;
 		

@@ -96,7 +96,7 @@ public class BaseItemDef{
         // All must hold: special unlock set if any, player level at least reqLevel, costType 1
         // needs key item 2 at status 1, and legend level met if required. reqLevel -1 always
         // passes.
-        if ((specialUnlockID == -1 || Game.PlayerM.CurPlayer.specialUnlocks[specialUnlockID] == 1) && reqLevel <= Game.PlayerM.CurPlayer.level && (costType != 1 || (costType == 1 && Game.KeyItemM.GetKeyItemStatus(2) == 1)) && (reqLegendLevel == -1 || (reqLegendLevel != -1 && Game.PlayerM.CurPlayer.LegendInfo.legendLevel >= reqLegendLevel)))
+        if ((specialUnlockID == -1 || Game.PlayerM.CurPlayer.specialUnlocks[specialUnlockID] == 1) && reqLevel <= Game.PlayerM.CurPlayer.level && (costType != (int)E.CurrencyTypes.EpicCoins || (costType == (int)E.CurrencyTypes.EpicCoins && Game.KeyItemM.GetKeyItemStatus((int)E.KeyItems.EpicShop) == 1)) && (reqLegendLevel == -1 || (reqLegendLevel != -1 && Game.PlayerM.CurPlayer.LegendInfo.legendLevel >= reqLegendLevel)))
         {
             return true;
         }

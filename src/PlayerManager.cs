@@ -559,7 +559,7 @@ public class PlayerManager : MonoBehaviour
         attribs[(int)E.Attribs.Damage] = 1;
         attribs[(int)E.Attribs.WeaponDamageMagic] = 1;
         attribs[(int)E.Attribs.ReviveLimit] = 50;
-        attribs[17] = 5;
+        attribs[(int)E.Attribs.MaxUseItems] = 5;
 
         // Max mana grows by mpPerLevel for each level after the first; e.g. level 4 gives 10 + 3 *
         // 2 = 16.
@@ -748,7 +748,7 @@ public class PlayerManager : MonoBehaviour
                                 {
                                     if (!ResistAilmentCheck())
                                     {
-                                        Game.StatusEffectM.AddPlayerEffect(8);
+                                        Game.StatusEffectM.AddPlayerEffect((int)E.PlayerStatusEffects.Poison);
                                         Controller.IsPoisoned = true;
                                     }
                                 }
@@ -840,7 +840,7 @@ public class PlayerManager : MonoBehaviour
                             {
                                 if (!ResistAilmentCheck())
                                 {
-                                    Game.StatusEffectM.AddPlayerEffect(9);
+                                    Game.StatusEffectM.AddPlayerEffect((int)E.PlayerStatusEffects.Goo);
                                     Controller.IsGooed = true;
                                 }
                             }
@@ -901,7 +901,7 @@ public class PlayerManager : MonoBehaviour
 
                     if (Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.BlockBombChance), 0f))
                     {
-                        Game.UseItemM.UseItem(44, true);
+                        Game.UseItemM.UseItem((int)E.UseItemTypes.BombBrigade, true);
                     }
                     Game.AchievementM.UpdateProgress((int)E.AchievementType.BlockCount, 1);
                 }
@@ -916,7 +916,7 @@ public class PlayerManager : MonoBehaviour
             Game.UI.hud.UpdateStamina();
             Game.UI.hud.PopHeart();
             //track overall stats
-            CurPlayer.statsOverall[5] += damageData.damage;
+            CurPlayer.statsOverall[(int)E.StatsOverall.DamageTaken] += damageData.damage;
             //check for game over
             if (stamina <= 0 && !isDying)
             {
@@ -1601,7 +1601,7 @@ public class PlayerManager : MonoBehaviour
         //SmokeBomb
         if (Utils.RollChance(GetAttribValue(E.Attribs.AutoSmokeBomb), 0f))
         {
-            Game.UseItemM.UseItem(8, true);
+            Game.UseItemM.UseItem((int)E.UseItemTypes.SmokeBomb, true);
             Game.UI.hud.ShowEffectText("Auto Smoke Bomb!", GameDetails.GetColor(E.Colors.DarkPurple));
         }
 
@@ -1637,7 +1637,7 @@ public class PlayerManager : MonoBehaviour
         //Auto Bomb
         if(Utils.RollChance(GetAttribValue(E.Attribs.AutoHitBomb), 0f))
         {
-            Game.UseItemM.UseItem(20, true);
+            Game.UseItemM.UseItem((int)E.UseItemTypes.Bomb, true);
             Game.UI.hud.ShowEffectText("Auto Bomb!", GameDetails.GetColor(E.Colors.DarkPurple));
         }
 
@@ -1717,9 +1717,9 @@ public class PlayerManager : MonoBehaviour
                 {
                     Game.UI.hud.ShowEffectText(comboCur.ToString() + "x COMBO!", GameDetails.GetColor(E.Colors.ManaBlue));
                     Game.UI.hud.ScreenSplat();
-                    if (comboCur > CurPlayer.statsOverall[12])
+                    if (comboCur > CurPlayer.statsOverall[(int)E.StatsOverall.HighestCombo])
                     {
-                        CurPlayer.statsOverall[12] = comboCur;
+                        CurPlayer.statsOverall[(int)E.StatsOverall.HighestCombo] = comboCur;
                     }
                 }
                 ModifyCombo(true);

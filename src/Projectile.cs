@@ -198,7 +198,7 @@ public class Projectile : MonoBehaviour
                         {
                             // Area damage on the player is always type 2, whatever damageType is
                             // set.
-                            player.TakeDamage(new DamageDef(null, damage, 2, null, false, speed, null, string.Empty, null));
+                            player.TakeDamage(new DamageDef(null, damage, (int)E.DamageType.Magic, null, false, speed, null, string.Empty, null));
                         }
                     }
                 }

@@ -97,7 +97,7 @@ public static class SaveDataManager
 				Game.PlayerM.IncreaseCurrency(E.Currency.Gold, (int)Value);
 				break;
 			case DataKey.goldCollectedTotal:
-                Game.PlayerM.CurPlayer.statsOverall[2] += (int)Value;
+                Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.TotalGold] += (int)Value;
 				break;
             case DataKey.purchaseRemovedAds:
                 Settings.purchaseRemovedAds = (bool)Value;
