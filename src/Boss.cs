@@ -111,7 +111,6 @@ public class Boss : MonoBehaviour
     #endregion
 
     #region Action Setters
-    //Call this function to set damage data to boss.. This prevent null data. ***Sets complete CopyOf of damage..
 
 
     public DamageDef GetDamageData(int index)

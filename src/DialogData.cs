@@ -119,7 +119,8 @@ public class DialogData
 		 "<You find a spyglass along the path, weathered by time and many travels.>"
 		}, "dialogue_loot");
 		
-		// Entries 25 to 31 are the grandpa notes referenced by events 15 to 21 in order.
+		// Entries 25 to 31 are referenced by events 15 to 21 in order; all but 27 (a map find) are
+		// grandpa notes.
 		dialogData[25] = new DialogDef(25, new string[] {
 		 "Dash, take care crossing the goblin hills!",
 		"The Goblin King has united his armies to serve the Lich. It's more dangerous than ever!",

@@ -46,7 +46,6 @@ public class Spell_5 : Spell {
 		}
 
 		else {
-			// Deflect projectiles
 			Projectile proj = Game.GetProjectile("Iceblast", transform.position, Quaternion.identity);
 			// Pre-instantiate path: takes an ice blast from the pool and returns it at once, so
 			// the pool holds one before first real use.
