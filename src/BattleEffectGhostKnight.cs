@@ -44,12 +44,12 @@ public class BattleEffectGhostKnight : BattleEffect {
         // A lone knight is left where it spawned.
         if (safeLst != null && safeLst.Count > 1) {
             int numTotal = safeLst.Count - 1;
-            float themDistances = 1.5f;
-            float totalLength = numTotal * themDistances;
+            float spacing = 1.5f;
+            float totalLength = numTotal * spacing;
             float stPos = ((totalLength / 2) * -1);
 
             for (int i = 0; i < safeLst.Count; i++) {
-                safeLst[i].transform.position = new Vector3(stPos + (i * themDistances), safeLst[i].transform.position.y, safeLst[i].transform.position.z);
+                safeLst[i].transform.position = new Vector3(stPos + (i * spacing), safeLst[i].transform.position.y, safeLst[i].transform.position.z);
             }
         }
     }
@@ -124,7 +124,7 @@ public class BattleEffectGhostKnight : BattleEffect {
     {
         var damageAmount = values[0];
         damageAmount *= (1 + Game.PlayerM.GetAttribValue(E.Attribs.SummonDamageBonus));
-        DamageAoE damAOE = (DamageAoE)(UnityEngine.Object.Instantiate(damageAOEprefab));
+        DamageAoE damAOE = UnityEngine.Object.Instantiate(damageAOEprefab);
         // The damage area sits one unit above the knight and lasts 0.1 seconds.
         damAOE.SetValues(new DamageDef(null, damageAmount, 1), 0.1f, size, new Vector3(transform.position.x, transform.position.y + 1, transform.position.z));
 

@@ -97,8 +97,7 @@ public static class SaveDataManager
 				Game.PlayerM.IncreaseCurrency(E.Currency.Gold, (int)Value);
 				break;
 			case DataKey.goldCollectedTotal:
-                PlayerDef p = Game.PlayerM.CurPlayer;
-                p.statsOverall[2] += (int)Value;
+                Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.TotalGold] += (int)Value;
 				break;
             case DataKey.purchaseRemovedAds:
                 Settings.purchaseRemovedAds = (bool)Value;
@@ -251,9 +250,9 @@ public static class SaveDataManager
 
     public static string GetSettingsSavePath()
     {
-        string DirPath = GetSaveDirPath();
-        DirPath = System.IO.Path.Combine(DirPath, "dqs.dat");
-        return DirPath;
+        string path = GetSaveDirPath();
+        path = System.IO.Path.Combine(path, "dqs.dat");
+        return path;
     }
 	
 	public static PlayerDef GetPlayerData(int Index)
