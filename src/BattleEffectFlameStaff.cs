@@ -22,7 +22,7 @@ public class BattleEffectFlameStaff : BattleEffect {
 
         // Each pass spreads numBalls evenly over twice spreadAngle; with 25 and 5 balls the step
         // is 10 degrees, giving angles -25, -15, -5, 5, 15 plus offSet.
-        float inncrement = (spreadAngle * 2) / numBalls;
+        float angleStep = (spreadAngle * 2) / numBalls;
 		float dir = 1;
 		for (int j = 0; j < numPasses; j++) {
 			float curAngle = -spreadAngle + offSet;
@@ -32,7 +32,7 @@ public class BattleEffectFlameStaff : BattleEffect {
                 // Pushes each ball half a unit out along its own heading so the fan starts around
                 // the player rather than on one point.
                 pFlame.transform.position += pFlame.transform.up * 0.5f; 
-				curAngle += (dir * inncrement);
+				curAngle += (dir * angleStep);
 
                 // In a freezing environment every ball drains heatAmount from the shared cold
                 // meter, clamped so it never goes below zero.

@@ -15,13 +15,13 @@ public class DungeonShopTrigger : MonoBehaviour {
   //-------------------------------------------------------------------
   private void Awake() {
     collider = GetComponent<BoxCollider>();
-    float size = collider.bounds.extents.x;
+    float halfWidth = collider.bounds.extents.x;
     //position it right
     Vector3 pos = Camera.main.ScreenToWorldPoint(new Vector3(0, Screen.height / 2, 0));
     var t = transform.localPosition;
     // A screen x of 0 maps to the left edge, and the trigger sits 3.5 half-widths in from it. For
     // example, extents of 0.4 place it 1.4 units right of that edge.
-    t.x = pos.x + (size * 3.5f);
+    t.x = pos.x + (halfWidth * 3.5f);
     transform.localPosition = t;
   }
   //-------------------------------------------------------------------

@@ -556,7 +556,7 @@ public static class FXManager
         const float scale_min = 0.25f;
         const float scale_max = 1.5f;
         const float duration_lerp = 0.3f;
-        const float duration_slerp = 0.2f;
+        const float duration_scale = 0.2f;
         const float peak_height = 0.5f;
 
         for (int i = 0; i < Coins.Length; i++)
@@ -569,11 +569,11 @@ public static class FXManager
                 // lives 0.4 s.
                 float lp_percent = fxCoin.Timer / duration_lerp;
                 //quickly to max size then back to normal
-                float sp_percent = fxCoin.Timer / duration_slerp;
+                float scalePercent = fxCoin.Timer / duration_scale;
 
                 //animate pos
                 AnimationCurve lpCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Jump];
-                AnimationCurve slCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Shock];
+                AnimationCurve scaleCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Shock];
                 var lp = Vector3.Lerp(
                     fxCoin.SpawnPosition,
                     fxCoin.SpawnPosition + new Vector3(0f, peak_height, 0f),
@@ -581,7 +581,7 @@ public static class FXManager
                 var sp = Vector3.Lerp(
                     new Vector3(scale_min, scale_min, 1f),
                     new Vector3(scale_max, scale_max, 1f),
-                    slCurve.Evaluate(sp_percent));
+                    scaleCurve.Evaluate(scalePercent));
 
                 //apply values
                 fxCoin.Transform.position = lp;

@@ -210,8 +210,8 @@ public class PopupFountain : MonoBehaviour {
                 ids = new int[] { chestPrizeIds[4], chestPrizeIds[5], chestPrizeIds[6], chestPrizeIds[7] };
                 break;
             case 2:
-                int chanceOfLegendary = UnityEngine.Random.Range(1, 101);
-                if(chanceOfLegendary < GameDetails.firstLegendaryChance)
+                int legendaryRoll = UnityEngine.Random.Range(1, 101);
+                if(legendaryRoll < GameDetails.firstLegendaryChance)
                 {
                     ids = new int[] { chestPrizeIds[8], chestPrizeIds[9], chestPrizeIds[10], chestPrizeIds[11], chestPrizeIds[12], chestPrizeIds[13], chestPrizeIds[14], chestPrizeIds[15], chestPrizeIds[16], chestPrizeIds[17] };
                 }
@@ -686,7 +686,7 @@ public class PopupFountain : MonoBehaviour {
     }
     #endregion
 
-    #region NewStougtclass
+    #region Chest
     /// <summary>
     /// Per-chest state; _prizeId is the source of truth and _prizeDef is its cached definition.
     /// </summary>

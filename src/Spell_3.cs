@@ -25,8 +25,8 @@ public class Spell_3 : Spell
 
             fireball.transform.localScale = new Vector3(scale, scale, scale);
             // FireDamage works as a fraction: 10 with a 0.5 bonus gives 15.
-            float dam2 = spellDef.value3[curLevel] + (spellDef.value3[curLevel] * Game.PlayerM.GetAttribValue(E.Attribs.FireDamage));
-            StatusEffectDef statusEffect = Game.StatusEffectM.CreateCustomEffect(E.Attribs.None, spellDef.value4[curLevel], dam2, false, "Fireball", E.StatusEffects.DoT);
+            float burnDamage = spellDef.value3[curLevel] + (spellDef.value3[curLevel] * Game.PlayerM.GetAttribValue(E.Attribs.FireDamage));
+            StatusEffectDef statusEffect = Game.StatusEffectM.CreateCustomEffect(E.Attribs.None, spellDef.value4[curLevel], burnDamage, false, "Fireball", E.StatusEffects.DoT);
 
             float dam = Game.SpellM.GetModifiedDamage(spellDef.value1[curLevel]) + (Game.SpellM.GetModifiedDamage(spellDef.value1[curLevel]) * Game.PlayerM.GetAttribValue(E.Attribs.FireDamage));
             // Hit count -1 means the fireball passes through enemies until its 5 second timer
