@@ -102,7 +102,7 @@ public class AchievementManager
   public float CheckProgress(AchievementDef def)
   {
   // Clamped to 1 so overshooting a goal still reads as exactly complete; 150 of 100 gives 1.
-  return Mathf.Min((float)Game.PlayerM.CurPlayer.achievementProgress[def.id] / (float)def.GetGoalQuantity(), 1f);
+  return Mathf.Min(Game.PlayerM.CurPlayer.achievementProgress[def.id] / (float)def.GetGoalQuantity(), 1f);
   }
 
   private void RewardCheck(AchievementDef def)

@@ -18,8 +18,7 @@ public class DamageOnCollision : MonoBehaviour
 			{
 				Timer = 0.0f;
 
-				PlayerManager Player = Game.PlayerM;
-				Player.TakeDamage( damageData );
+				Game.PlayerM.TakeDamage( damageData );
 			}
 		}
 	}

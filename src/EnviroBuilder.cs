@@ -99,17 +99,13 @@ public static class EnviroBuilder
 
         }
 		
-        Enviro e = enviroGO.AddComponent<Enviro>();
-
-        return e;
+        return enviroGO.AddComponent<Enviro>();
     }
 	
 	
     public static GameObject CreateBreakableObject()
     {
-        GameObject go = new GameObject("spawner");
-		
-        return go;
+        return new GameObject("spawner");
     }
 
 }

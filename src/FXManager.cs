@@ -598,14 +598,13 @@ public static class FXManager
     static public void SpawnCoin(int CurrencyType,
         Vector3 Position, Quaternion Rotation)
     {
-        const float lifeTime = kCoinLifeTime;
         var coins = CurrencyType == 0 ? FXCoinGold : FXCoinEpic;
         var coin = FXFindDead(coins);
         if (coin != null)
         {
             coin.SpawnPosition = Position;
             coin.Transform.rotation = Rotation;
-            FXRevive(coin, Position, lifeTime);
+            FXRevive(coin, Position, kCoinLifeTime);
             FXResetAnimatedSprite(coin.Sprite);
         }
     }
@@ -712,8 +711,7 @@ public static class FXManager
     {
         // Must match the number of fxEnemySplat_N sprites; SpawnSplat bounds its index by this
         // array.
-        const int spriteCount = 8;
-        FXSplatSprites = new Sprite[spriteCount];
+        FXSplatSprites = new Sprite[kSplatSpriteCount];
         FXSplats = new FXSplat[kSplatCapacity];
         var splatPrefab = GameResources.GetPrefab(kPathPrefabs + "fxSplat");
 
@@ -727,7 +725,7 @@ public static class FXManager
 		}
 
         //load sprites
-        for (int i = 0; i < spriteCount; i++)
+        for (int i = 0; i < kSplatSpriteCount; i++)
         {
             Sprite sprite = GameResources.GetSprite(kPathSprites + "fxEnemySplat_" + i);
             FXSplatSprites[i] = sprite;
@@ -763,12 +761,10 @@ public static class FXManager
 
         if (splat != null)
         {
-            const float splatLifeTime = kSplatLifeTime;
-
             splat.Renderer.color = Color;
             splat.Renderer.sprite = FXSplatSprites[SpriteIndex];
             splat.Transform.rotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0, 360));
-            FXRevive(splat, Position, splatLifeTime);
+            FXRevive(splat, Position, kSplatLifeTime);
         }
     }
     #endregion
@@ -821,7 +817,6 @@ public static class FXManager
 
     static public void SpawnParticles(Vector3 Position, int ParticlesIndex, Color Color)
     {
-        const float lifeTimeMax = kDeathParticlesLifeTime;
         // ParticlesIndex 0 searches from slot 0 and 1 from slot 8. Index 0 can spill into the
         // fxGibs2 half when its own half is full, and any index of 2 or more starts past the array
         // and spawns nothing.
@@ -829,7 +824,7 @@ public static class FXManager
         var fx = FXFindDead(FXDeathParticles, index);
         if (fx != null)
         {
-            FXRevive(fx, Position, lifeTimeMax);
+            FXRevive(fx, Position, kDeathParticlesLifeTime);
             for (int i = 0; i < fx.Particles.Length; i++)
             {
                 var ps = fx.Particles[i];

@@ -242,8 +242,7 @@ public class PopupFountain : MonoBehaviour {
             chest._prizeDef = Game.MapM.GetPrizeDefByID(chest._prizeId);
             UIAtlas atlas = PopupDungeonReward.GetPrizeSpriteAtlas(chest._prizeDef);
             string spriteName = PopupDungeonReward.GetPrizeSpriteName(chest._prizeDef);
-            Sprite theSprite = Utils.ExtractSpriteFromAtlas(atlas, spriteName);
-            chest._spriteRendererPrize.sprite = theSprite;
+            chest._spriteRendererPrize.sprite = Utils.ExtractSpriteFromAtlas(atlas, spriteName);
             // Quantity wins over prizeValue; the listed currency-like types show their value as
             // the amount instead.
             if (chest._prizeDef.quantity > 1)
