@@ -52,7 +52,7 @@ public class CmpShopGearInfo : MonoBehaviour {
 		// below allow for that.
 		GearDef curGear = Game.PlayerM.CurPlayer.curGear[(int)gear.gearType];
 		labelName.text = gear.name;
-		labelName.color = gear.costType == 1 ? Utils.HexToColor(GameDetails.UIColors[5]) : Utils.HexToColor(GameDetails.UIColors[3]);
+		labelName.color = gear.costType == (int)E.CurrencyTypes.EpicCoins ? Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Purple]) : Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Yellow]);
 		labelDesc.gameObject.SetActive(gear.gearType == E.GearTypes.Accessory);
 		labelDesc.text = gear.desc;
 		labelDesc.color = Color.white;
@@ -66,18 +66,18 @@ public class CmpShopGearInfo : MonoBehaviour {
 				System.Collections.Generic.List<int> levels = Game.PlayerM.CurPlayer.legendaryGearLevels;
 				int curLevel = levels[gear.id];
 				if(curLevel == 10){
-					labelLevel.text = string.Format("Lv. [{0}] 10 [-]", GameDetails.UIColors[3]);
+					labelLevel.text = string.Format("Lv. [{0}] 10 [-]", GameDetails.UIColors[(int)E.UIColors.Yellow]);
 					labelNext.color = GameDetails.GetColor(E.Colors.CautionYellow);
 					labelNext.text = "Item Is Maxed!";
 				}
 				else{
-					labelLevel.text = string.Format("Lv. [{0}] {1} [-]", GameDetails.UIColors[3], (curLevel + "/" + gear.legendaryLevelCount));
+					labelLevel.text = string.Format("Lv. [{0}] {1} [-]", GameDetails.UIColors[(int)E.UIColors.Yellow], (curLevel + "/" + gear.legendaryLevelCount));
 					labelNext.color = Color.white;
-					labelNext.text = string.Format("[{0}]Next: [-] {1}", GameDetails.UIColors[3], gear.nextText);
+					labelNext.text = string.Format("[{0}]Next: [-] {1}", GameDetails.UIColors[(int)E.UIColors.Yellow], gear.nextText);
 				}
 			}
 			else{
-				labelLevel.text = string.Format("Lv. [{0}] ??? [-]", GameDetails.UIColors[3]);
+				labelLevel.text = string.Format("Lv. [{0}] ??? [-]", GameDetails.UIColors[(int)E.UIColors.Yellow]);
 				labelNext.color = GameDetails.GetColor(E.Colors.DamageRed);
 				labelNext.text = "Found in Daily Dungeon";
 			}

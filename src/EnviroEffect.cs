@@ -83,7 +83,7 @@ public class EnviroEffect : MonoBehaviour
 	
     void OnDestroy()
     {
-        player.attribs[46] = baseSlow;
+        player.attribs[(int)E.Attribs.Slow] = baseSlow;
     }
 
     public void UpdateEnviroEffect()

@@ -59,7 +59,7 @@ public class GearDef : BaseItemDef
 
 		subType = E.GearSubType.None;
 		specialAttribs = new E.Attribs[0];
-		damageType = -1;
+		damageType = (int)E.DamageType.None;
 		statusEffects = new int[0];
 		statusEffectChances = new int[0];
 		weaponHitSound = E.SoundList.PlayerSharpHit;

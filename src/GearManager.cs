@@ -302,7 +302,7 @@ public class GearManager
         // With deductGold false the gear is granted with no charge and no metrics.
         if (deductGold)
         {
-            var metric = gear.costType == 0 ? Enums.MetricType.BoughtGearGold : Enums.MetricType.BoughtGearEpic;
+            var metric = gear.costType == (int)E.CurrencyTypes.Gold ? Enums.MetricType.BoughtGearGold : Enums.MetricType.BoughtGearEpic;
             ServerManager.ReportMetric(metric, gear.cost);
             ServerManager.ReportMetric(Enums.MetricType.BoughtGearId, gear.id);
 

@@ -67,8 +67,8 @@ public class PopupSpells : NGUIPopup
 
 		// costType 1 means epic coins; any other value means gold. The header shows the balance in
 		// the selected spell's currency.
-		int totalCoins = spell.costType == 1 ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
-		string costName = spell.costType == 1 ? "icon_epicCoin" : "icon_coin";
+		int totalCoins = spell.costType == (int)E.CurrencyTypes.EpicCoins ? Game.PlayerM.CurPlayer.CurrencyEpicCoins : Game.PlayerM.CurPlayer.CurrencyGold;
+		string costName = spell.costType == (int)E.CurrencyTypes.EpicCoins ? "icon_epicCoin" : "icon_coin";
 		
 		spriteGoldIcon.spriteName = costName;
 		labelGold.text = totalCoins.ToString();	

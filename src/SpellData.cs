@@ -81,7 +81,7 @@ public class SpellData
 		spellData[11].value4 = Levels(4, 1);
 		// Ghost Knight: value1 damage, value2 seconds, value3 special chance, value4 lifetime.
 		spellData[12] = NewSpell(12, "Ghost Knight", "Summons a knight to fight for you.", 9, 60, 8, 25, E.SpellMaterials.None);
-		spellData[12].costType = 1;
+		spellData[12].costType = (int)E.CurrencyTypes.EpicCoins;
 		spellData[12].value1 = Levels(10, 5);
 		spellData[12].value2 = Levels(8, 2);
 		spellData[12].value3 = Levels(10, 5);
@@ -106,7 +106,7 @@ public class SpellData
 		spellData[15].value2 = Levels(5, 1);
 		// Tornado: value1 damage, value2 seconds, value3 size, value4 debris, value5 big chance.
 		spellData[16] = NewSpell(16, "Tornado", "A tornado tears through monsters.", 12, 80, 8, 20, E.SpellMaterials.None);
-		spellData[16].costType = 1;
+		spellData[16].costType = (int)E.CurrencyTypes.EpicCoins;
 		spellData[16].value1 = Levels(2, 1);
 		spellData[16].value2 = Levels(4, 1);
 		spellData[16].value3 = Levels(1, 0.1f);
