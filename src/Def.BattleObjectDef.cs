@@ -131,25 +131,25 @@ public class BattleObjectDef{
 	
 	public void SetAttribs(float hp = 10, float damage = 0, float attackRate = 0, float range = 0, float speed = 2, float slowDown = 0)
 	{	
-		attribs[0] = hp;			//E.BattleAttribs.HP
-		attribs[1] = damage;		//E.BattleAttribs.Damage
-		attribs[2] = attackRate;	//E.BattleAttribs.AttackRate
-		attribs[3] = range;			//E.BattleAttribs.Range
-		attribs[4] = speed;			//E.BattleAttribs.Speed
-		attribs[5] = slowDown;		//E.BattleAttribs.SlowDownRate
+		attribs[0] = hp;			//HP
+		attribs[1] = damage;		//Damage
+		attribs[2] = attackRate;	//AttackRate
+		attribs[3] = range;			//Range
+		attribs[4] = speed;			//Speed
+		attribs[5] = slowDown;		//SlowDownRate
 	}
 	
 	public void SetAbilities(float def = 0, float mdef = 0, float mburn = 0, float poison = 0, float stun = 0, float blind = 0, float steal = 0, float dodge = 0, float slow = 0)
 	{	
-		abilities[0] = def;		//E.BattleAbilities.Defense
-		abilities[1] = mdef;	//E.BattleAbilities.MDefense
-		abilities[2] = mburn;	//E.BattleAbilities.MBurn
-		abilities[3] = poison;	//E.BattleAbilities.Poison
-		abilities[4] = stun;	//E.BattleAbilities.Stun
-		abilities[5] = blind;	//E.BattleAbilities.Blind
-		abilities[6] = steal;	//E.BattleAbilities.Steal
-		abilities[7] = dodge;	//E.BattleAbilities.Dodge
-		abilities[8] = slow;	//E.BattleAbilities.Slow
+		abilities[0] = def;		//Defense
+		abilities[1] = mdef;	//MDefense
+		abilities[2] = mburn;	//MBurn
+		abilities[3] = poison;	//Poison
+		abilities[4] = stun;	//Stun
+		abilities[5] = blind;	//Blind
+		abilities[6] = steal;	//Steal
+		abilities[7] = dodge;	//Dodge
+		abilities[8] = slow;	//Slow
 	}
 	
 	public void SetLoot(float xp = 0, float gold = 0, float stamina = 0)

@@ -605,8 +605,7 @@ public class PopupFountain : MonoBehaviour {
         ShowRemainingPrices();
         _buttonClose.gameObject.SetActive(true);
         _labelSub.text = "You may choose another!";
-        //check that we haven't awarded all 3 prizes yet
-        //if not -> flag that we can
+        //picking is allowed again; the chestsLeft check below closes the fountain when none are left
         canInteractWithChests = true;
 
         // With every chest taken, the hub entry is switched off and the fountain closes.

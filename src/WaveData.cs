@@ -114,11 +114,8 @@ public class WaveData{
 		waveData[5].spawnIDS = new int[] {24 };
 		waveData[5].spawnMinLevel = new int[] {60};
 		waveData[5].spawnMaxLevel = new int[] {60 };
-		// Both positions name id 12 with identical ranges and chances.
 		waveData[5].spawnChances = new int[] { 1  };
 		waveData[5].spawnCounts = new int[] { 1, 1 };
-		// Id 12 appears in the first and last positions with the same ranges and chances. Id 41
-		// sits between them with its own range and chance.
 		waveData[5].isBossWave = true;
 		
 		
