@@ -556,7 +556,7 @@ public static class FXManager
         const float scale_min = 0.25f;
         const float scale_max = 1.5f;
         const float duration_lerp = 0.3f;
-        const float duration_slerp = 0.2f;
+        const float duration_scale = 0.2f;
         const float peak_height = 0.5f;
 
         for (int i = 0; i < Coins.Length; i++)
@@ -569,11 +569,11 @@ public static class FXManager
                 // lives 0.4 s.
                 float lp_percent = fxCoin.Timer / duration_lerp;
                 //quickly to max size then back to normal
-                float sp_percent = fxCoin.Timer / duration_slerp;
+                float scalePercent = fxCoin.Timer / duration_scale;
 
                 //animate pos
                 AnimationCurve lpCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Jump];
-                AnimationCurve slCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Shock];
+                AnimationCurve scaleCurve = CurveContainer.At[(int)CurveContainer.AnimationCurveType.Shock];
                 var lp = Vector3.Lerp(
                     fxCoin.SpawnPosition,
                     fxCoin.SpawnPosition + new Vector3(0f, peak_height, 0f),
@@ -581,7 +581,7 @@ public static class FXManager
                 var sp = Vector3.Lerp(
                     new Vector3(scale_min, scale_min, 1f),
                     new Vector3(scale_max, scale_max, 1f),
-                    slCurve.Evaluate(sp_percent));
+                    scaleCurve.Evaluate(scalePercent));
 
                 //apply values
                 fxCoin.Transform.position = lp;
@@ -598,14 +598,13 @@ public static class FXManager
     static public void SpawnCoin(int CurrencyType,
         Vector3 Position, Quaternion Rotation)
     {
-        const float lifeTime = kCoinLifeTime;
         var coins = CurrencyType == 0 ? FXCoinGold : FXCoinEpic;
         var coin = FXFindDead(coins);
         if (coin != null)
         {
             coin.SpawnPosition = Position;
             coin.Transform.rotation = Rotation;
-            FXRevive(coin, Position, lifeTime);
+            FXRevive(coin, Position, kCoinLifeTime);
             FXResetAnimatedSprite(coin.Sprite);
         }
     }
@@ -712,8 +711,7 @@ public static class FXManager
     {
         // Must match the number of fxEnemySplat_N sprites; SpawnSplat bounds its index by this
         // array.
-        const int spriteCount = 8;
-        FXSplatSprites = new Sprite[spriteCount];
+        FXSplatSprites = new Sprite[kSplatSpriteCount];
         FXSplats = new FXSplat[kSplatCapacity];
         var splatPrefab = GameResources.GetPrefab(kPathPrefabs + "fxSplat");
 
@@ -727,7 +725,7 @@ public static class FXManager
 		}
 
         //load sprites
-        for (int i = 0; i < spriteCount; i++)
+        for (int i = 0; i < kSplatSpriteCount; i++)
         {
             Sprite sprite = GameResources.GetSprite(kPathSprites + "fxEnemySplat_" + i);
             FXSplatSprites[i] = sprite;
@@ -763,12 +761,10 @@ public static class FXManager
 
         if (splat != null)
         {
-            const float splatLifeTime = kSplatLifeTime;
-
             splat.Renderer.color = Color;
             splat.Renderer.sprite = FXSplatSprites[SpriteIndex];
             splat.Transform.rotation = Quaternion.Euler(0f, 0f, UnityEngine.Random.Range(0, 360));
-            FXRevive(splat, Position, splatLifeTime);
+            FXRevive(splat, Position, kSplatLifeTime);
         }
     }
     #endregion
@@ -821,7 +817,6 @@ public static class FXManager
 
     static public void SpawnParticles(Vector3 Position, int ParticlesIndex, Color Color)
     {
-        const float lifeTimeMax = kDeathParticlesLifeTime;
         // ParticlesIndex 0 searches from slot 0 and 1 from slot 8. Index 0 can spill into the
         // fxGibs2 half when its own half is full, and any index of 2 or more starts past the array
         // and spawns nothing.
@@ -829,7 +824,7 @@ public static class FXManager
         var fx = FXFindDead(FXDeathParticles, index);
         if (fx != null)
         {
-            FXRevive(fx, Position, lifeTimeMax);
+            FXRevive(fx, Position, kDeathParticlesLifeTime);
             for (int i = 0; i < fx.Particles.Length; i++)
             {
                 var ps = fx.Particles[i];

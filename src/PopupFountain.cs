@@ -210,8 +210,8 @@ public class PopupFountain : MonoBehaviour {
                 ids = new int[] { chestPrizeIds[4], chestPrizeIds[5], chestPrizeIds[6], chestPrizeIds[7] };
                 break;
             case 2:
-                int chanceOfLegendary = UnityEngine.Random.Range(1, 101);
-                if(chanceOfLegendary < GameDetails.firstLegendaryChance)
+                int legendaryRoll = UnityEngine.Random.Range(1, 101);
+                if(legendaryRoll < GameDetails.firstLegendaryChance)
                 {
                     ids = new int[] { chestPrizeIds[8], chestPrizeIds[9], chestPrizeIds[10], chestPrizeIds[11], chestPrizeIds[12], chestPrizeIds[13], chestPrizeIds[14], chestPrizeIds[15], chestPrizeIds[16], chestPrizeIds[17] };
                 }
@@ -242,8 +242,7 @@ public class PopupFountain : MonoBehaviour {
             chest._prizeDef = Game.MapM.GetPrizeDefByID(chest._prizeId);
             UIAtlas atlas = PopupDungeonReward.GetPrizeSpriteAtlas(chest._prizeDef);
             string spriteName = PopupDungeonReward.GetPrizeSpriteName(chest._prizeDef);
-            Sprite theSprite = Utils.ExtractSpriteFromAtlas(atlas, spriteName);
-            chest._spriteRendererPrize.sprite = theSprite;
+            chest._spriteRendererPrize.sprite = Utils.ExtractSpriteFromAtlas(atlas, spriteName);
             // Quantity wins over prizeValue; the listed currency-like types show their value as
             // the amount instead.
             if (chest._prizeDef.quantity > 1)
@@ -606,8 +605,7 @@ public class PopupFountain : MonoBehaviour {
         ShowRemainingPrices();
         _buttonClose.gameObject.SetActive(true);
         _labelSub.text = "You may choose another!";
-        //check that we haven't awarded all 3 prizes yet
-        //if not -> flag that we can
+        //picking is allowed again; the chestsLeft check below closes the fountain when none are left
         canInteractWithChests = true;
 
         // With every chest taken, the hub entry is switched off and the fountain closes.
@@ -686,7 +684,7 @@ public class PopupFountain : MonoBehaviour {
     }
     #endregion
 
-    #region NewStougtclass
+    #region Chest
     /// <summary>
     /// Per-chest state; _prizeId is the source of truth and _prizeDef is its cached definition.
     /// </summary>
