@@ -1110,8 +1110,8 @@ public class Enemy : BattleObject
 
         // The first attack comes four times sooner. Example: an attack rate of 2s means 0.5s
         // before the first hit and 2s between later hits.
-        float isFirstAttack = attackCount == 0 ? 4 : 1;
-        float attackRate = definition.AttribAttackRate / isFirstAttack;
+        float attackRateDivisor = attackCount == 0 ? 4 : 1;
+        float attackRate = definition.AttribAttackRate / attackRateDivisor;
 
         // The warning symbol shows attackSymbolBuffer seconds before the hit lands.
         if(attackTimer >= (attackRate - attackSymbolBuffer) && attackSymbolUI != null)

@@ -1047,7 +1047,7 @@ public class PlayerController : MonoBehaviour {
 		Game.AddEffectPrefabToDic("fxAppearRear");
 		Game.AddEffectPrefabToDic("fxFreezeBreak");
 		
-		int numClicksLeft = 5;
+		int clicksToBreak = 5;
 		int curClick = 0;
 		Game.PlayerM.useRelativeSpeed = false;
 		float curDmgTime = 0.0f;
@@ -1059,7 +1059,7 @@ public class PlayerController : MonoBehaviour {
 		animator.enabled = false;
 		fxFreezeRenderer.sprite = fxFreezeSprites[curClick];
 		
-		while(curClick != numClicksLeft && isFrozen)
+		while(curClick != clicksToBreak && isFrozen)
 		{
 			curDmgTime += Game.Clock.deltaTime;
 			if(curDmgTime > freezeTickTime)
@@ -1082,7 +1082,7 @@ public class PlayerController : MonoBehaviour {
 				curClick++;
 				fxFreezeRenderer.sprite = fxFreezeSprites[curClick];
 			
-				if(curClick == numClicksLeft)
+				if(curClick == clicksToBreak)
 				{
 					Game.SoundM.Play2DSound(E.SoundList.PlayerResisted);
 				}

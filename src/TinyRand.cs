@@ -8,7 +8,7 @@ public static class TinyRand
     /// </summary>
     public static int Weights(int[] chances)
     {
-        int currentIndex = 0;
+        int cumulativeWeight = 0;
         int returnIndex = 0;
         int totalWeights = 0;
 
@@ -21,8 +21,8 @@ public static class TinyRand
         int RandSelect = UnityEngine.Random.Range(0, totalWeights);
         for (int i = 0; i < chances.Length; ++i)
         {
-            currentIndex += chances[i];
-            if (RandSelect < currentIndex)
+            cumulativeWeight += chances[i];
+            if (RandSelect < cumulativeWeight)
             {
                 return i;
             }
