@@ -29,8 +29,7 @@ public class ButtonPopupNodeLeaderboard : ButtonNGUI
 		// Before SetValue the click still plays the base feedback but opens nothing.
 		if (nodeDef != null)
 		{
-			string leaderbaordID = Game.Data.gameModes.gameModeData[nodeDef.subTypeID].GetLeaderboardID();
-			UnityServices.ShowLeaderboard(leaderbaordID);
+			UnityServices.ShowLeaderboard(Game.Data.gameModes.gameModeData[nodeDef.subTypeID].GetLeaderboardID());
 		}
 	}
 

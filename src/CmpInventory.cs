@@ -127,11 +127,7 @@ public class CmpInventory : CmpActiveTab {
 		containerUpgrade.gameObject.SetActive(showUpgrade);
         if (showUpgrade)
         {            
-            string s = selectedItem.upgradeText;
-            // The upgrade description replaces upgradeText, so the assignment above has no effect
-            // on the label.
-            s = Game.KeyItemM.GetKeyItemDesc(selectedItem.id, true);
-            labelUpgrade.text = s;
+            labelUpgrade.text = Game.KeyItemM.GetKeyItemDesc(selectedItem.id, true);
         }
         
         buttonToggle.SetContent(selectedItem, this);

@@ -66,7 +66,7 @@ public class DailyDungeonShop
 
         // The shop has four slots, one each for weapon, health, ammo and accessory, and each slot
         // is picked uniformly from its pool.
-        EnviroEffectSettings setting = Game.DailyDungeon.curLevelDef.enviroEffectSettings != null ? Game.DailyDungeon.curLevelDef.enviroEffectSettings : null;
+        EnviroEffectSettings setting = Game.DailyDungeon.curLevelDef.enviroEffectSettings;
         if (setting != null && setting.useEnviroEffect)
         {
             switch (setting.type)

@@ -128,10 +128,8 @@ public class Enemy : BattleObject
             definition.attribs[i] += definition.growthRates[i] * (spawnedLevel - 1);
         }
 
-        float hp = definition.AttribHP;
-        float damage = definition.AttribDamage;
-        SetLife(hp);
-        definition.damData.damage = damage;
+        SetLife(definition.AttribHP);
+        definition.damData.damage = definition.AttribDamage;
 
         if (!definition.IsStationary() && !definition.IsBoss() && definition.rarity != (int)E.EnemyRarity.Normal)
         {

@@ -565,7 +565,7 @@ public class PlayerController : MonoBehaviour {
 		
 		Vector3 pos = transform.position;
 		pos.y += 0.5f;
-		ChargeAttack chargeA = Instantiate(chargeAttackP, pos, Quaternion.identity) as ChargeAttack;
+		ChargeAttack chargeA = Instantiate(chargeAttackP, pos, Quaternion.identity);
 		chargeA.SetChargeAmount(amount);
 		
 		Game.SoundM.Play2DSound(E.SoundList.PlayerChargeAttack);

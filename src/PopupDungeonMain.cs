@@ -97,7 +97,7 @@ public class PopupDungeonMain : MonoBehaviour
     private void StartDungeon()
     {
         // Hot/Cold Dungeon
-        EnviroEffectSettings loadedEnvironment = Game.DailyDungeon.curLevelDef.enviroEffectSettings != null ? Game.DailyDungeon.curLevelDef.enviroEffectSettings : null;
+        EnviroEffectSettings loadedEnvironment = Game.DailyDungeon.curLevelDef.enviroEffectSettings;
         // The environment meter is reset before any start path, including the path that goes
         // through the confirmation.
         EnviroEffect.curAmount = 0;

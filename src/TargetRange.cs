@@ -98,7 +98,7 @@ public class TargetRange : MonoBehaviour
         Vector3 to = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         to.z = from.z;
 
-        TargetRangeArrow arrow = Instantiate(arrowPrefab, from, Quaternion.identity) as TargetRangeArrow;
+        TargetRangeArrow arrow = Instantiate(arrowPrefab, from, Quaternion.identity);
         arrow.Velocity = (to - from).normalized * arrowSpeed;
         arrow.OnDead = OnArrowDead;
         flyingArrows.Add(arrow);

@@ -9,7 +9,6 @@ public static class TinyRand
     public static int Weights(int[] chances)
     {
         int cumulativeWeight = 0;
-        int returnIndex = 0;
         int totalWeights = 0;
 
         for (int i = 0; i < chances.Length; ++i)
@@ -28,7 +27,7 @@ public static class TinyRand
             }
         }
 
-        return returnIndex;
+        return 0;
     }
 
     public static bool Bool()

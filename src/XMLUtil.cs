@@ -54,8 +54,7 @@ public static class XMLUtil
 
         if (textFile == null) {
             // Returns null for a missing asset, unlike LoadXMLAs, which returns a new T.
-            returnObject = (T)null;
-            return returnObject;
+            return null;
         }
 
         string str = textFile.text;
