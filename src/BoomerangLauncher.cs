@@ -118,7 +118,7 @@ public class BoomerangLauncher : MonoBehaviour {
             if (isEpic) {
                 // Epic and normal versions differ only in the second TakeDamage argument, 2 versus
                 // 0.
-                e.TakeDamage(damage, 2, -1, true, false);
+                e.TakeDamage(damage, (int)E.DamageType.Magic, -1, true, false);
             } else {
                 e.TakeDamage(damage, 0, -1, true, false);
             }

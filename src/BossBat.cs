@@ -396,7 +396,7 @@ public class StateBat_Spawn : StateBat
 				for(int i = 0; i < spawnAmount; i++)
 				{
 					// Spawns with ID 40 at the boss's level: 5 in phase 0, 10 later.
-					Game.LevelM.SpawnSpecific(40, boss.controller.spawnedLevel, new Vector3(), delay: 0);
+					Game.LevelM.SpawnSpecific((int)E.Enemies.BabyBat, boss.controller.spawnedLevel, new Vector3(), delay: 0);
                 }
 				
 				didStateAction = true;

@@ -116,9 +116,9 @@ public class CmpInventory : CmpActiveTab {
         spriteIcon.spriteName = "keyItemIcon_" + selectedItem.id.ToString();
         // Status 1 is full white, status 0 is darkened to 0.3 by the next line, and any other
         // status gets 0.8 grey.
-        spriteIcon.color = selectedItem.GetStatus() == 1 ? Color.white : new Color(0.8f, 0.8f, 0.8f);
-        spriteIcon.color = selectedItem.GetStatus() == 0 ? new Color(0.3f, 0.3f, 0.3f) : spriteIcon.color;
-		spriteIconBG.color = selectedItem.GetStatus() == 1 ? Color.white : new Color(0.4f, 0.4f, 0.4f);
+        spriteIcon.color = selectedItem.GetStatus() == (int)E.ItemStatus.Bought ? Color.white : new Color(0.8f, 0.8f, 0.8f);
+        spriteIcon.color = selectedItem.GetStatus() == (int)E.ItemStatus.Locked ? new Color(0.3f, 0.3f, 0.3f) : spriteIcon.color;
+		spriteIconBG.color = selectedItem.GetStatus() == (int)E.ItemStatus.Bought ? Color.white : new Color(0.4f, 0.4f, 0.4f);
         buttonUpgrade.SetContent(this, selectedID);
 
         // Upgrade info shows only for owned items below the top level; values.Length-1 is treated
@@ -133,11 +133,11 @@ public class CmpInventory : CmpActiveTab {
         buttonToggle.SetContent(selectedItem, this);
 
 		labelFind.text = selectedItem.GetIsMaxLevel() ? 
-			selectedItem.name +" is at [" + GameDetails.UIColors[3] + "]max level[-]" 
+			selectedItem.name +" is at [" + GameDetails.UIColors[(int)E.UIColors.Yellow] + "]max level[-]" 
 			: selectedItem.findText;
 		// The find hint shows for items not yet found (status 0) and for maxed items, where it
 		// reads as a max level notice.
-		containerFind.gameObject.SetActive(selectedItem.GetStatus() == 0 || selectedItem.GetIsMaxLevel());
+		containerFind.gameObject.SetActive(selectedItem.GetStatus() == (int)E.ItemStatus.Locked || selectedItem.GetIsMaxLevel());
 	}
 
 	/// <summary>
@@ -151,7 +151,7 @@ public class CmpInventory : CmpActiveTab {
 
         // Integer division: the result is 1 only when found equals total, so 5/10 gives 0 and
         // 10/10 gives 1. A total of zero would throw.
-        labelCollected.color = Game.KeyItemM.GetKeyItemsCollected()[0] / Game.KeyItemM.GetKeyItemsCollected()[1] == 1 ? Utils.HexToColor(GameDetails.UIColors[3]) : Color.white;
+        labelCollected.color = Game.KeyItemM.GetKeyItemsCollected()[0] / Game.KeyItemM.GetKeyItemsCollected()[1] == 1 ? Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Yellow]) : Color.white;
     }
 
     /// <summary>

@@ -36,7 +36,7 @@ public class CmpShopGearIcon : MonoBehaviour
         id = gear.id;
         spriteGearIcon.spriteName = "gearIcon_" +  gear.id;
         // Gear paid with cost type 1 or tied to a special unlock gets the purple lock art.
-        spriteLock.spriteName = (gear.costType == 1 || gear.specialUnlockID != -1) ? "icon_lock_purple" : "icon_lock";
+        spriteLock.spriteName = (gear.costType == (int)E.CurrencyTypes.EpicCoins || gear.specialUnlockID != -1) ? "icon_lock_purple" : "icon_lock";
         // Locked if the player is under the required level, or the gear is legendary and not yet
         // owned.
         bool lock_val = (Game.PlayerM.CurPlayer.level < gear.reqLevel || (gear.legendaryLevelCount > 0 && !gear.GetIsOwned()));

@@ -123,7 +123,7 @@ public static class DailyLoginManager
         // 2500 stays 2500.
         int MaxGoldReward = Mathf.Min(GoldReward + kGoldIncrement, kGoldMax);
 		string streakLabelText = "Streak Bonus";
-		string colorText = "[" + GameDetails.UIColors[3] + "]";
+		string colorText = "[" + GameDetails.UIColors[(int)E.UIColors.Yellow] + "]";
         
 
         if (GoldReward > 0)
@@ -134,7 +134,7 @@ public static class DailyLoginManager
             streakLabelText += " Streak Bonus " + colorText + "x" + streak + "[-]";
         }
 		dailyLoginPopup.labelStreak.text = streakLabelText;
-		dailyLoginPopup.SetStreakText(Info.LoginCycle, 5, colorText);
+		dailyLoginPopup.SetStreakText(Info.LoginCycle, kRewardCount, colorText);
 		dailyLoginPopup.UpdateProgress(GoldReward, MaxGoldReward, Info.LoginCycle);
 
 		// update rewards

@@ -529,7 +529,7 @@ public class Enemy : BattleObject
 
             // Poison ticks only while status slot 1 is nonzero, no more than once every
             // dotThreshold seconds, and deal the player's PoisonDamage value each time.
-            if(statusAttribs[1] != 0f)
+            if(statusAttribs[(int)E.StatusEffects.DoT] != 0f)
             {
                 if (dotTimer > dotThreshold)
                 {
@@ -630,7 +630,7 @@ public class Enemy : BattleObject
                 incrementCounter = true;
             }
 
-            if(attackType == 2)
+            if(attackType == (int)E.DamageType.Magic)
             {
                 if(definition.abilities[1] > 0f)
                 {
@@ -640,7 +640,7 @@ public class Enemy : BattleObject
                 incrementCounter = true;
             }
 
-            if(attackType == 3)
+            if(attackType == (int)E.DamageType.Field)
             {
                 incrementCounter = true;
                 // Currently no overrides for environmental damage.
@@ -744,7 +744,7 @@ public class Enemy : BattleObject
 
                     if (PlayerM.GetAttribValue(E.Attribs.CritMegaBomb) > 0)
                     {
-                        Game.UseItemM.UseItem(23, true, false);
+                        Game.UseItemM.UseItem((int)E.UseItemTypes.MegaBomb, true, false);
                     }
 
                     Game.UI.hud.ScreenFlash(0.1f);
@@ -876,7 +876,7 @@ public class Enemy : BattleObject
 
                 incrementCounter = true;
             }
-            else if(attackType == 2)
+            else if(attackType == (int)E.DamageType.Magic)
             {
                 if(definition.abilities[1] > 0f)
                 {
@@ -885,7 +885,7 @@ public class Enemy : BattleObject
 
                 incrementCounter = true;
             }
-            else if(attackType == 3)
+            else if(attackType == (int)E.DamageType.Field)
             {
                 incrementCounter = true;
                 // Currently no overrides for environmental damage.
@@ -963,7 +963,7 @@ public class Enemy : BattleObject
 
                     if (PlayerM.GetAttribValue(E.Attribs.CritMegaBomb) > 0)
                     {
-                        Game.UseItemM.UseItem(23, true, false);
+                        Game.UseItemM.UseItem((int)E.UseItemTypes.MegaBomb, true, false);
                     }
 
                     Game.UI.hud.ScreenFlash(0.1f);

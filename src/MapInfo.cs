@@ -33,7 +33,7 @@ public class MapInfo
         switch( value ) 
         {
             case 1:
-                if (nodeStatus[id] < 2)
+                if (nodeStatus[id] < (int)E.NodeStatus.Complete)
                     nodeStatus[id] = value;
                 break;
 

@@ -597,7 +597,7 @@ public class PlayerController : MonoBehaviour {
 		// Each proc rolls on its own, so one swing can trigger several at once.
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoSnowball),0))
 		{
-			Game.BattleEffectM.CreateBattleEffect("Snowball", new float[]{3, Game.UseItemM.useItemData.useItemData[25].props[3]});
+			Game.BattleEffectM.CreateBattleEffect("Snowball", new float[]{3, Game.UseItemM.useItemData.useItemData[(int)E.UseItemTypes.Snowball].props[3]});
 			Game.UI.hud.ShowEffectText("Auto Snowball!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackPoison),0))
@@ -617,12 +617,12 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.NinjaStar),0))
 		{
-			Game.UseItemM.UseItem(19,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.Shuriken,true);
 			Game.UI.hud.ShowEffectText("Auto Star!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackMeteor),0))
 		{
-			Game.UseItemM.UseItem(11,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.StarChunk,true);
 			Game.UI.hud.ShowEffectText("Auto Meteor!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackDeath),0))
@@ -652,7 +652,7 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackBomb),0))
 		{
-			Game.UseItemM.UseItem(20,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.Bomb,true);
 			Game.UI.hud.ShowEffectText("Auto Bomb!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackSpell),0))
@@ -662,7 +662,7 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoThrowingAxe),0))
 		{
-			Game.UseItemM.UseItem(34,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.ThrowingAxes,true);
 			Game.UI.hud.ShowEffectText("Auto Throwing Axe!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackTornado),0))

@@ -428,7 +428,7 @@ public class PlayerDef {
   private void InitOptionToggles() {
     if(optionToggles == null) { optionToggles = new List<bool>(); }
     // Option toggles are padded to a fixed five, tied to no data table.
-    int toggleCount = 5 - optionToggles.Count;
+    int toggleCount = (int)E.MoreOptions.COUNT - optionToggles.Count;
     if(toggleCount > 0) {
       for(int i = 0; i < toggleCount; i++) {
         optionToggles.Add(false);

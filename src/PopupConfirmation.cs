@@ -60,7 +60,7 @@ public class PopupConfirmation : NGUIPopup
             this.buttonClose.transform
                             .FindChild("label")
                             .GetComponent<UILabel>().text = "OKAY";
-            this.buttonClose.SetButtonColor(GameDetails.UIColors[4]);
+            this.buttonClose.SetButtonColor(GameDetails.UIColors[(int)E.UIColors.Teal]);
         }
     }
 }

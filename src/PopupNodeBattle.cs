@@ -97,7 +97,7 @@ public class PopupNodeBattle : NGUIPopup {
             // A tip shows only when the node has tip lines and key item 11 has status 1. One line
             // is picked at random, and the int Range excludes its upper bound, so the index stays
             // in range.
-            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == 1 ) {
+            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == (int)E.ItemStatus.Bought ) {
                 Game.UI.ShowTipText( nodeDef.mapNodeTipInfo[Random.Range(0, nodeDef.mapNodeTipInfo.Length)] );
             }
         }

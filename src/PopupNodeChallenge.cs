@@ -101,7 +101,7 @@ public class PopupNodeChallenge : NGUIPopup {
 
             Game.MapM.CheckForFoundItem(nodeDef);
 
-            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == 1 ) {
+            if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == (int)E.ItemStatus.Bought ) {
                 Game.UI.ShowTipText( nodeDef.mapNodeTipInfo[Random.Range(0, nodeDef.mapNodeTipInfo.Length)] );
             }
             Debug.Log("Next prize id: " + Game.MapM.GetNextPrizeIndex(nodeDef.id));

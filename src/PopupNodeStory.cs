@@ -44,7 +44,7 @@ public class PopupNodeStory : NGUIPopup {
 
     public void CloseTip()  {
         Game.MapM.CheckForFoundItem(nodeDef);
-        if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == 1 ) {
+        if ( nodeDef.mapNodeTipInfo != null && Game.KeyItemM.GetKeyItemStatus( 11 ) == (int)E.ItemStatus.Bought ) {
             Game.UI.ShowTipText( nodeDef.mapNodeTipInfo[Random.Range(0, nodeDef.mapNodeTipInfo.Length)] );
         }
         Game.UI.panelWorldMap.UpdateContents();
