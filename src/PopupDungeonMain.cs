@@ -8,7 +8,8 @@ using UnityEngine;
 public class PopupDungeonMain : MonoBehaviour
 {
     /// <summary>
-    /// Not read in the code shown; the cost rate and the 15 s refresh in Update are hard-coded.
+    /// Gold per remaining cooldown second, read by GetGoldCooldownCost. kGoldUpdateMinutes below is
+    /// not read; the 15 s refresh in Update is hard-coded.
     /// </summary>
     private const int kGoldPerSecond = 12;
     private const float kGoldUpdateMinutes = 0.25f;
