@@ -128,10 +128,8 @@ public class Enemy : BattleObject
             definition.attribs[i] += definition.growthRates[i] * (spawnedLevel - 1);
         }
 
-        float hp = definition.AttribHP;
-        float damage = definition.AttribDamage;
-        SetLife(hp);
-        definition.damData.damage = damage;
+        SetLife(definition.AttribHP);
+        definition.damData.damage = definition.AttribDamage;
 
         if (!definition.IsStationary() && !definition.IsBoss() && definition.rarity != (int)E.EnemyRarity.Normal)
         {
@@ -531,7 +529,7 @@ public class Enemy : BattleObject
 
             // Poison ticks only while status slot 1 is nonzero, no more than once every
             // dotThreshold seconds, and deal the player's PoisonDamage value each time.
-            if(statusAttribs[1] != 0f)
+            if(statusAttribs[(int)E.StatusEffects.DoT] != 0f)
             {
                 if (dotTimer > dotThreshold)
                 {
@@ -632,7 +630,7 @@ public class Enemy : BattleObject
                 incrementCounter = true;
             }
 
-            if(attackType == 2)
+            if(attackType == (int)E.DamageType.Magic)
             {
                 if(definition.abilities[1] > 0f)
                 {
@@ -642,7 +640,7 @@ public class Enemy : BattleObject
                 incrementCounter = true;
             }
 
-            if(attackType == 3)
+            if(attackType == (int)E.DamageType.Field)
             {
                 incrementCounter = true;
                 // Currently no overrides for environmental damage.
@@ -746,7 +744,7 @@ public class Enemy : BattleObject
 
                     if (PlayerM.GetAttribValue(E.Attribs.CritMegaBomb) > 0)
                     {
-                        Game.UseItemM.UseItem(23, true, false);
+                        Game.UseItemM.UseItem((int)E.UseItemTypes.MegaBomb, true, false);
                     }
 
                     Game.UI.hud.ScreenFlash(0.1f);
@@ -878,7 +876,7 @@ public class Enemy : BattleObject
 
                 incrementCounter = true;
             }
-            else if(attackType == 2)
+            else if(attackType == (int)E.DamageType.Magic)
             {
                 if(definition.abilities[1] > 0f)
                 {
@@ -887,7 +885,7 @@ public class Enemy : BattleObject
 
                 incrementCounter = true;
             }
-            else if(attackType == 3)
+            else if(attackType == (int)E.DamageType.Field)
             {
                 incrementCounter = true;
                 // Currently no overrides for environmental damage.
@@ -965,7 +963,7 @@ public class Enemy : BattleObject
 
                     if (PlayerM.GetAttribValue(E.Attribs.CritMegaBomb) > 0)
                     {
-                        Game.UseItemM.UseItem(23, true, false);
+                        Game.UseItemM.UseItem((int)E.UseItemTypes.MegaBomb, true, false);
                     }
 
                     Game.UI.hud.ScreenFlash(0.1f);
@@ -1110,8 +1108,8 @@ public class Enemy : BattleObject
 
         // The first attack comes four times sooner. Example: an attack rate of 2s means 0.5s
         // before the first hit and 2s between later hits.
-        float isFirstAttack = attackCount == 0 ? 4 : 1;
-        float attackRate = definition.AttribAttackRate / isFirstAttack;
+        float attackRateDivisor = attackCount == 0 ? 4 : 1;
+        float attackRate = definition.AttribAttackRate / attackRateDivisor;
 
         // The warning symbol shows attackSymbolBuffer seconds before the hit lands.
         if(attackTimer >= (attackRate - attackSymbolBuffer) && attackSymbolUI != null)

@@ -565,7 +565,7 @@ public class PlayerController : MonoBehaviour {
 		
 		Vector3 pos = transform.position;
 		pos.y += 0.5f;
-		ChargeAttack chargeA = Instantiate(chargeAttackP, pos, Quaternion.identity) as ChargeAttack;
+		ChargeAttack chargeA = Instantiate(chargeAttackP, pos, Quaternion.identity);
 		chargeA.SetChargeAmount(amount);
 		
 		Game.SoundM.Play2DSound(E.SoundList.PlayerChargeAttack);
@@ -597,7 +597,7 @@ public class PlayerController : MonoBehaviour {
 		// Each proc rolls on its own, so one swing can trigger several at once.
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoSnowball),0))
 		{
-			Game.BattleEffectM.CreateBattleEffect("Snowball", new float[]{3, Game.UseItemM.useItemData.useItemData[25].props[3]});
+			Game.BattleEffectM.CreateBattleEffect("Snowball", new float[]{3, Game.UseItemM.useItemData.useItemData[(int)E.UseItemTypes.Snowball].props[3]});
 			Game.UI.hud.ShowEffectText("Auto Snowball!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackPoison),0))
@@ -617,12 +617,12 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.NinjaStar),0))
 		{
-			Game.UseItemM.UseItem(19,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.Shuriken,true);
 			Game.UI.hud.ShowEffectText("Auto Star!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackMeteor),0))
 		{
-			Game.UseItemM.UseItem(11,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.StarChunk,true);
 			Game.UI.hud.ShowEffectText("Auto Meteor!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackDeath),0))
@@ -652,7 +652,7 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackBomb),0))
 		{
-			Game.UseItemM.UseItem(20,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.Bomb,true);
 			Game.UI.hud.ShowEffectText("Auto Bomb!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackSpell),0))
@@ -662,7 +662,7 @@ public class PlayerController : MonoBehaviour {
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoThrowingAxe),0))
 		{
-			Game.UseItemM.UseItem(34,true);
+			Game.UseItemM.UseItem((int)E.UseItemTypes.ThrowingAxes,true);
 			Game.UI.hud.ShowEffectText("Auto Throwing Axe!", GameDetails.GetColor(E.Colors.DarkPurple));
 		}
 		if(Utils.RollChance(Game.PlayerM.GetAttribValue(E.Attribs.AutoAttackTornado),0))
@@ -1047,7 +1047,7 @@ public class PlayerController : MonoBehaviour {
 		Game.AddEffectPrefabToDic("fxAppearRear");
 		Game.AddEffectPrefabToDic("fxFreezeBreak");
 		
-		int numClicksLeft = 5;
+		int clicksToBreak = 5;
 		int curClick = 0;
 		Game.PlayerM.useRelativeSpeed = false;
 		float curDmgTime = 0.0f;
@@ -1059,7 +1059,7 @@ public class PlayerController : MonoBehaviour {
 		animator.enabled = false;
 		fxFreezeRenderer.sprite = fxFreezeSprites[curClick];
 		
-		while(curClick != numClicksLeft && isFrozen)
+		while(curClick != clicksToBreak && isFrozen)
 		{
 			curDmgTime += Game.Clock.deltaTime;
 			if(curDmgTime > freezeTickTime)
@@ -1082,7 +1082,7 @@ public class PlayerController : MonoBehaviour {
 				curClick++;
 				fxFreezeRenderer.sprite = fxFreezeSprites[curClick];
 			
-				if(curClick == numClicksLeft)
+				if(curClick == clicksToBreak)
 				{
 					Game.SoundM.Play2DSound(E.SoundList.PlayerResisted);
 				}

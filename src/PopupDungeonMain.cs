@@ -8,7 +8,8 @@ using UnityEngine;
 public class PopupDungeonMain : MonoBehaviour
 {
     /// <summary>
-    /// Not read in the code shown; the cost rate and the 15 s refresh in Update are hard-coded.
+    /// Gold per remaining cooldown second, read by GetGoldCooldownCost. kGoldUpdateMinutes below is
+    /// not read; the 15 s refresh in Update is hard-coded.
     /// </summary>
     private const int kGoldPerSecond = 12;
     private const float kGoldUpdateMinutes = 0.25f;
@@ -97,7 +98,7 @@ public class PopupDungeonMain : MonoBehaviour
     private void StartDungeon()
     {
         // Hot/Cold Dungeon
-        EnviroEffectSettings loadedEnvironment = Game.DailyDungeon.curLevelDef.enviroEffectSettings != null ? Game.DailyDungeon.curLevelDef.enviroEffectSettings : null;
+        EnviroEffectSettings loadedEnvironment = Game.DailyDungeon.curLevelDef.enviroEffectSettings;
         // The environment meter is reset before any start path, including the path that goes
         // through the confirmation.
         EnviroEffect.curAmount = 0;
