@@ -223,12 +223,12 @@ public class CmpCharacter : CmpActiveTab
         labelMP.text = Game.PlayerM.GetAttribValue(E.Attribs.MaxMana, true, false).ToString();
         // Damage per second: damage divided by attack rate. With damage 30 and rate 1.5 the first
         // line reads 20. The division by 1f has no effect.
-        float num2 = Game.PlayerM.GetAttribValue(E.Attribs.Damage, true, false) / (Game.PlayerM.GetAttribValue(E.Attribs.AtkRate, true, false) / 1f);
+        float damagePerSecond = Game.PlayerM.GetAttribValue(E.Attribs.Damage, true, false) / (Game.PlayerM.GetAttribValue(E.Attribs.AtkRate, true, false) / 1f);
         // attributeData indices are table positions that must stay aligned with the E.Attribs
         // shown beside them; displayClamp[0] and [1] are the min and max shown.
         AttributeDef atrib = Game.Data.attributes.attributeData[8];
         string text = string.Empty;
-        text += Mathf.RoundToInt(num2).ToString() + "\n";
+        text += Mathf.RoundToInt(damagePerSecond).ToString() + "\n";
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.Defense, Game.PlayerM.GetAttribValue(E.Attribs.Defense, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
         atrib = Game.Data.attributes.attributeData[5];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.MoveSpeedMax, Game.PlayerM.GetAttribValue(E.Attribs.MoveSpeedMax, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";

@@ -461,20 +461,20 @@ public class DailyDungeonDef
                     //j is the actual wave/battle
                     set.waveDefs[y].Add(new WaveDef());
 
-                    var weddef = def.waveStats[y][j];
+                    var waveEditor = def.waveStats[y][j];
                     // Only the last stat entry of a wave decides its type, so reordering entries
                     // in the editor changes what the wave becomes.
-                    var waveEditDef = weddef.waveStats[weddef.waveStats.Count - 1];//get the last one.  Make sure the ui isn't dumb
+                    var waveEditDef = waveEditor.waveStats[waveEditor.waveStats.Count - 1];//get the last one.  Make sure the ui isn't dumb
                     switch (waveEditDef.type)
                     {
                         case E.WaveType.Boss:
                             set.waveDefs[y][j] = BossWave((int)waveEditDef.bossType);
                             break;
                         case E.WaveType.Enemy:
-                            set.waveDefs[y][j] = EnemyWave(weddef);
+                            set.waveDefs[y][j] = EnemyWave(waveEditor);
                             break;
                         case E.WaveType.Misc:
-                            set.waveDefs[y][j] = MiscWave(weddef);
+                            set.waveDefs[y][j] = MiscWave(waveEditor);
                             break;
                         case E.WaveType.None:
                             set.waveDefs[y][j] = EndWave();
@@ -487,14 +487,14 @@ public class DailyDungeonDef
                     set.waveDefs[y][j].id = j;
                     // There is one min/max level pair per stat entry, in the same order as
                     // waveStats.
-                    set.waveDefs[y][j].spawnMinLevel = new int[weddef.waveStats.Count];
-                    set.waveDefs[y][j].spawnMaxLevel = new int[weddef.waveStats.Count];
+                    set.waveDefs[y][j].spawnMinLevel = new int[waveEditor.waveStats.Count];
+                    set.waveDefs[y][j].spawnMaxLevel = new int[waveEditor.waveStats.Count];
 
                     //fills our level ranges for this wave
-                    for (int k = 0; k < weddef.waveStats.Count; k++)
+                    for (int k = 0; k < waveEditor.waveStats.Count; k++)
                     {
-                        var min = weddef.waveStats[k].minLevel;
-                        var max = weddef.waveStats[k].maxLevel;
+                        var min = waveEditor.waveStats[k].minLevel;
+                        var max = waveEditor.waveStats[k].maxLevel;
 
                         // Unset (zero) levels become 1, so no enemy spawns at level 0.
                         if (min == 0) min = 1;

@@ -589,8 +589,8 @@ public class LevelManager : MonoBehaviour
 				{
 					return;
 				}
-				int number = this.curWaveDef.GetRandomLevelAtIndex(index);
-				BattleObject bo = Game.GetOrInstantiateEnemy(def, spawnPos, number);
+				int level = this.curWaveDef.GetRandomLevelAtIndex(index);
+				BattleObject bo = Game.GetOrInstantiateEnemy(def, spawnPos, level);
 				// Edge spawns are placed at random inside one of the spawner colliders. Center
 				// spawns keep spawnPos, and stationary ones are pinned to its x and y.
 				if (!def.IsCenterSpawn())

@@ -273,14 +273,14 @@ public class SoundManager
 	/// <param name="musicTrack">track to begin playing</param>
 	public void SetMusicTrack(E.MusicList musicTrack)
 	{
-		int option = (int)musicTrack; // convert enum to integer
-		Assert.IsTrue(option >= 0 && option < Game.Data.music.musicData.Length);
-		MusicDef mData = Game.Data.music.musicData[option];
+		int trackIndex = (int)musicTrack; // convert enum to integer
+		Assert.IsTrue(trackIndex >= 0 && trackIndex < Game.Data.music.musicData.Length);
+		MusicDef mData = Game.Data.music.musicData[trackIndex];
 
-		if (currentTrackIndex != option)
+		if (currentTrackIndex != trackIndex)
 		{
-			currentTrackIndex = option;
-			musicSource.clip = musicTracks[option];
+			currentTrackIndex = trackIndex;
+			musicSource.clip = musicTracks[trackIndex];
 			musicSource.loop = mData.loop;
 			musicSource.Play();
 		}

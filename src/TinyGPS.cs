@@ -85,7 +85,7 @@ public static class TinyGPS
         }
     }
 
-    private static void OnSavedGameOpened(SavedGameRequestStatus Status, ISavedGameMetadata Game)
+    private static void OnSavedGameOpened(SavedGameRequestStatus Status, ISavedGameMetadata savedGame)
     {
         if (Status != SavedGameRequestStatus.Success)
         {
@@ -100,23 +100,23 @@ public static class TinyGPS
         switch (State)
         {
             case SaveLoadState.Saving:
-                Debug.Log("[GOOGLE] Saving to " + Game);
+                Debug.Log("[GOOGLE] Saving to " + savedGame);
                 byte[] DataBytes = SaveDataManager.SaveToBytes();
-                TimeSpan TotalPlaytime = System.DateTime.Now.Subtract(global::Game.LoginTime);
+                TimeSpan TotalPlaytime = System.DateTime.Now.Subtract(Game.LoginTime);
                 SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
                 builder = builder.WithUpdatedPlayedTime(TotalPlaytime).WithUpdatedDescription("Saved Game at " + System.DateTime.Now);
                 SavedGameMetadataUpdate updatedMetadata = builder.Build();
-                GooglePlatform.SavedGame.CommitUpdate(Game, updatedMetadata, DataBytes, OnSavedGameWritten);
+                GooglePlatform.SavedGame.CommitUpdate(savedGame, updatedMetadata, DataBytes, OnSavedGameWritten);
                 break;
 
             case SaveLoadState.Loading:
                 Debug.Log("[GOOGLE] Reading binary data from save file...");
-                GooglePlatform.SavedGame.ReadBinaryData(Game, OnSavedGameLoaded);
+                GooglePlatform.SavedGame.ReadBinaryData(savedGame, OnSavedGameLoaded);
                 break;
         }
     }
 
-    private static void OnSavedGameWritten(SavedGameRequestStatus Status, ISavedGameMetadata Game)
+    private static void OnSavedGameWritten(SavedGameRequestStatus Status, ISavedGameMetadata savedGame)
     {
         if (Status == SavedGameRequestStatus.Success)
         {
