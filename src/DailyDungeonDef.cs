@@ -363,8 +363,7 @@ public class DailyDungeonDef
     public float GetProgress()
     {
         // A targetDistance of 0 makes this float division give infinity or NaN rather than throw.
-        float progress = totalAccumulatedDist / targetDistance;
-        return progress;
+        return totalAccumulatedDist / targetDistance;
     }
 
     public bool IsActive { get { return Game.ActiveGameMode.gameType == E.GameModes.DailyDungeon; } }
@@ -396,7 +395,7 @@ public class DailyDungeonDef
         var loadName = @"DailyDungeonDefs/TestDungeon_" + _dungeonId;
         // The dungeon definition is stored as base64 text in a Resources asset named by the
         // dungeon id.
-        TextAsset asset = (TextAsset)Resources.Load<TextAsset>(loadName);
+        TextAsset asset = Resources.Load<TextAsset>(loadName);
         string data = asset.text;
 
         //deserializes base64 string to a dungeon def 
@@ -449,8 +448,7 @@ public class DailyDungeonDef
 
             //this controls how much stronger the enemies are
             //note: this seems like it's completely necessary.  otherwise this daily dungeon will spew levels of 200+ up from doing any repeated sets 
-            var strLev = def.enemyLevelModifier;
-            set.enemyLevelSetModifier = strLev;
+            set.enemyLevelSetModifier = def.enemyLevelModifier;
             set._GameModeDef.enemyLevelGrowth = 0;
             for (int y = 0; y < def.waveStats.Count; y++)
             {
@@ -529,8 +527,7 @@ public class DailyDungeonDef
 
                 //level info handled by editor def
                 levelDef.dailyDungeonLev = def.levelNumber[z];
-                string levelName = editor.name + " " + levelDef.dailyDungeonLev.ToString();
-                levelDef.name = levelName;
+                levelDef.name = editor.name + " " + levelDef.dailyDungeonLev.ToString();
                 levelDef.waveIDs = new int[def.waveStats[z].Count];
                 for (int x = 0; x < def.waveStats[z].Count; x++) levelDef.waveIDs[x] = x;
 
@@ -730,10 +727,9 @@ public class DailyDungeonDef
     public WaveDef BossWave(int bossNum)
     {
         WaveDef wave = new WaveDef();
-        int bossType = bossNum;
         wave.SetSpawnControl(20, 1, .25f, 2);
         //bosswave triggered in battlemanager BossLine
-        wave.spawnIDS = new int[] { bossType };
+        wave.spawnIDS = new int[] { bossNum };
         wave.spawnChances = new int[] { 1 };
         wave.spawnCounts = new int[] { 1, 1 };
         wave.isBossWaveDD = true;

@@ -18,35 +18,27 @@ public static class GameResources
 
     public static Sprite[] GetSprites(string Path)
     {
-        Sprite[] Clip = GetResources<Sprite>(Path, LoadedMultipleSprites);
-
-        return Clip;
+        return GetResources<Sprite>(Path, LoadedMultipleSprites);
     }
 
     public static AudioClip GetClip( string Path )
     {
-        AudioClip Clip = GetResource<AudioClip>(Path, LoadedClips);
-
-        return Clip;
+        return GetResource<AudioClip>(Path, LoadedClips);
     }
 
     public static BattleObject GetBattleObjectPrefab(string Path)
     {
-        BattleObject Prefab = GetResource<BattleObject>(Path, LoadedEnemies);
-        return Prefab;
+        return GetResource<BattleObject>(Path, LoadedEnemies);
     }
 
     public static GameObject GetPrefab(string Path)
     {
-        GameObject Prefab = GetResource<GameObject>(Path, LoadedGameObjects);
-        return Prefab;
+        return GetResource<GameObject>(Path, LoadedGameObjects);
     }
     
     public static Sprite GetSprite( string Path )
     {
-        Sprite sprite = GetResource<Sprite>(Path, LoadedSingleSprites);
-
-        return sprite;
+        return GetResource<Sprite>(Path, LoadedSingleSprites);
     }
 
     private static T[] GetResources<T>( string Path, Dictionary<string, T[]> Lookup) where T : Object
@@ -94,8 +86,7 @@ public static class GameResources
 
     public static GameObject Instantiate(Object Object, Transform Parent = null)
     {
-        GameObject game = Instantiate(Object, Vector3.zero, Quaternion.identity, Parent);
-        return game;
+        return Instantiate(Object, Vector3.zero, Quaternion.identity, Parent);
     }
 
     public static GameObject Instantiate(Object Object, Vector3 Position, Quaternion Rotation, Transform Parent = null)
@@ -110,20 +101,17 @@ public static class GameResources
 
     public static Object InstantiateRaw( Object Object, Vector3 Position, Quaternion Rotation )
     {
-        Object go = Object.Instantiate( Object, Position, Rotation );
-        return go;
+        return Object.Instantiate( Object, Position, Rotation );
     }
 
     public static Object InstantiateRaw( Object Object )
     {
-        Object go = Object.Instantiate( Object );
-        return go;
+        return Object.Instantiate( Object );
     }
 
     public static T[] LoadAll<T>(string Path) where T : Object
     {
-        T[] go = Resources.LoadAll<T>(Path);
-        return go;
+        return Resources.LoadAll<T>(Path);
     }
 
     public static void Destroy(Object obj)
@@ -135,8 +123,7 @@ public static class GameResources
     {
         // Loads on every call and never uses the caches above.
         T Obj = Resources.Load<T>(Path);
-        T Clone = InstantiateRaw(Obj, Vector3.zero, Quaternion.identity) as T;
-        return Clone;
+        return InstantiateRaw(Obj, Vector3.zero, Quaternion.identity) as T;
     }
     
 }

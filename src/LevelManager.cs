@@ -203,7 +203,7 @@ public class LevelManager : MonoBehaviour
 
 								if (canSpawn)
 								{
-									EventItem item = Instantiate(Resources.Load<EventItem>("Prefabs/" + eventDef.prefab), new Vector3(0f, 10f, 0f), Quaternion.identity) as EventItem;
+									EventItem item = Instantiate(Resources.Load<EventItem>("Prefabs/" + eventDef.prefab), new Vector3(0f, 10f, 0f), Quaternion.identity);
 									item.eventId = eventDef.id;
 									item.gameObject.AddComponent<StayOnGround>();
 								}
@@ -276,7 +276,7 @@ public class LevelManager : MonoBehaviour
 			Game.PlayerM.useRelativeSpeed = true;
 		}
 
-		int lastLevelId = this.curLevelDef != null ? (int)this.curLevelDef.id : 0;
+		int lastLevelId = this.curLevelDef != null ? this.curLevelDef.id : 0;
 
 		if (increment)
 		{
@@ -569,7 +569,7 @@ public class LevelManager : MonoBehaviour
 			
 			// Each completed loop adds extra enemies per batch. Example: 2 loops with a multiplier
 			// of 1.5 gives RoundToInt(3.0), so 3 more.
-			int addCount = this.completionLoops > 0 ? (int)Mathf.RoundToInt(this.completionLoops * this.gameMode.loopSpawnMultiplier) : 0;
+			int addCount = this.completionLoops > 0 ? Mathf.RoundToInt(this.completionLoops * this.gameMode.loopSpawnMultiplier) : 0;
 			// The integer Random.Range excludes its upper bound. Counts of [2, 5] therefore give 2
 			// to 4 enemies.
 			int randomCount = UnityEngine.Random.Range(this.curWaveDef.spawnCounts[0] + addCount, this.curWaveDef.spawnCounts[1] + addCount);
@@ -875,8 +875,7 @@ public class LevelManager : MonoBehaviour
 	{
 		// Progress counts the current area as reached. Example: index 2 of 5 areas gives 3/5 =
 		// 0.6.
-		float progress = Mathf.Min((float)(this.curLevelIndex + 1) / (float)gameMode.levelIds.Length, 1f);
-		return progress;
+		return Mathf.Min((float)(this.curLevelIndex + 1) / (float)gameMode.levelIds.Length, 1f);
 	}
 
 	public void EndBossSequence(BattleObjectDef spawnItem)

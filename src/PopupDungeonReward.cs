@@ -57,8 +57,7 @@ public class PopupDungeonReward : MonoBehaviour {
 		labelAttributes = new UILabel[kNumItemStats];
 		for (int i = 0; i < kNumItemStats; i++) {
 			Transform item = parentAttribs.FindChild("attrib" + i);
-			UILabel label = item.GetComponentInChild<UILabel>("labelAttribute");
-			labelAttributes[i] = label;
+			labelAttributes[i] = item.GetComponentInChild<UILabel>("labelAttribute");
 		}
 	}
 	

@@ -171,8 +171,7 @@ public class SoundManager
 			{
 				while (soundRequests.Count != 0)
 				{
-					SoundRequest req = soundRequests.Dequeue();
-					ProcessSoundRequest(req);
+					ProcessSoundRequest(soundRequests.Dequeue());
 				}
 			}
 		}
@@ -197,8 +196,7 @@ public class SoundManager
 	/// </summary>
 	private AudioSource NewSource()
 	{
-		var source = SourcesGameObject.AddComponent<AudioSource>();
-		return source;
+		return SourcesGameObject.AddComponent<AudioSource>();
 	}
 
 	// processes a valid sound event request
@@ -248,8 +246,7 @@ public class SoundManager
 		// Requests past numMaxRequests pending are dropped, not delayed.
 		if (soundRequests.Count < numMaxRequests)
 		{
-			SoundRequest soundRequest = new SoundRequest(sound, volume, pitch);
-			soundRequests.Enqueue(soundRequest);
+			soundRequests.Enqueue(new SoundRequest(sound, volume, pitch));
 		}
 	}
 

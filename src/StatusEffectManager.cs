@@ -172,8 +172,7 @@ public class StatusEffectManager
         else
         {
             // remove the effect
-            List<StatusEffectDef> effs = Game.PlayerM.curStatusEffects;
-            StatusEffectDef effect = effs[index];
+            StatusEffectDef effect = Game.PlayerM.curStatusEffects[index];
 
             // apply all adjustments for attribs that are affected
             for (int j = 0; j < effect.attribs.Length; j++)

@@ -140,8 +140,7 @@ public static class TinyGPS
         }
         else
         {
-            string Error = "[GOOGLE] Error reading game. Status: " + Status;
-            Debug.LogError(Error);
+            Debug.LogError("[GOOGLE] Error reading game. Status: " + Status);
             OnLoadDataFail(Status);
         }
     }
