@@ -399,11 +399,11 @@ public class BattleObject : MonoBehaviour
 					}
 
 					if(definition.IsBoss())
-						Game.PlayerM.CurPlayer.statsOverall[11]++;
+						Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.BossKills]++;
 					else if(definition.GetSpawnType()== E.SpawnTypes.Enemy)
-						Game.PlayerM.CurPlayer.statsOverall[10]++;
+						Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.MonsterKills]++;
 
-					Game.QuestM.UpdateQuestProgress(1, 1);
+					Game.QuestM.UpdateQuestProgress(1, (int)E.QuestType.EnemyKill);
 
 					if(definition.GetSpawnType()== E.SpawnTypes.Enemy)
 						Game.PlayerM.ModifyCombo(false);

@@ -151,7 +151,7 @@ public class CmpCharacter : CmpActiveTab
         Game.SoundM.SetMusicTrackFaded(E.MusicList.Menu, 0.5f);
         // statsOverall[9] is used as an index into levelData, so it must be a whole number within
         // that array's range.
-        spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)Game.PlayerM.CurPlayer.statsOverall[9]].charScreenIconID.ToString();
+        spriteArea.spriteName = "charScreen_area" + Game.LevelM.levelData.levelData[(int)Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.FurthestLevel]].charScreenIconID.ToString();
 
         CheckTips();
         Game.CheckKeyItems();
@@ -226,11 +226,11 @@ public class CmpCharacter : CmpActiveTab
         float damagePerSecond = Game.PlayerM.GetAttribValue(E.Attribs.Damage, true, false) / (Game.PlayerM.GetAttribValue(E.Attribs.AtkRate, true, false) / 1f);
         // attributeData indices are table positions that must stay aligned with the E.Attribs
         // shown beside them; displayClamp[0] and [1] are the min and max shown.
-        AttributeDef atrib = Game.Data.attributes.attributeData[8];
+        AttributeDef atrib = Game.Data.attributes.attributeData[(int)E.Attribs.Defense];
         string text = string.Empty;
         text += Mathf.RoundToInt(damagePerSecond).ToString() + "\n";
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.Defense, Game.PlayerM.GetAttribValue(E.Attribs.Defense, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
-        atrib = Game.Data.attributes.attributeData[5];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.MoveSpeedMax];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.MoveSpeedMax, Game.PlayerM.GetAttribValue(E.Attribs.MoveSpeedMax, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
         // Passing -9999f leaves GetAttribDisplayValue to find the value itself; the result is
         // floored at 0 rather than clamped.
@@ -240,22 +240,22 @@ public class CmpCharacter : CmpActiveTab
 
         // NGUI colour tag; it is never closed, so every line of the second column is green.
         text = "[4CFF4C]";
-        atrib = Game.Data.attributes.attributeData[2];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.AtkRate];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.AtkRate, Game.PlayerM.GetAttribValue(E.Attribs.AtkRate, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
-        atrib = Game.Data.attributes.attributeData[4];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.Range];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.Range, Game.PlayerM.GetAttribValue(E.Attribs.Range, true, false), false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
-        atrib = Game.Data.attributes.attributeData[10];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.CritChance];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.CritChance, -9999f, false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
-        atrib = Game.Data.attributes.attributeData[9];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.Dodge];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.Dodge, -9999f, false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString() + "\n";
-        atrib = Game.Data.attributes.attributeData[44];
+        atrib = Game.Data.attributes.attributeData[(int)E.Attribs.ResistAilment];
         text += Mathf.Clamp(Mathf.Abs(Game.UI.GetAttribDisplayValue(E.Attribs.ResistAilment, -9999f, false, null)), atrib.displayClamp[0], atrib.displayClamp[1]).ToString();
         labelStatValuesTwo.text = text.ToLower();
 
-        spriteLoop.gameObject.SetActive(Game.PlayerM.CurPlayer.statsOverall[15] > 0f);
+        spriteLoop.gameObject.SetActive(Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.MaxLoops] > 0f);
         // Clamps the shown loop sprite to loop1..loop4; the sprite is hidden entirely when the
         // stat is 0 or less.
-        spriteLoop.spriteName = "loop" + Mathf.Clamp(Game.PlayerM.CurPlayer.statsOverall[15], 1f, 4f).ToString();
+        spriteLoop.spriteName = "loop" + Mathf.Clamp(Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.MaxLoops], 1f, 4f).ToString();
 
         spriteDoubleXP.color = (SaveDataManager.Settings.purchaseDoubleXP ? Color.white : new Color(0.25f, 0.25f, 0.25f));
 

@@ -52,7 +52,7 @@ public class CmpHeader : MonoBehaviour
         labelEpicCoins.text = Game.PlayerM.CurPlayer.CurrencyEpicCoins.ToString();
         // Coins are highlighted when they cover key item 0's value, which reads as an affordable
         // purchase.
-        labelEpicCoins.color = Game.PlayerM.CurPlayer.CurrencyEpicCoins >= Game.KeyItemM.GetKeyItemValue(0, false) ? Utils.HexToColor(GameDetails.UIColors[5]) : Color.white;
+        labelEpicCoins.color = Game.PlayerM.CurPlayer.CurrencyEpicCoins >= Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity, false) ? Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Purple]) : Color.white;
         // Hidden at zero coins.
         containerEpicCoins.gameObject.SetActive( Game.PlayerM.CurPlayer.CurrencyEpicCoins > 0 );
     }

@@ -698,7 +698,7 @@ public class DailyDungeonDef
         wave.SetSpawnControl(8, 100, .25f, 2);
         wave.spawnIDS = new int[] { -1 };
         //53 is the item pouch
-        wave.staticIDS = new int[] { -1, 53 };
+        wave.staticIDS = new int[] { -1, (int)E.Misc.ItemPouch };
         wave.staticSpawnDetails = new float[] { 4, 2, 1 };
         wave.staticChances = new int[] { 1, 1 };
         return wave;
@@ -708,7 +708,7 @@ public class DailyDungeonDef
         WaveDef wave = new WaveDef();
         wave.SetSpawnControl(8, 100, .25f, 2);
         wave.spawnIDS = new int[] { -1 };
-        wave.staticIDS = new int[] { -1, 35 };
+        wave.staticIDS = new int[] { -1, (int)E.Misc.BronzeChest };
         wave.staticSpawnDetails = new float[] { 1, 0, 1 };
         wave.staticChances = new int[] { 2, 1 };
         return wave;
@@ -839,19 +839,19 @@ public class DailyDungeonDef
         WaveStatEditor weDef = waveEdit.waveStats[waveEdit.waveStats.Count - 1];
         if (weDef.type == E.WaveType.Boss)
         {
-            switch ((int)weDef.bossType)
+            switch (weDef.bossType)
             {
-                case 20:
+                case E.Boss.GoblinKing:
                     return "icon_bossOgre";
-                case 21:
+                case E.Boss.MoBat:
                     return "icon_bossBat";
-                case 22:
+                case E.Boss.OozeQueen:
                     return "icon_bossOoze";
-                case 23:
+                case E.Boss.SwampMonster:
                     return "icon_bossSwamp";
-                case 24:
+                case E.Boss.DemonKnight:
                     return "icon_bossKnight";
-                case 25:
+                case E.Boss.Lich:
                     return "icon_bossLich";
                 default:
                     break;
@@ -1036,7 +1036,7 @@ public class DailyDungeonDef
     private void SpawnPrizeChest(int prizeId, bool isFinalPrize)
     {
         //Spawn prize chest
-        int staticId = isFinalPrize ? 38 : 36;
+        int staticId = isFinalPrize ? (int)E.Misc.EpicChest : (int)E.Misc.SilverChest;
 
         var pos = new Vector3(0, 15, 0);
         GameObject prizeChestGO = Game.LevelM.SpawnStatic(new int[] { staticId }, new int[] { 1 }, new Vector3());

@@ -43,13 +43,13 @@ public class GearData
 		gearData[4] = new GearDef(4, E.GearTypes.Weapon, "Oak Staff", "Strikes with magic.", 1200, 0, 4,
 								new E.Attribs[] {E.Attribs.Damage, E.Attribs.AtkRate, E.Attribs.Range, E.Attribs.Int}, new float[] {8, 1.1f, 4f, 5});
 		gearData[4].subType = E.GearSubType.Staff;
-		gearData[4].damageType = 2;
+		gearData[4].damageType = (int)E.DamageType.Magic;
 		gearData[4].specialAttribs = new E.Attribs[] {E.Attribs.Int};
 		gearData[4].weaponHitSound = E.SoundList.MagicDamage;
 		// Each hit has a 20% chance to freeze (creature effect 0).
 		gearData[5] = new GearDef(5, E.GearTypes.Weapon, "Frost Wand", "Its hits may freeze foes.", 2500, 0, 7, weapon, new float[] {10, 0.9f, 4.5f});
 		gearData[5].subType = E.GearSubType.Wand;
-		gearData[5].damageType = 2;
+		gearData[5].damageType = (int)E.DamageType.Magic;
 		gearData[5].statusEffects = new int[] {0};
 		gearData[5].statusEffectChances = new int[] {20};
 		gearData[5].weaponHitSound = E.SoundList.MagicDamage;
@@ -120,7 +120,7 @@ public class GearData
 		gearData[126] = Legendary(E.SpecialItems.StaffOfWither, E.GearTypes.Weapon, "Staff of Wither", "All it touches withers.", weapon, new float[] {16, 1f, 4.5f},
 								 new E.Attribs[] {E.Attribs.Int, E.Attribs.StaffBonusDamage, E.Attribs.AutoAttackPoison}, new float[] {20, 0.3f, 10});
 		gearData[126].subType = E.GearSubType.Staff;
-		gearData[126].damageType = 2;
+		gearData[126].damageType = (int)E.DamageType.Magic;
 		gearData[126].weaponHitSound = E.SoundList.MagicDamage;
 		gearData[127] = Legendary(E.SpecialItems.BladeOfSagas, E.GearTypes.Weapon, "Blade of Sagas", "Every hero has carried it.", weapon, new float[] {26, 0.85f, 4.2f},
 								 new E.Attribs[] {E.Attribs.SwordBonusDamage, E.Attribs.VsBoss, E.Attribs.CritChance}, new float[] {0.3f, 0.5f, 10});
@@ -131,7 +131,7 @@ public class GearData
 		gearData[129] = Legendary(E.SpecialItems.ReckoningWand, E.GearTypes.Weapon, "Reckoning Wand", "Calls down the storm.", weapon, new float[] {15, 0.9f, 5f},
 								 new E.Attribs[] {E.Attribs.Int, E.Attribs.LightningDamage, E.Attribs.AutoAttackLightning}, new float[] {20, 0.5f, 10});
 		gearData[129].subType = E.GearSubType.Wand;
-		gearData[129].damageType = 2;
+		gearData[129].damageType = (int)E.DamageType.Magic;
 		gearData[129].weaponHitSound = E.SoundList.MagicDamage;
 
 		for (int i = 0; i < gearData.Length; i++)

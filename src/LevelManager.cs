@@ -282,7 +282,7 @@ public class LevelManager : MonoBehaviour
 		{
 			// For game type 0, the first pass wraps back to index 0 after index 4, without
 			// checking the length of activeLevels. The loop counter is raised here too.
-			if (this.gameMode.gameType == 0 && this.completionLoops == 0 && this.curLevelIndex == 4)
+			if (this.gameMode.gameType == E.GameModes.Endless && this.completionLoops == 0 && this.curLevelIndex == 4)
 			{
 				this.curLevelIndex = 0;
 				this.completionLoops++;
@@ -327,13 +327,13 @@ public class LevelManager : MonoBehaviour
 							this.curLevelIndex = 0;
 							this.completionLoops++;
 
-							if (this.gameMode.gameType == 0)
+							if (this.gameMode.gameType == E.GameModes.Endless)
 							{
 								// statsOverall[15] keeps the highest loop count reached. It is
 								// only ever raised.
-								if (this.completionLoops > Game.PlayerM.CurPlayer.statsOverall[15])
+								if (this.completionLoops > Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.MaxLoops])
 								{
-									Game.PlayerM.CurPlayer.statsOverall[15] = this.completionLoops;
+									Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.MaxLoops] = this.completionLoops;
 								}
 							}
 						}
@@ -446,7 +446,7 @@ public class LevelManager : MonoBehaviour
 		{
 			Game.UI.hud.SetEndLevelIcon("icon_skull");
 		}
-		else if (gameMode.gameType == 0 || gameMode.gameType == E.GameModes.Hero || (Game.ActiveMapNode != null && Game.ActiveMapNode.spriteName == "nodeBoss"))
+		else if (gameMode.gameType == E.GameModes.Endless || gameMode.gameType == E.GameModes.Hero || (Game.ActiveMapNode != null && Game.ActiveMapNode.spriteName == "nodeBoss"))
 		{
 			Game.UI.hud.SetEndLevelIcon("icon_skull");
 		}
@@ -455,13 +455,13 @@ public class LevelManager : MonoBehaviour
 			Game.UI.hud.SetEndLevelIcon("icon_levelFlag");
 		}
 
-		if (gameMode.gameType == 0 && gameMode.levelIds.Length > 3)
+		if (gameMode.gameType == E.GameModes.Endless && gameMode.levelIds.Length > 3)
 		{
 			// statsOverall[9] keeps the highest level id reached, and only in modes with more than
 			// three levels.
-			if (gameMode.levelIds[curLevelIndex] > Game.PlayerM.CurPlayer.statsOverall[9])
+			if (gameMode.levelIds[curLevelIndex] > Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.FurthestLevel])
 			{
-				Game.PlayerM.CurPlayer.statsOverall[9] = gameMode.levelIds[curLevelIndex];
+				Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.FurthestLevel] = gameMode.levelIds[curLevelIndex];
 			}
 		}
 
@@ -738,7 +738,7 @@ public class LevelManager : MonoBehaviour
 
 	public void CreateBestFlag()
 	{
-		bool validMode = this.gameMode.gameType == 0 || this.gameMode.gameType == E.GameModes.Hero;
+		bool validMode = this.gameMode.gameType == E.GameModes.Endless || this.gameMode.gameType == E.GameModes.Hero;
 		// The best-distance marker is created at most once per run, because createdFlag is reset
 		// only in Init. Later calls reuse the instance by reactivating it.
 		if (!this.createdFlag && validMode)
@@ -794,7 +794,7 @@ public class LevelManager : MonoBehaviour
 
 	public bool GetWillBeLoop()
 	{
-		if (this.gameMode.gameType == 0)
+		if (this.gameMode.gameType == E.GameModes.Endless)
 		{
 			// For game type 0, the wrap happens at index 4 on the first pass and at index 5 on
 			// later passes.
@@ -1014,7 +1014,7 @@ public class LevelManager : MonoBehaviour
 	{
 		this.activeState = E.LevelState.Inactive;
 		this.killedBoss = true;
-		Game.PlayerM.CurPlayer.statsOverall[13]++;
+		Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.AreasCompleted]++;
 		Game.SoundM.SetMusicTrack(E.MusicList.Victory);
 		if (def != null)
 		{
@@ -1100,7 +1100,7 @@ public class LevelManager : MonoBehaviour
 
 		yield return new WaitForSeconds(0.5f);
 
-		Game.PlayerM.CurPlayer.statsOverall[13]++;
+		Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.AreasCompleted]++;
 		Game.SoundM.SetMusicTrack(E.MusicList.Victory);
 
 		Game.PlayerM.Controller.AnimCheer();
@@ -1138,7 +1138,7 @@ public class LevelManager : MonoBehaviour
 			Game.KillAllEnemies(true);
 			Game.UI.hud.ShowAreaComplete();
 
-			Game.PlayerM.CurPlayer.statsOverall[13]++;
+			Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.AreasCompleted]++;
 			Game.SoundM.SetMusicTrack(E.MusicList.Victory);
 		}
 		else
@@ -1146,7 +1146,7 @@ public class LevelManager : MonoBehaviour
 			Game.KillAllEnemies(true);
 			Game.UI.hud.ShowAreaComplete();
 
-			Game.PlayerM.CurPlayer.statsOverall[13]++;
+			Game.PlayerM.CurPlayer.statsOverall[(int)E.StatsOverall.AreasCompleted]++;
 			Game.SoundM.SetMusicTrack(E.MusicList.Victory);
 
 			yield return new WaitForSeconds(0.5f);

@@ -56,7 +56,7 @@ public class ObjectLauncher : MonoBehaviour
 
     private void Explode()
     {
-        float damage = Game.UseItemM.GetItemById(useItemId).props[3];
+        float damage = Game.UseItemM.GetItemById(useItemId).props[(int)E.ItemProps.value];
         damage += damage * Game.PlayerM.GetAttribValue(isHoly ? E.Attribs.HolyDamage : E.Attribs.BombDamage);
 
         Explosion asset = Game.GetGeneric<Explosion>("Explosion", transform.position, Quaternion.identity);

@@ -30,12 +30,12 @@ public class PlayerAnimation : MonoBehaviour {
         {            
             // Gear slot 2 selects the sheet; the NoArmor rule uses the default sheet only while
             // the player is alive.
-            if (player.curGear[2] != null)
+            if (player.curGear[(int)E.GearTypes.Armor] != null)
             {
                 if( Game.GetRule(ModeRules.NoArmor) && Game.PlayerM.isAlive) {
                     subSprites = Resources.LoadAll<Sprite>("Sprites/player_default");
                 } else {
-                    subSprites = Resources.LoadAll<Sprite>("Sprites/player_gear" + player.curGear[2].id);
+                    subSprites = Resources.LoadAll<Sprite>("Sprites/player_gear" + player.curGear[(int)E.GearTypes.Armor].id);
                 }
             }
             else

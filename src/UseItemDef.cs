@@ -37,14 +37,14 @@ public class UseItemDef : BaseItemDef {
     float cooldown = 10,
     float value = 1,
     float duration = 0) {
-    props[0] = lootlevel;
-    props[1] = _cost;
+    props[(int)E.ItemProps.lootLevel] = lootlevel;
+    props[(int)E.ItemProps.cost] = _cost;
     // Cost is kept twice: as a float in props[1] and truncated to an int in the base cost, so 12.9
     // becomes 12 there.
     this.cost = (int)_cost;  
-    props[2] = cooldown;
-    props[3] = value;
-    props[4] = duration;
+    props[(int)E.ItemProps.cooldown] = cooldown;
+    props[(int)E.ItemProps.value] = value;
+    props[(int)E.ItemProps.duration] = duration;
   }
   //---------------------------------------------------------------------------
   public int GetQuantity() {

@@ -12,7 +12,7 @@ public class Weapon : MonoBehaviour
 	void Start()
 	{
 		SetSize(Game.PlayerM.GetAttribValue(E.Attribs.Range,true,false));
-		damageType = Game.PlayerM.CurPlayer.curGear[0].damageType;
+		damageType = Game.PlayerM.CurPlayer.curGear[(int)E.GearTypes.Weapon].damageType;
 	}
 
 	/// <summary>
@@ -47,7 +47,7 @@ public class Weapon : MonoBehaviour
 		float damage = Game.PlayerM.GetAttribValue(E.Attribs.Damage,true,false); //the players total damage with buffs
 		// Any active WeaponDamageMagic buff turns hits into damage type 2; otherwise the type of
 		// the first gear slot is used.
-		damageType = Game.PlayerM.GetAttribValue(E.Attribs.WeaponDamageMagic,true,false) > 0? 2: Game.PlayerM.CurPlayer.curGear[0].damageType;
+		damageType = Game.PlayerM.GetAttribValue(E.Attribs.WeaponDamageMagic,true,false) > 0? (int)E.DamageType.Magic: Game.PlayerM.CurPlayer.curGear[(int)E.GearTypes.Weapon].damageType;
 
 		//make sure we have a damage modifier cached
 		if(Game.PlayerM.damageModifier > float.Epsilon)
@@ -87,7 +87,7 @@ public class Weapon : MonoBehaviour
 		}
 
 		//play special weapon hit sound
-		Game.SoundM.Play2DSound(Game.GearM.GetEquippedGear()[0].weaponHitSound, 0.75f, 1);
+		Game.SoundM.Play2DSound(Game.GearM.GetEquippedGear()[(int)E.GearTypes.Weapon].weaponHitSound, 0.75f, 1);
 		return damage;
 	}
 }
