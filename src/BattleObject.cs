@@ -46,7 +46,7 @@ public class BattleObject : MonoBehaviour
 	public Vector3[] curMovePos;
 
 	[System.NonSerialized]
-	public bool isAlive;		// Has the enemy died already.
+	public bool isAlive;		// False once the object has died.
 	[System.NonSerialized]
 	public bool atPlayer;
 	[System.NonSerialized]

@@ -50,8 +50,7 @@ public class CmpHeader : MonoBehaviour
     {
         labelGold.text = Game.PlayerM.CurPlayer.CurrencyGold.ToString();
         labelEpicCoins.text = Game.PlayerM.CurPlayer.CurrencyEpicCoins.ToString();
-        // Coins are highlighted when they cover key item 0's value, which reads as an affordable
-        // purchase.
+        // Coins are highlighted when the epic wallet (key item 0) is full.
         labelEpicCoins.color = Game.PlayerM.CurPlayer.CurrencyEpicCoins >= Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity, false) ? Utils.HexToColor(GameDetails.UIColors[(int)E.UIColors.Purple]) : Color.white;
         // Hidden at zero coins.
         containerEpicCoins.gameObject.SetActive( Game.PlayerM.CurPlayer.CurrencyEpicCoins > 0 );

@@ -59,10 +59,10 @@ public class WaveStatEditor
 	public E.Enemies enemyType;
 	public E.StaticEnemies staticType;
     public E.Misc miscType;
-    public int minLevel = 1;    // old system, not used in new dungeon system
-    public int maxLevel = 1;    // old system not used in new dungeon system
-    public int spawnChance;     // Used by boss and misc types, not regular enemy spawns
-    public int spawnCount;      // Used by boss and misc types, not regular enemy spawns
+    public int minLevel = 1;
+    public int maxLevel = 1;
+    public int spawnChance;     // Read by EnemyWave as the entry's spawn weight (static entries too)
+    public int spawnCount;      // Read by EnemyWave as the entry's spawn count; 0 counts as 1
 
     public WaveStatEditor()
 	{

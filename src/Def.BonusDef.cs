@@ -9,8 +9,7 @@ public class BonusDef {
 	public bool enabled;
 	
 	
-	//attribs[0] is the type of attrib for this bonus
-	//attribs[1 - n] correspond to the values for each level of the bonus
+	//attribs lists the attributes; attribValues holds their per-level values
 	public E.Attribs[] attribs;
 	/// <summary>
 	/// Two-dimensional values, one row per attrib and one column per level; levels defaults to 4.
