@@ -363,8 +363,7 @@ public class DailyDungeonDef
     public float GetProgress()
     {
         // A targetDistance of 0 makes this float division give infinity or NaN rather than throw.
-        float progress = totalAccumulatedDist / targetDistance;
-        return progress;
+        return totalAccumulatedDist / targetDistance;
     }
 
     public bool IsActive { get { return Game.ActiveGameMode.gameType == E.GameModes.DailyDungeon; } }
@@ -396,7 +395,7 @@ public class DailyDungeonDef
         var loadName = @"DailyDungeonDefs/TestDungeon_" + _dungeonId;
         // The dungeon definition is stored as base64 text in a Resources asset named by the
         // dungeon id.
-        TextAsset asset = (TextAsset)Resources.Load<TextAsset>(loadName);
+        TextAsset asset = Resources.Load<TextAsset>(loadName);
         string data = asset.text;
 
         //deserializes base64 string to a dungeon def 
@@ -449,8 +448,7 @@ public class DailyDungeonDef
 
             //this controls how much stronger the enemies are
             //note: this seems like it's completely necessary.  otherwise this daily dungeon will spew levels of 200+ up from doing any repeated sets 
-            var strLev = def.enemyLevelModifier;
-            set.enemyLevelSetModifier = strLev;
+            set.enemyLevelSetModifier = def.enemyLevelModifier;
             set._GameModeDef.enemyLevelGrowth = 0;
             for (int y = 0; y < def.waveStats.Count; y++)
             {
@@ -461,20 +459,20 @@ public class DailyDungeonDef
                     //j is the actual wave/battle
                     set.waveDefs[y].Add(new WaveDef());
 
-                    var weddef = def.waveStats[y][j];
+                    var waveEditor = def.waveStats[y][j];
                     // Only the last stat entry of a wave decides its type, so reordering entries
                     // in the editor changes what the wave becomes.
-                    var waveEditDef = weddef.waveStats[weddef.waveStats.Count - 1];//get the last one.  Make sure the ui isn't dumb
+                    var waveEditDef = waveEditor.waveStats[waveEditor.waveStats.Count - 1];//get the last one.  Make sure the ui isn't dumb
                     switch (waveEditDef.type)
                     {
                         case E.WaveType.Boss:
                             set.waveDefs[y][j] = BossWave((int)waveEditDef.bossType);
                             break;
                         case E.WaveType.Enemy:
-                            set.waveDefs[y][j] = EnemyWave(weddef);
+                            set.waveDefs[y][j] = EnemyWave(waveEditor);
                             break;
                         case E.WaveType.Misc:
-                            set.waveDefs[y][j] = MiscWave(weddef);
+                            set.waveDefs[y][j] = MiscWave(waveEditor);
                             break;
                         case E.WaveType.None:
                             set.waveDefs[y][j] = EndWave();
@@ -487,14 +485,14 @@ public class DailyDungeonDef
                     set.waveDefs[y][j].id = j;
                     // There is one min/max level pair per stat entry, in the same order as
                     // waveStats.
-                    set.waveDefs[y][j].spawnMinLevel = new int[weddef.waveStats.Count];
-                    set.waveDefs[y][j].spawnMaxLevel = new int[weddef.waveStats.Count];
+                    set.waveDefs[y][j].spawnMinLevel = new int[waveEditor.waveStats.Count];
+                    set.waveDefs[y][j].spawnMaxLevel = new int[waveEditor.waveStats.Count];
 
                     //fills our level ranges for this wave
-                    for (int k = 0; k < weddef.waveStats.Count; k++)
+                    for (int k = 0; k < waveEditor.waveStats.Count; k++)
                     {
-                        var min = weddef.waveStats[k].minLevel;
-                        var max = weddef.waveStats[k].maxLevel;
+                        var min = waveEditor.waveStats[k].minLevel;
+                        var max = waveEditor.waveStats[k].maxLevel;
 
                         // Unset (zero) levels become 1, so no enemy spawns at level 0.
                         if (min == 0) min = 1;
@@ -529,8 +527,7 @@ public class DailyDungeonDef
 
                 //level info handled by editor def
                 levelDef.dailyDungeonLev = def.levelNumber[z];
-                string levelName = editor.name + " " + levelDef.dailyDungeonLev.ToString();
-                levelDef.name = levelName;
+                levelDef.name = editor.name + " " + levelDef.dailyDungeonLev.ToString();
                 levelDef.waveIDs = new int[def.waveStats[z].Count];
                 for (int x = 0; x < def.waveStats[z].Count; x++) levelDef.waveIDs[x] = x;
 
@@ -701,7 +698,7 @@ public class DailyDungeonDef
         wave.SetSpawnControl(8, 100, .25f, 2);
         wave.spawnIDS = new int[] { -1 };
         //53 is the item pouch
-        wave.staticIDS = new int[] { -1, 53 };
+        wave.staticIDS = new int[] { -1, (int)E.Misc.ItemPouch };
         wave.staticSpawnDetails = new float[] { 4, 2, 1 };
         wave.staticChances = new int[] { 1, 1 };
         return wave;
@@ -711,7 +708,7 @@ public class DailyDungeonDef
         WaveDef wave = new WaveDef();
         wave.SetSpawnControl(8, 100, .25f, 2);
         wave.spawnIDS = new int[] { -1 };
-        wave.staticIDS = new int[] { -1, 35 };
+        wave.staticIDS = new int[] { -1, (int)E.Misc.BronzeChest };
         wave.staticSpawnDetails = new float[] { 1, 0, 1 };
         wave.staticChances = new int[] { 2, 1 };
         return wave;
@@ -730,10 +727,9 @@ public class DailyDungeonDef
     public WaveDef BossWave(int bossNum)
     {
         WaveDef wave = new WaveDef();
-        int bossType = bossNum;
         wave.SetSpawnControl(20, 1, .25f, 2);
         //bosswave triggered in battlemanager BossLine
-        wave.spawnIDS = new int[] { bossType };
+        wave.spawnIDS = new int[] { bossNum };
         wave.spawnChances = new int[] { 1 };
         wave.spawnCounts = new int[] { 1, 1 };
         wave.isBossWaveDD = true;
@@ -843,19 +839,19 @@ public class DailyDungeonDef
         WaveStatEditor weDef = waveEdit.waveStats[waveEdit.waveStats.Count - 1];
         if (weDef.type == E.WaveType.Boss)
         {
-            switch ((int)weDef.bossType)
+            switch (weDef.bossType)
             {
-                case 20:
+                case E.Boss.GoblinKing:
                     return "icon_bossOgre";
-                case 21:
+                case E.Boss.MoBat:
                     return "icon_bossBat";
-                case 22:
+                case E.Boss.OozeQueen:
                     return "icon_bossOoze";
-                case 23:
+                case E.Boss.SwampMonster:
                     return "icon_bossSwamp";
-                case 24:
+                case E.Boss.DemonKnight:
                     return "icon_bossKnight";
-                case 25:
+                case E.Boss.Lich:
                     return "icon_bossLich";
                 default:
                     break;
@@ -1040,7 +1036,7 @@ public class DailyDungeonDef
     private void SpawnPrizeChest(int prizeId, bool isFinalPrize)
     {
         //Spawn prize chest
-        int staticId = isFinalPrize ? 38 : 36;
+        int staticId = isFinalPrize ? (int)E.Misc.EpicChest : (int)E.Misc.SilverChest;
 
         var pos = new Vector3(0, 15, 0);
         GameObject prizeChestGO = Game.LevelM.SpawnStatic(new int[] { staticId }, new int[] { 1 }, new Vector3());

@@ -171,8 +171,7 @@ public class SoundManager
 			{
 				while (soundRequests.Count != 0)
 				{
-					SoundRequest req = soundRequests.Dequeue();
-					ProcessSoundRequest(req);
+					ProcessSoundRequest(soundRequests.Dequeue());
 				}
 			}
 		}
@@ -197,8 +196,7 @@ public class SoundManager
 	/// </summary>
 	private AudioSource NewSource()
 	{
-		var source = SourcesGameObject.AddComponent<AudioSource>();
-		return source;
+		return SourcesGameObject.AddComponent<AudioSource>();
 	}
 
 	// processes a valid sound event request
@@ -248,8 +246,7 @@ public class SoundManager
 		// Requests past numMaxRequests pending are dropped, not delayed.
 		if (soundRequests.Count < numMaxRequests)
 		{
-			SoundRequest soundRequest = new SoundRequest(sound, volume, pitch);
-			soundRequests.Enqueue(soundRequest);
+			soundRequests.Enqueue(new SoundRequest(sound, volume, pitch));
 		}
 	}
 
@@ -273,14 +270,14 @@ public class SoundManager
 	/// <param name="musicTrack">track to begin playing</param>
 	public void SetMusicTrack(E.MusicList musicTrack)
 	{
-		int option = (int)musicTrack; // convert enum to integer
-		Assert.IsTrue(option >= 0 && option < Game.Data.music.musicData.Length);
-		MusicDef mData = Game.Data.music.musicData[option];
+		int trackIndex = (int)musicTrack; // convert enum to integer
+		Assert.IsTrue(trackIndex >= 0 && trackIndex < Game.Data.music.musicData.Length);
+		MusicDef mData = Game.Data.music.musicData[trackIndex];
 
-		if (currentTrackIndex != option)
+		if (currentTrackIndex != trackIndex)
 		{
-			currentTrackIndex = option;
-			musicSource.clip = musicTracks[option];
+			currentTrackIndex = trackIndex;
+			musicSource.clip = musicTracks[trackIndex];
 			musicSource.loop = mData.loop;
 			musicSource.Play();
 		}
