@@ -1,7 +1,8 @@
 // Stand-in for the Google Play Games plug-in (GooglePlayGames, GooglePlayGames.BasicApi): PlayGamesPlatform
-// and its client configuration. Activate makes it Social.Active. Nobody ever signs in to it: like the engine's
-// own NoAccountPlatform (ServicesSocial.cs), Authenticate, ReportScore and ReportProgress call back false and
-// no achievement loads; its saved-game client is not available (see SavedGame.cs).
+// and its client configuration. Activate makes it Social.Active. Nobody ever signs in to it: like
+// NoAccountPlatform (ServicesSocial.cs), which stands in for the engine's default (local) social platform
+// and never signs in, Authenticate, ReportScore and ReportProgress call back false and no achievement
+// loads; its saved-game client is not available (see SavedGame.cs).
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 using GooglePlayGames.BasicApi;
@@ -33,7 +34,8 @@ namespace GooglePlayGames.BasicApi
 
 namespace GooglePlayGames
 {
-    // Signs nobody in and reports nothing, as the engine's own platform that it extends.
+    // Signs nobody in and reports nothing, like the stand-in for the engine's default (local) social
+    // platform that it extends.
     public class PlayGamesPlatform : NoAccountPlatform
     {
         static PlayGamesPlatform instance;

@@ -30,8 +30,8 @@ namespace UnityEngine.SocialPlatforms
         void ShowLeaderboardUI();
     }
 
-    // The engine's own platform when no other is active (and the base of the Play Games one): there is no
-    // account to sign in with.
+    // Stands in for the engine's default (local) social platform, used when no other is active (and the
+    // base of the Play Games one); it never signs in: there is no account to sign in with.
     public class NoAccountPlatform : ISocialPlatform
     {
         class NoAccountUser : ILocalUser
