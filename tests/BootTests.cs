@@ -7,7 +7,7 @@ using static TestGame;
 
 public class BootTests
 {
-    // Job 1: Game.Awake builds the managers and the save data and counts the start; Game.Start starts
+    // Game.Awake builds the managers and the save data and counts the start; Game.Start starts
     // the services.
     [Fact]
     public void BootCreatesManagersSaveDataAndServices()

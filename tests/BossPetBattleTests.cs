@@ -18,7 +18,7 @@ public class BossPetBattleTests
         return Game.PetM.curPetGO.GetComponent<Pet>();
     }
 
-    // Job 41: the equipped fairy comes out with the player; once its trigger time has passed it
+    // The equipped fairy comes out with the player; once its trigger time has passed it
     // plays its action, whose animation event heals the player and gives the pet 1 xp.
     [Fact]
     public void PetActsOnItsTimerThroughItsAnimationEvent()
@@ -40,7 +40,7 @@ public class BossPetBattleTests
         Assert.Equal(1, Player.PetInfo.petXP[0]);
     }
 
-    // Job 41, the HUD: with the Cave of Trial key item the pet waits for the player; its button
+    // The HUD: with the Cave of Trial key item the pet waits for the player; its button
     // makes it act (twice with DoublePetAction), counts the action and starts the pet cooldown,
     // which holds the button.
     [Fact]
@@ -65,7 +65,7 @@ public class BossPetBattleTests
         Assert.Equal("Double Pet Action!", Text(Game.UI.hud, "labelEffect"));
     }
 
-    // Job 41, each pet's action (its animation event): the bear's smash (size value3) hurts; the
+    // Each pet's action (its animation event): the bear's smash (size value3) hurts; the
     // dragon breathes three burning fireballs; the ghost reaps a monster; the owl casts an owned
     // spell for free.
     [Fact]
@@ -102,7 +102,7 @@ public class BossPetBattleTests
         Assert.Equal(new[] { 0, 1, 1, 1, 1 }, Player.PetInfo.petXP.Take(5));
     }
 
-    // Job 27: at the end of the Dark Forest the bat boss comes (the player stops, the others go);
+    // At the end of the Dark Forest the bat boss comes (the player stops, the others go);
     // it flies in, says its line (the game waits for the dialog), moves in its pattern, then picks
     // its attacks; half its life gone starts its second phase; its bite (an animation event) hurts
     // and its spit flies at the player; beaten, it bursts, leaves, and the level ends.

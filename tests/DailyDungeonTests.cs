@@ -5,7 +5,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The daily dungeon (jobs 60-66). The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
+/// The daily dungeon. The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
 /// day: two level sets (set 0: two levels, rule NoBlock, a Dehydrate first level, a GoblinKing boss
 /// ending its second level; set 1: one level, rule EnvironDamageUp, Freeze), 300 m for gear 122.
 /// </summary>
@@ -61,7 +61,7 @@ public class DailyDungeonTests
         Step(60);
     }
 
-    // Job 60: the server's settings name today's dungeon; it is loaded from Resources. A new day resets
+    // The server's settings name today's dungeon; it is loaded from Resources. A new day resets
     // and saves every player's dungeon progress first; a dungeon that can't be loaded marks the
     // settings invalid; the debug reset loads the test dungeon.
     [Fact]
@@ -107,7 +107,7 @@ public class DailyDungeonTests
         Assert.Equal(122, Game.DailyDungeon.itemId);
     }
 
-    // Job 60: LoadAndInit turns the designer's def into waves, levels and rules.
+    // LoadAndInit turns the designer's def into waves, levels and rules.
     [Fact]
     public void LoadAndInitBuildsWavesLevelsAndRules()
     {
@@ -138,7 +138,7 @@ public class DailyDungeonTests
         Assert.False(Game.DailyDungeon.IsRuleInCurrentSet((int)ModeRules.EnvironDamageUp));
     }
 
-    // Job 61: the main popup shows the cooldown; skipping it costs 12 gold a second and starts the run.
+    // The main popup shows the cooldown; skipping it costs 12 gold a second and starts the run.
     [Fact]
     public void MainPopupShowsCooldownAndGoldSkipStartsTheRun()
     {
@@ -175,7 +175,7 @@ public class DailyDungeonTests
         Step(30);
     }
 
-    // Job 61: the map's dungeon node opens the popup; play with no cooldown goes through the climate
+    // The map's dungeon node opens the popup; play with no cooldown goes through the climate
     // warning of the first level; a finished dungeon locks play and hands out the gear if the player lacks it.
     [Fact]
     public void PlayWarnsOfTheClimateThenStartsAndFinishedDungeonIsLocked()
@@ -204,7 +204,7 @@ public class DailyDungeonTests
         Assert.Equal(1, Player.legendaryGearLevels[122]);
     }
 
-    // Job 62: in a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
+    // In a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
     // rolled, no distance counted), then the next set; after the last set the dungeon loops, harder.
     [Fact]
     public void SetLevelWalksLevelsThroughTheHubAndLoopsHarder()
@@ -247,7 +247,7 @@ public class DailyDungeonTests
         Assert.Equal(new[] { 1 }, s0.waveDefs[1][2].spawnMinLevel); // the boss wave stays
     }
 
-    // Job 63: a third and two thirds of the distance (4 m ahead) give a dungeon prize each, the whole
+    // A third and two thirds of the distance (4 m ahead) give a dungeon prize each, the whole
     // distance the legendary gear; progress is saved with each, and each 1000 m of a run.
     [Fact]
     public void MilestonesAwardPrizesThenTheLegendaryGear()
@@ -286,7 +286,7 @@ public class DailyDungeonTests
         Assert.Equal(1, Player.legendaryGearLevels[122]);
     }
 
-    // Job 63: the popup's item teases the gear; a prize chest the player touches shows its prize once,
+    // The popup's item teases the gear; a prize chest the player touches shows its prize once,
     // the final chest the gear just earned.
     [Fact]
     public void PrizeChestsShowTheRewardPopups()
@@ -322,7 +322,7 @@ public class DailyDungeonTests
         Assert.Equal("CLAIM", Label("container/buttonOkay/labelOkay").text);
     }
 
-    // Job 64: in the hub the shop (opened as DungeonShopTrigger opens it) sells one item, slot 0 used at
+    // In the hub the shop (opened as DungeonShopTrigger opens it) sells one item, slot 0 used at
     // once, and refills the missing HP for as many epic coins; a reopened shop stays sold.
     [Fact]
     public void HubShopSellsOneItemAndRefillsHP()
@@ -356,7 +356,7 @@ public class DailyDungeonTests
         Assert.False(Child("container/parentShop/buttonBuy").GetComponent<BoxCollider>().enabled);
     }
 
-    // Job 64: each of the four slots is rolled from its pool; a hot level adds item 62 to the
+    // Each of the four slots is rolled from its pool; a hot level adds item 62 to the
     // accessories; the first freeze hub offers only the sun stones 64 and 65, later ones add them.
     [Fact]
     public void ShopRollsEachSlotFromTheClimatesPools()
@@ -385,7 +385,7 @@ public class DailyDungeonTests
         rolls(new[] { 49, 50, 51 }, new[] { 58, 59, 60 });
     }
 
-    // Job 65: the HUD's mod button lists the dungeon's rules, the current set's in yellow; the set
+    // The HUD's mod button lists the dungeon's rules, the current set's in yellow; the set
     // description shows and closes on a press after 1.5 s; a run's end sets the cooldown to 4 s a metre.
     [Fact]
     public void ModButtonListsRulesAndRunEndSetsTheCooldown()
@@ -417,7 +417,7 @@ public class DailyDungeonTests
         Assert.Equal(-1, PM.specialItemId);
     }
 
-    // Job 66: the fountain rolls a prize of each tier and hands them out in a planned tier order,
+    // The fountain rolls a prize of each tier and hands them out in a planned tier order,
     // whichever chest is tapped: the first free, the next for GameDetails.firstChestCost epic coins.
     // The plan here: tier 1, then tier 2 (rolled as the Megalixir, 302, the last tier-2 prize).
     [Fact]

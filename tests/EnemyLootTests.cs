@@ -17,7 +17,7 @@ public class EnemyLootTests
         RunKit.Quiet();
     }
 
-    // Job 24: the distance run advances the spawn timers: a full wave moves to the next wave, and
+    // The distance run advances the spawn timers: a full wave moves to the next wave, and
     // the wave's enemies spawn when their rate comes due; SetLevel moves to the next area.
     [Fact]
     public void SpawnTimerAdvancesWavesAndLevels()
@@ -40,7 +40,7 @@ public class EnemyLootTests
         Assert.Equal(1, Object.FindObjectOfType<EventItem>().eventId); // the area's story item at 20 m
     }
 
-    // Job 24: endless areas wrap after area 4 on the first pass and after the last area later,
+    // Endless areas wrap after area 4 on the first pass and after the last area later,
     // counting loops (and the best loop count).
     [Fact]
     public void EndlessLevelsWrapAndCountLoops()
@@ -59,7 +59,7 @@ public class EnemyLootTests
         Assert.Equal(2, Player.statsOverall[15]);
     }
 
-    // Job 25: an enemy at the player slows the run and attacks: the first blow after a quarter of
+    // An enemy at the player slows the run and attacks: the first blow after a quarter of
     // its attack rate, through PlayerManager.TakeDamage, at its own level's damage (not that of a
     // higher one of its kind spawned after it); ReturnDamage strikes back.
     [Fact]
@@ -79,7 +79,7 @@ public class EnemyLootTests
         Assert.Equal(hp - 2, goblin.GetLife(), 3);
     }
 
-    // Job 26: a killing blow rewards the kill: xp, gold (banked on the UI tick), score, combo,
+    // A killing blow rewards the kill: xp, gold (banked on the UI tick), score, combo,
     // kill counts; the enemy goes back to its pool.
     [Fact]
     public void KillingAnEnemyRewardsThePlayer()
@@ -103,7 +103,7 @@ public class EnemyLootTests
         Assert.Equal(2, PM.gold);
     }
 
-    // Job 26: in hero mode a kill's coins fly as epic coins.
+    // In hero mode a kill's coins fly as epic coins.
     [Fact]
     public void HeroModeKillShowsEpicCoins()
     {
@@ -114,7 +114,7 @@ public class EnemyLootTests
         Assert.Equal(1, PM.enemyKills);
     }
 
-    // Job 26: hits queued in a frame are summed on the enemy's tick; the weakness bonus comes from
+    // Hits queued in a frame are summed on the enemy's tick; the weakness bonus comes from
     // the raw damage, resistance cuts magic; a hit while invincible is dropped; a dodged blow drops
     // only itself.
     [Fact]
@@ -151,7 +151,7 @@ public class EnemyLootTests
         Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);
     }
 
-    // Jobs 26, 28: a kill rolls the level's loot table (read from Resources/LootTable) and the drop
+    // A kill rolls the level's loot table (read from Resources/LootTable) and the drop
     // goes into the player's items.
     [Fact]
     public void KillRollsTheLevelLootTable()
@@ -169,7 +169,7 @@ public class EnemyLootTests
         Assert.Empty(Game.curLootDrops);
     }
 
-    // Job 28: a level table's rules filter it (NoStatic, OnlyEnviroIDs), a None roll drops nothing,
+    // A level table's rules filter it (NoStatic, OnlyEnviroIDs), a None roll drops nothing,
     // and an unknown table id drops nothing.
     [Fact]
     public void LootTableRulesAndRolls()

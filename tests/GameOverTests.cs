@@ -3,8 +3,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The end of a run (jobs 13, 14, 29, 30) and the climate of a run (31): a node's run started as its
-/// popup starts it.
+/// The end of a run and the climate of a run: a node's run started as its popup starts it.
 /// </summary>
 public class GameOverTests
 {
@@ -31,7 +30,7 @@ public class GameOverTests
         Step();
     }
 
-    // Jobs 29 and 13: clearing a battle node's only area ends the mode: the node is done, its
+    // Clearing a battle node's only area ends the mode: the node is done, its
     // finish prize is given and shown until a tap, then the victory summary opens.
     [Fact]
     public void ClearingLastAreaFinishesNodeWithPrize()
@@ -57,7 +56,7 @@ public class GameOverTests
         Assert.False(Game.playerActive);
     }
 
-    // Job 13: a master run raises the node one mastery step; the last step gives the mastered
+    // A master run raises the node one mastery step; the last step gives the mastered
     // prize and counts for the mastery achievement (goal 14). A plain finish later keeps the mastery.
     [Fact]
     public void MasterRunMastersNode()
@@ -77,7 +76,7 @@ public class GameOverTests
         Assert.Equal(6, Game.MapM.GetNodeStatus(2));
     }
 
-    // Job 29: an area that isn't the mode's last shows the area summary, and a tap after it plays
+    // An area that isn't the mode's last shows the area summary, and a tap after it plays
     // loads the next area.
     [Fact]
     public void AreaSummaryLeadsToNextArea()
@@ -98,7 +97,7 @@ public class GameOverTests
         Assert.False(PM.Controller.IsStopped);
     }
 
-    // Job 30: the hero falls; the run's distance sets the best score and the totals, its gold is
+    // The hero falls; the run's distance sets the best score and the totals, its gold is
     // banked, and the summary opens in stages up to its buttons.
     [Fact]
     public void DeathBanksRunAndShowsSummary()
@@ -130,7 +129,7 @@ public class GameOverTests
         Assert.Equal(1, buttons.alpha);
     }
 
-    // Job 14: a challenge run below the next node prize earns the consolation chest of its score's
+    // A challenge run below the next node prize earns the consolation chest of its score's
     // tier; taps open it and claim the prize, then the result popup offers a replay for tickets.
     [Fact]
     public void ChallengeOverGivesChestAndReplaysForTickets()
@@ -168,7 +167,7 @@ public class GameOverTests
         Assert.True(Game.playerActive);
     }
 
-    // Job 31: a freezing climate fills its meter on the HUD; when full the hero takes the damage
+    // A freezing climate fills its meter on the HUD; when full the hero takes the damage
     // and freezes. An environment event holds the level in its event state while it plays.
     [Fact]
     public void ClimateFreezesHeroAndEventsHoldLevel()

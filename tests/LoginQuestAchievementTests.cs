@@ -5,7 +5,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Daily login, quests, achievements, sign-in and the social links (jobs 55-59).
+/// Daily login, quests, achievements, sign-in and the social links.
 /// </summary>
 public class LoginQuestAchievementTests
 {
@@ -41,7 +41,7 @@ public class LoginQuestAchievementTests
         Player.LoginInfo.LoginStreak = streak;
     }
 
-    // Job 55: with the server's time known, a login 22-48 hours after the last one continues the streak
+    // With the server's time known, a login 22-48 hours after the last one continues the streak
     // and awards the cycle's prize (streak 3: the Elixir), saves, and shows the track, then the prize.
     [Fact]
     public void DailyLoginAwardsTheCyclesPrizeSavesAndShowsIt()
@@ -139,7 +139,7 @@ public class LoginQuestAchievementTests
         return quest.rewardType == (int)E.Currency.Epic ? Player.CurrencyEpicCoins : Player.CurrencyGold;
     }
 
-    // Job 56: a quest made for the player counts progress; the reward button opens the quest popup only
+    // A quest made for the player counts progress; the reward button opens the quest popup only
     // once it is complete; the popup shows the reward and pays it, and the next quest can be made.
     [Fact]
     public void CompletedQuestIsRewardedFromItsPopup()
@@ -209,7 +209,7 @@ public class LoginQuestAchievementTests
         Assert.Equal(50, quest.questProgress);
     }
 
-    // Job 57: progress toward a goal type pays each achievement once when it completes, shows the
+    // Progress toward a goal type pays each achievement once when it completes, shows the
     // unlocked banner and saves.
     [Fact]
     public void AchievementRewardsOnceShowsTheBannerAndSaves()
@@ -262,7 +262,7 @@ public class LoginQuestAchievementTests
         Assert.Equal(1, Game.KeyItemM.GetKeyItemLevel(13));
     }
 
-    // Job 58: Game.Start signs in; nobody is signed in, so a notice says so and no login is reported;
+    // Game.Start signs in; nobody is signed in, so a notice says so and no login is reported;
     // the leaderboard buttons can't show a board; at a run's end (SetBestScore) a new best is kept per
     // game mode.
     [Fact]
@@ -295,7 +295,7 @@ public class LoginQuestAchievementTests
         Assert.Equal(1234, Player.highScore);
     }
 
-    // Job 59: the share, rate, contact and more-games buttons open their links (logged by the engine
+    // The share, rate, contact and more-games buttons open their links (logged by the engine
     // stand-in); rating is saved, so the next press opens the like page and the flag is hidden; the
     // rating prompt's yes does the same.
     [Fact]

@@ -15,7 +15,7 @@ public class PetCharmTests
         return Find<CmpPets>("panelPlayer/containerMain/containerActive/cmpPets");
     }
 
-    // Job 38: the equip button buys an unowned pet with gold, then equips it, then unequips it; a pet
+    // The equip button buys an unowned pet with gold, then equips it, then unequips it; a pet
     // the player can't afford opens the not-enough-gold popup and stays unowned.
     [Fact]
     public void EquipPetButtonBuysEquipsAndUnequips()
@@ -42,7 +42,7 @@ public class PetCharmTests
         Assert.Equal("Need Gold", Title("Confirmation"));
     }
 
-    // Job 39: the upgrade button spends pet orbs for the next level once the pet has its xp; short of
+    // The upgrade button spends pet orbs for the next level once the pet has its xp; short of
     // orbs it opens the not-enough-orbs popup. Get-orbs opens the premium shop on its orbs tab.
     [Fact]
     public void UpgradePetSpendsOrbsAndGetOrbsOpensTheOrbShop()
@@ -67,7 +67,7 @@ public class PetCharmTests
         Assert.Equal("Orbs 'n Tickets", Text(Game.PopupM.GetActivePopup(), "labelSubtitle"));
     }
 
-    // Job 40: a charm icon opens the charm popup; buying takes the gold and turns the charm on, the
+    // A charm icon opens the charm popup; buying takes the gold and turns the charm on, the
     // toggle turns it off and on; only a charm that is on shortens the pet's time between actions
     // and adds to its values. Short of gold, or below the charm's pet level, nothing is bought.
     [Fact]

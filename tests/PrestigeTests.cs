@@ -14,7 +14,7 @@ public class PrestigeTests
         return Game.UI.panelPlayer.GetComponentInChildren<CmpPrestige>();
     }
 
-    // Job 49: from the legend level, the legend button opens the legend popup; its yes asks again,
+    // From the legend level, the legend button opens the legend popup; its yes asks again,
     // and the second yes makes the player the next Legend: the perk points (a tenth of the level)
     // are added and the character starts over, keeping key items, epic coins and perks; the
     // complete popup shows the new level. Below the legend level the button isn't shown.
@@ -64,7 +64,7 @@ public class PrestigeTests
         Assert.False(Active(tab, "containerLegend/buttonLegend"));
     }
 
-    // Job 50: the perk button buys the selected perk's next level with perk points; a perk cell
+    // The perk button buys the selected perk's next level with perk points; a perk cell
     // selects its perk; a perk above the legend level, a maxed perk or one the player can't pay
     // for gets no level.
     [Fact]

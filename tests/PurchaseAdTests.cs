@@ -7,7 +7,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Premium purchases and ads (jobs 51-54): the store stand-in declines every purchase, so only the
+/// Premium purchases and ads: the store stand-in declines every purchase, so only the
 /// purchase events these tests deliver themselves pay.
 /// </summary>
 public class PurchaseAdTests
@@ -39,7 +39,7 @@ public class PurchaseAdTests
         return shop.transform.Find("containerItems/panelGrid").GetComponentsInChildren<CmpPremiumShopItem>();
     }
 
-    // Job 51: the legend popup's buy button pings the server and asks the store for the doubler of the
+    // The legend popup's buy button pings the server and asks the store for the doubler of the
     // points won; the store declines (error popup, no points); the paid purchase the test delivers adds them.
     [Fact]
     public void PurchasePerksAsksTheStoreAndOnlyAPaidPurchaseAddsThePoints()
@@ -67,7 +67,7 @@ public class PurchaseAdTests
         Assert.Equal("You got 5!", Text(Game.PopupM.GetActivePopup(), "containerBG/labelDesc"));
     }
 
-    // Job 52: the shop button opens the premium shop on its tab: the server's tab ids become rows with
+    // The shop button opens the premium shop on its tab: the server's tab ids become rows with
     // the store's price, the amount and the currency icon; the tab's marker is on.
     [Fact]
     public void GoPremiumShopOpensTheTabOfTheServersShopItems()
@@ -129,7 +129,7 @@ public class PurchaseAdTests
         Assert.Equal("Orbs 'n Tickets", Text(Game.PopupM.GetActivePopup(), "labelSubtitle"));
     }
 
-    // Job 53: a shop row's buy button pings the server and asks the store for its bundle behind the
+    // A shop row's buy button pings the server and asks the store for its bundle behind the
     // click shield; the store declines (HandlePurchaseFailed: error popup, nothing given); the shield
     // lifts by itself after three seconds. Restore asks the store and says so.
     [Fact]
@@ -209,7 +209,7 @@ public class PurchaseAdTests
         Assert.Equal(0.99f + 0.99f + 0.99f + 1.99f + 2.99f + 3.99f + 4.99f, saved.IAPTotal, 3);
     }
 
-    // Job 54: the game over's watch-ad button asks for a video ad; none is ever ready, so its reward
+    // The game over's watch-ad button asks for a video ad; none is ever ready, so its reward
     // (an item and a popup) never comes and the button stays spent.
     [Fact]
     public void WatchAdForItemGivesNothingWhenNoAdIsReady()

@@ -44,7 +44,7 @@ public static class RunKit
 public class RunTests
 {
 
-    // Job 15: StartGame shows the HUD, sets up the level, spawns the player, uses the loadout
+    // StartGame shows the HUD, sets up the level, spawns the player, uses the loadout
     // (items, then a real cast of each spell), caches the attributes and starts the clock.
     [Fact]
     public void StartGameSpawnsPlayerAndUsesLoadout()
@@ -65,8 +65,8 @@ public class RunTests
         Assert.False(Game.Clock.isPaused);
     }
 
-    // Job 16: each frame ticks the clock, the player, the controller and the enemies; while paused
-    // only the clock runs. (Escape's quit confirmation needs a key the input stand-in never has.)
+    // Each frame ticks the clock, the player, the controller and the enemies; while paused
+    // only the clock runs.
     [Fact]
     public void GameLoopTicksThePlayerAndHoldsWhilePaused()
     {
@@ -85,7 +85,7 @@ public class RunTests
         Assert.True(Game.Clock.time > time);
     }
 
-    // Job 17: an endless run before the tutorial skips the level; at its spot the player gets the
+    // An endless run before the tutorial skips the level; at its spot the player gets the
     // instructions, which advance only on the current step's action and then start the level.
     [Fact]
     public void TutorialStepsThroughActionsThenStartsTheLevel()
@@ -110,7 +110,7 @@ public class RunTests
         Assert.Same(Game.LevelM.levelData.levelData[0], Game.LevelM.curLevelDef);
     }
 
-    // Job 18: the controller's speed is MoveSpeedMax - Slow - 1.85 per enemy at the player; the
+    // The controller's speed is MoveSpeedMax - Slow - 1.85 per enemy at the player; the
     // distance is the speed over distanceFactor; near the high score the flag and the cheer come.
     [Fact]
     public void DashSpeedRuleDistanceAndBestFlag()
@@ -136,10 +136,10 @@ public class RunTests
         Assert.Equal(PlayerState.Cheer, PM.Controller.CurrentState);
     }
 
-    // Job 19: a swing's hitbox hurts the enemy it touches (once a swing; damage applied on the enemy's tick), a
-    // charge attack at 1 is a quarter of ChargeDamage, the charge's area ticks ChargeAOE every 0.5 s,
-    // a hit taken while the shield is up is blocked and struck back with BlockDamage, and a swing's
-    // procs fire (NinjaStar throws a star).
+    // A swing's hitbox hurts the enemy it touches (once a swing; damage applied on the enemy's
+    // tick), a charge attack at 1 is a quarter of ChargeDamage, the charge's area ticks ChargeAOE
+    // every 0.5 s, a hit taken while the shield is up is blocked and struck back with BlockDamage,
+    // and a swing's procs fire (NinjaStar throws a star).
     [Fact]
     public void AttackChargeAndBlockHurtTheEnemy()
     {
@@ -189,7 +189,7 @@ public class RunTests
         Assert.Single(Game.Instance.transform.Find("ProjectilePool").GetComponentsInChildren<Projectile>(true), star => star.name == "NinjaStar"); // thrown, maybe spent on the ogre
     }
 
-    // Jobs 19, 20: a challenge mode's rules: no shield, and the player takes double damage.
+    // A challenge mode's rules: no shield, and the player takes double damage.
     [Fact]
     public void ChallengeRulesDoubleDamageAndNoBlock()
     {
@@ -203,7 +203,7 @@ public class RunTests
         Assert.Equal(stamina - 4, PM.stamina, 3);
     }
 
-    // Job 20: invincibility and dodging negate a hit, Special (and Field) damage goes straight
+    // Invincibility and dodging negate a hit, Special (and Field) damage goes straight
     // through, Defense takes at most 90% off.
     [Fact]
     public void TakeDamageNegationDirectDamageAndDefenceCap()
@@ -231,7 +231,7 @@ public class RunTests
         Assert.Equal(1, PM.hitByEnemyCount);
     }
 
-    // Job 20: a hit's ailments land on their chance (here certain) unless the ailment is resisted:
+    // A hit's ailments land on their chance (here certain) unless the ailment is resisted:
     // slow, poison, stun (a knock back at its start), mana burn, blind and goo.
     [Fact]
     public void TakeDamageAilmentsAndResist()
@@ -260,7 +260,7 @@ public class RunTests
         Assert.True(PM.goPlayer.transform.position.y > stunnedAt); // not knocked back again
     }
 
-    // Job 21: a pickup flies to the player and is collected; gold waits for the next UI tick.
+    // A pickup flies to the player and is collected; gold waits for the next UI tick.
     [Fact]
     public void PickupFliesToThePlayerAndIsCollected()
     {
@@ -279,7 +279,7 @@ public class RunTests
         Assert.Equal(7, PM.gold);
     }
 
-    // Job 22: XP raises as many levels as it covers (3 skill points each, leftover kept); level 2
+    // XP raises as many levels as it covers (3 skill points each, leftover kept); level 2
     // pauses for its tip; double XP doubles; nothing past the max level.
     [Fact]
     public void XPRaisesLevelsAndSkillPoints()
@@ -303,7 +303,7 @@ public class RunTests
         Assert.Equal(25, Player.xp);
     }
 
-    // Job 22: the level-up popup holds the clock while open; its skills button opens the skills
+    // The level-up popup holds the clock while open; its skills button opens the skills
     // popup, its close button resumes and closes.
     [Fact]
     public void LevelUpPopupPausesAndOpensSkills()
@@ -321,7 +321,7 @@ public class RunTests
         Assert.Null(Game.PopupM.GetActivePopup());
     }
 
-    // Job 23: a fatal hit slows the player to a stop, then (no revive) wipes and ends the run on the
+    // A fatal hit slows the player to a stop, then (no revive) wipes and ends the run on the
     // game over panel, banking the run's gold.
     [Fact]
     public void DeathWipesAndEndsTheRun()
@@ -338,7 +338,7 @@ public class RunTests
         Assert.Equal(12, Player.CurrencyGold);
     }
 
-    // Job 23: with a revive chance the fatal hit revives the player with ReviveStamina.
+    // With a revive chance the fatal hit revives the player with ReviveStamina.
     [Fact]
     public void ReviveRestoresThePlayer()
     {
@@ -352,7 +352,7 @@ public class RunTests
         Assert.Equal(8, PM.stamina, 3);
     }
 
-    // Job 23: the pause popup holds the clock until a tap; quitting from the HUD asks first, then
+    // The pause popup holds the clock until a tap; quitting from the HUD asks first, then
     // ends the run without a revive.
     [Fact]
     public void QuitEndsTheRunAndPauseHoldsTheClock()
@@ -375,7 +375,7 @@ public class RunTests
         Assert.Equal(UIManager.Panels.GameOver, Game.UI.curPanel);
     }
 
-    // Job 31: past an event distance of the meadow the next section is swapped for one of its event
+    // Past an event distance of the meadow the next section is swapped for one of its event
     // sections (birds or rabbits), whose event fires as it reaches the bottom of the screen. A new
     // area stops the events that run.
     [Fact]

@@ -3,7 +3,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// How the screens are joined through PopupManager, where no job test covers it.
+/// How the screens are joined through PopupManager, that the other tests don't cover.
 /// </summary>
 public class ScreenWiringTests
 {

@@ -6,13 +6,13 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The minigame, options, server settings, cloud saves and the debug cheats (jobs 67-71).
+/// The minigame, options, server settings, cloud saves and the debug cheats.
 /// </summary>
 public class ServerDebugTests
 {
-    // Job 67: the target range minigame, started from its map node: taps shoot arrows, a hit on the
+    // The target range minigame, started from its map node: taps shoot arrows, a hit on the
     // target scores; the round ends when the arrows are spent or the time runs out, with the
-    // challenge's result popups (job 14: a score below the first tier earns the lowest chest).
+    // challenge's result popups (a score below the first tier earns the lowest chest).
     [Fact]
     public void TargetRangeShootsScoresAndEnds()
     {
@@ -62,7 +62,7 @@ public class ServerDebugTests
         return Popups("Dialog");
     }
 
-    // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
+    // The option and story toggles flip the current player's flags; okay saves the settings
     // (volumes set through SetKey) and the player's flags, closes the popup and applies the debug
     // toggle to the HUD of a run. A dialog once seen shows again only with the story toggle on.
     [Fact]
@@ -109,7 +109,7 @@ public class ServerDebugTests
         return s;
     }
 
-    // Job 69: the server's settings show the news once per id, the update prompt and the sale; set
+    // The server's settings show the news once per id, the update prompt and the sale; set
     // the ad networks' order and the promo; and allocate today's dungeon. Without a server nothing
     // changes.
     [Fact]
@@ -146,7 +146,7 @@ public class ServerDebugTests
         Assert.Equal(0, SaveDataManager.Settings.lastNotificationId);
     }
 
-    // Job 70: no cloud here (a desktop player, nobody signed in): a cloud save saves locally, the
+    // No cloud here (a desktop player, nobody signed in): a cloud save saves locally, the
     // Play Games calls do nothing; cloud data handed to LoadDataFromCloud replaces the saves, and
     // cloud data that can't be read leaves them.
     [Fact]
@@ -174,7 +174,7 @@ public class ServerDebugTests
         Assert.Equal(4, StartSaveTests.Saved(0).level);
     }
 
-    // Job 71: outside a debug build the cheats popup closes itself, the prestige tab's test buttons
+    // Outside a debug build the cheats popup closes itself, the prestige tab's test buttons
     // and ClearAllKeys do nothing; in a debug build they change the currencies, xp, unlocks, legend
     // and perk points, and clear the saves. The debug buttons reset pets and key items.
     [Fact]
@@ -227,7 +227,7 @@ public class ServerDebugTests
         Assert.Equal(1, Player.level);
     }
 
-    // Job 71: the level's debug damage hits every enemy only in a debug build.
+    // The level's debug damage hits every enemy only in a debug build.
     [Fact]
     public void DebugDamageAllOnlyInDebugBuilds()
     {

@@ -19,7 +19,7 @@ public class ShopItemTests
 
     // ---- Use items (HUD) ----
 
-    // Job 36: the item button uses the slot's item (one taken from the stock, its effect, the use
+    // The item button uses the slot's item (one taken from the stock, its effect, the use
     // counted) and starts the slot's cooldown, during which it does nothing; the special item
     // button uses the dungeon item without touching the stock and starts its own cooldown.
     [Fact]
@@ -51,7 +51,7 @@ public class ShopItemTests
         Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.ItemsUsed]);
     }
 
-    // Job 37: an item found or won is added free; a bought one is charged in its currency.
+    // An item found or won is added free; a bought one is charged in its currency.
     [Fact]
     public void BoughtItemAddsOneAndChargesOnlyPurchases()
     {
@@ -94,7 +94,7 @@ public class ShopItemTests
         shop.gridIcons.First(icon => icon.GetComponent<CmpShopGearIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectGear>().OnClick();
     }
 
-    // Job 42: each tab lists its gear (type and currency, by required level), opening on the gear
+    // Each tab lists its gear (type and currency, by required level), opening on the gear
     // worn; a cell shows its gear; the epic tab's first visit shows its tip and counts for the
     // achievement; the legendary tab lists the dungeon gear, not buyable.
     [Fact]
@@ -129,7 +129,7 @@ public class ShopItemTests
         Assert.False(Active(shop, "containerInfo/cmpShopGearInfo/buttonBuy"));
     }
 
-    // Job 43: buying takes the gold, owns the gear and wears it in its slot; the same button then
+    // Buying takes the gold, owns the gear and wears it in its slot; the same button then
     // unequips and equips it; short of gold nothing is bought; closing caches the attributes.
     [Fact]
     public void BuyGearButtonBuysEquipsUnequipsAndCloseCachesAttributes()
@@ -207,7 +207,7 @@ public class ShopItemTests
         shop.gridIcons.First(icon => icon.GetComponent<CmpShopSpellIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectSpell>().OnClick();
     }
 
-    // Job 44: each buy charges the next level's cost and raises the level; the first level goes to
+    // Each buy charges the next level's cost and raises the level; the first level goes to
     // a free spell slot (the weapon gives one); short of gold nothing is bought.
     [Fact]
     public void BuySpellButtonChargesEachLevelAndEquipsTheFirst()
@@ -231,7 +231,7 @@ public class ShopItemTests
         Assert.Equal("Need Gold", Title("Confirmation"));
     }
 
-    // Job 45: a slot holding the selected spell unequips it, an empty or other slot equips it; an
+    // A slot holding the selected spell unequips it, an empty or other slot equips it; an
     // unlearned spell asks to be bought, and yes buys it.
     [Fact]
     public void EquipSpellSlotsEquipUnequipAndOfferToBuy()
@@ -273,7 +273,7 @@ public class ShopItemTests
         return Open<PopupSkills>(E.PopupList.Skills);
     }
 
-    // Job 46: a point raises the selected skill; with none left the player is told. Respec costs
+    // A point raises the selected skill; with none left the player is told. Respec costs
     // the spent points times GameDetails.respecCost: yes takes the gold, refunds every point and
     // clears spell and item slots 1 and 2.
     [Fact]
@@ -328,7 +328,7 @@ public class ShopItemTests
 
     // ---- Key items ----
 
-    // Job 47: an upgrade charges the next level's cost and raises the level, short of gold nothing
+    // An upgrade charges the next level's cost and raises the level, short of gold nothing
     // changes; the toggle turns a key item off and on (its bonus counts only while on);
     // Game.CheckKeyItems grants the key items earned (first epic coin, legend level) with their tip.
     [Fact]
@@ -375,7 +375,7 @@ public class ShopItemTests
 
     // ---- Attributes ----
 
-    // Job 48: an attribute is the base plus gear, skills, key items that are on, perks, the legend
+    // An attribute is the base plus gear, skills, key items that are on, perks, the legend
     // bonuses, the bonus tiers and the equipped pet; CacheStaticAttribs keeps the totals.
     [Fact]
     public void AttributeAddsEverySourceAndIsCached()

@@ -32,7 +32,7 @@ public static class BattleKit
 public class SpellEffectTests
 {
 
-    // Job 32: the HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
+    // The HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
     // the loadout's cast at the start is still up) set to the spell's level, stats and cooldown.
     [Fact]
     public void SpellButtonCastsThePooledSpell()
@@ -57,7 +57,7 @@ public class SpellEffectTests
         Assert.Equal(magic, PM.GetMagic());
     }
 
-    // Job 32 rules: without the magic nothing is cast, unless free (free casts pay and count
+    // Rules: without the magic nothing is cast, unless free (free casts pay and count
     // nothing); FreeCast waives a paid cast's magic but it counts; CopySpellChance repeats it free
     // 0.25 s later; PainfulMagic costs half the magic cost in stamina; a forced level is clamped; an
     // instance whose time is up goes back to the pool and is cast again.
@@ -98,7 +98,7 @@ public class SpellEffectTests
         Assert.Single(barriers(), b => b.gameObject.activeSelf);
     }
 
-    // Job 33, the buffs: Recover heals value3, adds ResistAilment and cures an ailment; Haste adds
+    // The buffs: Recover heals value3, adds ResistAilment and cures an ailment; Haste adds
     // its five effects; Ninjitsu's battle effect adds crit, dodge and ninja stars and the dodge
     // flag. Each effect ends after its time (PM.Tick), Ninjitsu's flag with the effect (OnExit).
     [Fact]
@@ -133,7 +133,7 @@ public class SpellEffectTests
         Assert.Empty(BattleKit.Live<BattleEffect>("BattleEffectManager"));
     }
 
-    // Job 33, the attacks: Magic Missile fires value1 + MissileCount missiles; Fireball one ball
+    // The attacks: Magic Missile fires value1 + MissileCount missiles; Fireball one ball
     // of size value2, and with HydraFireSummon a free Hydra (spell 17: value2 hydras); Acid Rain
     // value3 clouds; Lightning Ball a bolt from each of its value2 balls; Frost Nova's blast slows
     // what it hits by value3 of its speed; the Blades hurt an enemy that touches them; the Ghost
@@ -174,7 +174,7 @@ public class SpellEffectTests
         Assert.False(knight.gameObject.activeSelf);
     }
 
-    // Job 34: CreateBattleEffect makes "BattleEffect"+name from its pool, a new one while the others
+    // CreateBattleEffect makes "BattleEffect"+name from its pool, a new one while the others
     // are out and the first free one after; the values are the effect's own copy (OnValueChange
     // raises them); a positive time ends it on the clock; an unknown name gives nothing; a warm-up
     // is made and put back at once.
@@ -202,7 +202,7 @@ public class SpellEffectTests
         Assert.False(Game.BattleEffectM.CreateBattleEffect("Smash", null, Vector3.zero, -1, true).gameObject.activeSelf);
     }
 
-    // Job 34, what they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
+    // What they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
     // Meteor drops values[0] stars over 5 s; the Lightning spell strikes every value3 s; the Bomb
     // Brigade's bombs land and explode; the flame staff fires its balls in two passes, the bow its
     // arrows and the sling shot a stone; the boomerang flies its path and back; the poison passes
@@ -269,7 +269,7 @@ public class SpellEffectTests
         }
     }
 
-    // Job 35: a player effect adds its values to its attributes, and again only gains time; a
+    // A player effect adds its values to its attributes, and again only gains time; a
     // negative one is resisted with ResistAilment, unless forced; RemovePlayerNegativeEffect(id)
     // cures that one; PM.Tick counts the time, poison hurts, and the ended effect gives its values
     // back. On a monster an effect adds to its status slot (a slow by a part of its speed), again

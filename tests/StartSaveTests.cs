@@ -4,7 +4,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// Start, save slots, saves and the character hub (jobs 2-7). Saved is also used by ServerDebugTests.
+/// Start, save slots, saves and the character hub. Saved is also used by ServerDebugTests.
 /// </summary>
 public class StartSaveTests
 {
@@ -13,7 +13,7 @@ public class StartSaveTests
         return Game.UI.mainMenu.transform.Find("containerButtons/button" + (i + 1)).GetComponent<ButtonSelectPlayer>();
     }
 
-    // Job 2: the main menu shows each slot's progress; a new slot opens the intro, a played one the
+    // The main menu shows each slot's progress; a new slot opens the intro, a played one the
     // player panel; each press saves.
     [Fact]
     public void SelectSlotOpensIntroOrPlayerPanelAndSaves()
@@ -46,7 +46,7 @@ public class StartSaveTests
         return SaveDataManager.LoadPlayerData().Players[slot];
     }
 
-    // Job 3: the saves load from the file, else from PlayerPrefs, else three new players get a new
+    // The saves load from the file, else from PlayerPrefs, else three new players get a new
     // guid; a reload keeps the data and pads the lists to the tables again.
     [Fact]
     public void InitLoadsFileThenPlayerPrefsThenNewPlayers()
@@ -77,7 +77,7 @@ public class StartSaveTests
         Assert.Equal(SaveDataManager.Settings.guid, SaveDataManager.SaveData.Players[2].guid);
     }
 
-    // Job 4: SetKey changes the settings or the current player and saves both, to the files and to
+    // SetKey changes the settings or the current player and saves both, to the files and to
     // PlayerPrefs (read when the files are gone).
     [Fact]
     public void SetKeySavesSettingsAndPlayerToFileAndPlayerPrefs()
@@ -102,7 +102,7 @@ public class StartSaveTests
         }
     }
 
-    // Job 5: erasing the current character takes two confirmations, then the slot is new and saved,
+    // Erasing the current character takes two confirmations, then the slot is new and saved,
     // the main menu shows and the popup that held the button closes.
     [Fact]
     public void EraseCharacterAfterTwoConfirmations()
@@ -131,7 +131,7 @@ public class StartSaveTests
         Assert.Null(Game.PopupM.GetActivePopup());
     }
 
-    // Job 6: the character tab shows the player and, once each, the shop-unlock tips and the quest
+    // The character tab shows the player and, once each, the shop-unlock tips and the quest
     // tip (closing it makes the quest); a tab whose key item is locked shows the lock; a tab button
     // opens its tab.
     [Fact]
@@ -173,7 +173,7 @@ public class StartSaveTests
         Assert.True(Active(Game.UI.panelPlayer, "containerMain/containerActive/cmpPets"));
     }
 
-    // Job 7: the mode panel shows the bests, the hero lock, the world progress and the full-wallet
+    // The mode panel shows the bests, the hero lock, the world progress and the full-wallet
     // warning.
     [Fact]
     public void GameModePanelShowsBestsProgressAndWalletWarning()

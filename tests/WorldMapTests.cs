@@ -3,7 +3,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The world map (jobs 8-12).
+/// The world map.
 /// </summary>
 public static class MapKit
 {
@@ -30,7 +30,7 @@ public static class MapKit
 
 public class WorldMapTests
 {
-    // Job 8: the map shows its tip, each node's state, the completion, the currencies, no sale badge
+    // The map shows its tip, each node's state, the completion, the currencies, no sale badge
     // with no sale on, the arrow at the furthest open node, and scrolls to the player's node; the
     // orb's popup tells the progress.
     [Fact]
@@ -63,7 +63,7 @@ public class WorldMapTests
         Assert.Equal("Completion", Title("Confirmation"));
     }
 
-    // Job 8: a player with nothing done watches the map sweep from the last node down to the third
+    // A player with nothing done watches the map sweep from the last node down to the third
     // with the nodes locked; a map done to the last node shows the master orb and the 100% message.
     [Fact]
     public void FreshMapSweepsLockedAndFullMapCongratulates()
@@ -88,7 +88,7 @@ public class WorldMapTests
         Assert.Equal("Congrats!", Title("Confirmation"));
     }
 
-    // Job 9: a locked node tells what opens it; an open one becomes the player's node and opens its
+    // A locked node tells what opens it; an open one becomes the player's node and opens its
     // type's popup.
     [Fact]
     public void TapNodeOpensItsPopupOrLockedText()
@@ -105,7 +105,7 @@ public class WorldMapTests
         Assert.Equal("Goblin Hills", Text(Popup("NodeBattle"), "containerBG/labelArea"));
     }
 
-    // Job 11: opening a story node marks it read, and closing it refreshes the map, which opens the
+    // Opening a story node marks it read, and closing it refreshes the map, which opens the
     // next node.
     [Fact]
     public void StoryNodeMarksReadAndClosingRefreshesMap()
@@ -125,7 +125,7 @@ public class WorldMapTests
         Assert.Equal(Color.white, Find<UISprite>("panelWorldMap/containerMap/PrefabMapNodes/node2").color);
     }
 
-    // Job 10: a battle node's popup locks mastery until the node is won, and its button starts the
+    // A battle node's popup locks mastery until the node is won, and its button starts the
     // node's run and closes the popup.
     [Fact]
     public void BattleNodeStartsItsRun()
@@ -148,7 +148,7 @@ public class WorldMapTests
         Assert.Null(Popup("NodeBattle"));
     }
 
-    // Job 10: the endless node keeps hero mode locked until its key item is owned; then the hero
+    // The endless node keeps hero mode locked until its key item is owned; then the hero
     // tip shows once and the hero button starts the node's master mode.
     [Fact]
     public void EndlessNodeStartsHeroRunOnceUnlocked()
@@ -174,7 +174,7 @@ public class WorldMapTests
         Assert.Equal(E.GameModes.Hero, Game.ActiveGameMode.gameType);
     }
 
-    // Job 12: the merchant's yes opens the shop of the node's wares; buying gives the selected item
+    // The merchant's yes opens the shop of the node's wares; buying gives the selected item
     // for its cost when the player can afford it, and asks for gold otherwise.
     [Fact]
     public void MerchantShopSellsNodeWares()
