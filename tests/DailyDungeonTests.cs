@@ -20,7 +20,7 @@ public class DailyDungeonTests
         {
             GameServerSettings s = new GameServerSettings();
             s.Dungeon.Dungeons = Enumerable.Repeat(0, 7).ToArray();
-            s.Dungeon.Items = Enumerable.Repeat(122, 7).ToArray();
+            s.Dungeon.Items = Enumerable.Repeat((int)E.SpecialItems.DragoonCasque, 7).ToArray();
             s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
             s.Dungeon.StartTime = "2024-01-01T00:00:00Z";
             s.Dungeon.EndTime = "2025-01-01T00:00:00Z";
@@ -73,7 +73,7 @@ public class DailyDungeonTests
         Assert.Equal(Wednesday, SaveDataManager.Settings.dungeonDay);
         Assert.Equal(2, d.levelSets.Length);
         Assert.Equal(3, d.totalNumLevels);
-        Assert.Equal(122, d.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, d.itemId);
         Assert.Equal(300f, d.targetDistance);
         Assert.Equal("Test Dungeon 2", d.levelSets[0]._LevelDefs[1].name);
 
@@ -104,7 +104,7 @@ public class DailyDungeonTests
         Assert.Equal(0, SaveDataManager.LoadPlayerData().Players[0].DungeonInfo.AccumulatedDistance);
         Assert.Equal(2, Game.DailyDungeon.levelSets.Length);
         Assert.Equal(50f, Game.DailyDungeon.targetDistance);
-        Assert.Equal(122, Game.DailyDungeon.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Game.DailyDungeon.itemId);
     }
 
     // LoadAndInit turns the designer's def into waves, levels and rules.
@@ -115,15 +115,15 @@ public class DailyDungeonTests
         LevelSet s0 = Game.DailyDungeon.levelSets[0], s1 = Game.DailyDungeon.levelSets[1];
 
         WaveDef enemy = s0.waveDefs[0][0];
-        Assert.Equal(new[] { 5, 5 }, enemy.spawnIDS); // a single goblin entry is doubled
+        Assert.Equal(new[] { (int)E.Enemies.Goblin, (int)E.Enemies.Goblin }, enemy.spawnIDS); // a single entry is doubled
         Assert.Equal(new[] { 1, 1 }, enemy.spawnCounts); // a count of 0 spawns 1
         Assert.Equal(new[] { 1, 1 }, enemy.spawnMinLevel); // unset levels are 1
-        Assert.Equal(new[] { 1 }, enemy.staticIDS); // a bush
+        Assert.Equal(new[] { (int)E.StaticEnemies.Bush }, enemy.staticIDS);
         Assert.Equal(40.2f, enemy.GetDistance(), 3);
         Assert.True(s0.waveDefs[0][2].isEndWaveDD);
         Assert.Equal(new[] { -1, 53 }, s0.waveDefs[1][1].staticIDS); // the item pouch
         Assert.True(s0.waveDefs[1][2].isBossWaveDD);
-        Assert.Equal(new[] { 20 }, s0.waveDefs[1][2].spawnIDS);
+        Assert.Equal(new[] { (int)E.Boss.GoblinKing }, s0.waveDefs[1][2].spawnIDS);
 
         Assert.Equal(new[] { 1, 2, 3 }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.dailyDungeonLev));
         Assert.Equal(new[] { false, true, true }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.lastLevOfSet));
@@ -200,8 +200,8 @@ public class DailyDungeonTests
         PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
         Assert.True(Child("containerBG/buttonPlay/spriteLock").gameObject.activeSelf);
         Assert.False(Child("containerBG/buttonPlay").GetComponent<BoxCollider>().enabled);
-        Assert.True(Player.ownedGear[122]);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
     }
 
     // In a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
@@ -269,12 +269,12 @@ public class DailyDungeonTests
         d.totalAccumulatedDist = 196;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(2, info.AwardedPrizes);
-        Assert.False(Player.ownedGear[122]);
+        Assert.False(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
         d.totalAccumulatedDist = 297;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(3, saved().AwardedPrizes);
-        Assert.True(Player.ownedGear[122]);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
 
         d.totalAccumulatedDist = 400;
         d.currentAccumulatedDist = 1001;
@@ -283,7 +283,7 @@ public class DailyDungeonTests
         d.currentAccumulatedDist = 999.6f;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(400, saved().AccumulatedDistance);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
     }
 
     // The popup's item teases the gear; a prize chest the player touches shows its prize once,
@@ -297,13 +297,13 @@ public class DailyDungeonTests
         Click(Child("containerBG/parentItem/buttonItem"));
         Assert.Equal("Today's Reward", Label("container/header/labelHeader").text);
         Assert.Equal("Dash another 200m to earn it!", Label("container/labelItemStatus").text);
-        Assert.Equal(0, Player.legendaryGearLevels[122]);
+        Assert.Equal(0, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
 
         DungeonPrizeChest chest = new GameObject("chest").AddComponent<DungeonPrizeChest>();
         GameObject body = new GameObject("body"); // the engine's trigger message: a body tagged Player enters the chest
         body.tag = "Player";
         Collider2D player = body.AddComponent<BoxCollider2D>();
-        chest.Init(265, false);
+        chest.Init((int)E.OtherPrizes.FiveKGold, false);
         Send(chest, "OnTriggerEnter2D", player);
         GameObject popup = PopupManager.activePopup;
         Assert.Equal("You've Received\n[00FF00]5000 Gold![-]", Label("container/parentItem/labelReward").text);
@@ -313,8 +313,8 @@ public class DailyDungeonTests
         Send(chest, "OnTriggerEnter2D", player);
         Assert.Same(popup, PopupManager.activePopup);
 
-        GearManager.UpgradeLegendaryGear(122);
-        chest.Init(122, true);
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.DragoonCasque);
+        chest.Init((int)E.SpecialItems.DragoonCasque, true);
         Send(chest, "OnTriggerEnter2D", player);
         Assert.Equal("Congratulations", Label("container/header/labelHeader").text);
         Assert.Equal("Dragoon Casque", Label("container/labelItemName").text);

@@ -56,7 +56,7 @@ public class EnemyLootTests
         lm.SetLevel();
         Assert.Equal(0, lm.curLevelIndex);
         Assert.Equal(2, lm.completionLoops);
-        Assert.Equal(2, Player.statsOverall[15]);
+        Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.MaxLoops]);
     }
 
     // An enemy at the player slows the run and attacks: the first blow after a quarter of
@@ -98,7 +98,7 @@ public class EnemyLootTests
         Assert.Equal(2, PM.score);
         Assert.Equal(1, PM.comboCur);
         Assert.Equal(1, Player.spawnItemCounts[(int)E.Enemies.Goblin]);
-        Assert.Equal(1, Player.statsOverall[10]);
+        Assert.Equal(1, Player.statsOverall[(int)E.StatsOverall.MonsterKills]);
         Step(60);
         Assert.Equal(2, PM.gold);
     }
@@ -130,22 +130,22 @@ public class EnemyLootTests
         Assert.Equal(hp, ogre.GetLife());
 
         ogre.invincTimer = 0;
-        ogre.definition.weakness = 2;
+        ogre.definition.weakness = (int)E.Weakness.Magical;
         PM.StatusEffectBuff(E.Attribs.VsWeakness, 0.5f, false);
-        ogre.TakeDamage(4, 2);
+        ogre.TakeDamage(4, (int)E.DamageType.Magic);
         ogre.TakeDamage(2);
         Step();
         Assert.Equal(hp - (4 + 2 + 4 * 0.5f), ogre.GetLife(), 3);
 
         hp = ogre.GetLife();
         ogre.definition.abilities[1] = 0.5f;
-        ogre.TakeDamage(4, 2);
+        ogre.TakeDamage(4, (int)E.DamageType.Magic);
         Step();
         Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);
 
         hp = ogre.GetLife();
         ogre.definition.abilities[7] = 100; // dodges every blow, but not magic
-        ogre.TakeDamage(4, 2);
+        ogre.TakeDamage(4, (int)E.DamageType.Magic);
         ogre.TakeDamage(4, 0);
         Step();
         Assert.Equal(hp - (4 * 0.5f + 4 * 0.5f), ogre.GetLife(), 3);

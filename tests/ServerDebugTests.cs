@@ -104,7 +104,7 @@ public class ServerDebugTests
         s.Sales = new[] { new GameSale { Active = true, Amount = 0.25f, ItemIds = new[] { 0 }, StartTime = "2024-01-01T00:00:00Z", EndTime = "2025-01-01T00:00:00Z" } };
         s.Promos = new[] { new GamePromo { Active = true, Name = "Promo", StartTime = "2024-01-01T00:00:00Z", EndTime = "2025-01-01T00:00:00Z" } };
         s.Dungeon.Dungeons = new int[7];
-        s.Dungeon.Items = Enumerable.Repeat(122, 7).ToArray();
+        s.Dungeon.Items = Enumerable.Repeat((int)E.SpecialItems.DragoonCasque, 7).ToArray();
         s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
         return s;
     }
@@ -130,7 +130,7 @@ public class ServerDebugTests
         Assert.True(Game.UI.hud.containerPromo.activeSelf);
         Assert.Equal(3, SaveDataManager.Settings.dungeonDay);
         Assert.Equal(0, SaveDataManager.SaveData.Players[1].DungeonInfo.AccumulatedDistance);
-        Assert.Equal(122, Game.DailyDungeon.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Game.DailyDungeon.itemId);
 
         // the settings again (the next start): the news isn't shown twice
         Game.Server.Init((settings, ok, reason) => Send(game, "HandleServerSettings", settings, ok, reason));
@@ -232,7 +232,7 @@ public class ServerDebugTests
     public void DebugDamageAllOnlyInDebugBuilds()
     {
         RunKit.Start();
-        Enemy enemy = Game.LevelM.SpawnSpecific(5).enemy;
+        Enemy enemy = Game.LevelM.SpawnSpecific((int)E.Enemies.Goblin).enemy;
         Do(() => Game.LevelM.DEBUGDamageAll(100000));
         Step(2);
         Assert.True(enemy.isAlive);

@@ -28,8 +28,8 @@ public class ShopItemTests
         Boot();
         Player.curUseItems[0] = 21; // Skill Point Potion: +1 skill point
         Player.ownedUseItems[21] = 2;
-        PM.specialItemId = 33; // Magic Ticket: +1 challenge ticket
-        Player.ownedUseItems[33] = 1;
+        PM.specialItemId = (int)E.UseItemTypes.MagicTicket; // +1 challenge ticket
+        Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket] = 1;
         Game.UI.ShowPanel(UIManager.Panels.HUD);
         PM.isAlive = true; // out in a run
         ButtonHUDUseItem slot = Find<ButtonHUDUseItem>("panelHUD/buttonItem0");
@@ -46,8 +46,8 @@ public class ShopItemTests
 
         special.OnClick();
         Assert.Equal(tickets + 1, Player.CurrencyChallengeTickets);
-        Assert.Equal(1, Player.ownedUseItems[33]);
-        Assert.Equal(Game.UseItemM.GetItemCooldown(33), PM.specialItemCooldown);
+        Assert.Equal(1, Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket]);
+        Assert.Equal(Game.UseItemM.GetItemCooldown((int)E.UseItemTypes.MagicTicket), PM.specialItemCooldown);
         Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.ItemsUsed]);
     }
 
@@ -63,8 +63,8 @@ public class ShopItemTests
         Game.UseItemM.BoughtItem(potion);
         Game.UseItemM.BoughtItem(potion, true);
         Game.UseItemM.BoughtItem(ticket, true);
-        Assert.Equal(2, Player.ownedUseItems[0]);
-        Assert.Equal(1, Player.ownedUseItems[33]);
+        Assert.Equal(2, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(1, Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket]);
         Assert.Equal(50, Player.CurrencyGold);
         Assert.Equal(5, Player.CurrencyEpicCoins);
     }
@@ -173,20 +173,20 @@ public class ShopItemTests
         gear.EquipGear(gear.GetGearByID(16));
         Assert.Equal(new[] { 16, 15 }, new[] { Player.curGear[3].id, Player.curGear[4].id });
 
-        GearManager.UpgradeLegendaryGear(122); // Dragoon Casque (armor), level 1
-        GearManager.UpgradeLegendaryGear(124); // Ghost Knight's Sabre (weapon), level 2
-        GearManager.UpgradeLegendaryGear(124);
-        gear.EquipGear(gear.GetGearByID(122));
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.DragoonCasque); // armor, level 1
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.GhostKnightsSabre); // weapon, level 2
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.GhostKnightsSabre);
+        gear.EquipGear(gear.GetGearByID((int)E.SpecialItems.DragoonCasque));
         Assert.Equal(8, Player.curGear[2].id);
         Confirm();
-        Assert.Equal(122, Player.curGear[2].id);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Player.curGear[2].id);
 
         SwitchTab(shop, 4);
         Game.PopupM.RemoveActivePopup(); // the legendary tab's tip
-        SelectGear(shop, 124);
+        SelectGear(shop, (int)E.SpecialItems.GhostKnightsSabre);
         Find<ButtonBuyGear>("containerInfo/cmpShopGearInfo/buttonBuy", shop).OnClick();
         Confirm();
-        Assert.Equal(124, Player.curGear[0].id);
+        Assert.Equal((int)E.SpecialItems.GhostKnightsSabre, Player.curGear[0].id);
         Assert.Null(Player.curGear[2]);
         Assert.Same(shop.gameObject, Game.PopupM.GetActivePopup());
         Assert.Equal(22 + 2, gear.GetStatValue(E.Attribs.Damage, new[] { Player.curGear[0] })); // +2 a level above 1
@@ -345,14 +345,14 @@ public class ShopItemTests
         ButtonUpgradeKeyItem upgrade = Find<ButtonUpgradeKeyItem>("containerUpgrade/buttonUpgrade", tab);
         ButtonToggleKeyItem toggle = Find<ButtonToggleKeyItem>("containerInfo/buttonToggle", tab);
 
-        tab.gridItems.First(cell => cell.keyItemDef.id == 0).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
+        tab.gridItems.First(cell => cell.keyItemDef.id == (int)E.KeyItems.WalletCapacity).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
         upgrade.OnClick();
-        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal(2, keys.keyItemLevels[(int)E.KeyItems.WalletCapacity]);
         Assert.Equal(5000, Player.CurrencyGold);
         Assert.Equal("2", Text(tab, "containerInfo/labelLevel"));
-        Assert.Equal(250, Game.KeyItemM.GetKeyItemValue(0));
+        Assert.Equal(250, Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity));
         upgrade.OnClick();
-        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal(2, keys.keyItemLevels[(int)E.KeyItems.WalletCapacity]);
         Assert.Equal("Need Gold", Title("Confirmation"));
 
         tab.gridItems.First(cell => cell.keyItemDef.id == 13).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();

@@ -41,12 +41,12 @@ public class SpellEffectTests
         ButtonHUDUseSpell button = Game.UI.hud.transform.Find("buttonSpell0").GetComponent<ButtonHUDUseSpell>();
         SpellDef barrier = Game.SpellM.GetSpellById(0);
         float magic = PM.GetMagic(), defense = PM.GetAttribValue(E.Attribs.Defense);
-        float casts = Player.statsOverall[6];
+        float casts = Player.statsOverall[(int)E.StatsOverall.SpellsUsed];
 
         button.OnClick();
 
         Assert.Equal(magic - Game.SpellM.GetSpellCost(0), PM.GetMagic());
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
         Assert.Equal(Game.SpellM.GetSpellCooldown(0), PM.GetCooldown(E.PlayerHUDActions.Spell, 0));
         Assert.Equal(2, PM.goPlayer.GetComponentsInChildren<Spell_0>().Length);
         Assert.Equal(2, PM.curStatusEffects.Count(fx => fx.name == "Barrier"));
@@ -66,23 +66,23 @@ public class SpellEffectTests
     {
         RunKit.Start(0, pd => pd.ownedSpells[0] = 1);
         Func<Spell_0[]> barriers = () => PM.goPlayer.GetComponentsInChildren<Spell_0>(true);
-        float casts = Player.statsOverall[6];
+        float casts = Player.statsOverall[(int)E.StatsOverall.SpellsUsed];
         PM.ModifyMagic(-PM.GetMagic());
         Game.SpellM.UseSpell(0);
         Assert.Empty(barriers());
         Game.SpellM.UseSpell(0, true);
         Assert.Single(barriers());
-        Assert.Equal(casts, Player.statsOverall[6]);
+        Assert.Equal(casts, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
 
         PM.StatusEffectBuff(E.Attribs.FreeCast, 100, false);
         PM.StatusEffectBuff(E.Attribs.CopySpellChance, 200, false);
         PM.ModifyMagic(10);
         Game.SpellM.UseSpell(0);
         Assert.Equal(10, PM.GetMagic());
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
         Step(20);
         Assert.Equal(3, barriers().Count(b => b.gameObject.activeSelf));
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
 
         Game.ActiveGameMode.modeRules[(int)ModeRules.PainfulMagic] = 1;
         float stamina = PM.GetStamina();
@@ -218,7 +218,7 @@ public class SpellEffectTests
         Step(20);
         Assert.False(smash.gameObject.activeSelf);
 
-        Game.UseItemM.UseItem(11, true);
+        Game.UseItemM.UseItem((int)E.UseItemTypes.StarChunk, true);
         BattleKit.Hurts(BattleKit.Live<Starburst>("GenericsParent").Single());
         HashSet<Vector3> stars = new HashSet<Vector3>();
         for (int i = 0; i < 310; i++) // the stars fall over the meteor's 5 s
@@ -226,7 +226,7 @@ public class SpellEffectTests
             Step();
             stars.UnionWith(BattleKit.Live<Starburst>("GenericsParent").Select(s => s.transform.position));
         }
-        Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Count);
+        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.StarChunk).values[0], stars.Count);
 
         Game.SpellM.UseSpell(9, true);
         Step(55);
@@ -234,7 +234,7 @@ public class SpellEffectTests
 
         Game.UseItemM.UseItem((int)E.UseItemTypes.BombBrigade, true);
         BombBrigade[] bombs = BattleKit.Live<BombBrigade>("GenericsParent");
-        Assert.Equal(Game.UseItemM.GetItemById(44).values[0], bombs.Length);
+        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.BombBrigade).values[0], bombs.Length);
         GameObject ground = new GameObject("ground");
         ground.tag = "Ground";
         Send(bombs[0], "OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
@@ -290,7 +290,7 @@ public class SpellEffectTests
         effects.AddPlayerEffect(1);
         Assert.Single(PM.curStatusEffects);
         effects.AddPlayerEffect(1, false);
-        effects.AddPlayerEffect(8, false);
+        effects.AddPlayerEffect((int)E.PlayerStatusEffects.Poison, false);
         Assert.Equal(damage, PM.GetAttribValue(E.Attribs.Damage));
         effects.RemovePlayerNegativeEffect(1);
         Assert.Equal(damage + 2, PM.GetAttribValue(E.Attribs.Damage));

@@ -95,7 +95,7 @@ public class StartSaveTests
             Assert.True(settings.purchaseDoubleXP);
             Assert.Equal(5, settings.ratingCountdown);
             Assert.Equal(40, Saved(1).CurrencyGold);
-            Assert.Equal(40f, Saved(1).statsOverall[2]);
+            Assert.Equal(40f, Saved(1).statsOverall[(int)E.StatsOverall.TotalGold]);
             Assert.Equal(0, Saved(0).CurrencyGold);
             File.Delete(SaveDataManager.GetSettingsSavePath());
             File.Delete(SaveDataManager.GetPlayerSavePath());
@@ -160,7 +160,7 @@ public class StartSaveTests
         Do(() => Game.UI.ShowPanel(UIManager.Panels.Player));
         Assert.Equal(0, Popups("Info"));
 
-        Do(() => Game.UI.panelPlayer.SetActiveTab(4));
+        Do(() => Game.UI.panelPlayer.SetActiveTab((int)E.PlayerTabs.Relic));
         Assert.False(tab.gameObject.activeSelf);
         Assert.True(Active(tabs, "containerLocked"));
         Assert.Equal("keyItemIcon_7", tabs.Find("containerLocked/spriteIcon").GetComponent<UISprite>().spriteName);
