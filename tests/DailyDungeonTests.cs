@@ -5,7 +5,7 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The daily dungeon (jobs 60-66). The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
+/// The daily dungeon. The server names Resources/DailyDungeonDefs/TestDungeon_0 for every
 /// day: two level sets (set 0: two levels, rule NoBlock, a Dehydrate first level, a GoblinKing boss
 /// ending its second level; set 1: one level, rule EnvironDamageUp, Freeze), 300 m for gear 122.
 /// </summary>
@@ -20,7 +20,7 @@ public class DailyDungeonTests
         {
             GameServerSettings s = new GameServerSettings();
             s.Dungeon.Dungeons = Enumerable.Repeat(0, 7).ToArray();
-            s.Dungeon.Items = Enumerable.Repeat(122, 7).ToArray();
+            s.Dungeon.Items = Enumerable.Repeat((int)E.SpecialItems.DragoonCasque, 7).ToArray();
             s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
             s.Dungeon.StartTime = "2024-01-01T00:00:00Z";
             s.Dungeon.EndTime = "2025-01-01T00:00:00Z";
@@ -61,7 +61,7 @@ public class DailyDungeonTests
         Step(60);
     }
 
-    // Job 60: the server's settings name today's dungeon; it is loaded from Resources. A new day resets
+    // The server's settings name today's dungeon; it is loaded from Resources. A new day resets
     // and saves every player's dungeon progress first; a dungeon that can't be loaded marks the
     // settings invalid; the debug reset loads the test dungeon.
     [Fact]
@@ -73,7 +73,7 @@ public class DailyDungeonTests
         Assert.Equal(Wednesday, SaveDataManager.Settings.dungeonDay);
         Assert.Equal(2, d.levelSets.Length);
         Assert.Equal(3, d.totalNumLevels);
-        Assert.Equal(122, d.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, d.itemId);
         Assert.Equal(300f, d.targetDistance);
         Assert.Equal("Test Dungeon 2", d.levelSets[0]._LevelDefs[1].name);
 
@@ -104,10 +104,10 @@ public class DailyDungeonTests
         Assert.Equal(0, SaveDataManager.LoadPlayerData().Players[0].DungeonInfo.AccumulatedDistance);
         Assert.Equal(2, Game.DailyDungeon.levelSets.Length);
         Assert.Equal(50f, Game.DailyDungeon.targetDistance);
-        Assert.Equal(122, Game.DailyDungeon.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Game.DailyDungeon.itemId);
     }
 
-    // Job 60: LoadAndInit turns the designer's def into waves, levels and rules.
+    // LoadAndInit turns the designer's def into waves, levels and rules.
     [Fact]
     public void LoadAndInitBuildsWavesLevelsAndRules()
     {
@@ -115,15 +115,15 @@ public class DailyDungeonTests
         LevelSet s0 = Game.DailyDungeon.levelSets[0], s1 = Game.DailyDungeon.levelSets[1];
 
         WaveDef enemy = s0.waveDefs[0][0];
-        Assert.Equal(new[] { 5, 5 }, enemy.spawnIDS); // a single goblin entry is doubled
+        Assert.Equal(new[] { (int)E.Enemies.Goblin, (int)E.Enemies.Goblin }, enemy.spawnIDS); // a single entry is doubled
         Assert.Equal(new[] { 1, 1 }, enemy.spawnCounts); // a count of 0 spawns 1
         Assert.Equal(new[] { 1, 1 }, enemy.spawnMinLevel); // unset levels are 1
-        Assert.Equal(new[] { 1 }, enemy.staticIDS); // a bush
+        Assert.Equal(new[] { (int)E.StaticEnemies.Bush }, enemy.staticIDS);
         Assert.Equal(40.2f, enemy.GetDistance(), 3);
         Assert.True(s0.waveDefs[0][2].isEndWaveDD);
         Assert.Equal(new[] { -1, 53 }, s0.waveDefs[1][1].staticIDS); // the item pouch
         Assert.True(s0.waveDefs[1][2].isBossWaveDD);
-        Assert.Equal(new[] { 20 }, s0.waveDefs[1][2].spawnIDS);
+        Assert.Equal(new[] { (int)E.Boss.GoblinKing }, s0.waveDefs[1][2].spawnIDS);
 
         Assert.Equal(new[] { 1, 2, 3 }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.dailyDungeonLev));
         Assert.Equal(new[] { false, true, true }, s0._LevelDefs.Concat(s1._LevelDefs).Select(l => l.lastLevOfSet));
@@ -138,7 +138,7 @@ public class DailyDungeonTests
         Assert.False(Game.DailyDungeon.IsRuleInCurrentSet((int)ModeRules.EnvironDamageUp));
     }
 
-    // Job 61: the main popup shows the cooldown; skipping it costs 12 gold a second and starts the run.
+    // The main popup shows the cooldown; skipping it costs 12 gold a second and starts the run.
     [Fact]
     public void MainPopupShowsCooldownAndGoldSkipStartsTheRun()
     {
@@ -175,7 +175,7 @@ public class DailyDungeonTests
         Step(30);
     }
 
-    // Job 61: the map's dungeon node opens the popup; play with no cooldown goes through the climate
+    // The map's dungeon node opens the popup; play with no cooldown goes through the climate
     // warning of the first level; a finished dungeon locks play and hands out the gear if the player lacks it.
     [Fact]
     public void PlayWarnsOfTheClimateThenStartsAndFinishedDungeonIsLocked()
@@ -200,11 +200,11 @@ public class DailyDungeonTests
         PopupManager.ShowDungeonPopup(DungeonPopupType.Main);
         Assert.True(Child("containerBG/buttonPlay/spriteLock").gameObject.activeSelf);
         Assert.False(Child("containerBG/buttonPlay").GetComponent<BoxCollider>().enabled);
-        Assert.True(Player.ownedGear[122]);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
     }
 
-    // Job 62: in a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
+    // In a run each SetLevel moves on a level; after a set's last level comes the hub (the shop
     // rolled, no distance counted), then the next set; after the last set the dungeon loops, harder.
     [Fact]
     public void SetLevelWalksLevelsThroughTheHubAndLoopsHarder()
@@ -247,7 +247,7 @@ public class DailyDungeonTests
         Assert.Equal(new[] { 1 }, s0.waveDefs[1][2].spawnMinLevel); // the boss wave stays
     }
 
-    // Job 63: a third and two thirds of the distance (4 m ahead) give a dungeon prize each, the whole
+    // A third and two thirds of the distance (4 m ahead) give a dungeon prize each, the whole
     // distance the legendary gear; progress is saved with each, and each 1000 m of a run.
     [Fact]
     public void MilestonesAwardPrizesThenTheLegendaryGear()
@@ -269,12 +269,12 @@ public class DailyDungeonTests
         d.totalAccumulatedDist = 196;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(2, info.AwardedPrizes);
-        Assert.False(Player.ownedGear[122]);
+        Assert.False(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
         d.totalAccumulatedDist = 297;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(3, saved().AwardedPrizes);
-        Assert.True(Player.ownedGear[122]);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.True(Player.ownedGear[(int)E.SpecialItems.DragoonCasque]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
 
         d.totalAccumulatedDist = 400;
         d.currentAccumulatedDist = 1001;
@@ -283,10 +283,10 @@ public class DailyDungeonTests
         d.currentAccumulatedDist = 999.6f;
         d.CheckPrizesAndSaveProgress();
         Assert.Equal(400, saved().AccumulatedDistance);
-        Assert.Equal(1, Player.legendaryGearLevels[122]);
+        Assert.Equal(1, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
     }
 
-    // Job 63: the popup's item teases the gear; a prize chest the player touches shows its prize once,
+    // The popup's item teases the gear; a prize chest the player touches shows its prize once,
     // the final chest the gear just earned.
     [Fact]
     public void PrizeChestsShowTheRewardPopups()
@@ -297,13 +297,13 @@ public class DailyDungeonTests
         Click(Child("containerBG/parentItem/buttonItem"));
         Assert.Equal("Today's Reward", Label("container/header/labelHeader").text);
         Assert.Equal("Dash another 200m to earn it!", Label("container/labelItemStatus").text);
-        Assert.Equal(0, Player.legendaryGearLevels[122]);
+        Assert.Equal(0, Player.legendaryGearLevels[(int)E.SpecialItems.DragoonCasque]);
 
         DungeonPrizeChest chest = new GameObject("chest").AddComponent<DungeonPrizeChest>();
         GameObject body = new GameObject("body"); // the engine's trigger message: a body tagged Player enters the chest
         body.tag = "Player";
         Collider2D player = body.AddComponent<BoxCollider2D>();
-        chest.Init(265, false);
+        chest.Init((int)E.OtherPrizes.FiveKGold, false);
         Send(chest, "OnTriggerEnter2D", player);
         GameObject popup = PopupManager.activePopup;
         Assert.Equal("You've Received\n[00FF00]5000 Gold![-]", Label("container/parentItem/labelReward").text);
@@ -313,8 +313,8 @@ public class DailyDungeonTests
         Send(chest, "OnTriggerEnter2D", player);
         Assert.Same(popup, PopupManager.activePopup);
 
-        GearManager.UpgradeLegendaryGear(122);
-        chest.Init(122, true);
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.DragoonCasque);
+        chest.Init((int)E.SpecialItems.DragoonCasque, true);
         Send(chest, "OnTriggerEnter2D", player);
         Assert.Equal("Congratulations", Label("container/header/labelHeader").text);
         Assert.Equal("Dragoon Casque", Label("container/labelItemName").text);
@@ -322,7 +322,7 @@ public class DailyDungeonTests
         Assert.Equal("CLAIM", Label("container/buttonOkay/labelOkay").text);
     }
 
-    // Job 64: in the hub the shop (opened as DungeonShopTrigger opens it) sells one item, slot 0 used at
+    // In the hub the shop (opened as DungeonShopTrigger opens it) sells one item, slot 0 used at
     // once, and refills the missing HP for as many epic coins; a reopened shop stays sold.
     [Fact]
     public void HubShopSellsOneItemAndRefillsHP()
@@ -356,7 +356,7 @@ public class DailyDungeonTests
         Assert.False(Child("container/parentShop/buttonBuy").GetComponent<BoxCollider>().enabled);
     }
 
-    // Job 64: each of the four slots is rolled from its pool; a hot level adds item 62 to the
+    // Each of the four slots is rolled from its pool; a hot level adds item 62 to the
     // accessories; the first freeze hub offers only the sun stones 64 and 65, later ones add them.
     [Fact]
     public void ShopRollsEachSlotFromTheClimatesPools()
@@ -385,7 +385,7 @@ public class DailyDungeonTests
         rolls(new[] { 49, 50, 51 }, new[] { 58, 59, 60 });
     }
 
-    // Job 65: the HUD's mod button lists the dungeon's rules, the current set's in yellow; the set
+    // The HUD's mod button lists the dungeon's rules, the current set's in yellow; the set
     // description shows and closes on a press after 1.5 s; a run's end sets the cooldown to 4 s a metre.
     [Fact]
     public void ModButtonListsRulesAndRunEndSetsTheCooldown()
@@ -417,7 +417,7 @@ public class DailyDungeonTests
         Assert.Equal(-1, PM.specialItemId);
     }
 
-    // Job 66: the fountain rolls a prize of each tier and hands them out in a planned tier order,
+    // The fountain rolls a prize of each tier and hands them out in a planned tier order,
     // whichever chest is tapped: the first free, the next for GameDetails.firstChestCost epic coins.
     // The plan here: tier 1, then tier 2 (rolled as the Megalixir, 302, the last tier-2 prize).
     [Fact]

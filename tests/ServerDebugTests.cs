@@ -6,13 +6,13 @@ using Xunit;
 using static TestGame;
 
 /// <summary>
-/// The minigame, options, server settings, cloud saves and the debug cheats (jobs 67-71).
+/// The minigame, options, server settings, cloud saves and the debug cheats.
 /// </summary>
 public class ServerDebugTests
 {
-    // Job 67: the target range minigame, started from its map node: taps shoot arrows, a hit on the
+    // The target range minigame, started from its map node: taps shoot arrows, a hit on the
     // target scores; the round ends when the arrows are spent or the time runs out, with the
-    // challenge's result popups (job 14: a score below the first tier earns the lowest chest).
+    // challenge's result popups (a score below the first tier earns the lowest chest).
     [Fact]
     public void TargetRangeShootsScoresAndEnds()
     {
@@ -62,7 +62,7 @@ public class ServerDebugTests
         return Popups("Dialog");
     }
 
-    // Job 68: the option and story toggles flip the current player's flags; okay saves the settings
+    // The option and story toggles flip the current player's flags; okay saves the settings
     // (volumes set through SetKey) and the player's flags, closes the popup and applies the debug
     // toggle to the HUD of a run. A dialog once seen shows again only with the story toggle on.
     [Fact]
@@ -104,12 +104,12 @@ public class ServerDebugTests
         s.Sales = new[] { new GameSale { Active = true, Amount = 0.25f, ItemIds = new[] { 0 }, StartTime = "2024-01-01T00:00:00Z", EndTime = "2025-01-01T00:00:00Z" } };
         s.Promos = new[] { new GamePromo { Active = true, Name = "Promo", StartTime = "2024-01-01T00:00:00Z", EndTime = "2025-01-01T00:00:00Z" } };
         s.Dungeon.Dungeons = new int[7];
-        s.Dungeon.Items = Enumerable.Repeat(122, 7).ToArray();
+        s.Dungeon.Items = Enumerable.Repeat((int)E.SpecialItems.DragoonCasque, 7).ToArray();
         s.Dungeon.Distances = Enumerable.Repeat(300f, 7).ToArray();
         return s;
     }
 
-    // Job 69: the server's settings show the news once per id, the update prompt and the sale; set
+    // The server's settings show the news once per id, the update prompt and the sale; set
     // the ad networks' order and the promo; and allocate today's dungeon. Without a server nothing
     // changes.
     [Fact]
@@ -130,7 +130,7 @@ public class ServerDebugTests
         Assert.True(Game.UI.hud.containerPromo.activeSelf);
         Assert.Equal(3, SaveDataManager.Settings.dungeonDay);
         Assert.Equal(0, SaveDataManager.SaveData.Players[1].DungeonInfo.AccumulatedDistance);
-        Assert.Equal(122, Game.DailyDungeon.itemId);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Game.DailyDungeon.itemId);
 
         // the settings again (the next start): the news isn't shown twice
         Game.Server.Init((settings, ok, reason) => Send(game, "HandleServerSettings", settings, ok, reason));
@@ -146,7 +146,7 @@ public class ServerDebugTests
         Assert.Equal(0, SaveDataManager.Settings.lastNotificationId);
     }
 
-    // Job 70: no cloud here (a desktop player, nobody signed in): a cloud save saves locally, the
+    // No cloud here (a desktop player, nobody signed in): a cloud save saves locally, the
     // Play Games calls do nothing; cloud data handed to LoadDataFromCloud replaces the saves, and
     // cloud data that can't be read leaves them.
     [Fact]
@@ -174,7 +174,7 @@ public class ServerDebugTests
         Assert.Equal(4, StartSaveTests.Saved(0).level);
     }
 
-    // Job 71: outside a debug build the cheats popup closes itself, the prestige tab's test buttons
+    // Outside a debug build the cheats popup closes itself, the prestige tab's test buttons
     // and ClearAllKeys do nothing; in a debug build they change the currencies, xp, unlocks, legend
     // and perk points, and clear the saves. The debug buttons reset pets and key items.
     [Fact]
@@ -227,12 +227,12 @@ public class ServerDebugTests
         Assert.Equal(1, Player.level);
     }
 
-    // Job 71: the level's debug damage hits every enemy only in a debug build.
+    // The level's debug damage hits every enemy only in a debug build.
     [Fact]
     public void DebugDamageAllOnlyInDebugBuilds()
     {
         RunKit.Start();
-        Enemy enemy = Game.LevelM.SpawnSpecific(5).enemy;
+        Enemy enemy = Game.LevelM.SpawnSpecific((int)E.Enemies.Goblin).enemy;
         Do(() => Game.LevelM.DEBUGDamageAll(100000));
         Step(2);
         Assert.True(enemy.isAlive);

@@ -19,7 +19,7 @@ public class ShopItemTests
 
     // ---- Use items (HUD) ----
 
-    // Job 36: the item button uses the slot's item (one taken from the stock, its effect, the use
+    // The item button uses the slot's item (one taken from the stock, its effect, the use
     // counted) and starts the slot's cooldown, during which it does nothing; the special item
     // button uses the dungeon item without touching the stock and starts its own cooldown.
     [Fact]
@@ -28,8 +28,8 @@ public class ShopItemTests
         Boot();
         Player.curUseItems[0] = 21; // Skill Point Potion: +1 skill point
         Player.ownedUseItems[21] = 2;
-        PM.specialItemId = 33; // Magic Ticket: +1 challenge ticket
-        Player.ownedUseItems[33] = 1;
+        PM.specialItemId = (int)E.UseItemTypes.MagicTicket; // +1 challenge ticket
+        Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket] = 1;
         Game.UI.ShowPanel(UIManager.Panels.HUD);
         PM.isAlive = true; // out in a run
         ButtonHUDUseItem slot = Find<ButtonHUDUseItem>("panelHUD/buttonItem0");
@@ -46,12 +46,12 @@ public class ShopItemTests
 
         special.OnClick();
         Assert.Equal(tickets + 1, Player.CurrencyChallengeTickets);
-        Assert.Equal(1, Player.ownedUseItems[33]);
-        Assert.Equal(Game.UseItemM.GetItemCooldown(33), PM.specialItemCooldown);
+        Assert.Equal(1, Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket]);
+        Assert.Equal(Game.UseItemM.GetItemCooldown((int)E.UseItemTypes.MagicTicket), PM.specialItemCooldown);
         Assert.Equal(2, Player.statsOverall[(int)E.StatsOverall.ItemsUsed]);
     }
 
-    // Job 37: an item found or won is added free; a bought one is charged in its currency.
+    // An item found or won is added free; a bought one is charged in its currency.
     [Fact]
     public void BoughtItemAddsOneAndChargesOnlyPurchases()
     {
@@ -63,8 +63,8 @@ public class ShopItemTests
         Game.UseItemM.BoughtItem(potion);
         Game.UseItemM.BoughtItem(potion, true);
         Game.UseItemM.BoughtItem(ticket, true);
-        Assert.Equal(2, Player.ownedUseItems[0]);
-        Assert.Equal(1, Player.ownedUseItems[33]);
+        Assert.Equal(2, Player.ownedUseItems[(int)E.UseItemTypes.HPPotion]);
+        Assert.Equal(1, Player.ownedUseItems[(int)E.UseItemTypes.MagicTicket]);
         Assert.Equal(50, Player.CurrencyGold);
         Assert.Equal(5, Player.CurrencyEpicCoins);
     }
@@ -94,7 +94,7 @@ public class ShopItemTests
         shop.gridIcons.First(icon => icon.GetComponent<CmpShopGearIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectGear>().OnClick();
     }
 
-    // Job 42: each tab lists its gear (type and currency, by required level), opening on the gear
+    // Each tab lists its gear (type and currency, by required level), opening on the gear
     // worn; a cell shows its gear; the epic tab's first visit shows its tip and counts for the
     // achievement; the legendary tab lists the dungeon gear, not buyable.
     [Fact]
@@ -129,7 +129,7 @@ public class ShopItemTests
         Assert.False(Active(shop, "containerInfo/cmpShopGearInfo/buttonBuy"));
     }
 
-    // Job 43: buying takes the gold, owns the gear and wears it in its slot; the same button then
+    // Buying takes the gold, owns the gear and wears it in its slot; the same button then
     // unequips and equips it; short of gold nothing is bought; closing caches the attributes.
     [Fact]
     public void BuyGearButtonBuysEquipsUnequipsAndCloseCachesAttributes()
@@ -173,20 +173,20 @@ public class ShopItemTests
         gear.EquipGear(gear.GetGearByID(16));
         Assert.Equal(new[] { 16, 15 }, new[] { Player.curGear[3].id, Player.curGear[4].id });
 
-        GearManager.UpgradeLegendaryGear(122); // Dragoon Casque (armor), level 1
-        GearManager.UpgradeLegendaryGear(124); // Ghost Knight's Sabre (weapon), level 2
-        GearManager.UpgradeLegendaryGear(124);
-        gear.EquipGear(gear.GetGearByID(122));
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.DragoonCasque); // armor, level 1
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.GhostKnightsSabre); // weapon, level 2
+        GearManager.UpgradeLegendaryGear((int)E.SpecialItems.GhostKnightsSabre);
+        gear.EquipGear(gear.GetGearByID((int)E.SpecialItems.DragoonCasque));
         Assert.Equal(8, Player.curGear[2].id);
         Confirm();
-        Assert.Equal(122, Player.curGear[2].id);
+        Assert.Equal((int)E.SpecialItems.DragoonCasque, Player.curGear[2].id);
 
         SwitchTab(shop, 4);
         Game.PopupM.RemoveActivePopup(); // the legendary tab's tip
-        SelectGear(shop, 124);
+        SelectGear(shop, (int)E.SpecialItems.GhostKnightsSabre);
         Find<ButtonBuyGear>("containerInfo/cmpShopGearInfo/buttonBuy", shop).OnClick();
         Confirm();
-        Assert.Equal(124, Player.curGear[0].id);
+        Assert.Equal((int)E.SpecialItems.GhostKnightsSabre, Player.curGear[0].id);
         Assert.Null(Player.curGear[2]);
         Assert.Same(shop.gameObject, Game.PopupM.GetActivePopup());
         Assert.Equal(22 + 2, gear.GetStatValue(E.Attribs.Damage, new[] { Player.curGear[0] })); // +2 a level above 1
@@ -207,7 +207,7 @@ public class ShopItemTests
         shop.gridIcons.First(icon => icon.GetComponent<CmpShopSpellIcon>().id == id).transform.Find("buttonSelect").GetComponent<ButtonSelectSpell>().OnClick();
     }
 
-    // Job 44: each buy charges the next level's cost and raises the level; the first level goes to
+    // Each buy charges the next level's cost and raises the level; the first level goes to
     // a free spell slot (the weapon gives one); short of gold nothing is bought.
     [Fact]
     public void BuySpellButtonChargesEachLevelAndEquipsTheFirst()
@@ -231,7 +231,7 @@ public class ShopItemTests
         Assert.Equal("Need Gold", Title("Confirmation"));
     }
 
-    // Job 45: a slot holding the selected spell unequips it, an empty or other slot equips it; an
+    // A slot holding the selected spell unequips it, an empty or other slot equips it; an
     // unlearned spell asks to be bought, and yes buys it.
     [Fact]
     public void EquipSpellSlotsEquipUnequipAndOfferToBuy()
@@ -273,7 +273,7 @@ public class ShopItemTests
         return Open<PopupSkills>(E.PopupList.Skills);
     }
 
-    // Job 46: a point raises the selected skill; with none left the player is told. Respec costs
+    // A point raises the selected skill; with none left the player is told. Respec costs
     // the spent points times GameDetails.respecCost: yes takes the gold, refunds every point and
     // clears spell and item slots 1 and 2.
     [Fact]
@@ -328,7 +328,7 @@ public class ShopItemTests
 
     // ---- Key items ----
 
-    // Job 47: an upgrade charges the next level's cost and raises the level, short of gold nothing
+    // An upgrade charges the next level's cost and raises the level, short of gold nothing
     // changes; the toggle turns a key item off and on (its bonus counts only while on);
     // Game.CheckKeyItems grants the key items earned (first epic coin, legend level) with their tip.
     [Fact]
@@ -345,14 +345,14 @@ public class ShopItemTests
         ButtonUpgradeKeyItem upgrade = Find<ButtonUpgradeKeyItem>("containerUpgrade/buttonUpgrade", tab);
         ButtonToggleKeyItem toggle = Find<ButtonToggleKeyItem>("containerInfo/buttonToggle", tab);
 
-        tab.gridItems.First(cell => cell.keyItemDef.id == 0).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
+        tab.gridItems.First(cell => cell.keyItemDef.id == (int)E.KeyItems.WalletCapacity).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
         upgrade.OnClick();
-        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal(2, keys.keyItemLevels[(int)E.KeyItems.WalletCapacity]);
         Assert.Equal(5000, Player.CurrencyGold);
         Assert.Equal("2", Text(tab, "containerInfo/labelLevel"));
-        Assert.Equal(250, Game.KeyItemM.GetKeyItemValue(0));
+        Assert.Equal(250, Game.KeyItemM.GetKeyItemValue((int)E.KeyItems.WalletCapacity));
         upgrade.OnClick();
-        Assert.Equal(2, keys.keyItemLevels[0]);
+        Assert.Equal(2, keys.keyItemLevels[(int)E.KeyItems.WalletCapacity]);
         Assert.Equal("Need Gold", Title("Confirmation"));
 
         tab.gridItems.First(cell => cell.keyItemDef.id == 13).transform.Find("buttonSelect").GetComponent<ButtonSelectKeyItem>().OnClick();
@@ -375,7 +375,7 @@ public class ShopItemTests
 
     // ---- Attributes ----
 
-    // Job 48: an attribute is the base plus gear, skills, key items that are on, perks, the legend
+    // An attribute is the base plus gear, skills, key items that are on, perks, the legend
     // bonuses, the bonus tiers and the equipped pet; CacheStaticAttribs keeps the totals.
     [Fact]
     public void AttributeAddsEverySourceAndIsCached()

@@ -32,7 +32,7 @@ public static class BattleKit
 public class SpellEffectTests
 {
 
-    // Job 32: the HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
+    // The HUD button casts the slot's spell: magic paid, the pooled Spell_0 (a second one, as
     // the loadout's cast at the start is still up) set to the spell's level, stats and cooldown.
     [Fact]
     public void SpellButtonCastsThePooledSpell()
@@ -41,12 +41,12 @@ public class SpellEffectTests
         ButtonHUDUseSpell button = Game.UI.hud.transform.Find("buttonSpell0").GetComponent<ButtonHUDUseSpell>();
         SpellDef barrier = Game.SpellM.GetSpellById(0);
         float magic = PM.GetMagic(), defense = PM.GetAttribValue(E.Attribs.Defense);
-        float casts = Player.statsOverall[6];
+        float casts = Player.statsOverall[(int)E.StatsOverall.SpellsUsed];
 
         button.OnClick();
 
         Assert.Equal(magic - Game.SpellM.GetSpellCost(0), PM.GetMagic());
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
         Assert.Equal(Game.SpellM.GetSpellCooldown(0), PM.GetCooldown(E.PlayerHUDActions.Spell, 0));
         Assert.Equal(2, PM.goPlayer.GetComponentsInChildren<Spell_0>().Length);
         Assert.Equal(2, PM.curStatusEffects.Count(fx => fx.name == "Barrier"));
@@ -57,7 +57,7 @@ public class SpellEffectTests
         Assert.Equal(magic, PM.GetMagic());
     }
 
-    // Job 32 rules: without the magic nothing is cast, unless free (free casts pay and count
+    // Rules: without the magic nothing is cast, unless free (free casts pay and count
     // nothing); FreeCast waives a paid cast's magic but it counts; CopySpellChance repeats it free
     // 0.25 s later; PainfulMagic costs half the magic cost in stamina; a forced level is clamped; an
     // instance whose time is up goes back to the pool and is cast again.
@@ -66,23 +66,23 @@ public class SpellEffectTests
     {
         RunKit.Start(0, pd => pd.ownedSpells[0] = 1);
         Func<Spell_0[]> barriers = () => PM.goPlayer.GetComponentsInChildren<Spell_0>(true);
-        float casts = Player.statsOverall[6];
+        float casts = Player.statsOverall[(int)E.StatsOverall.SpellsUsed];
         PM.ModifyMagic(-PM.GetMagic());
         Game.SpellM.UseSpell(0);
         Assert.Empty(barriers());
         Game.SpellM.UseSpell(0, true);
         Assert.Single(barriers());
-        Assert.Equal(casts, Player.statsOverall[6]);
+        Assert.Equal(casts, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
 
         PM.StatusEffectBuff(E.Attribs.FreeCast, 100, false);
         PM.StatusEffectBuff(E.Attribs.CopySpellChance, 200, false);
         PM.ModifyMagic(10);
         Game.SpellM.UseSpell(0);
         Assert.Equal(10, PM.GetMagic());
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
         Step(20);
         Assert.Equal(3, barriers().Count(b => b.gameObject.activeSelf));
-        Assert.Equal(casts + 1, Player.statsOverall[6]);
+        Assert.Equal(casts + 1, Player.statsOverall[(int)E.StatsOverall.SpellsUsed]);
 
         Game.ActiveGameMode.modeRules[(int)ModeRules.PainfulMagic] = 1;
         float stamina = PM.GetStamina();
@@ -98,7 +98,7 @@ public class SpellEffectTests
         Assert.Single(barriers(), b => b.gameObject.activeSelf);
     }
 
-    // Job 33, the buffs: Recover heals value3, adds ResistAilment and cures an ailment; Haste adds
+    // The buffs: Recover heals value3, adds ResistAilment and cures an ailment; Haste adds
     // its five effects; Ninjitsu's battle effect adds crit, dodge and ninja stars and the dodge
     // flag. Each effect ends after its time (PM.Tick), Ninjitsu's flag with the effect (OnExit).
     [Fact]
@@ -133,7 +133,7 @@ public class SpellEffectTests
         Assert.Empty(BattleKit.Live<BattleEffect>("BattleEffectManager"));
     }
 
-    // Job 33, the attacks: Magic Missile fires value1 + MissileCount missiles; Fireball one ball
+    // The attacks: Magic Missile fires value1 + MissileCount missiles; Fireball one ball
     // of size value2, and with HydraFireSummon a free Hydra (spell 17: value2 hydras); Acid Rain
     // value3 clouds; Lightning Ball a bolt from each of its value2 balls; Frost Nova's blast slows
     // what it hits by value3 of its speed; the Blades hurt an enemy that touches them; the Ghost
@@ -174,7 +174,7 @@ public class SpellEffectTests
         Assert.False(knight.gameObject.activeSelf);
     }
 
-    // Job 34: CreateBattleEffect makes "BattleEffect"+name from its pool, a new one while the others
+    // CreateBattleEffect makes "BattleEffect"+name from its pool, a new one while the others
     // are out and the first free one after; the values are the effect's own copy (OnValueChange
     // raises them); a positive time ends it on the clock; an unknown name gives nothing; a warm-up
     // is made and put back at once.
@@ -202,7 +202,7 @@ public class SpellEffectTests
         Assert.False(Game.BattleEffectM.CreateBattleEffect("Smash", null, Vector3.zero, -1, true).gameObject.activeSelf);
     }
 
-    // Job 34, what they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
+    // What they do: Smash takes values {size, damage} and ends in 0.3 s; the Star Chunk's
     // Meteor drops values[0] stars over 5 s; the Lightning spell strikes every value3 s; the Bomb
     // Brigade's bombs land and explode; the flame staff fires its balls in two passes, the bow its
     // arrows and the sling shot a stone; the boomerang flies its path and back; the poison passes
@@ -218,7 +218,7 @@ public class SpellEffectTests
         Step(20);
         Assert.False(smash.gameObject.activeSelf);
 
-        Game.UseItemM.UseItem(11, true);
+        Game.UseItemM.UseItem((int)E.UseItemTypes.StarChunk, true);
         BattleKit.Hurts(BattleKit.Live<Starburst>("GenericsParent").Single());
         HashSet<Vector3> stars = new HashSet<Vector3>();
         for (int i = 0; i < 310; i++) // the stars fall over the meteor's 5 s
@@ -226,7 +226,7 @@ public class SpellEffectTests
             Step();
             stars.UnionWith(BattleKit.Live<Starburst>("GenericsParent").Select(s => s.transform.position));
         }
-        Assert.Equal(Game.UseItemM.GetItemById(11).values[0], stars.Count);
+        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.StarChunk).values[0], stars.Count);
 
         Game.SpellM.UseSpell(9, true);
         Step(55);
@@ -234,7 +234,7 @@ public class SpellEffectTests
 
         Game.UseItemM.UseItem((int)E.UseItemTypes.BombBrigade, true);
         BombBrigade[] bombs = BattleKit.Live<BombBrigade>("GenericsParent");
-        Assert.Equal(Game.UseItemM.GetItemById(44).values[0], bombs.Length);
+        Assert.Equal(Game.UseItemM.GetItemById((int)E.UseItemTypes.BombBrigade).values[0], bombs.Length);
         GameObject ground = new GameObject("ground");
         ground.tag = "Ground";
         Send(bombs[0], "OnTriggerEnter2D", ground.AddComponent<BoxCollider2D>());
@@ -269,7 +269,7 @@ public class SpellEffectTests
         }
     }
 
-    // Job 35: a player effect adds its values to its attributes, and again only gains time; a
+    // A player effect adds its values to its attributes, and again only gains time; a
     // negative one is resisted with ResistAilment, unless forced; RemovePlayerNegativeEffect(id)
     // cures that one; PM.Tick counts the time, poison hurts, and the ended effect gives its values
     // back. On a monster an effect adds to its status slot (a slow by a part of its speed), again
@@ -290,7 +290,7 @@ public class SpellEffectTests
         effects.AddPlayerEffect(1);
         Assert.Single(PM.curStatusEffects);
         effects.AddPlayerEffect(1, false);
-        effects.AddPlayerEffect(8, false);
+        effects.AddPlayerEffect((int)E.PlayerStatusEffects.Poison, false);
         Assert.Equal(damage, PM.GetAttribValue(E.Attribs.Damage));
         effects.RemovePlayerNegativeEffect(1);
         Assert.Equal(damage + 2, PM.GetAttribValue(E.Attribs.Damage));
