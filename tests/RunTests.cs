@@ -157,8 +157,13 @@ public class RunTests
         Step(40);
         Assert.Equal(hp, ogre.GetLife()); // one hit a swing
         PM.Controller.ChargeAttack(1);
-        Step(20); // the charge flies up into the ogre
+        for (int i = 0; i < 20 && ogre.GetLife() == hp; i++) // the charge flies up into the ogre
+        {
+            Step();
+        }
         Assert.Equal(hp - 10 * 0.25f, ogre.GetLife(), 3);
+        // Knocked back, the ogre can meet the charge again on its way up.
+        UnityEngine.Object.Destroy(UnityEngine.Object.FindObjectOfType<ChargeAttack>().gameObject);
 
         hp = ogre.GetLife();
         PM.StatusEffectBuff(E.Attribs.ChargeAOE, 3, false);
