@@ -136,6 +136,7 @@ public class BossPetBattleTests
         Step();
         Assert.Equal(1, bat.bossController.curPhase);
         float stamina = PM.GetStamina();
+        PM.StatusEffectBuff(E.Attribs.Dodge, -1, false); // the dodge roll (0..100) never wins
         bat.GetComponentInChildren<BossAnimEvent>().Attack(1);
         Assert.True(PM.GetStamina() < stamina);
         bat.GetComponentInChildren<BossAnimEvent>().RangedAttack(2); // the spit's animation event

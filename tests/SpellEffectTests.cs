@@ -257,6 +257,7 @@ public class SpellEffectTests
         Step(200);
         Assert.False(boomerang.gameObject.activeSelf);
 
+        RunKit.Quiet(); // no monster where the poison waits
         for (int shot = 0; shot < 2; shot++) // the second poison is the first one from the pool
         {
             Game.BattleEffectM.CreateBattleEffect("Poison", new float[] { 0, 1, 0 });
