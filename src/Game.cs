@@ -311,14 +311,6 @@ public class Game : MonoBehaviour
         for (int i = 0; i < eventCoroutines.Length; ++i)
         {
             eventCoroutines[i] += "CR";
-            if (eventCoroutines[i] == "SpawnItemCR")
-            {
-                eventCoroutines[i] = "SpawnItemEventCR";
-            }
-            else if (eventCoroutines[i] == "EnemySpawnCR")
-            {
-                eventCoroutines[i] = "SpawnEnemyEventCR";
-            }
         }
 
         DelayedFunction(2f,() => { // Fade music in after a bit
@@ -1441,10 +1433,10 @@ public class Game : MonoBehaviour
             case EnviroEventType.None:
                 break;
             case EnviroEventType.SpawnItem:
-                eventCR = "SpawnItemEventCR";
+                eventCR = "SpawnItemCR";
                 break;
             case EnviroEventType.EnemySpawn:
-                eventCR = "SpawnEnemyEventCR";
+                eventCR = "EnemySpawnCR";
                 break;
             case EnviroEventType.BirdsFlyingAbove:
                 eventCR = "BirdsFlyingAboveCR";
@@ -1487,7 +1479,7 @@ public class Game : MonoBehaviour
         LevelM.activeState = previousState;
     }
 
-    IEnumerator SpawnItemEventCR()
+    IEnumerator SpawnItemCR()
     {
         PlayerM.Controller.IsFrozen = true;
         yield return new WaitForSeconds(2.0f);
@@ -1495,7 +1487,7 @@ public class Game : MonoBehaviour
         yield return new WaitForSeconds(2.0f);
     }
 
-    IEnumerator SpawnEnemyEventCR()
+    IEnumerator EnemySpawnCR()
     {
         PlayerM.Controller.IsFrozen = true;
 
