@@ -1189,15 +1189,18 @@ public class PlayerManager : MonoBehaviour
         Game.Clock.Resume();
     }
     /// <summary>
-    /// Recomputes every attribute including status bonuses; call this again after gear or effects
-    /// change or the cached values go stale.
+    /// Recomputes every attribute without status bonuses, which GetAttribValue adds live; call
+    /// this again after gear or effects change or the cached values go stale.
     /// </summary>
     public void SetAllFinalAttribValues()
     {
+        bool wasUsingFinal = usingFinalAttribValues;
+        usingFinalAttribValues = false;
         for(int i = 0; i < attribs.Length; ++i)
         {
-            finalAttribValues[(E.Attribs)i] = GetAttribValue((E.Attribs)i);
+            finalAttribValues[(E.Attribs)i] = GetAttribValue((E.Attribs)i, false);
         }
+        usingFinalAttribValues = wasUsingFinal;
     }
 
     //modifiers

@@ -63,6 +63,15 @@ public class RunTests
         Assert.Contains(PM.curStatusEffects, fx => fx.attribs[0] == E.Attribs.MoveSpeedMax);
         Assert.True(PM.GetMagic() < PM.GetAttribValue(E.Attribs.MaxMana));
         Assert.False(Game.Clock.isPaused);
+
+        // The drink's bonus counts once in the cached values; a rebuild during the run reads a
+        // changed base and still counts the bonus once.
+        float damage = PM.GetAttribValue(E.Attribs.Damage);
+        PM.attribs[(int)E.Attribs.Damage] += 1;
+        PM.SetAllFinalAttribValues();
+        Assert.Equal(damage + 1, PM.GetAttribValue(E.Attribs.Damage));
+        PM.usingFinalAttribValues = false;
+        Assert.Equal(damage + 1, PM.GetAttribValue(E.Attribs.Damage));
     }
 
     // Each frame ticks the clock, the player, the controller and the enemies; while paused
